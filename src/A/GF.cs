@@ -1,0 +1,135 @@
+using System;
+using UnityEngine;
+
+namespace A {
+    public sealed partial class GF : HF
+    {
+        /// <summary>
+        /// This overload turns the ZP state into the bool paused flag through ZP.H before chaining.
+        /// </summary>
+        public GF(DC world, VO parent, int depth, BQ position, string name, ZP state, UG buttonHost, FastTexture iconTexture, FastTexture overlayTexture)
+            : this(world, buttonHost, iconTexture, overlayTexture, parent, depth, position, name, ZP.H(state, ZP.D(XQ.C(13664))))
+        {
+        }
+
+        public GF(
+            DC world,
+            UG buttonHost,
+            FastTexture iconTexture,
+            FastTexture overlayTexture,
+            VO parent,
+            int depth,
+            BQ position,
+            string name,
+            bool paused
+        )
+            : base(world, parent, depth, position, name)
+        {
+            // The icon sprite is drawn at the control's own depth.
+            this.C = world.Sprites.C();
+            this.C.N = iconTexture;
+            this.C.P();
+            this.C.E = depth;
+            this.aae = world.Sprites.C();
+            this.aae.N = overlayTexture;
+            this.aae.P();
+            // The overlay is placed at depth plus a fixed offset, so it stacks in a fixed order
+            // against the icon.
+            this.aae.E = depth + XQ.C(13668);
+            // Clicks come from the icon sprite; the handler is hooked up before the button is
+            // registered with the host.
+            this.aaf = AE.F((K)this.C);
+            this.aaf.C += new System.EventHandler(this.OnToggleClicked);
+            buttonHost.C(this.aaf);
+            // Going through the setter also picks the overlay's initial state.
+            this.E = paused;
+        }
+
+        /// <summary>
+        /// Synchronized add and remove lock while subscribers change.
+        /// </summary>
+        public event System.EventHandler Toggled
+        {
+            [System.Runtime.CompilerServices.MethodImpl(
+                System.Runtime.CompilerServices.MethodImplOptions
+                    .Synchronized
+            )]
+            add { this.aah += value; }
+
+            [System.Runtime.CompilerServices.MethodImpl(
+                System.Runtime.CompilerServices.MethodImplOptions
+                    .Synchronized
+            )]
+            remove { this.aah -= value; }
+        }
+
+        /// <summary>
+        /// C reports one of two constants depending on the paused flag.
+        /// </summary>
+        public override ZP C
+        {
+            get
+            {
+                return ZP.D(
+                    !this.aag
+                        ? XQ.C(13640)
+                        : XQ.C(13636)
+                );
+            }
+        }
+
+        public bool E
+        {
+            get
+            {
+                return this.aag;
+            }
+
+            // The setter keeps the overlay's C value matched to the flag, so always assign through
+            // E rather than the field.
+            private set
+            {
+                this.aag = value;
+                this.aae.C =
+                    ZP.D(
+                        !value
+                            ? XQ.C(13648)
+                            : XQ.C(13644)
+                    );
+            }
+        }
+
+        private void OnToggleClicked(object sender, EventArgs args)
+        {
+            // The new flag comes from comparing the old flag, as 1 or 0, with a constant.
+            this.E =
+                (this.E
+                    ? 1
+                    : 0) == XQ.C(13652);
+            // Subscribers are told after the flag and overlay have been updated.
+            EM.C(this.aah, this);
+        }
+
+        public override void D(BQ offset)
+        {
+            base.D(offset);
+            // The icon is placed at the offset plus the stored position.
+            this.C.D = BQ.L(offset, this.aaj);
+            // The overlay gets an additional fixed shift, scaled by Stage.FixNoStretch.
+            this.aae.D =
+                BQ.L(
+                    BQ.L(offset, this.aaj),
+                    new BQ(
+                        ZP.C(
+                            ZP.D(XQ.C(13656)),
+                            Stage.FixNoStretch
+                        ),
+                        ZP.C(
+                            ZP.D(XQ.C(13660)),
+                            Stage.FixNoStretch
+                        )
+                    )
+                );
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+
+namespace A
+{
+	/// <summary>
+	/// Before each read it drains pending datagrams with H(0), then waits up to the timeout only if
+	/// nothing is buffered.
+	/// </summary>
+	public sealed class PN : VN
+	{
+		// Fields
+		protected IAsyncResult receiveResult;
+
+		// Methods
+		public PN(string name, UdpClient client, IPEndPoint endPoint) : base(name, client, endPoint)
+		{
+			// A receive is started at construction so data can arrive before the first poll.
+			receiveResult = bza.BeginReceive(null, null);
+		}
+
+		public override void C()
+		{
+			base.C();
+			// After the base C step, a new receive is started only while the connection is still
+			// in state C.
+			if(byr == QN.C)
+				receiveResult = bza.BeginReceive(null, null);
+		}
+
+		protected bool H()
+		{
+			try
+			{
+				// The check holds bzc and skips a null bza, so Available is never read on a client
+				// that has been cleared.
+				lock(bzc)
+				{
+					if(bza != null)
+						return bza.Available > 0;
+				}
+			}
+			catch(Exception ex)
+			{
+				if(Global.Consts.DetailedLogs)
+					Global.LogExceptionInfo(ex, "InterlockedUDP.HasData");
+			}
+			return false;
+		}
+
+		public override string D(int timeout)
+		{
+			while(H())
+				H(0);
+			if(!base.H())
+				H(timeout);
+
+			return base.D(0);
+		}
+
+		public override void E()
+		{
+			base.E();
+
+			if(receiveResult != null)
+			{
+				try
+				{
+					receiveResult.AsyncWaitHandle.Close();
+				}
+				catch(Exception)
+				{
+				}
+				finally
+				{
+					receiveResult = null;
+				}
+			}
+		}
+	}
+}

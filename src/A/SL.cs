@@ -1,0 +1,10 @@
+namespace A {
+    /// <summary>
+    /// A two-value enum.
+    /// </summary>
+    public enum SL
+    {
+        C,
+        D
+    }
+}

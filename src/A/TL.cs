@@ -1,0 +1,11 @@
+namespace A {
+    /// <summary>
+    /// A three-value enum.
+    /// </summary>
+    public enum TL
+    {
+        C,
+        D,
+        E
+    }
+}

@@ -1,0 +1,55 @@
+namespace App.Battle2
+{
+    /// <summary>
+    /// Min and Max keep their defaults until SetRange runs. C and D return fixed constants that do
+    /// not depend on the range.
+    /// </summary>
+    public sealed class RangeBounds : SH
+    {
+        private Measure min;
+        private Measure max;
+
+        public RangeBounds()
+        {
+        }
+
+        protected override Measure C
+        {
+            get
+            {
+                return Measure.D(ConstLookup.C(49620));
+            }
+        }
+        protected override Measure D
+        {
+            get
+            {
+                return Measure.D(ConstLookup.C(49624));
+            }
+        }
+
+        protected override Measure Min
+        {
+            get
+            {
+                return this.min;
+            }
+        }
+        protected override Measure Max
+        {
+            get
+            {
+                return this.max;
+            }
+        }
+
+        /// <summary>
+        /// Stores both values as given; nothing makes minValue lie below maxValue.
+        /// </summary>
+        public void SetRange(Measure minValue, Measure maxValue)
+        {
+            this.min = minValue;
+            this.max = maxValue;
+        }
+    }
+}

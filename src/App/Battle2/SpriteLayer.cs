@@ -1,0 +1,31 @@
+namespace App.Battle2
+{
+    public sealed class SpriteLayer
+    {
+        readonly SpritePool spritesPool;
+
+        public SpriteLayer(World2 gameAccess, int initialPoolCapacity)
+        {
+            spritesPool = new SpritePool(gameAccess, initialPoolCapacity);
+        }
+
+        public Element Acquire()
+        {
+            return spritesPool.GetFree();
+        }
+
+        /// <summary>
+        /// ScreenArea is cleared before pooling, so a reacquired sprite starts without an area.
+        /// </summary>
+        public void Release(Element sprite)
+        {
+            sprite.ScreenArea = null;
+            spritesPool.Release(sprite);
+        }
+
+        public void Clear()
+        {
+            spritesPool.RestoreFreeUpToCapacity();
+        }
+    }
+}

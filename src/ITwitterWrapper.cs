@@ -1,0 +1,12 @@
+/// <summary>
+/// postUpdate and performRequest return void, so request results never come back through this
+/// contract.
+/// </summary>
+public interface ITwitterWrapper
+{
+    void postUpdate(string update);
+    void showLoginDialog();
+    bool isLoggedIn();
+    void init(string consumerKey, string consumerSecret);
+    void performRequest(string methodType, string path, System.Collections.Generic.Dictionary<string, string> parameters);
+}

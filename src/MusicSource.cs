@@ -1,0 +1,35 @@
+public class MusicSource
+{
+	private UnityEngine.AudioSource source;
+
+	public MusicSource()
+	{
+	}
+
+	public UnityEngine.AudioSource Source
+	{
+		get
+		{
+			return source;
+		}
+		set
+		{
+			source = value;
+		}
+	}
+
+	/// <summary>
+	/// Source must be assigned before Volume is read or written.
+	/// </summary>
+	public App.Battle2.Measure Volume
+	{
+		get
+		{
+			return App.Battle2.Measure.D(source.volume);
+		}
+		set
+		{
+			source.volume = value.dfp();
+		}
+	}
+}
