@@ -1,4 +1,4 @@
-namespace Game
+namespace GameData
 {
 	/// <summary>
 	/// Plain data holder with public fields; nothing checks Amount or Reference.

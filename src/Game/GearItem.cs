@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Game
+namespace GameData
 {
 	public abstract class GearItem
 	{
