@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using A;
-using SelretixTD.Engine;
-using SelretixTD.Global;
-using SelretixTD.Sequences;
-using SelretixTD.Sequences.States;
 using UnityEngine;
 
 /// <summary>

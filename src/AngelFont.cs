@@ -7,7 +7,7 @@ using UnityEngine;
 /// Parses an AngelCode-style text font description ("info", "common" and "char" lines of key=value
 /// pairs) into glyph metrics, and measures single lines of text.
 /// </summary>
-public class AngelFont
+public partial class AngelFont
 {
     #region Types
 

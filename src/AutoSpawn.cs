@@ -147,6 +147,18 @@ public class AutoSpawn
         }
     }
 
+    /// <summary>The battle runs the spawns through this name each fixed step.</summary>
+    public void Tick(ZP a)
+    {
+        C(a);
+    }
+
+    /// <summary>Whether some spawner here spawns this warrior type (the HUD's name).</summary>
+    public bool CanSpawn(EWarrior a)
+    {
+        return C(a);
+    }
+
     protected sealed class SpawnEntry
     {
         public ESide Side;

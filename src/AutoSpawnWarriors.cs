@@ -6,7 +6,7 @@ using P31RestKit;
 /// </summary>
 public class AutoSpawnWarriors : MonoBehaviour
 {
-    public EWarrior m_Warrior = EWarrior.BOWMAN;
+    public EWarrior m_Warrior = EWarrior.Unknown;
     public float m_SpawnWidth = 10;
     public float m_DelayBeforeSpawning =6;
     public float m_SpawnFrequency = 3;
@@ -25,14 +25,14 @@ public class AutoSpawnWarriors : MonoBehaviour
     void OnDrawGizmos()
     {
         // Only sides A and B get an icon; other sides just show the spawn line.
-        ESide side = A.FJ.cwy(m_Warrior);
+        ESide side = FJ.cwy(m_Warrior);
 
         switch (side)
         {
-        case ESide.A:
+        case ESide.Order:
             Gizmos.DrawIcon(this.transform.position, "Spawn_Map_A.tif");
             break;
-        case ESide.B:
+        case ESide.Chaos:
             Gizmos.DrawIcon(this.transform.position, "Spawn_Map_B.tif");
             break;
         }

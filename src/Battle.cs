@@ -1274,7 +1274,7 @@ public partial class Battle : Stage
   protected void OnAchievementUnlocked(object sender, System.EventArgs e)
   {
     // The cast requires the event to pass AchievementTracker.UnlockedEventArgs.
-    AchievementTracker.UnlockedEventArgs achievementArgs = (AchievementTracker.UnlockedEventArgs)e;
+    AchievementTracker.NH achievementArgs = (AchievementTracker.NH)e;
     QuickInfo.ShowAchievement(achievementArgs.Achievement);
     this.Game.SoundPlayer.PlayOneShot(m_sndUnlockItem);
   }
@@ -1588,13 +1588,13 @@ public partial class Battle : Stage
       GUI.HideAll();
       ((Marketplace)GUI.Market).Slider.Progress = AnimationTimer.One;
       GUI.ResourcePanel.Progress = AnimationTimer.One;
-      if (((BattleGui)GUI.Market).ChestPanel)
+      if (GUI.PauseMissionsPanel != null && ((BattleGui)GUI.PauseMissionsPanel).F)
       {
-        ((BattleGui)GUI.Market).ChestPanel.Progress = AnimationTimer.One;
+        ((BattleGui)GUI.PauseMissionsPanel).F.C = AnimationTimer.One;
       }
-      if (((BattleGui)GUI.Market).OfferPanel)
+      if (GUI.SuperOfferPanel != null && ((BattleGui)GUI.SuperOfferPanel).F)
       {
-        ((BattleGui)GUI.Market).OfferPanel.Progress = AnimationTimer.One;
+        ((BattleGui)GUI.SuperOfferPanel).F.C = AnimationTimer.One;
       }
     }
   }
@@ -2840,7 +2840,7 @@ public partial class Battle : Stage
       }
       if (this.Tutorial != null)
       {
-        if (((BattleGui)this.Tutorial.Panel).ChestPanel.IsOpen())
+        if (((BattleGui)this.Tutorial.Panel).F.D())
         {
           StoryManager.Update(deltaTime, this.Game.Stylus);
         }

@@ -5,7 +5,7 @@ using System;
 using UnityEngine;
 using Prime31;
 
-public class BattleGUI
+public partial class BattleGUI
 {
     protected Game m_game;
     protected Battle m_battle;
@@ -223,6 +223,14 @@ public class BattleGUI
     public CountText WarriorStrongCountText
     {
         get { return m_WarriorStrongCountText; }
+    }
+
+    /// <summary>
+    /// The market shelf, under the name the other versions use.
+    /// </summary>
+    public BattleMarket C
+    {
+        get { return m_marketplace; }
     }
 
     public BattleMarket Marketplace
@@ -1782,6 +1790,8 @@ public class BattleGUI
     /// Handles the pause key or button in priority order: tutorial skip, battle intro, multiplayer
     /// surrender box, then the topmost open dialog, then pause.
     /// </summary>
+    public void K() { TogglePauseButton(); }
+
     public void TogglePauseButton()
     {
         if (m_battle.IsTutorialEnabled())

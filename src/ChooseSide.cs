@@ -12,13 +12,13 @@ public class ChooseSide : Stage {
   public ChooseSide() : base() {
   }
 
-  public override void C(A.DC context) {
+  public override void C(DC context) {
     base.C(context);
 
     // Shared elements are looked up per side; on first entry the side is whatever SharedState
     // already holds.
-    CommonElements shared = A.MD.C<CommonElements>(A.WQ.C(268045), this.Game.SharedState.Side);
-    A.MD.C(shared);
+    CommonElements shared = MD.C<CommonElements>(A.WQ.C(268045), this.Game.SharedState.Side);
+    MD.C(shared);
 
     // One clip instance is shared by all four buttons, so swapping it here changes every click
     // sound at once.
@@ -31,35 +31,35 @@ public class ChooseSide : Stage {
 
     A.UB textChooseYourSide = new A.UB(context, new FastTexture(ChooseYourSideBox, A.XQ.csv(68578)), shared.FontMain);
     textChooseYourSide.N = A.WQ.C(268948);
-    textChooseYourSide.H = A.ZP.D(A.XQ.C(68582));
-    textChooseYourSide.I = A.ZP.D(A.XQ.C(68586));
+    textChooseYourSide.H = ZP.D(A.XQ.C(68582));
+    textChooseYourSide.I = ZP.D(A.XQ.C(68586));
     textChooseYourSide.E = A.XQ.C(68590);
-    textChooseYourSide.D = new A.BQ(A.ZP.D(Stage.ScreenWidth / A.XQ.C(68594)), A.ZP.C(A.ZP.D(A.XQ.C(68598)), Stage.FixY));
+    textChooseYourSide.D = new BQ(ZP.D(Stage.ScreenWidth / A.XQ.C(68594)), ZP.C(ZP.D(A.XQ.C(68598)), Stage.FixY));
 
     A.UB textOrder = new A.UB(context, new FastTexture(ChooseOrder, A.XQ.csv(68602)), shared.FontMain);
     textOrder.N = this.Game.SharedState.Texts.C(A.WQ.C(7732));
-    textOrder.H = A.ZP.C(A.ZP.D(A.XQ.C(68606)), Stage.FixX);
+    textOrder.H = ZP.C(ZP.D(A.XQ.C(68606)), Stage.FixX);
     textOrder.E = A.XQ.C(68610);
-    textOrder.D = new A.BQ(A.ZP.C(A.ZP.D(A.XQ.C(68614)), Stage.FixX), A.ZP.C(A.ZP.D(A.XQ.C(68618)), Stage.FixY));
+    textOrder.D = new BQ(ZP.C(ZP.D(A.XQ.C(68614)), Stage.FixX), ZP.C(ZP.D(A.XQ.C(68618)), Stage.FixY));
 
     A.UB textChaos = new A.UB(context, new FastTexture(ChooseChaos, A.XQ.csv(68622)), shared.FontMain);
     textChaos.N = this.Game.SharedState.Texts.C(A.WQ.C(7721));
-    textChaos.H = A.ZP.C(A.ZP.D(A.XQ.C(68626)), Stage.FixX);
+    textChaos.H = ZP.C(ZP.D(A.XQ.C(68626)), Stage.FixX);
     textChaos.E = A.XQ.C(68630);
-    textChaos.D = new A.BQ(A.ZP.C(A.ZP.D(A.XQ.C(68634)), Stage.FixX), A.ZP.C(A.ZP.D(A.XQ.C(68638)), Stage.FixY));
+    textChaos.D = new BQ(ZP.C(ZP.D(A.XQ.C(68634)), Stage.FixX), ZP.C(ZP.D(A.XQ.C(68638)), Stage.FixY));
 
     A.TB pinOrder = this.Game.World.Sprites.C();
     pinOrder.N = new FastTexture(PinOrder, A.XQ.csv(68642));
-    pinOrder.H = A.ZP.D(A.XQ.C(68646));
-    pinOrder.I = A.ZP.D(A.XQ.C(68650));
-    pinOrder.D = new A.BQ(A.ZP.C(A.ZP.D(A.XQ.C(68654)), Stage.FixX), A.ZP.C(A.ZP.D(A.XQ.C(68658)), Stage.FixY));
+    pinOrder.H = ZP.D(A.XQ.C(68646));
+    pinOrder.I = ZP.D(A.XQ.C(68650));
+    pinOrder.D = new BQ(ZP.C(ZP.D(A.XQ.C(68654)), Stage.FixX), ZP.C(ZP.D(A.XQ.C(68658)), Stage.FixY));
     pinOrder.E = A.XQ.C(68662);
 
     A.TB pinChaos = this.Game.World.Sprites.C();
     pinChaos.N = new FastTexture(PinChaos, A.XQ.csv(68666));
-    pinChaos.H = A.ZP.D(A.XQ.C(68670));
-    pinChaos.I = A.ZP.D(A.XQ.C(68674));
-    pinChaos.D = new A.BQ(A.ZP.C(A.ZP.D(A.XQ.C(68678)), Stage.FixX), A.ZP.C(A.ZP.D(A.XQ.C(68682)), Stage.FixY));
+    pinChaos.H = ZP.D(A.XQ.C(68670));
+    pinChaos.I = ZP.D(A.XQ.C(68674));
+    pinChaos.D = new BQ(ZP.C(ZP.D(A.XQ.C(68678)), Stage.FixX), ZP.C(ZP.D(A.XQ.C(68682)), Stage.FixY));
     pinChaos.E = A.XQ.C(68686);
 
     this.tmanager = new A.UG(this.Game.Stylus, this.Game.SoundPlayer);
@@ -68,24 +68,24 @@ public class ChooseSide : Stage {
 
     // The manager is driven by this stage's G event; without this subscription no button responds
     // to the stylus.
-    this.G += new System.EventHandler(this.tmanager.C);
+    this.UpdateEvent += this.tmanager.C;
 
-    A.ZD buttonOrder = A.AE.C((A.K)textOrder);
+    A.ZD buttonOrder = A.AE.C((K)textOrder);
     buttonOrder.ClickSound = buttonClick;
     buttonOrder.C += new System.EventHandler(this.OnOrderClicked);
     this.tmanager.C(buttonOrder);
 
-    A.ZD buttonChaos = A.AE.C((A.K)textChaos);
+    A.ZD buttonChaos = A.AE.C((K)textChaos);
     buttonChaos.ClickSound = buttonClick;
     buttonChaos.C += new System.EventHandler(this.OnChaosClicked);
     this.tmanager.C(buttonChaos);
 
-    A.ZD buttonPinOrder = A.AE.C((A.K)pinOrder);
+    A.ZD buttonPinOrder = A.AE.C((K)pinOrder);
     buttonPinOrder.ClickSound = buttonClick;
     buttonPinOrder.C += new System.EventHandler(this.OnPinOrderClicked);
     this.tmanager.C(buttonPinOrder);
 
-    A.ZD buttonPinChaos = A.AE.C((A.K)pinChaos);
+    A.ZD buttonPinChaos = A.AE.C((K)pinChaos);
     buttonPinChaos.ClickSound = buttonClick;
     buttonPinChaos.C += new System.EventHandler(this.OnPinChaosClicked);
     this.tmanager.C(buttonPinChaos);

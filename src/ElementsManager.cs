@@ -21,8 +21,8 @@ public class ElementsManager
     // gets a side-specific game object
     public static T GetElements<T>( string strGOname, ESide side ) where T : Component
     {
-        // ESide.None falls back to Order-side objects.
-        if ( side == ESide.None ) {
+        // ESide.Unknown falls back to Order-side objects.
+        if ( side == ESide.Unknown ) {
             side = ESide.Order;
         }
 		
@@ -219,5 +219,25 @@ public class ElementsManager
         elements.m_texOrderArrow.Setup( 2f / 3f );
         elements.m_texSkip.Setup( 2f / 3f );
         elements.m_texFastFwd.Setup( 2f / 3f );
+    }
+    /// <summary>The names the other code versions (A.MD, ElementLoader) give to GetElements and SetupTextures.</summary>
+    public static T C<T>( string strGOname, ESide side ) where T : Component
+    {
+        return GetElements<T>( strGOname, side );
+    }
+
+    public static void C( CommonElements elements )
+    {
+        SetupTextures( elements );
+    }
+
+    public static void C( LoginPanelElements elements )
+    {
+        SetupTextures( elements );
+    }
+
+    public static void C( MissionsPanelElements elements )
+    {
+        SetupTextures( elements );
     }
 }

@@ -28,13 +28,13 @@ public class EndCampaignScreen : Stage {
 
   public UnityEngine.AudioClip m_musicVictory;
 
-  protected A.SI m_loadingManager;
+  protected SI m_loadingManager;
 
-  protected A.DC m_coroContext;
+  protected DC m_coroContext;
 
   protected A.UG m_tmanager;
 
-  protected A.WB m_txtLoading;
+  protected WB m_txtLoading;
 
   protected A.TB m_gobjBackground;
 
@@ -50,7 +50,7 @@ public class EndCampaignScreen : Stage {
 
   protected string[] m_arTextLines;
 
-  protected readonly A.ZP[] m_arfOffsetY;
+  protected readonly ZP[] m_arfOffsetY;
 
   protected CommonElements m_CommonElements;
 
@@ -61,11 +61,11 @@ public class EndCampaignScreen : Stage {
     this.m_vecLinesChaos = new System.Collections.Generic.List<A.VE>();
     // One vertical offset per text line; this array is indexed by m_iCurrentLine, so it must be at
     // least as long as m_arTextLines.
-    A.ZP[] offsets = new A.ZP[A.XQ.C(68942)];
-    offsets[A.XQ.C(68946)] = A.ZP.D(A.XQ.csv(68950));
-    offsets[A.XQ.C(68954)] = A.ZP.D(A.XQ.csv(68958));
-    offsets[A.XQ.C(68962)] = A.ZP.D(A.XQ.csv(68966));
-    offsets[A.XQ.C(68970)] = A.ZP.D(A.XQ.csv(68974));
+    ZP[] offsets = new ZP[A.XQ.C(68942)];
+    offsets[A.XQ.C(68946)] = ZP.D(A.XQ.csv(68950));
+    offsets[A.XQ.C(68954)] = ZP.D(A.XQ.csv(68958));
+    offsets[A.XQ.C(68962)] = ZP.D(A.XQ.csv(68966));
+    offsets[A.XQ.C(68970)] = ZP.D(A.XQ.csv(68974));
     this.m_arfOffsetY = offsets;
   }
 
@@ -77,7 +77,7 @@ public class EndCampaignScreen : Stage {
     this.m_texBattleTowersLogo.C(A.XQ.csv(68714));
   }
 
-  public override void C(A.DC context) {
+  public override void C(DC context) {
     base.C(context);
     this.InitMedia();
 
@@ -90,8 +90,8 @@ public class EndCampaignScreen : Stage {
     textLines[A.XQ.C(68734)] = this.SharedState.Texts.C(A.WQ.C(269084));
     this.m_arTextLines = textLines;
     this.m_coroContext = context;
-    this.m_CommonElements = A.MD.C<CommonElements>(A.WQ.C(268045), this.SharedState.Side);
-    A.MD.C(this.m_CommonElements);
+    this.m_CommonElements = MD.C<CommonElements>(A.WQ.C(268045), this.SharedState.Side);
+    MD.C(this.m_CommonElements);
 
     this.Game.MusicPlayer.clip = this.m_musicVictory;
     this.Game.MusicPlayer.Play();
@@ -105,35 +105,35 @@ public class EndCampaignScreen : Stage {
 
     A.MB background = context.Rectangles.C();
     background.T();
-    background.C = A.ZP.D(A.XQ.csv(68742));
+    background.C = ZP.D(A.XQ.csv(68742));
     background.E = A.XQ.C(68746);
 
     // The loading manager drives the dimming rectangle and raises C when a load completes, which
     // triggers OnLoadingFinished.
-    this.m_loadingManager = new A.SI(background);
+    this.m_loadingManager = new SI(background);
     this.m_loadingManager.C += new System.EventHandler(this.OnLoadingFinished);
-    this.G += new System.EventHandler(this.m_loadingManager.C);
-    this.m_loadingManager.C(this.SharedState.Side, (A.SI.RI)A.XQ.C(68750));
+    this.UpdateEvent += this.m_loadingManager.C;
+    this.m_loadingManager.C(this.SharedState.Side, (SI.RI)A.XQ.C(68750));
   }
 
   /// <summary>
   /// Measures every line, adds the margin, and returns an offset only when the widest line exceeds
   /// the allowed share of screen width; otherwise the returned offset is the initial value.
   /// </summary>
-  protected A.ZP FindMaxOffsetXNeeded() {
-    A.ZP maxWidth = A.ZP.D(A.XQ.C(68754));
-    A.ZP margin = A.ZP.D(A.XQ.csv(68758));
-    A.ZP width, height;
+  protected ZP FindMaxOffsetXNeeded() {
+    ZP maxWidth = ZP.D(A.XQ.C(68754));
+    ZP margin = ZP.D(A.XQ.csv(68758));
+    ZP width, height;
     System.Int32 iCurrentLine = A.XQ.C(68762);
     while (iCurrentLine < this.m_arTextLines.Length) {
       this.m_CommonElements.FontMain.C(out width, out height, this.m_arTextLines[iCurrentLine]);
-      maxWidth = A.EQ.C(maxWidth, A.ZP.C(A.ZP.C(width, Stage.FixX), margin));
+      maxWidth = EQ.C(maxWidth, ZP.C(ZP.C(width, Stage.FixX), margin));
       iCurrentLine += A.XQ.C(68766);
     }
-    A.ZP offsetX = A.ZP.D(A.XQ.C(68770));
-    A.ZP maxAllowed = A.ZP.D(Stage.ScreenWidth * A.XQ.csv(68774));
-    if (A.ZP.H(maxWidth, maxAllowed)) {
-      offsetX = A.ZP.D(maxAllowed, maxWidth);
+    ZP offsetX = ZP.D(A.XQ.C(68770));
+    ZP maxAllowed = ZP.D(Stage.ScreenWidth * A.XQ.csv(68774));
+    if (ZP.H(maxWidth, maxAllowed)) {
+      offsetX = ZP.D(maxAllowed, maxWidth);
     }
     return offsetX;
   }
@@ -143,17 +143,17 @@ public class EndCampaignScreen : Stage {
     // lines appear one after another instead of all at once.
     if (this.m_vecLinesOrder.Count == 0 || !this.m_vecLinesOrder[this.m_vecLinesOrder.Count - A.XQ.C(68778)].C()) {
       if (this.m_iCurrentLine < this.m_arTextLines.Length) {
-        A.ZP maxOffsetX = this.FindMaxOffsetXNeeded();
-        A.ZP lineSetting = A.ZP.D(A.XQ.csv(68782));
+        ZP maxOffsetX = this.FindMaxOffsetXNeeded();
+        ZP lineSetting = ZP.D(A.XQ.csv(68782));
         System.Boolean bIsChaos = (int)this.SharedState.Side == A.XQ.C(68786);
-        A.ZP lineOffsetY = A.ZP.C(bIsChaos ? Global.Consts.Story.TextWindow.NextLineOffsetY.Chaos : Global.Consts.Story.TextWindow.NextLineOffsetY.Order, Stage.FixY);
+        ZP lineOffsetY = ZP.C(bIsChaos ? Global.Consts.Story.TextWindow.NextLineOffsetY.Chaos : Global.Consts.Story.TextWindow.NextLineOffsetY.Order, Stage.FixY);
         UnityEngine.Color color = bIsChaos ? Global.Consts.UI.FontColour.StoryChaosText : Global.Consts.UI.FontColour.StoryOrderText;
         A.VE line = new A.VE(this.World, this.m_CommonElements.FontMain, lineOffsetY, color, lineSetting, A.XQ.C(68790));
         System.String textLine = this.m_arTextLines[this.m_iCurrentLine];
-        A.BQ pos = new A.BQ(A.ZP.D(Stage.ScreenWidth / A.XQ.C(68794)), A.ZP.C(this.m_arfOffsetY[this.m_iCurrentLine], Stage.FixY));
+        BQ pos = new BQ(ZP.D(Stage.ScreenWidth / A.XQ.C(68794)), ZP.C(this.m_arfOffsetY[this.m_iCurrentLine], Stage.FixY));
         // Lines after the first threshold use the longer end-game delays.
         if (this.m_iCurrentLine > A.XQ.C(68798)) {
-          line.C = Global.Consts.UI.EndGame.NextFinalTextDelays;
+          line.InitialDelay = Global.Consts.UI.EndGame.NextFinalTextDelays;
         }
         line.C(textLine, pos, maxOffsetX);
         this.m_vecLinesOrder.Add(line);
@@ -162,46 +162,46 @@ public class EndCampaignScreen : Stage {
         // Shadow copy of the same line, drawn with its own colour and shifted by a fixed screen
         // offset; it copies the main line's delays so both reveal in step.
         A.VE shadowLine = new A.VE(this.World, this.m_CommonElements.FontMain, lineOffsetY, color2, lineSetting, A.XQ.C(68822));
-        A.BQ pos2 = A.BQ.L(pos, new A.BQ(A.ZP.C(A.ZP.D(A.XQ.C(68826)), Stage.FixX), A.ZP.C(A.ZP.D(A.XQ.C(68830)), Stage.FixY)));
-        shadowLine.C = line.C;
+        BQ pos2 = BQ.L(pos, new BQ(ZP.C(ZP.D(A.XQ.C(68826)), Stage.FixX), ZP.C(ZP.D(A.XQ.C(68830)), Stage.FixY)));
+        shadowLine.InitialDelay = line.InitialDelay;
         shadowLine.C(textLine, pos2, maxOffsetX);
         this.m_vecLinesChaos.Add(shadowLine);
       } else if (!this.m_bFinishedScreen) {
-        A.DC coroContext = this.m_coroContext;
+        DC coroContext = this.m_coroContext;
         FastTexture on = this.m_texBtnDone;
         FastTexture[] onDownMove = new FastTexture[A.XQ.C(68834)];
         onDownMove[A.XQ.C(68838)] = this.m_CommonElements.m_texBtnEmpty[A.XQ.C(68842)];
         A.I mainMenuButton = new A.I(coroContext, on, onDownMove, this.m_CommonElements.FontMain, this.SharedState.Side);
         mainMenuButton.N = this.SharedState.Texts.C(A.WQ.C(8113));
-        mainMenuButton.N = A.ZP.D(A.XQ.csv(68846));
+        mainMenuButton.N = ZP.D(A.XQ.csv(68846));
         mainMenuButton.E = A.XQ.C(68850);
-        mainMenuButton.D = new A.BQ(A.ZP.D(Stage.ScreenWidth / A.XQ.C(68854)), A.ZP.C(A.ZP.D(A.XQ.csv(68858)), Stage.FixY));
-        this.m_btnMainMenu = A.AE.C((A.K)mainMenuButton);
+        mainMenuButton.D = new BQ(ZP.D(Stage.ScreenWidth / A.XQ.C(68854)), ZP.C(ZP.D(A.XQ.csv(68858)), Stage.FixY));
+        this.m_btnMainMenu = A.AE.C((K)mainMenuButton);
         A.BE buttonState = this.m_btnMainMenu.C((A.ZD.EStableState)A.XQ.C(68862));
-        buttonState.D = A.ZP.E(buttonState.D, A.ZP.C(A.ZP.D(A.XQ.csv(68866)), Stage.FixY));
+        buttonState.D = ZP.E(buttonState.D, ZP.C(ZP.D(A.XQ.csv(68866)), Stage.FixY));
         A.BE buttonState2 = this.m_btnMainMenu.C((A.ZD.EStableState)A.XQ.C(68870));
-        buttonState2.D = A.ZP.E(buttonState2.D, A.ZP.C(A.ZP.D(A.XQ.csv(68874)), Stage.FixY));
-        this.m_btnMainMenu.C((A.ZD.EStableState)A.XQ.C(68878)).E = A.ZP.D(A.XQ.csv(68882));
+        buttonState2.D = ZP.E(buttonState2.D, ZP.C(ZP.D(A.XQ.csv(68874)), Stage.FixY));
+        this.m_btnMainMenu.C((A.ZD.EStableState)A.XQ.C(68878)).E = ZP.D(A.XQ.csv(68882));
         A.BE buttonState3 = this.m_btnMainMenu.C((A.ZD.EStableState)A.XQ.C(68886));
-        buttonState3.D = A.ZP.E(buttonState3.D, A.ZP.C(A.ZP.D(A.XQ.csv(68890)), Stage.FixY));
-        this.m_btnMainMenu.C((A.ZD.EStableState)A.XQ.C(68894)).E = A.ZP.D(A.XQ.csv(68898));
+        buttonState3.D = ZP.E(buttonState3.D, ZP.C(ZP.D(A.XQ.csv(68890)), Stage.FixY));
+        this.m_btnMainMenu.C((A.ZD.EStableState)A.XQ.C(68894)).E = ZP.D(A.XQ.csv(68898));
         this.m_btnMainMenu.C = (A.ZD.XD)A.XQ.C(68902);
         // The button waits for the final delay, so it does not show before the text has finished.
         this.m_btnMainMenu.C = Global.Consts.UI.EndGame.DelayBeforeFinalMainMenuButton;
-        this.m_btnMainMenu.C.C = A.QM.bwj;
+        this.m_btnMainMenu.C.C = QM.bwj;
         this.m_btnMainMenu.D();
         this.m_btnMainMenu.C += new System.EventHandler(this.OnMainMenuClicked);
         this.m_btnMainMenu.ClickSound = this.m_sndMenuClick;
         this.m_tmanager.C(this.m_btnMainMenu);
         // The button only takes input once the manager is hooked to G here, after the text is
         // done.
-        this.G += new System.EventHandler(this.m_tmanager.C);
+        this.UpdateEvent += this.m_tmanager.C;
         this.m_bFinishedScreen = A.XQ.C(68906) != 0;
       }
     }
   }
 
-  protected void AdjustOffsetY(A.ZP offsetY) {
+  protected void AdjustOffsetY(ZP offsetY) {
     foreach (A.VE line in this.m_vecLinesOrder) {
       line.D(offsetY);
     }
@@ -213,9 +213,9 @@ public class EndCampaignScreen : Stage {
   protected void PreInitScene() {
     // Starts the outgoing load; the text and logo created next follow the manager's progress in E.
     this.m_loadingManager.C(this.World, this.m_texLoading, A.XQ.C(68910) != 0, A.XQ.C(68914) != 0, A.XQ.C(68918));
-    this.m_txtLoading = Global.Helper.CreateLoadingText(this.m_coroContext, this.SharedState.Texts, this.m_CommonElements.FontSmall, this.SharedState.Side, A.ZP.D(A.XQ.csv(68922)), A.XQ.C(68926));
-    this.m_gobjLogo = Global.Helper.CreateLoadingLogo(this.m_coroContext, this.m_texBattleTowersLogo, A.ZP.D(A.XQ.csv(68930)), A.XQ.C(68934));
-    this.m_loadingManager.C(this.SharedState.Side, (A.SI.RI)A.XQ.C(68938));
+    this.m_txtLoading = Global.Helper.CreateLoadingText(this.m_coroContext, this.SharedState.Texts, this.m_CommonElements.FontSmall, this.SharedState.Side, ZP.D(A.XQ.csv(68922)), A.XQ.C(68926));
+    this.m_gobjLogo = Global.Helper.CreateLoadingLogo(this.m_coroContext, this.m_texBattleTowersLogo, ZP.D(A.XQ.csv(68930)), A.XQ.C(68934));
+    this.m_loadingManager.C(this.SharedState.Side, (SI.RI)A.XQ.C(68938));
   }
 
   protected void OnMainMenuClicked(object sender, System.EventArgs e) {
@@ -236,7 +236,7 @@ public class EndCampaignScreen : Stage {
   /// Frame order matters: the loading visuals are synced first, then a line may be added, then all
   /// lines are moved by this frame's time.
   /// </summary>
-  public override void E(A.DC context, A.ZP time) {
+  public override void E(DC context, ZP time) {
     base.E(context, time);
     if (this.m_txtLoading != null) {
       this.m_txtLoading.C = this.m_loadingManager.D.C;

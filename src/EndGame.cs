@@ -122,7 +122,7 @@ public partial class EndGame : Stage
     public AudioClip m_music, m_musicPause;
     public AudioClip m_sndContextHelpPopup, m_sndStarReward;
 
-    public HelpOverlay Helper { get; protected set; }
+    public A.ShopHelper Helper { get; protected set; }
 
     public CommonElements CommonElements { get; private set; }
 
@@ -272,7 +272,7 @@ public partial class EndGame : Stage
 
         backgroundSprite.N = m_texBackground;
         backgroundSprite.FitToScreenArea();
-        backgroundSprite.DefaultSize = ConstLookup.C(69162);
+        backgroundSprite.Depth = ConstLookup.C(69162);
 
         if ((int)SharedState.MultiplayerGameType == ConstLookup.C(69166))
             resultPanel = new MultiplayerResultPanel(this, missionsPanel, CommonElements, null, ConstLookup.C(69170));
@@ -373,7 +373,7 @@ public partial class EndGame : Stage
             }
         }
 
-        Helper = new HelpOverlay(a, this, CommonElements.m_texContextHelp, m_sndContextHelpPopup, CommonElements.FontSmall, ConstLookup.C(69274));
+        Helper = new A.ShopHelper(a, this, CommonElements.m_texContextHelp, m_sndContextHelpPopup, CommonElements.FontSmall, ConstLookup.C(69274));
 
         bool playerHasLoggedIn = (SharedState.UsePrivatePassword ? 1 : 0) == ConstLookup.C(69278);
 
@@ -383,12 +383,12 @@ public partial class EndGame : Stage
 
         fadeRectangle.FitToStage();
         fadeRectangle.C = Measure.D(ConstLookup.csv(69282));
-        fadeRectangle.DefaultSize = ConstLookup.C(69286);
+        fadeRectangle.Depth = ConstLookup.C(69286);
 
         transition = new FadeTransition(fadeRectangle);
         transition.C += OnTransitionComplete;
 
-        G += transition.C;
+        UpdateEvent += transition.C;
 
         if ((int)SharedState.GameType == ConstLookup.C(69290) && (int)SharedState.LastGame == ConstLookup.C(69294))
         {
@@ -430,7 +430,7 @@ public partial class EndGame : Stage
 
         SharedPanels.CurrencyBoxes.C = ConstLookup.C(69330) != 0;
 
-        SharedState.GoldSpentOnPowerups = ConstLookup.C(69334);
+        SharedState.GoldSpentOnPowerups.D(ConstLookup.C(69334));
         SharedState.BattleStartType = (EBattleStartType)ConstLookup.C(69338);
 
         ReportMarketplaceUsage();
@@ -445,17 +445,17 @@ public partial class EndGame : Stage
         transition.C(SharedState.Side, (FadeTransition.FadeDirection)ConstLookup.C(69366));
     }
 
-    private void SetupResultPanel(PanelBase a)
+    private void SetupResultPanel(RewardPanelBase a)
     {
         if ((int)SharedState.Side == ConstLookup.C(69370))
         {
-            a.F = (int)SharedState.LastGame != ConstLookup.C(69374)
+            a.Title = (int)SharedState.LastGame != ConstLookup.C(69374)
                 ? SharedState.Texts.C(ResourceText.ReadString(269280))
                 : SharedState.Texts.C(ResourceText.ReadString(269249));
         }
         else
         {
-            a.F = (int)SharedState.LastGame != ConstLookup.C(69378)
+            a.Title = (int)SharedState.LastGame != ConstLookup.C(69378)
                 ? SharedState.Texts.C(ResourceText.ReadString(269348))
                 : SharedState.Texts.C(ResourceText.ReadString(269317));
         }
@@ -571,7 +571,7 @@ public partial class EndGame : Stage
             PanelPosition helperOriginalPosition = PanelPosition.L(element.D,
                 new PanelPosition(Measure.D(ConstLookup.C(69438)), Measure.C(Measure.D(ConstLookup.C(69442)), Stage.FixNoStretch)));
 
-            Helper.C(new HelpOverlay.HelpRequest(SharedState.Texts, SharedState.Side, helper),
+            Helper.C(new A.ShopHelper.HelperText(SharedState.Texts, SharedState.Side, helper),
                 helperOriginalPosition, ConstLookup.C(69446) != 0);
 
             SharedPanels.CurrencyBoxes.RelatedButtons.C();
@@ -654,7 +654,7 @@ public partial class EndGame : Stage
                 PanelPosition helperOriginalPosition = PanelPosition.L(hit.Entity.D,
                     new PanelPosition(Measure.D(ConstLookup.C(69482)), Measure.C(Measure.D(ConstLookup.C(69486)), Stage.FixY)));
 
-                Helper.C(new HelpOverlay.HelpRequest(SharedState.Texts, SharedState.Side, powerup.EMarketItem),
+                Helper.C(new A.ShopHelper.HelperText(SharedState.Texts, SharedState.Side, powerup.EMarketItem),
                     helperOriginalPosition, ConstLookup.C(69490) != 0);
 
                 panel.PowerupButtons.C();
@@ -697,7 +697,7 @@ public partial class EndGame : Stage
 
     private void OnContinueClicked(object a, EventArgs b)
     {
-        UG.ButtonClickEventArgs arg = (UG.ButtonClickEventArgs)b;
+        UG.ButtonSelectedEventArgs arg = (UG.ButtonSelectedEventArgs)b;
         ButtonHit clickedButton = arg.Button;
 
         // Same login detour as LeaveStage. The remembered button tells OnLoginPanelClosed whether
@@ -838,7 +838,7 @@ public partial class EndGame : Stage
     {
         panelStack.G();
 
-        confirmDialog.F = SharedState.Texts.C(ResourceText.ReadString(269584));
+        confirmDialog.Title = SharedState.Texts.C(ResourceText.ReadString(269584));
         confirmDialog.Message.H(SharedState.Texts.C(ResourceText.ReadString(269601)));
         confirmDialog.TextConfirm.N = SharedState.Texts.C(ResourceText.ReadString(7468));
 
@@ -901,9 +901,9 @@ public partial class EndGame : Stage
 
     private void LeaveStage(object a, EventArgs b)
     {
-        // b must be a UG.ButtonClickEventArgs. The rate-dialog handlers forward their own
+        // b must be a UG.ButtonSelectedEventArgs. The rate-dialog handlers forward their own
         // arguments here, and any other EventArgs throws InvalidCastException.
-        UG.ButtonClickEventArgs arg = (UG.ButtonClickEventArgs)b;
+        UG.ButtonSelectedEventArgs arg = (UG.ButtonSelectedEventArgs)b;
         ButtonHit clickedButton = arg.Button;
 
         // loginPanel is built only on Android or iPhone device builds after a particular result
@@ -926,7 +926,7 @@ public partial class EndGame : Stage
     private string BuildFacebookCaption()
     {
         int stage = SharedState.MapNumber + ConstLookup.C(69674);
-        string battle = resultPanel.F();
+        string battle = resultPanel.Title;
 
         // csv returns a float, so the product is float and the division by Count is not integer
         // division.
@@ -946,7 +946,7 @@ public partial class EndGame : Stage
         int progress = Mathf.RoundToInt(stage * ConstLookup.csv(69690) / Global.Consts.Campaign.BattleMap.Count);
 
         bool side = (int)SharedState.Side == ConstLookup.C(69694);
-        string o1 = SharedState.Texts.C(ResourceText.ReadString(270074)).Replace(ResourceText.ReadString(269944), resultPanel.F());
+        string o1 = SharedState.Texts.C(ResourceText.ReadString(270074)).Replace(ResourceText.ReadString(269944), resultPanel.Title);
         string o2 = SharedState.Texts.C(side ? ResourceText.ReadString(270103) : ResourceText.ReadString(270140)).Replace(ResourceText.ReadString(270057), progress.ToString());
 
         string o3 = MessageBuilder.dax();
@@ -1021,14 +1021,14 @@ public partial class EndGame : Stage
             SharedState.OrderFacebookRewardedMapsArray[SharedState.MapNumber] = ConstLookup.C(69774) != 0;
 
             Achievement facebookOrderAchievement = SharedState.Achievements.C((EOrderAchievementType)ConstLookup.C(69778));
-            facebookOrderAchievement.D = facebookOrderAchievement.D + ConstLookup.C(69782);
+            facebookOrderAchievement.Progress = facebookOrderAchievement.Progress + ConstLookup.C(69782);
         }
         else if ((int)SharedState.Side == ConstLookup.C(69786) && !SharedState.ChaosFacebookRewardedMapsArray[SharedState.MapNumber])
         {
             SharedState.ChaosFacebookRewardedMapsArray[SharedState.MapNumber] = ConstLookup.C(69790) != 0;
 
             Achievement facebookChaosAchievement = SharedState.Achievements.C((EChaosAchievementType)ConstLookup.C(69794));
-            facebookChaosAchievement.D = facebookChaosAchievement.D + ConstLookup.C(69798);
+            facebookChaosAchievement.Progress = facebookChaosAchievement.Progress + ConstLookup.C(69798);
         }
     }
 
@@ -1039,14 +1039,14 @@ public partial class EndGame : Stage
             SharedState.OrderTwitterRewardedMapsArray[SharedState.MapNumber] = ConstLookup.C(69810) != 0;
 
             Achievement twitterOrderAchievement = SharedState.Achievements.C((EOrderAchievementType)ConstLookup.C(69814));
-            twitterOrderAchievement.D = twitterOrderAchievement.D + ConstLookup.C(69818);
+            twitterOrderAchievement.Progress = twitterOrderAchievement.Progress + ConstLookup.C(69818);
         }
         else if ((int)SharedState.Side == ConstLookup.C(69806))
         {
             SharedState.ChaosTwitterRewardedMapsArray[SharedState.MapNumber] = ConstLookup.C(69822) != 0;
 
             Achievement twitterChaosAchievement = SharedState.Achievements.C((EChaosAchievementType)ConstLookup.C(69826));
-            twitterChaosAchievement.D = twitterChaosAchievement.D + ConstLookup.C(69830);
+            twitterChaosAchievement.Progress = twitterChaosAchievement.Progress + ConstLookup.C(69830);
         }
     }
 
@@ -1088,7 +1088,7 @@ public partial class EndGame : Stage
 
         loginPanel.ConnectedToFacebook = ConstLookup.C(69850) != 0;
 
-        loginPanel.F();
+        loginPanel.CloseAfterDelay();
         loginPanel.G();
 
         Game.MainServerCommunications.Q();
@@ -1129,7 +1129,7 @@ public partial class EndGame : Stage
 
         loginPanel.ConnectedToTwitter = ConstLookup.C(69870) != 0;
 
-        loginPanel.F();
+        loginPanel.CloseAfterDelay();
         loginPanel.G();
 
         base.G.IB();

@@ -179,4 +179,34 @@ public class FastTexture
         this.m_nWidth = Mathf.RoundToInt(this.m_nRealWidth * scale);
         this.m_nHeight = Mathf.RoundToInt(this.m_nRealHeight * scale);
     }
+    /// <summary>The names the other code versions give to C and D.</summary>
+    public void Setup(float scale)
+    {
+        C(scale);
+    }
+
+    public void Awake(float scale)
+    {
+        C(scale);
+    }
+
+    public void ApplyFilterMode(float scale)
+    {
+        C(scale);
+    }
+
+    public static void SetupFastTextures(FastTexture[] textures, float scale)
+    {
+        C(textures, scale);
+    }
+
+    public static void ApplyFilterMode(FastTexture[] textures, float scale)
+    {
+        C(textures, scale);
+    }
+
+    public void SetSizeMult(float scale)
+    {
+        D(scale);
+    }
 }

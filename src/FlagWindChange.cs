@@ -40,8 +40,8 @@ public class FlagWindChange : MonoBehaviour
 
         while (true)
         {
-            FixedPoint fOrderStrength = m_battle.GetCombatEffectiveness(ESide.Order, useMultipliers: false);
-            FixedPoint fChaosStrength = m_battle.GetCombatEffectiveness(ESide.Chaos, useMultipliers: false);
+            FixedPoint fOrderStrength = m_battle.GetCombatEffectiveness(ESide.Order, ignoreDayTime: false);
+            FixedPoint fChaosStrength = m_battle.GetCombatEffectiveness(ESide.Chaos, ignoreDayTime: false);
             FixedPoint fStrengthDifference = fOrderStrength - fChaosStrength;
             FixedPoint fStrengthOverlap = MathFixed.Min(fOrderStrength, fChaosStrength);
 

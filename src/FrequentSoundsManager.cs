@@ -57,4 +57,10 @@ public class FrequentSoundsManager
         }
     }
 
+    /// <summary>The souls play their sounds through this name.</summary>
+    public void C(AudioClip audioClip, FixedPoint fVolume)
+    {
+        Play(audioClip, fVolume);
+    }
+
 } // FrequentSoundsManager

@@ -23,7 +23,10 @@ public enum EChaosPowerup
 public enum ECurrency
 {
     Gold,
-    Diamonds
+    Diamonds,
+    // The purchase panels' names (PurchasePanel.cs, _.cs): soft currency and hard currency.
+    gold = Gold,
+    hard = Diamonds
 }
 
 public enum ECurrencyBarPic
@@ -106,7 +109,24 @@ public enum EGameLocale
     FR,
     DE,
     IT,
-    ES
+    ES,
+    BR_PT,
+    TR_TU,
+    KO_KR,
+    ZH_CN,
+    // The same locales under the names of the other code versions (A.WM's tables, Atlas, ELocale).
+    EN_GB = EN,
+    IT_TU = IT,
+    DE_DE = DE,
+    FR_FR = FR,
+    ES_ES = ES,
+    X_Lithuanian = LT,
+    X_Russian = RU,
+    X_French = FR,
+    X_German = DE,
+    X_Italian = IT,
+    X_Spanish = ES,
+    cn = ZH_CN
 }
 
 public enum EGameState
@@ -125,7 +145,8 @@ public enum EGameType
     Unknown,
     Campaign,
     QuickGame,
-    Multiplayer
+    Multiplayer,
+    AIAutomatch
 }
 
 public enum EGameVersionType
@@ -211,7 +232,84 @@ public enum EHelper
     TipWarriorSpellOnDeadWarriors,
     TipTappingMarketplace,
     TipOneMainBuilding,
-    LockedItem
+    LockedItem,
+    // The shop help's topics (A/ShopHelper.cs): side areas, market slots by position, catalogue,
+    // shop and the sell and buy steps.
+    EHSideChaos_1,
+    EHSideChaos_2,
+    EHSideChaos_3,
+    EHSideChaos_4,
+    EHSideChaos_5,
+    EHSideChaos_6,
+    EHSideOrder_1,
+    EHSideOrder_2,
+    EHSideOrder_3,
+    EHSideOrder_4,
+    EHSideOrder_5,
+    EHSideOrder_6,
+    EHMarketWarrior1,
+    EHMarketWarrior2,
+    EHMarketWarrior3,
+    EHMarketWarrior4,
+    EHMarketBuilding1,
+    EHMarketBuilding2,
+    EHMarketBuilding3,
+    EHMarketBuilding4,
+    EHMarketBuilding5,
+    EHMarketPerk1,
+    EHMarketPerk2,
+    EHMarketPerk3,
+    EHMarketPerk4,
+    EHMarketWarrior5,
+    EHMarketWarrior6,
+    EHMarketWarrior7,
+    EHMarketWarrior8,
+    EHMarketBuilding6,
+    EHMarketBuilding7,
+    EHMarketBuilding8,
+    EHMarketBuilding9,
+    EHMarketBuilding10,
+    EHMarketPerk5,
+    EHMarketPerk6,
+    EHMarketPerk7,
+    EHMarketPerk8,
+    EHMarketSpell1,
+    EHMarketSpell2,
+    EHMarketSpell3,
+    EHMarketSpell4,
+    EHMarketSpell5,
+    EHMarketSpell6,
+    EHMarketSpell7,
+    EHMarketSpell8,
+    EHCatalogBuilding1,
+    EHCatalogBuilding2,
+    EHCatalogBuilding3,
+    EHCatalogBuilding4,
+    EHCatalogBuilding5,
+    EHCatalogBuilding6,
+    EHCatalogBuilding7,
+    EHCatalogBuilding8,
+    EHCatalogBuilding9,
+    EHCatalogBuilding10,
+    EHCatalogBuildings1,
+    EHCatalogBuildings2,
+    EHShopOrder,
+    EHShopChaos,
+    EHFirstSell,
+    EHFirstSellHelper,
+    EHFirstBuy,
+    EHSell,
+    EHSellBack,
+    EHSellList,
+    EHSellPrice,
+    EHSellInfo,
+    EHSellConfirm,
+    EHBuyBack,
+    EHBuyMenu,
+    EHBuyList,
+    EHBuyPrice,
+    EHBuyInfo,
+    EHBuyConfirm
 }
 
 public enum EHonoursPanelPic
@@ -230,7 +328,10 @@ public enum EHorizontalAlignment
 {
     Left,
     Right,
-    Center
+    Center,
+    // The names DampishSSQFC and the one-time offer panel (A/YF.cs) use.
+    CENTER = Center,
+    Middle = Center
 }
 
 public enum ELastGame
@@ -603,7 +704,57 @@ public enum EOrderAchievementType
     MasterCamper,
     Protector,
     Fanatic,
-    Veteran
+    Veteran,
+    FinishedMission1,
+    FinishedMission2,
+    FinishedMission3,
+    FinishedMission4,
+    FinishedMission5,
+    FinishedMission6,
+    FinishedMission7,
+    FinishedMission8,
+    FinishedMission9,
+    FinishedMission10,
+    FinishedMission11,
+    FinishedMission12,
+    FinishedMission13,
+    FinishedMission14,
+    FinishedMission15,
+    FinishedMission16,
+    FinishedMission17,
+    FinishedMission18,
+    FinishedMission19,
+    FinishedMission20,
+    FinishedMission21,
+    FinishedMission22,
+    FinishedMission23,
+    FinishedMission24,
+    FinishedMission25,
+    FinishedMission26,
+    FinishedMission27,
+    FinishedMission28,
+    FinishedMission29,
+    FinishedMission30,
+    FinishedMission31,
+    FinishedMission32,
+    FinishedMission33,
+    FinishedMissionEpilog,
+    FinishedMissionMeatCanon,
+    FinishedMissionKrampusCake,
+    FinishedMissionShakyMove,
+    FinishedMissionAngryBelka,
+    FinishedMissionSoaking,
+    FinishedMissionFrozenFiend,
+    FinishedMissionApostate,
+    FinishedMissionThiefCatcher,
+    FinishedMissionRunningMan,
+    FinishedMissionRoll,
+    FinishedMissionFugitive,
+    FinishedMissionCookieShock,
+    FinishedMissionOilChange,
+    FinishedMissionWarmSmiley,
+    FinishedMissionComingSanta,
+    FinishedMissionRound
 }
 
 public enum EOrderGameplayGUIPics
@@ -617,7 +768,26 @@ public enum EOrderGameplayGUIPics
     AttackBtnInactive,
     DefenseBtnInactive,
     TimeIndicator,
-    BtnSurrender
+    BtnSurrender,
+    SurrenderOrder,
+    ResumeOrder,
+    EnableCombat,
+    DisableCombat,
+    DisabledCombatSwitchOn,
+    DisabledCombatSwitchOff
+}
+
+/// <summary>
+/// The Chaos battle HUD pictures the HUD picks by name.
+/// </summary>
+public enum EChaosGameplayGUIPics
+{
+    SurrenderChaos,
+    ResumeChaos,
+    EnableCombat,
+    DisableCombat,
+    DisabledCombatSwitchOn,
+    DisabledCombatSwitchOff
 }
 
 /// <summary>
@@ -696,7 +866,11 @@ public enum EPurchasePanelPic
 public enum EShader
 {
     Default,
-    AlphaShift
+    AlphaShift,
+    // The names the atlas loader (A/AM.cs) and the GUI renderer (A/GM.cs) use: the plain GUI
+    // shader and the one drawn with the 3D material.
+    _GUI = Default,
+    _GUI3D = 2
 }
 
 public enum EShopItemPicChaos

@@ -263,4 +263,33 @@ public interface IGeneralWrappers
 	/// </summary>
 	/// <param name="bNewEnabledState">The new state: true if enabled, false if disabled</param>
 	void OnInsightCenterGlobalNotificationsEnabled(bool bNewEnabledState);
+
+	// The obfuscated copy of this interface (A.HQ) declares the same members in the same order
+	// under short names; these are the ones the code calls. Its currency calls pass the amount and
+	// whether it is diamonds.
+	void O() { OnEffectivePlaying(); }
+	void N() { OnTutorialPassed(); }
+	void P(int value) { OnNewMapCompleted(value); }
+	void Q(int value) { SendOfferWallOffersRequest(value); }
+	void S(string text) { OnLogGameEvent(text); }
+	void T(string text) { OnPageView(text); }
+	string V() { return GetGoogleAccountName(); }
+	string W(string key) { return GetCurrencyCode(key); }
+	string W(int index) { return GetCurrencyCode(index); }
+	string EB() { return GetWifiMacAddress(); }
+	void HB() { OnFacebookConnected(); }
+	void IB() { OnTwitterConnected(); }
+	void JB() { OnNewMapCompleteTwitterPost(); }
+	void KB() { OnNewMapCompleteFacebookPost(); }
+	void OB(int value, bool flag) { OnEarningGameCurrency(flag ? (GameCurrency)new Diamonds(value * 2, value * -1, "-1", Global.Consts.SafeInts.Diamonds.PosInfinity) : new Gold(value * 2, value * -1, "-1", Global.Consts.SafeInts.Gold.PosInfinity)); }
+	void QB(string text) { OnShowToast(text); }
+	void RB(string first, string second, string third, string fourth) { ShowLocationSettingsDialog(first, second, third, fourth); }
+	void TB(int value) { OnSetPlayerLevel(value); }
+	void VB(bool enabled) { OnInsightCenterPushesEnabled(enabled); }
+
+	/// <summary>
+	/// The in-app layer's name for OnRealPayment, with the amount in gold; whether the store's
+	/// receipt is finished has no counterpart here.
+	/// </summary>
+	void ProcessReceiptOlder(string strProductID, string strOrderID, FixedPoint fDollars, int nAmount, bool bDone) { OnRealPayment(strProductID, strOrderID, fDollars, new Gold(nAmount * 2, nAmount * -1, "-1", Global.Consts.SafeInts.Gold.PosInfinity)); }
 }

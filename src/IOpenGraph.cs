@@ -52,4 +52,11 @@ public interface IOpenGraph
     /// <param name="nCollectedStars">The number of stars collected. Only multiples of 3 will succeed.</param>
     /// <param name="sharedState">A state for determining if the message box was closed, continued.</param>
     void PostCollectedStars(int nCollectedStars, SharedState sharedState);
+
+    // The obfuscated copy of this interface (A.GH) names the members C to I in the same order.
+    void C(OpenGraphMessage message) { SendMessage(message); }
+    void D(EMarketplaceItem eItem, int nUseCount, SharedState sharedState) { PostFavouriteSpell(eItem, nUseCount, sharedState); }
+    void E(EMarketplaceItem eItem, int nRecruitCount, SharedState sharedState) { PostRecruitedWarriors(eItem, nRecruitCount, sharedState); }
+    void F(EMarketplaceItem eItem, int nBuildCount, SharedState sharedState) { PostConstructedBuildings(eItem, nBuildCount, sharedState); }
+    void I(int nCollectedStars, SharedState sharedState) { PostCollectedStars(nCollectedStars, sharedState); }
 }

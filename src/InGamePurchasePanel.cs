@@ -329,9 +329,9 @@ public class InGamePurchasePanel : Panel
         // colours from them.
         UpdateButtonAvailability();
 
-        Helper.HelperStrings helperStrings = new Helper.HelperStrings(SharedState.Texts, SharedState.Side,
+        A.ShopHelper.HelperText helperStrings = new A.ShopHelper.HelperText(SharedState.Texts, SharedState.Side,
                                                                       marketItem.Item);
-        m_textResourceInfo.SetText(helperStrings.StrDescription);
+        m_textResourceInfo.SetText(helperStrings.Text);
 
         m_spriteConfirmCurrency1.Alpha = (FixedPoint)1f;
         m_textPurchasePermanently.Alpha = (FixedPoint)1f;

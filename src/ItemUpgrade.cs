@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Midgard.Extensions;
 
 /// <summary>
 /// Catalogue entry for one marketplace item, filled once from its EMarketplaceItem. Every per-stat

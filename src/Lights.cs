@@ -39,6 +39,13 @@ public class Lights {
     }
   }
 
+  /// <summary>The brightness, as the battle's renderer takes it.</summary>
+  public FixedPoint Colour {
+    get {
+      return this.m_fBrightness;
+    }
+  }
+
   public FixedPoint AmbientColourMult {
     get {
       return this.m_fAmbientColourMult;

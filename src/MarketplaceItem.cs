@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Global.Consts;
+using static Global.Consts;
 
 /// <summary>
 /// One shelf item. It holds its own sprites and text, derives price and currency from the item

@@ -6,7 +6,7 @@ using UnityEngine;
 /// through double and are converted back, so only Sqrt and the rounding and clamping helpers stay
 /// on the raw integer value.
 /// </summary>
-public static class MathFixed
+public static partial class MathFixed
 {
     #region Constants
 

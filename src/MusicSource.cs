@@ -21,11 +21,11 @@ public class MusicSource
 	/// <summary>
 	/// Source must be assigned before Volume is read or written.
 	/// </summary>
-	public App.Battle2.Measure Volume
+	public Measure Volume
 	{
 		get
 		{
-			return App.Battle2.Measure.D(source.volume);
+			return Measure.D(source.volume);
 		}
 		set
 		{

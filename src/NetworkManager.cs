@@ -9,6 +9,8 @@ public class NetworkManager {
 
 	/* Data */
 	public static readonly string	COMMAND_SEPARATOR = "]![";
+	/// <summary>The separator under the obfuscated name the action server (A.FN) joins received batches with.</summary>
+	public static string cbx { get { return COMMAND_SEPARATOR; } }
 	public int CurrentFrame {
 		get {
 			return m_nCurrentFrame;
@@ -129,7 +131,7 @@ public class NetworkManager {
 			FixedVector2 vDecodedPosition = Global.Math.GetDecodedPositionFrom16bitInt(strEncodedPosition);	// decoded position
 			FixedVector3 vDecodedPosition3 = new FixedVector3(vDecodedPosition.x, vDecodedPosition.y, (FixedPoint)0);
 
-			for (int n = (int)EWarrior.Glizger; n <= (int)EWarrior.Bagzzog; n++) {	// look for the enum value for the type of the warrior
+			for (int n = (int)EWarrior.Mercenary; n <= (int)EWarrior.SuperMutant; n++) {	// look for the enum value for the type of the warrior
 				EWarrior eWarrior = (EWarrior)n;
 				if (strWarrior.Equals(eWarrior.ToString())) {
 					ESide eSide = ItemDataManager.GetWarriorSide(eWarrior);
@@ -158,7 +160,7 @@ public class NetworkManager {
 
 			string strEncodedPosition = strCommand.Substring(nSeparatorIndex + 1);				// encoded position
 			
-			for (int n = (int)ELevelObj.PowerSource; n <= (int)ELevelObj.Skulltower; n++) {	// look for the enum value of type of the level object
+			for (int n = (int)ELevelObj.BuildingPlace; n <= (int)ELevelObj.Prop; n++) {	// look for the enum value of type of the level object
 				ELevelObj eLevelObj = (ELevelObj)n;
 				if (strLevelObj.Equals(eLevelObj.ToString())) {
 					FixedVector2 vDecodedPosition = Global.Math.GetDecodedPositionFrom16bitInt(strEncodedPosition);	// decoded position
@@ -167,7 +169,7 @@ public class NetworkManager {
 						m_game.World.LevelObjs.FindFirstLevelObj(eLevelObj) : m_game.World.LevelObjs.FindAnyNearestLevelObjToPos(vDecodedPosition, eObjSide);
 					
 					if (lomSource != null) {
-						FixedPoint fDiff = (vDecodedPosition - lomSource.Position).SqrMagnitude();				// check that the sent position is UNDER the icon of the source level object
+						FixedPoint fDiff = (vDecodedPosition - (FixedVector2)lomSource.Position).SqrMagnitude();				// check that the sent position is UNDER the icon of the source level object
 						FixedPoint nRadius = lomSource.Radius + Global.Consts.Battle.LevelObjs.LevelUp.IconDropDistance;
 						if (fDiff <= nRadius * nRadius) {
 							GameObject prefab = m_battle.GetLevelObjPrefab(eLevelObj);
@@ -205,7 +207,7 @@ public class NetworkManager {
 
 			string strEncodedPosition = strCommand.Substring(nSeparatorIndex + 1);				// encoded position
 			
-			for (int n = (int)EEnchantment.DemonicCurseOrder; n <= (int)EEnchantment.InsaneRage; n++) {	// look for the enum value for the type of the enchantment
+			for (int n = (int)EEnchantment.Armour; n <= (int)EEnchantment.Overwork; n++) {	// look for the enum value for the type of the enchantment
 				EEnchantment eEnchant = (EEnchantment)n;
 				if (strEnchant.Equals(eEnchant.ToString())) {
 					EMarketplaceItem eItem = Marketplace.GetMarketplaceItem(eEnchant);
@@ -228,7 +230,7 @@ public class NetworkManager {
 
 			string strEncodedPosition = strCommand.Substring(nSeparatorIndex + 1);				// encoded position
 
-			for (int n = (int)ESpell.Earthquake; n <= (int)ESpell.FireRainAlchemist; n++) {	// look for the enum value for the type of the spell
+			for (int n = (int)ESpell.Heal; n <= (int)ESpell.Reanimate; n++) {	// look for the enum value for the type of the spell
 				ESpell eSpell = (ESpell)n;
 				if (strSpell.Equals(eSpell.ToString())) {
 					EMarketplaceItem eItem = Marketplace.GetMarketplaceItem(eSpell);
@@ -404,6 +406,21 @@ public class NetworkManager {
 			}
 		}
 		m_strCommandsQueue.Remove(m_nCurrentFrame);		// remove from dictionary
+	}
+
+
+
+	/* The names Battle calls this session by (Battle.NetworkManager is a NetworkSession) */
+	public void Send(string strData) { AddCommand(strData); }
+	public void SendTarget(bool bShouldTarget, int nUniqueID) { AddTargetBuildingCommand(bShouldTarget, nUniqueID); }
+	public void SendTick() { ExecuteCommands(); }
+	public bool IsReady() { return CanPlay(); }
+	public FixedPoint BufferedTime() { return GetMovieAvailableInSeconds(); }
+	public FixedPoint ElapsedTime() { return GetMovieTotalLengthInSeconds(); }
+
+	/// <summary>Both players once the action server has started the game, else only this one.</summary>
+	public int ConnectedPlayers {
+		get { return m_game.ActionServer.Playing ? 2 : 1; }
 	}
 
 

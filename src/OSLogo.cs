@@ -78,7 +78,7 @@ public class OSLogo : Stage
 		{
 			rctFadeOut.Opacity	=	Measure.From(0.0f);
 			fadeTime	=	Global.Consts.Fade.FadeInTime.SplashScreen;
-			fade.PrepareFade(ESide.Left, FadeTransition.FadeDirection.Wait, fadeTime);
+			fade.PrepareFade(ESide.Order, FadeTransition.FadeDirection.Wait, fadeTime);
 		}
 		else
 		{
@@ -133,7 +133,7 @@ public class OSLogo : Stage
 		if(waiting && Measure.IsAtLeast(elapsed, splashDelay))
 		{
 			fade.TryForceFadeEnd();
-			fade.PrepareFade(ESide.Left, FadeTransition.FadeDirection.Fadeout, fadeTime);
+			fade.PrepareFade(ESide.Order, FadeTransition.FadeDirection.Fadeout, fadeTime);
 			
 			// No longer Fadein, so OnSplashFinished takes the SetStage branch.
 			m_type	=	FadeTransition.FadeDirection.Wait;

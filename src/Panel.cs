@@ -5,7 +5,7 @@ using System;
 /// position and VisiblePanelPos by the visibility phase, and the title, its background and the
 /// close button are laid out around the background sprite.
 /// </summary>
-public abstract class Panel
+public abstract partial class Panel
 {
 	public enum EOffscreenState
 	{
@@ -47,6 +47,7 @@ public abstract class Panel
 		int nDepth)
 	{
 		m_game = stage.Game;
+		ahv = commonElements;
 		
 		// Buttons start inactive; setting Visible switches them on and off with the panel.
 		RelatedButtons = new RelatedButtons( stage.Game.Stylus, stage.Game.SoundPlayer );
@@ -323,9 +324,17 @@ public abstract class Panel
 	
 	protected virtual void OnVisibilityChanged()
 	{
+		DoVisibilityChanged();
+		E();
+		OnSmartDisable();
 	}
 	
 	public virtual void Update( FixedPoint fDeltaTime )
+	{
+		C( fDeltaTime );
+	}
+	
+	public virtual void C( FixedPoint fDeltaTime )
 	{
 		// Shows and hides can use different durations; the phase moves towards 1 while visible and
 		// towards 0 while hidden.

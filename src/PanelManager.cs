@@ -125,4 +125,31 @@ public class PanelManager
 		
 		ShowLastPanel();
 	}
+	
+	// The names the App.Battle2 code (PanelStack) and the A code (CG) use, in this class's method
+	// order: C() flush, C(panel) show, D() push, E() push back, G() close.
+	public void C()
+	{
+		FlushHiddenPanels();
+	}
+	
+	public void C( Panel panel )
+	{
+		ShowPanel( panel );
+	}
+	
+	public void D()
+	{
+		PushCurrentPanelByItself();
+	}
+	
+	public void E()
+	{
+		PushBackCurrentPanelByItself();
+	}
+	
+	public void G()
+	{
+		CloseCurrentPanel();
+	}
 }

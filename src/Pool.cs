@@ -58,6 +58,16 @@ public abstract class Pool<T> where T : class
         m_allFreeItems.AddLast(item);
     }
 
+    public T GetFree()
+    {
+        return Request();
+    }
+
+    public void RestoreFreeUpToCapacity()
+    {
+        AllocateMax();
+    }
+
     public void AllocateMax()
     {
         // Fills the free list up to the estimate. Items already handed out are not counted, so

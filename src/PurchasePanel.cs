@@ -114,7 +114,7 @@ public partial class PurchasePanel : BG {
 
       specialOfferTimerTitle = Background.Texts.Add();
       specialOfferTimerTitle.Font = m_fontMain;
-      specialOfferTimerTitle.DefaultColour = (S.Game.SharedState.Side == ESide.chaos) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour;
+      specialOfferTimerTitle.DefaultColour = (S.Game.SharedState.Side == ESide.Chaos) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour;
       // The title starts empty, and Setup() is run again every frame in C(ZP) after
       // specialOfferTimer.C.
       specialOfferTimerTitle.Text = string.Empty;
@@ -197,6 +197,11 @@ public partial class PurchasePanel : BG {
     VisiblePanelPos = new BQ((Stage.ScreenWidth / 2).ToZP(), 10.FixY());
     HiddenPanelPos = new BQ((Stage.ScreenWidth / 2).ToZP(), 5.FixY());
     C(1.ToZP());
+  }
+
+  /// <summary>F() under the name SharedPanels uses.</summary>
+  public void DisableTrippleOffers() {
+    F();
   }
 
   private void OnRelatedButtonPressed(object sender, EventArgs e) {

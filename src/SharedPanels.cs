@@ -307,23 +307,23 @@ public class SharedPanels
 
 	private void OnRewardButtonClick(object sender, EventArgs e)
 	{
-		if (MessageReward.Reward is Global.Currency.Diamonds)
+		if (MessageReward.Reward is Diamonds)
 		{
-			SharedState.PlayerDiamonds.Add((Global.Currency.Diamonds)MessageReward.Reward);
+			SharedState.PlayerDiamonds.Add((Diamonds)MessageReward.Reward);
 
 			// Purchases are excluded so bought currency is not also reported as earned.
 			if(MessageReward.RewardReason != IngameResourcesIncome.EReason.Purchase)
 			{
-				Wrappers.OnEarningGameCurrency((Global.Currency.Diamonds)MessageReward.Reward);
+				Wrappers.OnEarningGameCurrency((Diamonds)MessageReward.Reward);
 			}
 		}
 		else
 		{
-			SharedState.PlayerGold.Add((Global.Currency.Gold)MessageReward.Reward);
+			SharedState.PlayerGold.Add((Gold)MessageReward.Reward);
 
 			if (MessageReward.RewardReason != IngameResourcesIncome.EReason.Purchase)
 			{
-				Wrappers.OnEarningGameCurrency((Global.Currency.Gold)MessageReward.Reward);
+				Wrappers.OnEarningGameCurrency((Gold)MessageReward.Reward);
 			}
 		}
 
@@ -904,6 +904,40 @@ public class SharedPanels
 		{
 			PlayerNameDialog.OnGUI();
 		}
+	}
+
+	// The letters EndGame (A code) calls the shared panels by: E (the fade to play), C (set up,
+	// update) and I (the GUI pass).
+	public event EventHandler E
+	{
+		add { OnFadeEvent += value; }
+		remove { OnFadeEvent -= value; }
+	}
+
+	public void C(CommonElements commonElements, MissionsPanelElements missionsPanelElements)
+	{
+		SetupSharedPanels(commonElements, missionsPanelElements);
+	}
+
+	public void C(FixedPoint fDeltaTime)
+	{
+		UpdateSharedPanels(fDeltaTime);
+	}
+
+	public void I()
+	{
+		OnGUI();
+	}
+
+	/// <summary>K: start a normal game (EndGame, first map); Z: the close handler (EndGame's back button).</summary>
+	public void K(object sender, EventArgs e)
+	{
+		OnNormalStartButtonClick(sender, e);
+	}
+
+	public void Z(object sender, EventArgs e)
+	{
+		OnPanelCloseButtonClick(sender, e);
 	}
 
 	public void ShowPlayerNameDialog()

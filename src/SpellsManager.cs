@@ -159,7 +159,7 @@ public class SpellItemData : ItemData
     #endregion
 }
 
-public class SpellsManager
+public partial class SpellsManager
 {
     #region Private Fields
 
@@ -364,7 +364,7 @@ public class Statistics
             nSum += (int)warriorModel.HealthNow;
         }
 
-        var doorModel = m_battle.Game.World.LevelObjs.FindFirstLevelObj(side == ESide.Order ? ELevelObj.OrderHall : ELevelObj.ChaosHall);
+        var doorModel = m_battle.Game.World.LevelObjs.FindFirstLevelObj(side == ESide.Order ? ELevelObj.Castle : ELevelObj.MainCamp);
         if (doorModel != null)
         {
             // Warriors still waiting in the hall count at full health.
@@ -389,7 +389,7 @@ public class Statistics
             }
         }
 
-        var doorModel = m_battle.Game.World.LevelObjs.FindFirstLevelObj(side == ESide.Order ? ELevelObj.OrderHall : ELevelObj.ChaosHall);
+        var doorModel = m_battle.Game.World.LevelObjs.FindFirstLevelObj(side == ESide.Order ? ELevelObj.Castle : ELevelObj.MainCamp);
         if (doorModel != null)
         {
             foreach (var warrior in doorModel.Soul.AllWarriorsWaiting.List)
@@ -413,7 +413,7 @@ public class Statistics
 
         foreach (LevelObjModel buildingModel in m_battle.Game.World.LevelObjs.List(side))
         {
-            if (buildingModel.LevelObj != ELevelObj.Fog)
+            if (buildingModel.LevelObj != ELevelObj.Prop)
             {
                 nSum += (int)buildingModel.HealthNow;
             }

@@ -236,14 +236,14 @@ public abstract class Strategist
 			}
 			nextAngDeg += (FixedPoint)UnityEngine.Random.value * Global.Consts.Battle.AI.Enchanter.EnchantProbingAngleStepDeg;
 		}
-		bool bApplied = m_battle.ApplyEnchantAtPosition(bestPosition, eEnchant);
+		bool bApplied = m_battle.ApplyEnchantAtPosition((FixedVector2)bestPosition, eEnchant);
 		return bApplied;
 	}
 
 	private bool ApplySpellAroundWarrior(WarriorModel warrior, ESpell eSpell)
 	{
 		FixedVector3 position = warrior.Position;
-		bool bApplied = m_battle.ApplySpellAtPosition(position, eSpell);
+		bool bApplied = m_battle.ApplySpellAtPosition((FixedVector2)position, eSpell);
 		return bApplied;
 	}
 

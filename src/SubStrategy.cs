@@ -217,7 +217,7 @@ public class SubStrategy
 			option.KeyModel = m_battle.Game.World.LevelObjs.FindRandomLevelObjForUpgrading(eBuildingToUpgrade, m_eSide);
 			break;
 		case EStrategicOption.RecruitWarrior:
-			ELevelObj eWarriorBuilding = (m_eSide == ESide.Order) ? ELevelObj.TownCenter_Order : ELevelObj.TownCenter_Chaos;
+			ELevelObj eWarriorBuilding = (m_eSide == ESide.Order) ? ELevelObj.Castle : ELevelObj.MainCamp;
 			option.KeyModel = m_battle.Game.World.LevelObjs.FindFirstLevelObj(eWarriorBuilding);
 			break;
 		}

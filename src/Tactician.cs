@@ -234,7 +234,7 @@ public class Tactician
 	{
 		// The side's best attack time: Day for Order, Night for the other side. It only counts
 		// after the initial wait phase has filled.
-		EDayTime evilCityTime = m_eOurSide == ESide.Order ? EDayTime.Day : EDayTime.Night;
+		EDayTime evilCityTime = m_eOurSide == ESide.Order ? EDayTime.Noon : EDayTime.Night;
 		bool b = ! IsAttackTooSoon() && m_battle.BattleTime.CurrentDayTime == evilCityTime;
 		return b;
 	}
@@ -267,7 +267,7 @@ public class Tactician
     protected void TargetSomeEnemyBuildings()
     {
         // only for AI without "brains"
-        if ( m_eRules != ERules.NormalAI || m_battle.BattleType != EBattle.Versus ) {
+        if ( m_eRules != ERules.NormalAI || m_battle.BattleType != EBattleType.Normal ) {
             return;
         }
 

@@ -238,7 +238,7 @@ public partial class Tutorial
     // The panels start hidden; steps reveal them one at a time.
     this.HideGuiPanels();
 
-    this.Battle.GUI.K = ConstLookup.C(49444) != 0;
+    this.Battle.GUI.ScreenshotBtnCanBeVisible = ConstLookup.C(49444) != 0;
     this.Battle.Game.C(ConstLookup.C(49448), ResourceText.ReadString(35463));
     this.Battle.CameraSoul.H(((WorldObject)this.World.LevelObjs.C((ELevelObj)ConstLookup.C(49452)).First.Value).N, Measure.D(ConstLookup.C(49456)));
   }
@@ -340,7 +340,7 @@ public partial class Tutorial
   /// </summary>
   public void SetMarketplaceItemActive(EMarketplaceItem a)
   {
-    foreach (MarketItem c in ((Marketplace)this.Marketplace).C)
+    foreach (MarketItem c in ((Marketplace)this.Marketplace).AllItems)
     {
       if (c.C == a)
       {
@@ -352,7 +352,7 @@ public partial class Tutorial
 
   public void SetMarketplaceItemInactive(EMarketplaceItem a)
   {
-    foreach (MarketItem c in ((Marketplace)this.Marketplace).C)
+    foreach (MarketItem c in ((Marketplace)this.Marketplace).AllItems)
     {
       if (c.C == a)
       {
@@ -523,7 +523,7 @@ public partial class Tutorial
           case TutorialStep.Prepare:
             if (this.GoblinTimer.daq())
             {
-              ((Marketplace)this.Battle.GUI.C).C = ConstLookup.C(46936) != 0;
+              ((Marketplace)this.Battle.GUI.C).LockMarketplaceItems = ConstLookup.C(46936) != 0;
               this.Highlight.C = ConstLookup.C(46940) != 0;
               this.Battle.SelectingEnabled = ConstLookup.C(46944) != 0;
               this.BattleInput.F = ConstLookup.C(46948) != 0;
@@ -616,7 +616,7 @@ public partial class Tutorial
 
           case TutorialStep.HighlightArrows:
             this.Narrator.Skippable = ConstLookup.C(47108) != 0;
-            this.Battle.GUI.C = ConstLookup.C(47112) != 0;
+            this.Battle.GUI.AttackEnabled = ConstLookup.C(47112) != 0;
             this.Highlight.D = ConstLookup.C(47116) != 0;
             this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47120)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47124))), this.Texts.C(ResourceText.ReadString(34162)));
             this.ArrowPositions[ConstLookup.C(47128)] = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47132)), Stage.FixX), Measure.C(Measure.D(ConstLookup.C(47136)), Stage.FixY));
@@ -633,7 +633,7 @@ public partial class Tutorial
             if (this.Battle.SpawnOrderWarriors)
             {
               this.Popup.D();
-              this.Battle.GUI.C = ConstLookup.C(47168) != 0;
+              this.Battle.GUI.AttackEnabled = ConstLookup.C(47168) != 0;
               this.Battle.StoryManager.ClickAttack = ConstLookup.C(47172) != 0;
               this.Arrows[ConstLookup.C(47176)].C = Measure.D(ConstLookup.C(47180));
               this.Battle.Overlay.D();
@@ -750,7 +750,7 @@ public partial class Tutorial
 
           case TutorialStep.EnableAi:
             this.Battle.ExitPauseState();
-            this.Battle.AI.C.C = (ID.AiMode)ConstLookup.C(47456);
+            this.Battle.AI.SidePlan.Rules = (ID.ERules)ConstLookup.C(47456);
 
             this.Narrator.Skippable = ConstLookup.C(47460) != 0;
             this.Highlight.C = ConstLookup.C(47464) != 0;
@@ -809,7 +809,7 @@ public partial class Tutorial
             this.ArrowPositions[ConstLookup.C(47560)] = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47564)), Stage.FixX), Measure.C(Measure.D(ConstLookup.C(47568)), Stage.FixY));
             this.Arrows[ConstLookup.C(47572)].C = Measure.D(ConstLookup.csv(47576));
             this.Arrows[ConstLookup.C(47580)].J = Measure.D(ConstLookup.csv(47584));
-            this.Battle.GUI.C = ConstLookup.C(47588) != 0;
+            this.Battle.GUI.AttackEnabled = ConstLookup.C(47588) != 0;
             this.Battle.StoryManager.C = ConstLookup.C(47592) != 0;
             this.Battle.StoryManager.ClickDefend = ConstLookup.C(47596) != 0;
             this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47600)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47604))), this.Texts.C(ResourceText.ReadString(34549)));
@@ -827,7 +827,7 @@ public partial class Tutorial
               this.Highlight.C = ConstLookup.C(47624) != 0;
               this.Popup.D();
               this.Battle.Overlay.D();
-              this.Battle.GUI.C = ConstLookup.C(47628) != 0;
+              this.Battle.GUI.AttackEnabled = ConstLookup.C(47628) != 0;
               this.Arrows[ConstLookup.C(47632)].C = Measure.D(ConstLookup.C(47636));
               this.Battle.StoryManager.ClickDefend = ConstLookup.C(47640) != 0;
               this.Highlight.D = ConstLookup.C(47644) != 0;
@@ -838,7 +838,7 @@ public partial class Tutorial
             break;
 
           case TutorialStep.FocusWarrior:
-            this.Battle.AI.C.C = (ID.AiMode)ConstLookup.C(47660);
+            this.Battle.AI.SidePlan.Rules = (ID.ERules)ConstLookup.C(47660);
             this.FocusPosition = Position3.C(new Vector3(ConstLookup.csv(47664), ConstLookup.csv(47668), ConstLookup.csv(47672)) + Global.Consts.Tutorial.CameraOffset);
             cam = this.Battle.CameraSoul.E(this.FocusPosition);
             d = Measure.D(cam.G(), Measure.D(ConstLookup.C(47676)));
@@ -878,14 +878,14 @@ public partial class Tutorial
             break;
 
           case TutorialStep.WaitForCamera:
-            if (this.Battle.CameraSoul.E.D())
+            if (this.Battle.CameraSoul.get_E().D())
             {
               this.Highlight.C = ConstLookup.C(47740) != 0;
               this.Battle.GUI.I = ConstLookup.C(47744) != 0;
-              this.Marketplace.D((EMarketplaceItem)ConstLookup.C(47748));
+              this.Marketplace.StartScroll((EMarketplaceItem)ConstLookup.C(47748));
               foreach (LevelObject obj in this.World.LevelObjs.C((ELevelObj)ConstLookup.C(47752)))
               {
-                obj.N = ConstLookup.C(47756) != 0;
+                obj.IsEnabled = ConstLookup.C(47756) != 0;
               }
               this.Step += ConstLookup.C(47760);
             }
@@ -894,13 +894,13 @@ public partial class Tutorial
           // Until the marketplace value matches, the item is fed the frame time each frame and the
           // step stops there. The drag target is set only on a later frame.
           case TutorialStep.WaitForDrag:
-            if ((int)this.Marketplace.C != ConstLookup.C(47764))
+            if ((int)this.Marketplace.ScrollState != ConstLookup.C(47764))
             {
-              this.Marketplace.C(a, (EMarketplaceItem)ConstLookup.C(47768));
+              this.Marketplace.ScrollTo(a, (EMarketplaceItem)ConstLookup.C(47768));
               break;
             }
             target = this.FindFocusObject();
-            target.N = ConstLookup.C(47772) != 0;
+            target.IsEnabled = ConstLookup.C(47772) != 0;
             // Projects the focus object through the active camera. Value throws if the projection
             // yields no screen position.
             this.Marketplace.TargetDragPos = PanelPosition.D(this.World.ActiveCamera.N(((WorldObject)target).N).Value);
@@ -947,7 +947,7 @@ public partial class Tutorial
             this.Battle.ExitPauseState();
             this.Stylus.Enabled = ConstLookup.C(47848) != 0;
             target = this.FindFocusObject();
-            target.N = ConstLookup.C(47852) != 0;
+            target.IsEnabled = ConstLookup.C(47852) != 0;
             this.FocusPosition = ((WorldObject)target).N;
             cam = this.Battle.CameraSoul.E(this.FocusPosition);
             d = Measure.D(cam.G(), Measure.D(ConstLookup.C(47856)));
@@ -958,7 +958,7 @@ public partial class Tutorial
             break;
 
           case TutorialStep.WaitForTowerCamera:
-            if (this.Battle.CameraSoul.E.D())
+            if (this.Battle.CameraSoul.get_E().D())
             {
               this.Battle.EnterPauseState();
               this.Stylus.Enabled = ConstLookup.C(47864) != 0;
@@ -998,7 +998,7 @@ public partial class Tutorial
             this.Battle.ExitPauseState();
             this.Stylus.Enabled = ConstLookup.C(47932) != 0;
             target = this.FindFocusObject();
-            target.N = ConstLookup.C(47936) != 0;
+            target.IsEnabled = ConstLookup.C(47936) != 0;
             this.FocusPosition = ((WorldObject)target).N;
             cam = this.Battle.CameraSoul.E(this.FocusPosition);
             d = Measure.D(cam.G(), Measure.D(ConstLookup.C(47940)));
@@ -1009,7 +1009,7 @@ public partial class Tutorial
             break;
 
           case TutorialStep.WaitForTowerCameraTwo:
-            if (this.Battle.CameraSoul.E.D())
+            if (this.Battle.CameraSoul.get_E().D())
             {
               this.Battle.EnterPauseState();
               this.Stylus.Enabled = ConstLookup.C(47948) != 0;
@@ -1051,7 +1051,7 @@ public partial class Tutorial
             this.HideGuiPanels();
             this.Narrator.Skippable = ConstLookup.C(48032) != 0;
             this.Highlight.D = ConstLookup.C(48036) != 0;
-            this.Battle.AI.C.C = (ID.AiMode)ConstLookup.C(48040);
+            this.Battle.AI.SidePlan.Rules = (ID.ERules)ConstLookup.C(48040);
             this.Battle.Overlay.D();
 
             this.SetMarketplaceItemInactive((EMarketplaceItem)ConstLookup.C(48044));
@@ -1274,17 +1274,17 @@ public partial class Tutorial
           case TutorialStep.ShowFinalGui:
             this.Battle.GUI.I = ConstLookup.C(48592) != 0;
             this.Highlight.C = ConstLookup.C(48596) != 0;
-            this.Marketplace.D((EMarketplaceItem)ConstLookup.C(48600));
+            this.Marketplace.StartScroll((EMarketplaceItem)ConstLookup.C(48600));
             this.Step += ConstLookup.C(48604);
             break;
 
           case TutorialStep.WaitForFinalDrag:
-            if ((int)this.Marketplace.C != ConstLookup.C(48608))
+            if ((int)this.Marketplace.ScrollState != ConstLookup.C(48608))
             {
-              this.Marketplace.C(a, (EMarketplaceItem)ConstLookup.C(48612));
+              this.Marketplace.ScrollTo(a, (EMarketplaceItem)ConstLookup.C(48612));
               break;
             }
-            if (this.Battle.CameraSoul.E.D())
+            if (this.Battle.CameraSoul.get_E().D())
             {
               this.Marketplace.TargetDragPos = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48616)), Stage.FixX), Measure.C(Global.Consts.Tutorial.MaxWarriorDragDistY, Stage.FixY));
               this.SetMarketplaceItemActive((EMarketplaceItem)ConstLookup.C(48620));
@@ -1364,7 +1364,7 @@ public partial class Tutorial
 
           case TutorialStep.HighlightEnd:
             this.Narrator.Skippable = ConstLookup.C(48768) != 0;
-            this.Battle.GUI.C = ConstLookup.C(48772) != 0;
+            this.Battle.GUI.AttackEnabled = ConstLookup.C(48772) != 0;
             this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48776)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(48780))), this.Texts.C(ResourceText.ReadString(35160)));
             this.ArrowPositions[ConstLookup.C(48784)] = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48788)), Stage.FixX), Measure.C(Measure.D(ConstLookup.C(48792)), Stage.FixY));
             this.Arrows[ConstLookup.C(48796)].C = Measure.D(ConstLookup.csv(48800));
@@ -1384,7 +1384,7 @@ public partial class Tutorial
             if (this.Battle.SpawnOrderWarriors)
             {
               this.Popup.D();
-              this.Battle.GUI.C = ConstLookup.C(48836) != 0;
+              this.Battle.GUI.AttackEnabled = ConstLookup.C(48836) != 0;
               this.Battle.StoryManager.ClickAttack = ConstLookup.C(48840) != 0;
               this.Arrows[ConstLookup.C(48844)].C = Measure.D(ConstLookup.C(48848));
               this.Battle.Overlay.D();
@@ -1516,7 +1516,7 @@ public partial class Tutorial
   {
     // While the marketplace check holds (a non-null value), both demo timers are reset and the
     // pointer sprite is changed, so the demo restarts from the beginning when that value clears.
-    if (((Marketplace)this.Marketplace).C != null)
+    if (((Marketplace)this.Marketplace).SelectedItem != null)
     {
       this.PressTimer.C = AnimationTimer.bwj;
       this.ReleaseTimer.C = AnimationTimer.bwj;
@@ -1636,7 +1636,7 @@ public partial class Tutorial
         b.C = Measure.D(ConstLookup.C(49200));
       }
       Achievement v = this.Battle.Game.SharedState.Achievements.C((EOrderAchievementType)ConstLookup.C(49208));
-      v.D = v.D + ConstLookup.C(49212);
+      v.Progress = v.Progress + ConstLookup.C(49212);
     }
   }
 
@@ -1646,13 +1646,13 @@ public partial class Tutorial
   /// </summary>
   public void SetupBattleObjects(World2 a, Int32 b, Int32 g)
   {
-    this.Battle.AI.C.C = (ID.AiMode)ConstLookup.C(49216);
+    this.Battle.AI.SidePlan.Rules = (ID.ERules)ConstLookup.C(49216);
     this.Battle.BattleTime.C = (EDayTime)ConstLookup.C(49220);
     this.Battle.BattleTime.C.C = Measure.D(ConstLookup.csv(49224));
     this.SetMarketplaceItemInactive((EMarketplaceItem)ConstLookup.C(49228));
     this.SetMarketplaceItemInactive((EMarketplaceItem)ConstLookup.C(49232));
     this.SetMarketplaceItemInactive((EMarketplaceItem)ConstLookup.C(49236));
-    this.Battle.GUI.C = ConstLookup.C(49240) != 0;
+    this.Battle.GUI.AttackEnabled = ConstLookup.C(49240) != 0;
 
     this.ArrowSprite = a.Sprites.C();
     this.ArrowSprite.N = this.Elements.m_texHandFloating;
@@ -1685,7 +1685,7 @@ public partial class Tutorial
 
   public void ResetAi()
   {
-    this.Battle.AI.C.C = (ID.AiMode)ConstLookup.C(49292);
+    this.Battle.AI.SidePlan.Rules = (ID.ERules)ConstLookup.C(49292);
   }
 
   /// <summary>
@@ -1758,28 +1758,28 @@ public partial class Tutorial
   {
     if (((BattleGui)this.ChoiceDialog).F)
     {
-      this.ChoiceDialog.F = ConstLookup.C(49364) != 0;
+      this.ChoiceDialog.Visible = ConstLookup.C(49364) != 0;
     }
-    else if (((BattleGui)this.ChoiceDialog).F.daq() && (int)this.Battle.GameState != ConstLookup.C(49368))
+    else if (this.ChoiceDialog.VisibilityPhase.IsAtMin() && (int)this.Battle.GameState != ConstLookup.C(49368))
     {
-      this.ChoiceDialog.F = ConstLookup.C(49372) != 0;
+      this.ChoiceDialog.Visible = ConstLookup.C(49372) != 0;
 
       // Arguments map to SavedState by position, not by name: IsNarratorActive holds the pointer
       // sprite check, IsNarratorVisible the first arrow's check, IsSideVisible Narrator.Visible,
       // IsHighlightVisible the Highlight.tr check, and IsPointerEnabled whether the battle was
       // paused. RestoreSnapshot reads them with the same mapping, so both sides must change
       // together.
-      this.Snapshot = new SavedState(Measure.D(this.ArrowSprite.C, Measure.D(ConstLookup.C(49376))), Measure.D(this.arrows[ConstLookup.C(49380)].C, Measure.D(ConstLookup.C(49384))), this.Narrator.Visible, this.Popup.Visible, Measure.D(this.Highlight.tr, Measure.D(ConstLookup.C(49388))), this.Battle.Overlay.C, this.Battle.Overlay.C, this.Battle.IsInPausedState(), this.Stylus.Enabled, this.Narrator.Skippable);
+      this.Snapshot = new SavedState(Measure.D(this.ArrowSprite.C, Measure.D(ConstLookup.C(49376))), Measure.D(this.arrows[ConstLookup.C(49380)].C, Measure.D(ConstLookup.C(49384))), this.Narrator.Visible, this.Popup.Visible, Measure.D(this.Highlight.tr, Measure.D(ConstLookup.C(49388))), this.Battle.Overlay.Enabled, (OverlayManager.OverlayKind)this.Battle.Overlay.CurrentOverlay, this.Battle.IsInPausedState(), this.Stylus.Enabled, this.Narrator.Skippable);
       // Must run after the SavedState is built, because SaveSnapshot hides sprites, narrator and
       // popup, pauses the battle and changes skippability. Capturing afterwards would record the
       // dialog state instead of the tutorial state.
       SaveSnapshot();
 
-      this.Highlight.C(Measure.D(ConstLookup.C(49392)));
+      this.Highlight.Update(Measure.D(ConstLookup.C(49392)));
     }
   }
 
-  protected void OnChoice1Clicked(Object a, EventArgs b)
+  protected void OnChoice1Clicked(object a, EventArgs b)
   {
     this.CheckTutorialCompletion();
   }
@@ -1788,9 +1788,9 @@ public partial class Tutorial
   /// Leaves the tutorial. It marks it completed and starts the fade before calling Game.G().
   /// Snapshot is dropped first, so Tick has nothing left to restore.
   /// </summary>
-  protected void OnChoice2Clicked(Object a, EventArgs b)
+  protected void OnChoice2Clicked(object a, EventArgs b)
   {
-    this.ChoiceDialog.F = ConstLookup.C(49396) != 0;
+    this.ChoiceDialog.Visible = ConstLookup.C(49396) != 0;
     this.Snapshot = null;
     this.Battle.GameState = (EGameState)ConstLookup.C(49400);
     this.Battle.UpdateSecondsPlayed();
@@ -1798,6 +1798,24 @@ public partial class Tutorial
     this.Battle.Fade.C(this.Battle.Game.SharedState.Side, (FadeTransition.FadeDirection)ConstLookup.C(49408));
     this.Battle.Game.G();
   }
+
+  public void UpdateTutorial(Measure a) { Tick(a); }
+
+  public void C(Measure a) { UpdateDrag(a); }
+
+  public ChoiceDialog get_C() { return this.ChoiceDialog; }
+
+  /// <summary>
+  /// The tutorial's own panel, the skip dialog.
+  /// </summary>
+  public ChoiceDialog Panel
+  {
+    get { return this.ChoiceDialog; }
+  }
+
+  public void ToggleSkipMessage() { CheckTutorialCompletion(); }
+
+  public void HideIntro() { this.Narrator.Hide(); }
 
   #region Frissítés
 
@@ -1810,7 +1828,7 @@ public partial class Tutorial
   {
     this.Popup.cuk(a);
     this.ChoiceDialog.C(a);
-    if (((BattleGui)this.ChoiceDialog).F.daq())
+    if (this.ChoiceDialog.VisibilityPhase.IsAtMin())
     {
       if (this.Snapshot != null)
       {
@@ -1821,7 +1839,7 @@ public partial class Tutorial
       if (!((BattleGui)this.ChoiceDialog).F)
       {
         this.UpdateStep(a);
-        this.Highlight.C(a);
+        this.Highlight.Update(a);
         this.AnimateArrows(a);
       }
     }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// This class manages the soul of a warrior: it flies up, moves to the warrior's home with a little shaking and pulses in size.
 /// </summary>
-public sealed class Souls
+public sealed partial class Souls
 {
     /// <summary>
     /// Position where the soul appeared.
@@ -113,7 +113,7 @@ public sealed class Souls
     /// </summary>
     protected void updatePosition(FixedPoint aDelta)
     {
-        if (positionUpdate.Advance(aDelta, Global.Consts.Battle.Warriors.Souls.PosUpdateDelay))
+        if (positionUpdate.AdvanceLooped(aDelta, Global.Consts.Battle.Warriors.Souls.PosUpdateDelay))
         {
             prevPos = curPos;
 
@@ -140,12 +140,12 @@ public sealed class Souls
     /// </summary>
     protected void updateSize(FixedPoint aDelta)
     {
-        if (sizeUpdate.Advance(aDelta, Global.Consts.Battle.Warriors.Souls.SizeUpdateDelay))
+        if (sizeUpdate.AdvanceLooped(aDelta, Global.Consts.Battle.Warriors.Souls.SizeUpdateDelay))
         {
             previousRadius = targetRadius;
 
-            scalePhase1.Advance(Global.Consts.Battle.Warriors.Souls.SizeUpdateDelay, Global.Consts.Battle.Warriors.Souls.ScalePhase1Duration);
-            scalePhase2.Advance(Global.Consts.Battle.Warriors.Souls.SizeUpdateDelay, Global.Consts.Battle.Warriors.Souls.ScalePhase2Duration);
+            scalePhase1.AdvanceLooped(Global.Consts.Battle.Warriors.Souls.SizeUpdateDelay, Global.Consts.Battle.Warriors.Souls.ScalePhase1Duration);
+            scalePhase2.AdvanceLooped(Global.Consts.Battle.Warriors.Souls.SizeUpdateDelay, Global.Consts.Battle.Warriors.Souls.ScalePhase2Duration);
 
             FixedPoint normalizedRadiusProgress = CommonMath.Clamp01((FixedPoint)EncryptedConstants.GetSingle(276) + (FixedPoint)EncryptedConstants.GetSingle(280) * CommonMath.Sin(scalePhase1.Value * CommonMath.PI) + (FixedPoint)EncryptedConstants.GetSingle(284) * CommonMath.Sin(scalePhase2.Value * CommonMath.PI));
 
@@ -190,7 +190,7 @@ public sealed class Souls
         blendAngle = (FixedPoint)EncryptedConstants.GetSingle(304);
         blendDirection = (FixedPoint)(Global.NetRandom.GetValue("CurSoul_finalSoulPosOffset") < (FixedPoint)EncryptedConstants.GetSingle(308) ? EncryptedConstants.GetInt32(312) : EncryptedConstants.GetInt32(316));
 
-        baseFlyingSpeed = Global.Consts.Battle.Warriors.Souls.AvgFlyingSpeed * (FixedPoint)aStaticData.GetSpeed(aWarrior.Warrior) / Global.Consts.Battle.Warriors.Speed.MAX;
+        baseFlyingSpeed = Global.Consts.Battle.Warriors.Souls.AvgFlyingSpeed * (FixedPoint)aStaticData.GetWarriorSpeed(aWarrior.Warrior) / Global.Consts.Battle.Warriors.Speed.MAX;
         SetSpeed(aSpeed);
 
         homePositionOffset = ((WarriorHome)aWarrior.Home).Center - homeTarget;
@@ -201,7 +201,7 @@ public sealed class Souls
             currentShakes[i] = new Shake();
         }
 
-        FixedPoint sizeScale = (FixedPoint)aStaticData.GetScale(aWarrior.Warrior) * CommonMath.Pow(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, (FixedPoint)(aWarrior.Level - EncryptedConstants.GetInt32(340))) / Global.Consts.Battle.Warriors.Height.Max;
+        FixedPoint sizeScale = (FixedPoint)aStaticData.GetWarriorDefaultHeight(aWarrior.Warrior) * CommonMath.Pow(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, (FixedPoint)(aWarrior.Level - EncryptedConstants.GetInt32(340))) / Global.Consts.Battle.Warriors.Height.Max;
         minRadius = minRadius * sizeScale;
         maxRadius = maxRadius * sizeScale;
 
@@ -305,7 +305,7 @@ public sealed class Souls
         /// <param name="time">The time to accumulate.</param>
         public void Advance(FixedPoint time)
         {
-            phase.Advance(time, duration);
+            phase.AdvanceLooped(time, duration);
         }
     }
 }

@@ -151,21 +151,21 @@ public sealed class PurchaseEntity
 		// Labels are layered relative to the button view, so changing its L moves them too.
 		lblInGameCurrncyValue.L = btnBuyView.L + 2;
 		lblInGameCurrncyValue.Scale = 50.ToZP();
-		lblInGameCurrncyValue.DefaultColour = (ESide.chaos == side) ? Global.Consts.UI.FontColour.ChaosRealMoney : Global.Consts.UI.FontColour.OrderRealMoney;
+		lblInGameCurrncyValue.DefaultColour = (ESide.Chaos == side) ? Global.Consts.UI.FontColour.ChaosRealMoney : Global.Consts.UI.FontColour.OrderRealMoney;
 		lblInGameCurrncyValue.Alpha = 1.ToZP();
 
 		lblRealMoneyValue = D.Texts.Add();
 		lblRealMoneyValue.Font = CE.FontSmall;
 		lblRealMoneyValue.L = btnBuyView.L + 2;
 		lblRealMoneyValue.Scale = 65.ToZP();
-		lblRealMoneyValue.DefaultColour = ((ESide.chaos == side) ? Global.Consts.UI.FontColour.ChaosRealMoney : Global.Consts.UI.FontColour.OrderRealMoney);
+		lblRealMoneyValue.DefaultColour = ((ESide.Chaos == side) ? Global.Consts.UI.FontColour.ChaosRealMoney : Global.Consts.UI.FontColour.OrderRealMoney);
 		lblRealMoneyValue.Alpha = 1.ToZP();
 
 		lblSpecialOfferValue = D.Texts.Add();
 		lblSpecialOfferValue.Font = CE.FontSmall;
 		lblSpecialOfferValue.L = btnBuyView.L + 3;
 		lblSpecialOfferValue.Scale = 50.ToZP();
-		lblSpecialOfferValue.DefaultColour = ((ESide.chaos == side) ? Global.Consts.UI.FontColour.ChaosRealMoney : Global.Consts.UI.FontColour.OrderRealMoney);
+		lblSpecialOfferValue.DefaultColour = ((ESide.Chaos == side) ? Global.Consts.UI.FontColour.ChaosRealMoney : Global.Consts.UI.FontColour.OrderRealMoney);
 		lblSpecialOfferValue.Alpha = 1.ToZP();
     
 		// This receives the local price string and shows it through C(string).
@@ -312,7 +312,7 @@ public sealed class PurchaseEntity
 		ZP coinsWidth = imgCoinsAmountPic.Width * imgCoinsAmountPic.Scale;
 		ZP specialOfferWidth = lblSpecialOfferValue.Width * lblSpecialOfferValue.Scale;
 		// The x offset is 165, or 170 for chaos, plus 6 for cn, so chaos with cn gives 176.
-		ZP lineIconX = (((mGame.SharedState.Side == ESide.chaos) ? 170 : 165) + ((Global.Helper.GetCurrentGameLocale() == ELocale.cn) ? 6 : 0)).ToZP();
+		ZP lineIconX = (((mGame.SharedState.Side == ESide.Chaos) ? 170 : 165) + ((Global.Helper.GetCurrentGameLocale() == ELocale.cn) ? 6 : 0)).ToZP();
 
 		BtnBuy.Entity.Position = BQ.L(pos, new BQ(0.ToZP(), 20.FixNoStretch()));
 		// Each element below is placed relative to an element positioned earlier, so this order

@@ -67,6 +67,11 @@ namespace A
             this.RectPlayerName = new Rect(num, num2, this.RectPlayerName.width, this.RectPlayerName.height);
         }
 
+        /// <summary>cun() and H() under the names SharedPanels uses.</summary>
+        public bool IsPlayerNameValid() { return cun(); }
+
+        public void OnGUI() { H(); }
+
         /// <summary>
         /// Accepts the name only when its length is within the tested bounds. An empty name fails
         /// the first check. A null TempPlayerName would throw.

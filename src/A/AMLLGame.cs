@@ -2,7 +2,7 @@ using System;
 
 namespace A
 {
-    public sealed class JL : ML
+    public sealed partial class JL : ML
     {
         /// <summary>
         /// Each setting below is the resting state before any transition is started. The three
@@ -687,6 +687,23 @@ namespace A
         {
             get { return _DisabledClickArea; }
             set { _DisabledClickArea = value; }
+        }
+
+        /// <summary>
+        /// Reads the first touch once a frame (the Game calls it). While disabled, or when the touch
+        /// lands in DisabledClickArea, a press only counts as a click attempt and IsDown is left to
+        /// whoever drives it.
+        /// </summary>
+        public void Update()
+        {
+            UnityEngine.Touch[] touches = UnityEngine.Input.touches;
+            bool pressed = touches.Length > 0;
+            if (pressed)
+                C((int)touches[0].position.x, Stage.ScreenHeight - (int)touches[0].position.y);
+            bool blocked = !Enabled || (DisabledClickArea != null && DisabledClickArea.C(get_C()));
+            ClickAttempt = pressed && blocked;
+            if (!blocked)
+                IsDown = pressed;
         }
 
         /// <summary>

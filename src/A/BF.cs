@@ -75,15 +75,17 @@ namespace A
             }
         }
 
-        public int Reward
+        /// <summary>
+        /// The amount as the currency object (Diamonds or Gold) that the shared panels and the
+        /// battle GUI add to the player's purse.
+        /// </summary>
+        public GameCurrency Reward
         {
             get
             {
-                return this.reward;
-            }
-            private set
-            {
-                this.reward = value;
+                string negInf = (this.reward - 1).ToString();
+                string posInf = (this.reward + 1).ToString();
+                return this.Currency == ECurrency.Diamonds ? (GameCurrency)new Diamonds(this.reward, 0, negInf, posInf) : new Gold(this.reward, 0, negInf, posInf);
             }
         }
 
@@ -115,10 +117,16 @@ namespace A
         /// Loads a reward into the panel. The title comes from a localized key built from the
         /// reason enum name, so each enum value needs a matching text entry.
         /// </summary>
+        /// <summary>F under the name the battle GUI uses.</summary>
+        public void Setup(DJ income)
+        {
+            F(income);
+        }
+
         public void F(DJ a)
         {
             this.RewardReason = a.C;
-            this.Reward = a.bci;
+            this.reward = a.bci;
             this.Currency = a.bcj;
             // One currency value picks its own icon, and every other value falls back to a single
             // shared icon.

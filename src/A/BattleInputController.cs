@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 namespace A
 {
-	public sealed class BattleInputController
+	public sealed partial class BattleInputController
 	{
 		/// <summary>
 		/// Holds one frame of a two-finger gesture: the screen touches, the world midpoint, the
@@ -495,7 +495,7 @@ namespace A
 		protected bool HasSpellTarget(TJ a, CQ b)
 		{
 			bool result = XQ.C(27028) != 0;
-			ESpell spell = Marketplace.D(a.get_C());
+			ESpell spell = Marketplace.D(a.Item);
 			ESide targetSide = FJ.cxc(spell);
 			ZP radius = battle.ItemManager.D(spell);
 			switch ((int)spell - XQ.C(27032))
@@ -569,7 +569,7 @@ namespace A
 			// test on the warrior's soul.
 			case 7:
 			{
-				System.Collections.Generic.LinkedList<BC> warriorsOrder = battle.Game.World.Warriors.get_C();
+				System.Collections.Generic.LinkedList<BC> warriorsOrder = battle.Game.World.Warriors.AllWarriors;
 				System.Collections.Generic.LinkedList<BC>.Enumerator enumerator = warriorsOrder.GetEnumerator();
 				try
 				{
@@ -673,7 +673,7 @@ namespace A
 			EMarketplaceItem item = Marketplace.C(a);
 			battle.Game.SharedState.LastBattleMarketItemUses[(int)item] += XQ.C(27116);
 			battle.BattleStatistics.PB += XQ.C(27120);
-			int soundIndex = (int)((int)side != XQ.C(27124) ? (EOrderPowerup)Marketplace.cxn(item) : Marketplace.cxm(item));
+			int soundIndex = (int)side != XQ.C(27124) ? (int)Marketplace.cxn(item) : (int)Marketplace.cxm(item);
 			battle.Game.SoundPlayer.PlayOneShot(battle.m_sndEnchantments[soundIndex]);
 			if (!battle.HasBattleIntro)
 			{
@@ -727,7 +727,7 @@ namespace A
 				V levelObj = battle.Game.World.LevelObjs.ctk((ELevelObj)XQ.C(27216));
 				if (levelObj != null)
 				{
-					int count = levelObj.Soul.get_E().get_C().Count + levelObj.Soul.get_F().get_C().Count;
+					int count = levelObj.Soul.SlavesCage.Warriors.Count + levelObj.Soul.CorpsesCage.Warriors.Count;
 					if (count >= XQ.C(27220))
 					{
 						Achievement achievement = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27224));
@@ -769,12 +769,12 @@ namespace A
 		{
 			if (b)
 			{
-				BQ dropPos = a.get_C();
+				BQ dropPos = a.Position;
 				battle.BattleStatistics.SB += XQ.C(27256);
 				// For item types other than the two excluded, a drop onto a selected object uses
 				// that object's projected screen position in place of the raw drop point, and the
 				// height is forced to a fixed value before projection.
-				if ((int)a.get_C() != XQ.C(27260) && (int)a.get_C() != XQ.C(27264) && selected != null)
+				if ((int)a.ItemType != XQ.C(27260) && (int)a.ItemType != XQ.C(27264) && selected != null)
 				{
 					CQ selectedPos = ((L)selected).get_N();
 					selectedPos.cml = ZP.D(XQ.C(27268));
@@ -785,7 +785,7 @@ namespace A
 						dropPos = new BQ(value.cmj, value.cmk);
 					}
 				}
-				battle.G(a.get_C(), ZP.D(a.get_C()));
+				battle.G(a.Resource, ZP.D(a.FinalPrice.GetSaferInt()));
 				a.D(dropPos);
 			}
 			else
@@ -794,7 +794,7 @@ namespace A
 			}
 			if (((Marketplace)market).get_C() != null)
 			{
-				((Marketplace)market).get_C().set_C(XQ.C(27272) != 0);
+				((Marketplace)market).get_C().IsSemiTransparent = XQ.C(27272) != 0;
 			}
 			market.cxj();
 			state = (InputState)XQ.C(27276);

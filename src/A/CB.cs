@@ -22,10 +22,10 @@ namespace A
         public override M C ()
         {
             var item = new M ();
-            item.C = battle;
-            item.C = dc;
-            item.C = objects;
-            item.C = value;
+            item.Battle = battle;
+            item.Gui = dc;
+            item.Updates = objects;
+            item.Depth = value;
             return item;
         }
 
@@ -42,7 +42,13 @@ namespace A
         /// </summary>
         public override void E (M item)
         {
-            item.C ();
+            item.Free ();
         }
+
+        public M Allocate () { return F (); }
+
+        public void Free (M item) { G (item); }
+
+        public void Update () { ctc (); }
     }
 }

@@ -62,7 +62,7 @@ namespace A
 			{
 				if (m_trackedMissions[i])
 				{
-					ZJ.YJ missionResult = m_battle.MissionStatus.cyc(i);
+					ZJ.MissionState missionResult = m_battle.MissionStatus.cyc(i);
 					MissionBars.get_C()[i].set_N(GetProgressTexture(missionResult));
 					MissionBars.get_C()[i].P();
 				}
@@ -72,13 +72,13 @@ namespace A
 		/// <summary>
 		/// Two results get their own icon; every other result shares one.
 		/// </summary>
-		private FastTexture GetProgressTexture(ZJ.YJ result)
+		private FastTexture GetProgressTexture(ZJ.MissionState result)
 		{
-			if (result == ZJ.YJ.C)
+			if (result == ZJ.MissionState.Completed)
 			{
 				return m_progressPics[XQ.C(44580)];
 			}
-			if (result != ZJ.YJ.F)
+			if (result != ZJ.MissionState.Failed)
 			{
 				return m_progressPics[XQ.C(44588)];
 			}

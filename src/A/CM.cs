@@ -8,7 +8,7 @@ namespace A
 	/// </summary>
 	public sealed class CM
 	{
-		protected ZP m_maxValue = null;
+		protected ZP m_maxValue = default;
 		
 		protected List<Segment> m_segments = new List<Segment>();
 		
@@ -68,11 +68,11 @@ namespace A
 
 		protected sealed class Segment
 		{
-			public ZP Left = null;
+			public ZP Left = default;
 			
-			public ZP Right = null;
+			public ZP Right = default;
 			
-			public ZP Rate = null;
+			public ZP Rate = default;
 			
 			public Segment(ZP left, ZP right, ZP rate)
 			{

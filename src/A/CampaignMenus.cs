@@ -15,7 +15,7 @@ namespace A
 		{
 			RelatedButtons = new UG (argStage.Game.Stylus, argStage.Game.SoundPlayer);
 			RelatedButtons.add_C (new EventHandler (HandleOnProcess));
-			argStage.add_G (new EventHandler (RelatedButtons.C));
+			argStage.add_G ((EventHandler) (RelatedButtons.C));
 			
 			DC argGPWorld = argStage.Game.World;
 			
@@ -130,6 +130,13 @@ namespace A
 	// ================================================================================================================
 	public sealed class OptionsMenu : BG
 	{
+		/// <summary>Whether its buttons take taps (the tutorial's choice dialog switches it).</summary>
+		public bool Active
+		{
+			get { return RelatedButtons.Active; }
+			set { RelatedButtons.Active = value; }
+		}
+
 		private readonly TB spriteBtnChoice1;
 		private readonly TB spriteBtnChoice2;
 		private readonly WB spriteLabelChoice1;
@@ -266,7 +273,7 @@ namespace A
 			this.BarAlpha = Global.Consts.Tutorial.CinematicStrips.Alpha;
 			this.battle = argBattle;
 			this.buttons = new UG (argBattle.Game.Stylus, argBattle.Game.SoundPlayer);
-			argBattle.add_G (new EventHandler (buttons.C));
+			argBattle.add_G ((EventHandler) (buttons.C));
 			
 			this.topStrip = argGPWorld.Rectangles.C ();
 			this.topStrip.set_H (ZP.D (Stage.ScreenWidth));
@@ -544,6 +551,8 @@ namespace A
 			TB varTempSprite = this.sprite;
 			varTempSprite.set_I (ZP.C (varTempSprite.get_I (), ZP.D (XQ.csv (11348))));
 		}
+
+		public void C (ZP argTimeDelta, BQ argPosition, ZP argLargestButtonHeight) { this.Update (argTimeDelta, argPosition, argLargestButtonHeight); }
 
 		public void Update (ZP argTimeDelta, BQ argPosition, ZP argLargestButtonHeight)
 		{

@@ -65,6 +65,13 @@ namespace A
 			}
 		}
 
+		/// <summary>Visible under the letter EndGame sets.</summary>
+		public bool C
+		{
+			get { return this.Visible; }
+			set { this.Visible = value; }
+		}
+
 		public bool MonoEnabled { get; set; }
 
 		public CurrencyElement CurrencyGold { get; protected set; }
@@ -88,6 +95,122 @@ namespace A
 		public ZD BtnDiamondPlus { get; protected set; }
 
 		public ZD BtnAvatarPlus { get; set; }
+
+		public ZD BtnGameInsight { get; protected set; }
+
+		/// <summary>Whether the upgrades (shop) button invites a tap; cleared while the shop is open.</summary>
+		public bool AnimateUpgradesButton { get; set; }
+
+		/// <summary>
+		/// The menu's currency bar: star, gold and diamond counters on bars across the top, a plus
+		/// button on the gold and diamond bars (the triple-offer look while tripple offers run), the
+		/// upgrades (shop) button with its shine, and the game-insight button. Depths: bars at the
+		/// given depth, icons and counters above them.
+		/// </summary>
+		public CurrencyPanel(Stage stage, CommonElements commonElements, SharedPanelsElements sharedElements, bool trippleOffers, int depth)
+		{
+			this.game = stage.Game;
+			this.sharedElements = sharedElements;
+			this.powerActive = trippleOffers;
+			FastTexture[] pics = sharedElements.m_texCurrencyBarPics;
+			DC world = this.game.World;
+
+			this.RelatedButtons = new UG(this.game.Stylus, this.game.SoundPlayer);
+			this.RelatedButtons.OnClickEvent += this.UpdateMonoStuffWhenToggledVisible;
+			stage.UpdateEvent += this.RelatedButtons.Update;
+
+			this.extraAnimator = new QM();
+			this.goldPlusAnimator = new QM();
+			this.diamondPlusAnimator = new QM();
+			this.pickaxeAnimator = new QM();
+			this.powerAnimator1 = new QM();
+			this.powerAnimator2 = new QM();
+			this.powerAnimator3 = new QM();
+			this.powerAnimator4 = new QM();
+
+			ZP barY = ZP.C(ZP.D(30), Stage.FixY);
+			this.spriteBackground = CreateSprite(world, pics[(int)ECurrencyBarPic.Gradient], depth);
+			this.spriteBackground.T();
+
+			this.SpriteStarBar = CreateSprite(world, pics[(int)ECurrencyBarPic.EmptyBar], depth + 1);
+			this.SpriteStarBar.D = new BQ(ZP.D(Stage.ScreenWidth * 0.22f), barY);
+			this.SpriteGoldBar = CreateSprite(world, pics[(int)ECurrencyBarPic.EmptyBar], depth + 1);
+			this.SpriteGoldBar.D = new BQ(ZP.D(Stage.ScreenWidth * 0.47f), barY);
+			this.SpriteDiamondBar = CreateSprite(world, pics[(int)ECurrencyBarPic.EmptyBar], depth + 1);
+			this.SpriteDiamondBar.D = new BQ(ZP.D(Stage.ScreenWidth * 0.72f), barY);
+
+			// The icons sit at the left end of their bars.
+			this.spriteDecoration1 = CreateIcon(world, pics[(int)ECurrencyBarPic.Star], this.SpriteStarBar, depth + 2);
+			this.spriteDecoration2 = CreateIcon(world, commonElements.m_texCurrency[(int)ECurrency.Gold], this.SpriteGoldBar, depth + 2);
+			this.spriteDecoration3 = CreateIcon(world, commonElements.m_texCurrency[(int)ECurrency.Diamonds], this.SpriteDiamondBar, depth + 2);
+
+			ESide side = this.game.SharedState.Side;
+			Color colour = side == ESide.Order ? Global.Consts.UI.FontColour.OrderMoney : Global.Consts.UI.FontColour.ChaosMenuInfoTextColour;
+			this.CurrencyStars = new CurrencyElement(world, commonElements.FontSmall, depth + 2, this.SpriteStarBar.D, this.game.SharedState.PlayerStars.dfz(), colour, string.Empty);
+			this.CurrencyGold = new CurrencyElement(world, commonElements.FontSmall, depth + 2, this.SpriteGoldBar.D, this.game.SharedState.PlayerGold.dfz(), colour, string.Empty);
+			this.CurrencyDiamonds = new CurrencyElement(world, commonElements.FontSmall, depth + 2, this.SpriteDiamondBar.D, this.game.SharedState.PlayerDiamonds.dfz(), colour, string.Empty);
+
+			FastTexture plusTexture = pics[(int)(trippleOffers ? ECurrencyBarPic.Btn3x : ECurrencyBarPic.BtnPlus)];
+			this.spriteGoldPlus = CreateSprite(world, plusTexture, depth + 3);
+			this.BtnGoldPlus = AE.C((K)this.spriteGoldPlus);
+			this.RelatedButtons.Add(this.BtnGoldPlus);
+			this.spriteDiamondPlus = CreateSprite(world, plusTexture, depth + 3);
+			this.BtnDiamondPlus = AE.C((K)this.spriteDiamondPlus);
+			this.RelatedButtons.Add(this.BtnDiamondPlus);
+			this.spriteStarPlus = CreateSprite(world, pics[(int)ECurrencyBarPic.BtnPlus], depth + 3);
+			this.spriteStarPlus.D = BQ.L(this.SpriteStarBar.D, new BQ(ZP.C(this.SpriteStarBar.H, ZP.D(0.5f)), ZP.D(0)));
+			this.BtnAvatarPlus = AE.C((K)this.spriteStarPlus);
+			this.BtnAvatarPlus.C(this.spriteStarPlus.D);
+			this.RelatedButtons.Add(this.BtnAvatarPlus);
+
+			// The triple-offer sparkles circle the two plus buttons while the offers run.
+			this.powerSprite1 = CreateSprite(world, pics[(int)ECurrencyBarPic.Btn3xSparkle], depth + 4);
+			this.powerSprite2 = CreateSprite(world, pics[(int)ECurrencyBarPic.Btn3xSparkle], depth + 4);
+			this.powerSprite3 = CreateSprite(world, pics[(int)ECurrencyBarPic.Btn3xSparkle], depth + 4);
+			this.powerSprite4 = CreateSprite(world, pics[(int)ECurrencyBarPic.Btn3xSparkle], depth + 4);
+
+			TB upgradesSprite = CreateSprite(world, pics[(int)ECurrencyBarPic.BtnShop1], depth + 3);
+			upgradesSprite.D = new BQ(ZP.D(Stage.ScreenWidth * 0.92f), barY);
+			this.BtnUpgrades = AE.C((K)upgradesSprite);
+			this.BtnUpgrades.C(upgradesSprite.D);
+			this.RelatedButtons.Add(this.BtnUpgrades);
+			this.upgradesScaler = new IE(world, pics[(int)ECurrencyBarPic.BtnGradient], depth + 4);
+			this.AnimateUpgradesButton = true;
+
+			TB insightSprite = CreateSprite(world, pics[(int)ECurrencyBarPic.BtnGI], depth + 3);
+			insightSprite.D = new BQ(ZP.D(Stage.ScreenWidth * 0.06f), barY);
+			this.BtnGameInsight = AE.C((K)insightSprite);
+			this.BtnGameInsight.C(insightSprite.D);
+			this.RelatedButtons.Add(this.BtnGameInsight);
+
+			this.Pseudo_UpdateMonoStuffWhenToggledVisible();
+			this.powerSprite1.D = this.spriteGoldPlus.D;
+			this.powerSprite2.D = this.spriteGoldPlus.D;
+			this.powerSprite3.D = this.spriteDiamondPlus.D;
+			this.powerSprite4.D = this.spriteDiamondPlus.D;
+		}
+
+		private static TB CreateSprite(DC world, FastTexture texture, int depth)
+		{
+			TB sprite = world.Sprites.C();
+			sprite.N = texture;
+			sprite.P();
+			sprite.E = depth;
+			return sprite;
+		}
+
+		private static TB CreateIcon(DC world, FastTexture texture, TB bar, int depth)
+		{
+			TB icon = CreateSprite(world, texture, depth);
+			icon.D = BQ.K(bar.D, new BQ(ZP.C(bar.H, ZP.D(0.5f)), ZP.D(0)));
+			return icon;
+		}
+
+		/// <summary>The triple offers are over: the plus buttons lose their offer look.</summary>
+		public void DisableTrippleOffers()
+		{
+			this.DisablePower();
+		}
 
 		protected void UpdateMonoStuffWhenToggledVisible(object sender, EventArgs e)
 		{
@@ -283,6 +406,12 @@ namespace A
 				// Equal from and to values count as a decrease and use the down duration.
 				ZP duration = (this.toValue <= this.fromValue) ? Global.Consts.Campaign.CurrencyBox.ValueChangeDownAnimationDuration : Global.Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration;
 				this.animator.E(elapsed, duration);
+			}
+
+			/// <summary>Update under its letter (EndGame passes a whole animation's time to show the value at once).</summary>
+			public void D(ZP elapsed, int value)
+			{
+				this.Update(elapsed, value);
 			}
 
 			public void Update(ZP elapsed, int value)

@@ -1,4 +1,3 @@
-using SK;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -76,10 +75,10 @@ namespace A
             // subscribed once, or it receives stage input twice.
             this.StartGameplayButtons = new UG(this.ahj.Stylus, this.ahj.SoundPlayer);
             this.StartGameplayButtons.add_C(new EventHandler(this.OnButtonGroupEvent));
-            stage.add_G(new EventHandler(this.StartGameplayButtons.C));
+            stage.add_G(this.StartGameplayButtons.C);
             this.PowerupButtons = new UG(this.ahj.Stylus, this.ahj.SoundPlayer);
             this.PowerupButtons.add_C(new EventHandler(this.OnButtonGroupEvent));
-            stage.add_G(new EventHandler(this.PowerupButtons.C));
+            stage.add_G(this.PowerupButtons.C);
             this.TexPowerupPics = sharedPanelsElements.m_texPowerupPics;
             this.TexPowerupsPanelPics = sharedPanelsElements.m_texPowerupsPanelPics;
             this.Powerups = new List<DK>();
@@ -147,6 +146,15 @@ namespace A
             this.StartGameplayButtons.set_D(base.get_F());
         }
 
+        /// <summary>The G names SharedPanels calls (F(), F(item), G(), I()).</summary>
+        public void UpdateStartButtonsAvailability() { F(); }
+
+        public bool IsSpellFree(EMarketplaceItem item) { return F(item); }
+
+        public void ReturnAllSoldSpells() { G(); }
+
+        public void UpdatePowerupTimers() { I(); }
+
         /// <summary>
         /// Outside the restriction every item passes. Inside it, only the one item equal to the
         /// constant passes.
@@ -170,14 +178,14 @@ namespace A
         /// </summary>
         public static void F(SharedState sharedState)
         {
-            foreach (KeyValuePair<EMarketplaceItem, int> keyValuePair in sharedState.SelectedSpellsWithCostsInGold)
+            foreach (KeyValuePair<EMarketplaceItem, Gold> keyValuePair in sharedState.SelectedSpellsWithCostsInGold)
             {
-                int amount = keyValuePair.Value;
+                int amount = keyValuePair.Value.ToInt();
                 if (amount > XQ.C(17524))
                 {
                     sharedState.PlayerGold.E(amount);
                     Game.Wrappers.OB(amount, XQ.C(17528) != 0);
-                    sharedState.GoldSpentOnPowerups -= amount;
+                    sharedState.GoldSpentOnPowerups.F(amount);
                 }
             }
             sharedState.SelectedSpellsWithCostsInGold.Clear();

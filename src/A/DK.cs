@@ -82,7 +82,7 @@ namespace A
 			}
 		}
 
-		public int StarsRequired
+		public DKStars StarsRequired
 		{
 			get
 			{
@@ -107,6 +107,36 @@ namespace A
 			}
 		}
 
+		/// <summary>IsSelected under the name SharedPanels uses.</summary>
+		public bool Selected
+		{
+			get { return IsSelected; }
+			set { IsSelected = value; }
+		}
+
+		/// <summary>C() (the spell's name) under the name SharedPanels uses.</summary>
+		public string GetName()
+		{
+			return C();
+		}
+
+		/// <summary>E() (unlock, no stars, no gold cost) under the name SharedPanels uses.</summary>
+		public void UnlockAndZeroOutCost()
+		{
+			E();
+		}
+
+		/// <summary>IsSelected under its letter (get_C/set_C), as DG calls it.</summary>
+		public bool get_C()
+		{
+			return IsSelected;
+		}
+
+		public void set_C(bool value)
+		{
+			IsSelected = value;
+		}
+
 		public int PowerupNum
 		{
 			get
@@ -119,7 +149,7 @@ namespace A
 			}
 		}
 
-		public int CostGold
+		public DKGold CostGold
 		{
 			get
 			{
@@ -131,7 +161,7 @@ namespace A
 			}
 		}
 
-		public int CostDiamonds
+		public DKDiamonds CostDiamonds
 		{
 			get
 			{
@@ -446,4 +476,52 @@ namespace A
 			}
 		}
 	}
+}
+
+/// <summary>
+/// A powerup's gold cost (DK.CostGold): an int inside the slot, a Gold where the shared panels pay
+/// it, refund it or report it.
+/// </summary>
+public struct DKGold
+{
+	private readonly int value;
+
+	public DKGold(int value) { this.value = value; }
+
+	public static implicit operator DKGold(int value) { return new DKGold(value); }
+	public static implicit operator int(DKGold cost) { return cost.value; }
+	public static implicit operator Gold(DKGold cost) { return new Gold(cost.value, 0, (cost.value - 1).ToString(), (cost.value + 1).ToString()); }
+
+	public bool IsPositiveNonZero() { return value > 0; }
+	public GameCurrency GetInverted() { return ((Gold)this).GetInverted(); }
+	public override string ToString() { return value.ToString(); }
+}
+
+/// <summary>A powerup's diamond unlock cost (DK.CostDiamonds): an int, or Diamonds where it is paid.</summary>
+public struct DKDiamonds
+{
+	private readonly int value;
+
+	public DKDiamonds(int value) { this.value = value; }
+
+	public static implicit operator DKDiamonds(int value) { return new DKDiamonds(value); }
+	public static implicit operator int(DKDiamonds cost) { return cost.value; }
+	public static implicit operator Diamonds(DKDiamonds cost) { return new Diamonds(cost.value, 0, (cost.value - 1).ToString(), (cost.value + 1).ToString()); }
+
+	public GameCurrency GetInverted() { return ((Diamonds)this).GetInverted(); }
+	public override string ToString() { return value.ToString(); }
+}
+
+/// <summary>The stars a powerup still needs (DK.StarsRequired): an int with the SafeInt test IsZero.</summary>
+public struct DKStars
+{
+	private readonly int value;
+
+	public DKStars(int value) { this.value = value; }
+
+	public static implicit operator DKStars(int value) { return new DKStars(value); }
+	public static implicit operator int(DKStars stars) { return stars.value; }
+
+	public bool IsZero() { return value == 0; }
+	public override string ToString() { return value.ToString(); }
 }

@@ -1,4 +1,3 @@
-using SK;
 using UnityEngine;
 
 namespace A

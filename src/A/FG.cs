@@ -276,7 +276,7 @@ namespace A {
             base.C(time);
             if (((BG) this)
                 .get_F()) {
-                GO.XN serverState = ahj.MainServerCommunications
+                ServerCommunication.ServerInfo serverState = ahj.MainServerCommunications
                     .dbt();
                 // The enabled flag depends only on whether the server returned a state object. The
                 // contents of that state play no part in it.

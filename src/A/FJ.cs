@@ -475,13 +475,13 @@ return cost;}
 public static ESide cwy(EWarrior warrior) {switch(warrior)
 {case EWarrior.Mercenary:case EWarrior.Knight:case EWarrior.Paladin:case EWarrior.ChiefPaladin:return ESide.Order;
 case EWarrior.Goblin:case EWarrior.Orc:case EWarrior.Mutant:case EWarrior.SuperMutant:return ESide.Chaos;default:
-return ESide.None;}}
-public static ESide cxb(EEnchantment enchantment) {ESide side=ESide.None;switch(enchantment)
+return ESide.Unknown;}}
+public static ESide cxb(EEnchantment enchantment) {ESide side=ESide.Unknown;switch(enchantment)
 {case EEnchantment.Armour:case EEnchantment.Repair:case EEnchantment.Explosives:case EEnchantment.DoubleEffort:side=
 ESide.Order;break;case EEnchantment.PatchUp:case EEnchantment.Fear:case EEnchantment.Spikes:case EEnchantment.Overwork
 :side=ESide.Chaos;break;}
 return side;}
-public static ESide cwv(ELevelObj levelObj) {ESide side=ESide.None;switch(levelObj)
+public static ESide cwv(ELevelObj levelObj) {ESide side=ESide.Unknown;switch(levelObj)
 {case ELevelObj.BuildingPlace:side=ESide.Neutral;break;case ELevelObj.Castle:case ELevelObj.Cottage:case ELevelObj.Temple:
 case ELevelObj.GuardTower:case ELevelObj.CannonTower:side=ESide.Order;break;case ELevelObj.MainCamp:case ELevelObj.Slaughterhouse
 :case ELevelObj.SlavesCage:case ELevelObj.ScoutTower:case ELevelObj.PoisonTower:side=ESide.Chaos;break;}
@@ -493,10 +493,10 @@ public static ESide C(ESide side) {ESide value=side;if(value==ESide.Order)
 {return ESide.Chaos;}
 if(value==ESide.Chaos)
 {return ESide.Order;}
-return ESide.None;}
+return ESide.Unknown;}
 public static ESide cxc(ESpell spell) {switch(spell)
 {case ESpell.Heal:case ESpell.Sprint:case ESpell.Might:case ESpell.Duplicate:return ESide.Order;case ESpell.Berserker
-:case ESpell.StoneSkin:case ESpell.Reanimate:case ESpell.Invisibility:return ESide.Chaos;default:return ESide.None;
+:case ESpell.StoneSkin:case ESpell.Reanimate:case ESpell.Invisibility:return ESide.Chaos;default:return ESide.Unknown;
 }}
 public static ELevelObjType cww(ELevelObj levelObj) {switch(levelObj)
 {case ELevelObj.BuildingPlace:return ELevelObjType.BuildingPlace;case ELevelObj.MainCamp:case ELevelObj.Slaughterhouse:

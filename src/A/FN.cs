@@ -99,6 +99,25 @@ namespace A
 		{
 			return FN.connectionState == XM.F;
 		}
+
+		// The names the other versions call the action server by.
+		public bool Playing { get { return get_D(); } set { set_D( value ); } }
+		public string GetReceivedData() { return dbe(); }
+		public void SendData( string request ) { C( request ); }
+		public bool IsConnected() { return H(); }
+		public void Poll() { D(); }
+
+		/// <summary>Asks for a new connection; the next Poll starts it.</summary>
+		public void Restart()
+		{
+			FN.startRequested = true;
+		}
+
+		/// <summary>Set when a restart is wanted before its delay has passed; the battle clears it when it restarts.</summary>
+		public bool RestartRequested { get; set; }
+
+		/// <summary>Set when the player leaves the game on purpose (surrender), so the closing link is not an error.</summary>
+		public bool Closing { get; set; }
 		
 		public bool G()
 		{
@@ -228,7 +247,7 @@ namespace A
 			return udpClient;
 		}
 		
-		protected void C( GO.XN actionServerInfo )
+		protected void C( ServerCommunication.ServerInfo actionServerInfo )
 		{
 			string actionServerAddress = actionServerInfo.get_C();
 			IPEndPoint iPEnd = new IPEndPoint( IPAddress.Parse( actionServerAddress ), Global.Consts.ActionServer.PortUDP );
@@ -261,7 +280,7 @@ namespace A
 			return tcpClient;
 		}
 		
-		protected void D( GO.XN actionServerInfo )
+		protected void D( ServerCommunication.ServerInfo actionServerInfo )
 		{
 			TcpClient tcpClient = null;
 			tcpClient = this.dbg( actionServerInfo.get_C() );
@@ -273,7 +292,7 @@ namespace A
 		
 		public IEnumerator dbh()
 		{
-			GO.XN actionServerInfo = null;
+			ServerCommunication.ServerInfo actionServerInfo = null;
 			while ( actionServerInfo == null )
 			{
 				if ( Global.Consts.DetailedLogs )
@@ -296,14 +315,14 @@ namespace A
 					Global.Log( "[NETWORK] Attempting to connect ot ASI, number: " + attempt );
 				}
 				this.C( actionServerInfo );
-				if ( this.channel != null && this.channel.get_H() == SN.XM.G )
+				if ( this.channel != null && this.channel.get_State() == SN.QN.C )
 				{
 					break;
 				}
 				yield return new WaitForSeconds( Global.Consts.ActionServer.DelayToRequestAgainActionServerInfo );
 			}
 
-			if ( this.channel == null || this.channel.get_H() != SN.XM.G )
+			if ( this.channel == null || this.channel.get_State() != SN.QN.C )
 			{
 				this.game.MainServerCommunications.C();
 				if ( Global.Consts.DetailedLogs )
@@ -327,13 +346,13 @@ namespace A
 				this.C( "MR_LOGIN " + playerId );
 				// The side code comes before the items line, which repeats it; both are built from
 				// the same value.
-				string side = ( this.game.SharedState.Side != ESide.SS_PLAYER ? "$E" : "$P" );
+				string side = ( this.game.SharedState.Side != ESide.Order ? "$E" : "$P" );
 				this.C( side );
 				string items = this.game.SharedState.ItemManager.cwt();
 				this.C( "$Q " + side + "::" + Global.Helper.ConvertStringToHex( items ) );
 				this.C( "$V:" + Global.Consts.Version );
 
-				if ( this.game.SharedState.MultiplayerGameType == EMultiPlayerGameType.SS_QUICK_MATCH )
+				if ( this.game.SharedState.MultiplayerGameType == EMultiPlayerGameType.Global )
 				{
 					this.C( "$CN:" + this.game.SharedState.LastKnownDeviceLocationCountry );
 					this.C( "$CC:" + this.game.SharedState.LastKnownDeviceLocationCity );
@@ -403,7 +422,7 @@ namespace A
 			bool result;
 			try
 			{
-				result = ( this.channel != null && this.channel.get_H() == SN.XM.G );
+				result = ( this.channel != null && this.channel.get_State() == SN.QN.C );
 			}
 			catch
 			{
@@ -417,7 +436,7 @@ namespace A
 			bool result;
 			try
 			{
-				result = ( this.channel != null && this.channel.get_H() == SN.XM.F );
+				result = ( this.channel != null && this.channel.get_State() == SN.QN.E );
 			}
 			catch
 			{

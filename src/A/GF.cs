@@ -26,10 +26,10 @@ namespace A {
             : base(world, parent, depth, position, name)
         {
             // The icon sprite is drawn at the control's own depth.
-            this.C = world.Sprites.C();
-            this.C.N = iconTexture;
-            this.C.P();
-            this.C.E = depth;
+            this.aad = world.Sprites.C();
+            this.aad.N = iconTexture;
+            this.aad.P();
+            this.aad.E = depth;
             this.aae = world.Sprites.C();
             this.aae.N = overlayTexture;
             this.aae.P();
@@ -38,7 +38,7 @@ namespace A {
             this.aae.E = depth + XQ.C(13668);
             // Clicks come from the icon sprite; the handler is hooked up before the button is
             // registered with the host.
-            this.aaf = AE.F((K)this.C);
+            this.aaf = AE.F((K)this.aad);
             this.aaf.C += new System.EventHandler(this.OnToggleClicked);
             buttonHost.C(this.aaf);
             // Going through the setter also picks the overlay's initial state.
@@ -114,7 +114,7 @@ namespace A {
         {
             base.D(offset);
             // The icon is placed at the offset plus the stored position.
-            this.C.D = BQ.L(offset, this.aaj);
+            this.aad.D = BQ.L(offset, this.aaj);
             // The overlay gets an additional fixed shift, scaled by Stage.FixNoStretch.
             this.aae.D =
                 BQ.L(

@@ -27,9 +27,9 @@ namespace A
 		
 		protected int m_quadCount = 0;
 		
-		protected ZP m_screenWidth = null;
+		protected ZP m_screenWidth = default;
 		
-		protected ZP m_screenHeight = null;
+		protected ZP m_screenHeight = default;
 		
 		protected FastTexture m_whiteTexture = null;
 
@@ -175,7 +175,7 @@ namespace A
 		/// </summary>
 		public void C(DC scene)
 		{
-			if (scene.ActiveCamera != null && scene.ActiveCamera.N != null && scene.ActiveCamera.N.E)
+			if (scene.ActiveCamera != null && scene.ActiveCamera.N != null && scene.ActiveCamera.N.O)
 			{
 				return;
 			}
@@ -309,13 +309,13 @@ namespace A
 			
 			public Vector3 TopRight;
 			
-			public ZP UMin = null;
+			public ZP UMin = default;
 			
-			public ZP UMax = null;
+			public ZP UMax = default;
 			
-			public ZP VMin = null;
+			public ZP VMin = default;
 			
-			public ZP VMax = null;
+			public ZP VMax = default;
 			
 			public Color Tint ;
 			

@@ -7,7 +7,7 @@ namespace A
     /// Draws one tail mesh per projectile type, with every projectile of that type batched into a
     /// single DrawMeshNow call.
     /// </summary>
-    public sealed class HB
+    public sealed partial class HB
     {
         protected System.Collections.Generic.Dictionary<EProjectile, HB.GB> tails = new System.Collections.Generic.Dictionary<EProjectile, HB.GB> ();
         public HB (Texture2D[] textures)
@@ -32,7 +32,7 @@ namespace A
             // 0.3 and brightness 0.5 the factor is 0.3 + 0.7*0.5 = 0.65.
             var brightnessFactor = ZP.E (brightnessMin, ZP.C (ZP.F (ZP.D (1f), brightnessMin), brightness));
             foreach (EProjectile projectileType in System.Enum.GetValues(typeof(EProjectile))) {
-                var list = projectiles.C[projectileType];
+                var list = projectiles.Projectiles[projectileType];
                 var count = list.Count;
                 // Skipping empty types also leaves that tail's mesh as it was last frame, but it
                 // is not drawn.

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace A
 {
-	public sealed class HelperTalkBox
+	public sealed partial class HelperTalkBox
 	{
 		public HelperTalkBox(Stage world, FastTexture texture, AudioClip soundAppear, VO font, int layer)
 		{

@@ -1067,7 +1067,7 @@ namespace A
 			ELevelObj type = a.B;
 			ESide side = ((Z)a).B;
 			float baseHealth = this.game.SharedState.ItemManager.A (type);
-			if (side != ESide.None && type != ELevelObj.None) {
+			if (side != ESide.Unknown && type != ELevelObj.None) {
 				if (baseHealth == YV.cex (41885)) {
 					Debug.LogError (XV.A (25726));
 				}

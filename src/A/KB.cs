@@ -27,6 +27,19 @@ namespace A
             set { centerY = value; }
         }
 
+        /// <summary>The centre under the names BattleGUI uses (D, E).</summary>
+        public ZP X {
+            get { return centerX; }
+
+            set { centerX = value; }
+        }
+
+        public ZP Y {
+            get { return centerY; }
+
+            set { centerY = value; }
+        }
+
         public ZP F {
             get { return radius; }
 

@@ -304,7 +304,7 @@ namespace A
 			G();
 			I();
 
-			Model.set_N((V.T) XQ.C(50144));
+			Model.set_N((V.EEffectState) XQ.C(50144));
 			BuildingTimer.set_C(QM.bwk);
 			State = (ELevelObjState) XQ.C(50148);
 			G(Model);
@@ -1234,7 +1234,7 @@ namespace A
 				{
 					// The reload bar fades out over the last FadeOutTime of the remaining reload.
 					var reloadRemaining = ZP.C(ZP.F(ZP.D(XQ.csv(50744)), ReloadTimer.get_C()), m_Reload);
-					var guiReloadOpacity = !ZP.G(reloadRemaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime)
+					ZP guiReloadOpacity = !ZP.G(reloadRemaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime)
 						? ZP.D(XQ.csv(50748))
 						: ZP.D(reloadRemaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime);
 					GUI.ReloadBar.cyi();
@@ -1398,7 +1398,7 @@ namespace A
 				// The level scale multiplies the phase scale, and the height is applied last on
 				// the z axis.
 				ZP levelScale = EQ.E(Global.Consts.Battle.LevelObjs.LevelUp.ScaleMult, ZP.D(soul.Level - XQ.C(50912)));
-				((L) levelObj).set_N(ZP.C(((L) levelObj).get_N(), levelScale));
+				((L) levelObj).set_N(ZP.C(levelObj.ScaleZ, levelScale));
 				((L) levelObj).set_O(ZP.C(((L) levelObj).get_O(), levelScale));
 				((L) levelObj).set_N(new CQ(((L) levelObj).get_N().cmj, ((L) levelObj).get_N().cmk, height));
 			}

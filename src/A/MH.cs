@@ -158,6 +158,9 @@ namespace A {
 			C<EChaosAchievementType>( collection , localization , ESide.Chaos , EAchievmentGroup.MissionChaosSurvival , EChaosAchievementType.FinishedMissionTorture , XQ.C( 25792 ) , "finish_mission_torture" );
 		}
 
+		/// <summary>SharedStateManager's name for C(WM): the default achievements.</summary>
+		public static OH GetDefaultAchievementsCollection( WM localization ) { return C( localization ); }
+
 		/// <summary>
 		/// Builds a fresh collection with both sides. Calling the registration methods again on the
 		/// same collection throws, because every key would be a duplicate.

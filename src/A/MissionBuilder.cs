@@ -43,6 +43,8 @@ namespace A {
             }
         }
 
+        public static PJ CreateMapMissions(WM localizer, ESide side, int mapId) { return CreateMissions(localizer, side, mapId); }
+
         public static PJ CreateMissions(WM localizer, ESide side, int weapon) {
             PJ missions = (int)side != XQ.C(41312) ? CreateSecondSideMissions(weapon) : CreateFirstSideMissions(weapon);
             // Indexes Missions directly, so the list must hold at least MissionsPerBattle entries;

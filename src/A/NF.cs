@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using SelretixTD.Engine;
-using SelretixTD.Global;
-using SelretixTD.Sequences.States;
 
 namespace A
 {
@@ -90,6 +87,11 @@ namespace A
                 element.X1 = x;
             }
         }
+        /// <summary>The layouts under the names SharedPanels uses after a party is created (G) or joined (F).</summary>
+        public void SetupForCreatedParty() { G(); }
+
+        public void SetupForJoinedParty() { F(); }
+
         /// <summary>
         /// Placed layout that shows only the create and join buttons and shifts the mode entries to
         /// a matching x.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace A
 {
-	public sealed class NL : LL
+	public sealed partial class NL : LL
 	{
 		private LD m_previousWaypoint;
 		private ZP m_waypointProgress = (ZP)XQ.csv(52444);
@@ -549,7 +549,7 @@ namespace A
 		/// Collisions with self are turned off while scanning, because the warrior is itself in the
 		/// set; the prior flag is restored afterwards.
 		/// </summary>
-		protected void GetAttackTarget<A>(OK<A> warriors, ref BQ warriorPos, ref int closestOnes, ref W closestWarrior) where A : W
+		protected void GetAttackTarget<A>(App.Battle2.EntityPool<A> warriors, ref BQ warriorPos, ref int closestOnes, ref W closestWarrior) where A : W
 		{
 			bool b = ((W)this.Warrior).get_O();
 			((W)this.Warrior).set_O(XQ.C(51120) != 0);//No collisions with self.
@@ -948,7 +948,7 @@ namespace A
 			warrior.HealthNow = warrior.HealthNow + warriorStrengthUpgrade;
 			ZP healthGain = this.Warrior.HealthNow - healthBefore;
 			
-			XI.WI godWarData = this.God.C(((W)this.Warrior).get_N());
+			XI.SideTotals godWarData = this.God.C(((W)this.Warrior).get_N());
 			godWarData.D = godWarData.D + healthGain;
 			
 			if (((W)this.Warrior).get_N() == this.Game.SharedState.Side) {
@@ -1202,14 +1202,14 @@ namespace A
 				damage = damage * Global.Consts.Battle.Warriors.Specials.PaladinsExtraDamageToBuildingsMult;
 			}
 			if ((int)this.Warrior.get_N() == XQ.C(51956) || (int)this.Warrior.get_N() == XQ.C(51960)) {
-				if ((int)building.get_E().get_N() == XQ.C(51964) || (int)building.get_E().get_N() == XQ.C(51968)) {
+				if ((int)building.Model.get_N() == XQ.C(51964) || (int)building.Model.get_N() == XQ.C(51968)) {
 					damage = damage * Global.Consts.Battle.Warriors.Specials.SuperWarriorsAttackMainBuildingDamageMult;
 				}
 			}
 			((PC)this.Waypoint).Target.D(((L)this.Warrior).get_N(), damage);
 			
 			ZP damageDealt = damage;
-			EEnchantment enchantment = building.get_E();
+			EEnchantment enchantment = building.Enchantment;
 			if (enchantment == default(EEnchantment)) {
 				damageDealt = damageDealt * this.Game.SharedState.ItemManager.C((EEnchantment)XQ.C(51976), Global.Consts.Battle.Enchantments.Effect.Armour);
 			}
@@ -1243,11 +1243,11 @@ namespace A
 			
 			// This branch takes the warrior off the field: it drops its target, clears spells and
 			// is handed over through God.
-			if (building.get_E().get_O() && !building.get_E().get_P() && (int)building.get_E() == XQ.C(52008) && this.m_attackTarget.get_P() && ((W)this.Warrior).get_P()) {
+			if (building.State == ELevelObjState.Normal && building.SlavesCage.Warriors.Count == 0 && (int)building.Model.LevelObjType == XQ.C(52008) && this.m_attackTarget.get_P() && ((W)this.Warrior).get_P()) {
 				building.GUI.SlaveInCage.cxg();
 				building.GUI.SlaveInCage.set_C(this.Warrior.HealthNow / this.Warrior.HealthMax);
 				this.AttackTarget = null;
-				this.God.cwq(building.get_E(), this.Warrior);
+				this.God.cwq(building.Model, this.Warrior);
 				if ((int)this.Game.SharedState.Side == XQ.C(52012)) {
 					this.Battle.BattleStatistics.S += XQ.C(52016);
 					if (this.Battle.BattleStatistics.S >= XQ.C(52020)) {
@@ -1359,7 +1359,7 @@ namespace A
 			ZP sightRange = EQ.D(this.GetCurrentWarriorsAimDistance(this.m_attackTarget) + Global.Consts.Battle.Warriors.EnemyWarriorSightRangeAdd, Global.Consts.Battle.Warriors.EnemyWarriorSightRangeNormal);
 			bool spellActive = this.SpellsManager.C((ESpell)XQ.C(52080)) > (ZP)XQ.csv(52084);
 			if (this.m_attackTarget != null) {
-				if ((!spellActive && this.m_attackTarget.get_N()) || this.m_attackTarget == this.LastAttacker) {
+				if ((!spellActive && this.m_attackTarget.IsTargeted) || this.m_attackTarget == this.LastAttacker) {
 					int hitsNeeded = !this.CanHit() ? XQ.C(52092) : XQ.C(52088);
 					if (this.m_hitsSinceTargetCheck < hitsNeeded) {
 						return;
@@ -1374,7 +1374,7 @@ namespace A
 			foreach (BC enemy in this.Game.World.Warriors.C(enemySide)) {
 				// Enemies already attacked by the maximum number of warriors are skipped to spread
 				// attackers.
-				if (((W)enemy).get_P() && enemy.get_N() && enemy.WarriorsAttackingCount < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
+				if (((W)enemy).get_P() && enemy.IsActive && enemy.WarriorsAttackingCount < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
 					LD enemyWaypoint = enemy.Soul.Waypoint;
 					if (enemyWaypoint != null) {
 						bool approaching = XQ.C(52100) != 0;

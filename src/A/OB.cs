@@ -55,7 +55,7 @@ namespace A
         /// </summary>
         public ECurrencyPic C ()
         {
-            return (Currency == EShopOfferCurrency.Soft) ? ECurrencyPic.Soft : ECurrencyPic.Hard;
+            return (Currency == EShopOfferCurrency.Gold) ? ECurrencyPic.GoldEnabled : ECurrencyPic.DiamondEnabled;
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace A
         /// </summary>
         public int C (int price)
         {
-            if (Currency == EShopOfferCurrency.Hard) {
+            if (Currency == EShopOfferCurrency.Diamonds) {
                 return price;
             }
             var factor = ZP.D (1f - PercentDiscount / 100f);
@@ -77,7 +77,7 @@ namespace A
         /// </summary>
         public int D (int price)
         {
-            if (Currency == EShopOfferCurrency.Soft) {
+            if (Currency == EShopOfferCurrency.Gold) {
                 return price;
             }
             var factor = ZP.D (1f - PercentDiscount / 100f);

@@ -538,11 +538,13 @@ namespace A {
 				this.strategyPlan.D(turn);
 			}
 			if (this.sidePlan != null) {
-				this.sidePlan.C(turn);
+				this.sidePlan.Update(turn);
 			}
 			if (this.enchantmentPlan != null) {
 				((BD)this.enchantmentPlan).D(turn);
 			}
 		}
+
+		public void Tick(ZP turn) { C(turn); }
 	}
 }

@@ -1,7 +1,3 @@
-using SelretixTD.Engine;
-using SelretixTD.Entities.InputProcessors;
-using SelretixTD.Global;
-using SelretixTD.Sequences.States;
 using UnityEngine;
 
 namespace A

@@ -96,7 +96,7 @@ namespace A
 		public void C()
 		{
 			this.C( this.CurrentSide , XQ.C( 25796 ) != 0 );
-			this.CurrentSide = ESide.Count;
+			this.CurrentSide = ESide.Unknown;
 			this.achievementUnlocked = null;
 		}
 
@@ -111,16 +111,16 @@ namespace A
 				NH args = new NH( achievement );
 				this.achievementUnlocked( this , args );
 			}
-			Achievement.LH reward = achievement.cvm();
-			if ( reward.C == ESide.Order )
+			Achievement.Reward reward = achievement.cvm();
+			if ( reward.Currency == ECurrency.Diamonds )
 			{
-				this.game.SharedState.PlayerDiamonds.E( reward.atm );
+				this.game.SharedState.PlayerDiamonds.E( reward.Amount );
 			}
 			else
 			{
-				this.game.SharedState.PlayerGold.E( reward.atm );
+				this.game.SharedState.PlayerGold.E( reward.Amount );
 			}
-			this.game.MainServerCommunications.C( WQ.C( 7582 ) , WQ.C( 7604 ) , WQ.C( 21732 ) , achievement.Type , reward.atm , reward.C.ToString() );
+			this.game.MainServerCommunications.C( WQ.C( 7582 ) , WQ.C( 7604 ) , WQ.C( 21732 ) , achievement.Type , reward.Amount , reward.Currency.ToString() );
 		}
 
 		/// <summary>
@@ -154,6 +154,19 @@ namespace A
 			}
 			return this.orderAchievements[ type ];
 		}
+
+		public Achievement Get( EOrderAchievementType type ) { return this.C( type ); }
+
+		public Achievement Get( EChaosAchievementType type ) { return this.C( type ); }
+
+		public int[] GetProgressValues( ESide side ) { return this.C( side ); }
+
+		public void SetProgressValues( ESide side , int[] values ) { this.C( side , values ); }
+
+		/// <summary>
+		/// Ends the attachment to the battle that is over: progress is pushed and handlers dropped.
+		/// </summary>
+		public void ResetSession() { this.C(); }
 
 		public Achievement C( EChaosAchievementType type )
 		{
@@ -209,7 +222,7 @@ namespace A
 				{
 					foreach ( Achievement current in this.orderAchievements.Values )
 					{
-						if ( current.D || force )
+						if ( current.WasChanged || force )
 						{
 							dictionary.Add( current.GameCenterID , current.cvl() );
 						}
@@ -220,7 +233,7 @@ namespace A
 				{
 					foreach ( Achievement current2 in this.chaosAchievements.Values )
 					{
-						if ( current2.D || force )
+						if ( current2.WasChanged || force )
 						{
 							dictionary.Add( current2.GameCenterID , current2.cvl() );
 						}
@@ -247,7 +260,7 @@ namespace A
 				list = new List<int>( this.orderAchievements.Count );
 				foreach ( Achievement current in this.orderAchievements.Values )
 				{
-					list.Add( current.D );
+					list.Add( current.Progress );
 				}
 			}
 			else
@@ -255,7 +268,7 @@ namespace A
 				list = new List<int>( this.chaosAchievements.Count );
 				foreach ( Achievement current2 in this.chaosAchievements.Values )
 				{
-					list.Add( current2.D );
+					list.Add( current2.Progress );
 				}
 			}
 			return list.ToArray();

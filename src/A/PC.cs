@@ -18,7 +18,7 @@ namespace A {
 
 		public PC(LL target, BQ owner, ZP turn) : base(owner, turn) {
 			// The type is fixed on construction, so every PC has the same LD.KD kind.
-			base.Type = (LD.KD)XQ.C(4820);
+			base.Type = (LD.EType)XQ.C(4820);
 			this.Target = target;
 		}
 	}

@@ -1,7 +1,3 @@
-using SelretixTD.Engine;
-using SelretixTD.Entities.InputProcessors;
-using SelretixTD.Global;
-using SelretixTD.Sequences.States;
 using UnityEngine;
 
 namespace A
@@ -16,6 +12,22 @@ namespace A
         private BH twitterCheckBox_;
         private static readonly ZP firstOffset = ZP.D(XQ.csv(14516));
         private static readonly ZP secondOffset = ZP.D(XQ.csv(14520));
+        /// <summary>
+        /// The share boxes sit side by side below the rewards, Facebook first; each shows the
+        /// network's login picture while unticked and its connected picture while ticked.
+        /// </summary>
+        public PF(EndGame game, MissionsPanelElements missionsPanelElements, CommonElements commonElements, FastTexture texBlur, int layer)
+            : base(game, missionsPanelElements, commonElements, texBlur, layer)
+        {
+            SharedState state = game.Game.SharedState;
+            LoginPanelElements login = game.LoginPanelElements;
+            bool[] noLock = new bool[Global.Consts.Campaign.BattleMap.Count];
+            ZP maxWidth = ZP.C(ZP.D(120), Stage.FixNoStretch);
+            BQ row = new BQ(VisiblePanelPos.cmg, ZP.E(VisiblePanelPos.cmh, ZP.C(ZP.D(150), Stage.FixNoStretch)));
+            FacebookCheckBox = CreateCheckBox(new FastTexture[] { login.m_texLoginFacebook, login.m_texConnectedFacebook }, state, default(BH.AH), new BQ(ZP.E(row.cmg, ZP.C(firstOffset, Stage.FixNoStretch)), row.cmh), layer + 12, noLock, noLock, maxWidth);
+            TwitterCheckBox = CreateCheckBox(new FastTexture[] { login.m_texLoginTwitter, login.m_texConnectedTwitter }, state, default(BH.AH), new BQ(ZP.E(row.cmg, ZP.C(secondOffset, Stage.FixNoStretch)), row.cmh), layer + 12, noLock, noLock, maxWidth);
+        }
+
         public BH FacebookCheckBox
         {
             get

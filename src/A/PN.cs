@@ -49,6 +49,40 @@ namespace A
 			return false;
 		}
 
+		/// <summary>
+		/// Takes one datagram from the pending receive, waiting up to timeout milliseconds (0 only
+		/// checks), hands it to VN and starts the next receive.
+		/// </summary>
+		protected void H(int timeout)
+		{
+			IAsyncResult result = receiveResult;
+			if(result == null)
+				return;
+			try
+			{
+				bool ready = timeout != 0 ? result.AsyncWaitHandle.WaitOne(timeout) : result.IsCompleted;
+				if(!ready || !result.IsCompleted)
+					return;
+				IPEndPoint sender = null;
+				byte[] bytes;
+				lock(bzc)
+				{
+					if(bza == null)
+						return;
+					bytes = bza.EndReceive(result, ref sender);
+					receiveResult = bza.BeginReceive(null, null);
+				}
+				MO message = MO.Parse(System.Text.Encoding.ASCII.GetString(bytes));
+				if(message != null)
+					H(message, sender);
+			}
+			catch(Exception ex)
+			{
+				if(Global.Consts.DetailedLogs)
+					Global.LogExceptionInfo(ex, "InterlockedUDP.Receive");
+			}
+		}
+
 		public override string D(int timeout)
 		{
 			while(H())

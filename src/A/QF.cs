@@ -1,6 +1,3 @@
-using SelretixTD.Engine;
-using SelretixTD.Global;
-using SelretixTD.Sequences.States;
 using UnityEngine;
 
 namespace A
@@ -91,7 +88,7 @@ namespace A
         /// <summary>
         /// This panel builds no extra entry of this kind, so the hook returns null.
         /// </summary>
-        protected override XJ D(Game game, FastTexture[] textures, VO values, XJ.WJ kind, int layerDepth)
+        protected override XJ CreateMissionBars(Game game, FastTexture[] textures, VO values, XJ.WJ kind, int layerDepth)
         {
             return null;
         }

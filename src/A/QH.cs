@@ -60,7 +60,7 @@ namespace A {
                         if (!withinActivation) {
                             // The panel x is captured when the drag begins, so the panel follows
                             // the pointer's movement rather than jumping to it.
-                            this.dragStartX = this.panel.F.cmg;
+                            this.dragStartX = this.panel.get_F().cmg;
                             this.state = (State)XQ.C(25852);
                         }
                     }
@@ -76,11 +76,11 @@ namespace A {
                                 // Moves at most one group per frame, and only when panel.F.D()
                                 // holds. Repeated frames walk the selection toward the navigation
                                 // index one step at a time.
-                                if (selectedIndex != this.panel.Navigation.D && this.panel.F.D()) {
+                                if (selectedIndex != this.panel.Navigation.D && this.panel.get_F().D()) {
                                     // A distant target switches to the fast show duration, so
                                     // multi-step jumps do not take too long.
                                     var isFar = (Math.Abs(selectedIndex - this.panel.Navigation.D) < XQ.C(25864) ? 1 : 0) == XQ.C(25868);
-                                    this.panel.G = !isFar ? Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast;
+                                    this.panel.set_G(!isFar ? Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast);
                                     if (selectedIndex < this.panel.Navigation.D) {
                                         this.ShowNext();
                                     }
@@ -108,21 +108,21 @@ namespace A {
                     this.ShowPrevious();
                 }
                 else {
-                    this.panel.F = BG.AG.H;
+                    this.panel.set_F(BG.AG.H);
                     this.panel.CustomPanelPos = this.panel.VisiblePanelPos;
                 }
                 // Every branch above sets F and CustomPanelPos first. The visible position and
                 // animation are then taken from them.
                 this.panel.VisiblePanelPos = this.panel.F();
-                this.panel.F.C = QM.bwj;
+                this.panel.get_F().C = QM.bwj;
                 this.state = (State)XQ.C(25896);
             }
             else if ((int)this.state == XQ.C(25900)) {
                 var targetIndex = Achievement.C(this.panel.SelectedGroup);
                 if (targetIndex != this.panel.Navigation.D) {
-                    if (this.panel.F.D()) {
+                    if (this.panel.get_F().D()) {
                         var isFar = (Math.Abs(targetIndex - this.panel.Navigation.D) < XQ.C(25904) ? 1 : 0) == XQ.C(25908);
-                        this.panel.G = !isFar ? Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast;
+                        this.panel.set_G(!isFar ? Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast);
                         if (targetIndex < this.panel.Navigation.D) {
                             this.ShowNext();
                         }
@@ -134,16 +134,16 @@ namespace A {
                     // Without this, a later single move would keep the fast speed.
                     if (Achievement.C(this.panel.SelectedGroup) == this.panel.Navigation.D) {
                         this.state = (State)XQ.C(25912);
-                        this.panel.G = Global.Consts.Campaign.Panel.ShowDurationNormal;
+                        this.panel.set_G(Global.Consts.Campaign.Panel.ShowDurationNormal);
                     }
                 }
                 else {
-                    this.panel.F = BG.AG.I;
-                    this.panel.CustomPanelPos = this.panel.F;
+                    this.panel.set_F(BG.AG.I);
+                    this.panel.CustomPanelPos = this.panel.get_F();
                     this.panel.VisiblePanelPos = this.panel.F();
-                    this.panel.F.C = QM.bwj;
+                    this.panel.get_F().C = QM.bwj;
                     this.state = (State)XQ.C(25920);
-                    this.panel.G = Global.Consts.Campaign.Panel.ShowDurationNormal;
+                    this.panel.set_G(Global.Consts.Campaign.Panel.ShowDurationNormal);
                 }
             }
             else {
@@ -177,9 +177,9 @@ namespace A {
         /// </summary>
         private void ShowPrevious() {
             this.SelectGroup(Achievement.D(this.panel.SelectedGroup));
-            this.panel.F = BG.AG.J;
-            this.panel.CustomPanelPos = this.previousPanel.F;
-            this.panel.F.C = QM.bwj;
+            this.panel.set_F(BG.AG.J);
+            this.panel.CustomPanelPos = this.previousPanel.get_F();
+            this.panel.get_F().C = QM.bwj;
         }
 
         /// <summary>
@@ -187,9 +187,9 @@ namespace A {
         /// </summary>
         private void ShowNext() {
             this.SelectGroup(Achievement.cvi(this.panel.SelectedGroup));
-            this.panel.F = BG.AG.K;
-            this.panel.CustomPanelPos = this.nextPanel.F;
-            this.panel.F.C = QM.bwj;
+            this.panel.set_F(BG.AG.K);
+            this.panel.CustomPanelPos = this.nextPanel.get_F();
+            this.panel.get_F().C = QM.bwj;
         }
 
         #endregion

@@ -6,7 +6,7 @@ namespace A
 	/// Word-wrapped block of pooled text lines, one WB per line, placed around Position and aligned
 	/// horizontally within Area.
 	/// </summary>
-	public class R
+	public partial class R
 	{
 		private readonly DC world;
 		private readonly VO font;

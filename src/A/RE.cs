@@ -227,7 +227,7 @@ namespace A
 			// Buttons forward their event to C(object, EventArgs), and the battle event is routed
 			// into the button group.
 			buttons.add_C(new EventHandler(C));
-			battle.add_G(new EventHandler(buttons.C));
+			battle.add_G(buttons.C);
 
 			// GOLD
 			barBackground = battle.Game.World.Sprites.C();
@@ -313,6 +313,25 @@ namespace A
 			// Lays everything out once so sprites have valid positions before the first frame
 			// update.
 			D(ZP.D(XQ.C(12332))); // initial layout
+		}
+
+		/// <summary>E (shown) under the descriptive name InGamePurchasePanel uses.</summary>
+		public bool Visible
+		{
+			get { return get_E(); }
+			set { set_E(value); }
+		}
+
+		/// <summary>F: the whole per-frame update.</summary>
+		public void Update(ZP elapsed)
+		{
+			F(elapsed);
+		}
+
+		/// <summary>C(): drops the triple-offer highlight.</summary>
+		public void DisableTrippleOffers()
+		{
+			C();
 		}
 
 		public bool get_C()

@@ -35,11 +35,11 @@ namespace A {
 
         #region Properties
 
-        protected abstract ZP get_C();
+        protected abstract ZP C { get; }
 
 
 
-        protected abstract ZP get_D();
+        protected abstract ZP D { get; }
 
 
 
@@ -60,7 +60,7 @@ namespace A {
         /// </summary>
         private BQ ClampPos(BQ a, BQ b) {
             var sum = BQ.L(a, b);
-            var x = EQ.E(sum.cmg, this.get_C(), this.get_D());
+            var x = EQ.E(sum.cmg, this.C, this.D);
             var y = EQ.E(sum.cmh, this.E, this.F);
             return new BQ(x, y);
         }

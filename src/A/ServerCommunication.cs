@@ -66,6 +66,32 @@ namespace A
 					this.password = value;
 				}
 			}
+
+			public string CompatiblePassword { get { return this.password; } }
+
+			/// <summary>
+			/// The versions read the answer's first entries as get_C (the address, or as an int the
+			/// port, the first side's value) and get_D (the second port, the other side's value).
+			/// </summary>
+			public struct Entry
+			{
+				private readonly string text;
+				private readonly int number;
+
+				public Entry(string text, int number)
+				{
+					this.text = text;
+					this.number = number;
+				}
+
+				public static implicit operator string(Entry entry) { return entry.text; }
+
+				public static implicit operator int(Entry entry) { return entry.number; }
+			}
+
+			public Entry get_C() { return new Entry(this.address, this.port); }
+
+			public int get_D() { return this.secondPort; }
 		}
 
 		public enum RequestState
@@ -120,7 +146,7 @@ namespace A
 			}
 		}
 
-		public static readonly string ServerUrl = "http://game-backend.example/instance1/servercommunication/tenukiV2.php";
+		public static readonly string ServerUrl = Global.Consts.MainServerCommunications.ServerUrl;
 
 		private static readonly JM Log = OM.C;
 

@@ -32,7 +32,7 @@ namespace A
             side = stage.Game.SharedState.Side;
 
             areas = new List<HelperArea>();
-            textPosition = side == ESide.Order ? new BQ(336.Z(), EHelper.Shop_TextPosOrder.Fix(Stage.FixNoStretch)) : new BQ(116.Z(), EHelper.Shop_TextPosChaos.Fix(Stage.FixNoStretch));
+            textPosition = side == ESide.Order ? new BQ(336.Z(), Global.Consts.UI.Helper.Shop_TextPosOrder.Fix(Stage.FixNoStretch)) : new BQ(116.Z(), Global.Consts.UI.Helper.Shop_TextPosChaos.Fix(Stage.FixNoStretch));
 
             // Any side other than Chaos gets the Order areas. The six rects form two rows of
             // three; the first row's numbers are larger in the second coordinate than the second
@@ -61,6 +61,9 @@ namespace A
             }
         }
         public bool Visible { get => visible; set { visible = value; } }
+
+        /// <summary>Visible under the letter EndGame reads (C); its letter methods are in ShopHelperLetters.</summary>
+        public bool C { get => visible; }
 
         /// <summary>
         /// Returns the first area whose rect contains the point, in insertion order, so if rects
@@ -731,4 +734,14 @@ namespace A
             }
         }
     }
+}
+
+/// <summary>The shop help's letter methods (EndGame, where it is named HelpOverlay): show, hide and tick.</summary>
+public static class ShopHelperLetters
+{
+    public static void C(this A.ShopHelper helper, A.ShopHelper.HelperText text, FixedVector2 position, bool fullHeight) { helper.Show(text, position, fullHeight); }
+
+    public static void C(this A.ShopHelper helper) { helper.Hide(); }
+
+    public static void C(this A.ShopHelper helper, FixedPoint time) { helper.Tick(time); }
 }

@@ -18,6 +18,23 @@ namespace A
 		protected IAsyncResult readResult;
 
 		// Methods
+		/// <summary>
+		/// A line-based channel over a connected TCP client: lines are written with WriteLine and
+		/// read one at a time by an asynchronous ReadLine.
+		/// </summary>
+		public UN(TcpClient client)
+		{
+			tcpClient = client;
+			NetworkStream stream = client.GetStream();
+			reader = new StreamReader(stream);
+			writer = new StreamWriter(stream);
+			writer.AutoFlush = true;
+			sendLock = new object();
+			receiveLock = new object();
+			readLineHandler = reader.ReadLine;
+			byr = QN.C;
+		}
+
 		public override string F()
 		{
 			return "TCPConnection[" + get_H() + "]";

@@ -1,6 +1,6 @@
 namespace A
 {
-	public sealed class V: W
+	public sealed partial class V: W
 	{
 		protected enum EShaderMode
 		{
@@ -21,7 +21,7 @@ namespace A
 		/// and damage.
 		/// </summary>
 		private ELevelObj levelObjType = (ELevelObj)XQ.C(1960);
-		private JC.GC gridCell = new JC.GC();
+		private JC.NodeTriple gridCell = new JC.NodeTriple();
 		private ZP collapse;
 		private ZP sizeFactor = ZP.D(XQ.csv(1964));
 		private bool isEnabled = XQ.C(1968) != 0;
@@ -47,7 +47,7 @@ namespace A
 			set;
 		}
 
-		public JC.GC GridCell
+		public JC.NodeTriple GridCell
 		{
 			get
 			{
@@ -164,7 +164,7 @@ namespace A
 			get
 			{
 				// Only soul-type objects read Soul; for others Soul may be unset.
-				return IsSoulType ? Soul.get_E().get_C().Count > XQ.C(1920) : XQ.C(1924) != 0;
+				return IsSoulType ? Soul.SlavesCage.Warriors.Count > XQ.C(1920) : XQ.C(1924) != 0;
 			}
 		}
 

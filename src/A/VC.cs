@@ -87,7 +87,7 @@ namespace A
 
                 // Buildings whose state differs from the required value are skipped before the
                 // kind filter runs.
-                if ((int)building.Soul.E != XQ.C(5008)) {
+                if ((int)building.Soul.Enchantment != XQ.C(5008)) {
                     continue;
                 }
 
@@ -129,7 +129,7 @@ namespace A
                         break;
                 }
 
-                if (!states.Contains(building.Soul.E)) {
+                if (!states.Contains(building.Soul.State)) {
                     continue;
                 }
 

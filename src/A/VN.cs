@@ -36,9 +36,13 @@ namespace A
         {
             return connectionId;
         }
+        // PN's names for the client, its lock, and whether the next message is here.
+        protected UdpClient bza { get { return udpClient; } }
+        protected object bzc { get { return clientLock; } }
+        protected new bool H() { return IsNextMessageComplete(); }
         public override string F()
         {
-            return WQ.C(264272) + ((SN)this).H + WQ.C(263752);
+            return WQ.C(264272) + ((SN)this).get_H() + WQ.C(263752);
         }
         /// <summary>
         /// Connection upkeep under clientLock. An existing client is closed through E, then the
@@ -121,7 +125,7 @@ namespace A
                 // ids already consumed. If an earlier acknowledgement was lost, this lets the
                 // sender stop resending. For a message in parts, the reply names only the part
                 // that arrived.
-                var reply = a.G() ? new MO(connectionId, a.C, a.D, a.E) : new MO(connectionId, a.C);
+                var reply = a.G() ? new MO(connectionId, a.C, a.D, a.E()) : new MO(connectionId, a.C);
                 SendMessage(reply);
                 lock (receivedLock)
                 {
@@ -136,7 +140,7 @@ namespace A
                         else if (receivedMessages[a.C].G() && !receivedMessages[a.C].E())
                         {
                             var part = a.D;
-                            receivedMessages[a.C].C(part, a.ddc(part));
+                            receivedMessages[a.C].AddPart(part, a.ddc(part));
                         }
                         // The waiter in D is woken only when the next id in order is complete.
                         // Later ids wait in receivedMessages until the gap before them is filled.
@@ -158,7 +162,7 @@ namespace A
                     {
                         if (a.G())
                         {
-                            pendingSent[a.C].C(a.D);
+                            pendingSent[a.C].Acknowledge(a.D);
                         }
                         if (pendingSent[a.C].F())
                         {
@@ -179,7 +183,7 @@ namespace A
             {
                 foreach (var message in pendingSent.Values)
                 {
-                    if (message.C())
+                    if (message.IsDueForResend())
                     {
                         toResend = message;
                         break;
@@ -236,7 +240,7 @@ namespace A
                         {
                             foreach (var partKey in a.ddb())
                             {
-                                var text = a.D(partKey);
+                                var text = a.D[partKey];
                                 var bytes = Encoding.ASCII.GetBytes(text);
                                 var sent = udpClient.Send(bytes, bytes.Length);
                                 if (Global.Consts.DetailedLogs)

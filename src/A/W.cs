@@ -7,7 +7,7 @@ namespace A
 	/// <summary>
 	/// Battle object with health, side, targeting links and a tinted material.
 	/// </summary>
-	public class W: L
+	public partial class W: L
 	{
 		/// <summary>
 		/// Each construction takes the next id; the static setter lets callers reset the sequence.
@@ -82,7 +82,7 @@ namespace A
 			}
 		}
 
-		public LinkedListNode<WK.TK> VisualTargetingNode
+		public LinkedListNode<WK.TargetMarker> VisualTargetingNode
 		{
 			get;
 			set;
@@ -235,7 +235,7 @@ namespace A
 			}
 		}
 
-		public OK<W>.MK InGridData
+		public App.Battle2.EntityPool<W>.MK InGridData
 		{
 			get;
 			set;

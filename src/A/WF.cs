@@ -1,7 +1,7 @@
 namespace A
 {
     using System;
-    using Global;
+    using static Global;
     using UnityEngine;
 
     /// <summary>
@@ -66,7 +66,7 @@ namespace A
             m_buttonGroup.add_C(new System.EventHandler(OnButtonGroupEvent));
             // The group is hooked into a stage event so it receives stage updates while this panel
             // exists.
-            p_stage.add_G(new System.EventHandler(m_buttonGroup.C));
+            p_stage.add_G(m_buttonGroup.C);
 
             UB l_btnConnectFacebook = new UB(F(), new FastTexture[] { p_loginPanelElements.m_texLoginFacebook }, p_commonElements.FontMain);
             l_btnConnectFacebook.set_N(F().Texts.C(WQ.SwitchOn));
@@ -282,6 +282,14 @@ namespace A
         {
             this.m_buttonGroup.set_D(this.F());
         }
+
+        /// <summary>RefreshConnectionState under the names BattleGUI (UpdateConnectionButtons) and EndGame (G) use.</summary>
+        public void UpdateConnectionButtons() { RefreshConnectionState(); }
+
+        public void G() { RefreshConnectionState(); }
+
+        /// <summary>Starts the close timer: the panel closes itself LoginPanelCloseTime later (after a login).</summary>
+        public void CloseAfterDelay() { this.m_close = true; }
 
         /// <summary>
         /// The rewards stay visible after connecting, or when the reward was already granted

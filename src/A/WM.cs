@@ -97,6 +97,26 @@ namespace A
 			return string.Empty;
 		}
 
+		/// <summary>C under the names the other code versions use.</summary>
+		public string GetText(string str)
+		{
+			return C(str);
+		}
+
+		public string Get(string str)
+		{
+			return C(str);
+		}
+
+		/// <summary>
+		/// The descriptive A code looks texts up by number: the number is a hidden-string offset
+		/// whose string is the key.
+		/// </summary>
+		public string this[int ix]
+		{
+			get { return C(WQ.C(ix)); }
+		}
+
 		/// <summary>
 		/// Gets the font name based on the locale.
 		/// </summary>

@@ -1,6 +1,6 @@
 namespace A
 {
-    using Global;
+    using static Global;
     using UnityEngine;
 
     /// <summary>
@@ -10,6 +10,12 @@ namespace A
     public abstract class XF : BG
     {
         protected readonly FastTexture[] m_texPic;
+
+        /// <summary>m_texPic under its letter (A/OF.cs picks the map picture from it).</summary>
+        protected FastTexture[] afs
+        {
+            get { return m_texPic; }
+        }
         private readonly FastTexture[] m_texButton;
         private readonly VO FontMain;
 
@@ -82,6 +88,11 @@ namespace A
             // Registering the button in RelatedButtons ties its input to this panel.
             RelatedButtons.C(l_button2);
             return l_button2;
+        }
+
+        protected ZD F(EMissionsPanelPic p_missionsPanelPic, string p_text)
+        {
+            return this.CreateButton(p_missionsPanelPic, p_text);
         }
 
         public string GetPanelTitle()

@@ -1,7 +1,7 @@
 namespace A
 {
     using System;
-    using Global;
+    using static Global;
     using UnityEngine;
 
     /// <summary>

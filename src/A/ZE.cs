@@ -69,6 +69,11 @@ namespace A
             this.RectPassword = new Rect(num, num2, this.RectPassword.width, this.RectPassword.height);
         }
 
+        /// <summary>cum() and H() under the names SharedPanels uses.</summary>
+        public bool IsPasswordValid() { return cum(); }
+
+        public void OnGUI() { H(); }
+
         /// <summary>
         /// Accepts the password only when its length lies within the bounds tested below. An empty
         /// or too-short string returns early. A null PrivatePassword would throw here.

@@ -110,6 +110,12 @@ namespace ChaosCB
         /// PowerupNum indexes the name, description and icon arrays, so it must be within the range
         /// of all three.
         /// </summary>
+        /// <summary>UpdateItemData under the name SharedPanels uses.</summary>
+        public void SetupSpell(DK powerupInfo)
+        {
+            UpdateItemData(powerupInfo);
+        }
+
         public void UpdateItemData(DK powerupInfo)
         {
             int itemNum = powerupInfo.PowerupNum;

@@ -4,7 +4,7 @@ namespace ChaosCB
     /// Holds a screen position projected from a model in the world, used to place panels near that
     /// model.
     /// </summary>
-    public class DampishPanel
+    public partial class DampishPanel
     {
         protected bool IsPos;
 
@@ -91,7 +91,7 @@ namespace ChaosCB
         public virtual void SupplyPos(ZP timeElapsed)
         {
             // model height values
-            var measurement1 = ZP.E(ZP.C(model.Height, ((L)model).get_N()), Global.Consts.UI.ModelGUI.MetersAboveModel);
+            var measurement1 = ZP.E(ZP.C(model.Height, ((L)model).ScaleZ), Global.Consts.UI.ModelGUI.MetersAboveModel);
 
             var pos = CQ.U(((L)model).get_N(), new CQ(ZP.D(XQ.C(13416)), ZP.D(XQ.C(13420)), measurement1));
             var worldPos = world.ActiveCamera.N(pos);

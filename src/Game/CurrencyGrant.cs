@@ -15,5 +15,11 @@ namespace GameData
 		public int Amount;
 		public ECurrency Currency;
 		public string Reference;
+
+		// The obfuscated copy (A.DJ) names the same fields C, bci, bcj and bck.
+		public CurrencyGrant.EReason C { get { return Reason; } }
+		public int bci { get { return Amount; } }
+		public ECurrency bcj { get { return Currency; } }
+		public string bck { get { return Reference; } }
 	}
 }

@@ -4,7 +4,7 @@ namespace App.Battle2
     /// Hit-test shape tied to a unit. Centre and radius are read from the owner on every access, so
     /// they follow the unit without any update call.
     /// </summary>
-    public abstract class AreaBounds
+    public abstract partial class AreaBounds
     {
         protected Unit owner;
         private EBoundsType boundType;

@@ -88,6 +88,10 @@ namespace App.Battle2
             return null;
         }
 
+        public StatEntry GetStat(EStatType type) { return this.FindEntry(type); }
+
+        public int E() { return this.GetTotalLevel(); }
+
         public GJ Upgrades
         {
             get

@@ -8,7 +8,7 @@ namespace App.Battle2
 	/// Update drains pending deaths, then pending spawns. Pending removals are drained separately
 	/// by ProcessRemovals.
 	/// </summary>
-	public sealed class Deity
+	public sealed partial class Deity
 	{
 		private readonly Game game;
 		private readonly SideHelper itemManager;
@@ -80,7 +80,7 @@ namespace App.Battle2
 				this.World.ActiveCamera = new PB();
 				this.World.ActiveCamera.K = GameObject.Find(ResourceText.ReadString(30371));
 				JL controller = new JL();
-				controller.E = this.World.ActiveCamera;
+				controller.BattleCamera = this.World.ActiveCamera;
 				controller.Game = game;
 				this.World.ActiveCamera.N = controller;
 			}
@@ -241,7 +241,7 @@ namespace App.Battle2
 				levelObj.Rotation = rotation;
 				BuildingState state = levelObj.Soul;
 				state.E();
-				state.H.C = AnimationTimer.bwk;
+				state.BuildingTimer.C = AnimationTimer.bwk;
 				// Level is set before UpdateLevelObjModel because the model is chosen from it.
 				// Health is filled from HealthMax only after state.G has run.
 				state.State = (ELevelObjState)(levelObjType != 0 ? ConstLookup.C(30988) : ConstLookup.C(30984));
@@ -310,7 +310,7 @@ namespace App.Battle2
 			state.E();
 			state.G(levelObj);
 			// The old object is marked with this phase before it is removed from World.LevelObjs.
-			oldLevelObj.Phase = (LevelObject.T)ConstLookup.C(31000);
+			oldLevelObj.Phase = (LevelObject.EEffectState)ConstLookup.C(31000);
 			World.LevelObjs.F(oldLevelObj);
 			return levelObj;
 		}
@@ -949,7 +949,7 @@ namespace App.Battle2
 			this.ProcessSpawns();
 		}
 
-		public sealed class SideTotals
+		public sealed partial class SideTotals
 		{
 			public Measure Damage = Measure.D(ConstLookup.csv(31504));
 			public Measure SpawnedHealth = Measure.D(ConstLookup.csv(31508));

@@ -7,20 +7,20 @@ namespace App.Battle2
     /// Each Building sits in four lists (all, by side, by type, world selectables) and the pool. It
     /// keeps its own nodes, so removal needs no search.
     /// </summary>
-    public sealed class LevelObjectManager
+    public sealed partial class LevelObjectManager
     {
         readonly World2 gameAccess;
         readonly Battle battle;
 
-        readonly EntityPool<Building> pool = new EntityPool<Building>(
+        readonly EntityPool<LevelObject> pool = new EntityPool<LevelObject>(
             FixedNumber.From(ConstantTable.GetInt(3492)),
             FixedNumber.From(ConstantTable.GetInt(3496)),
             FixedNumber.From(ConstantTable.GetInt(3500)),
             FixedNumber.From(ConstantTable.GetInt(3504)),
             FixedNumber.From(ConstantTable.GetInt(3508)));
-        readonly LinkedList<Building> all;
-        readonly Dictionary<ESide, LinkedList<Building>> bySide;
-        readonly Dictionary<ELevelObj, LinkedList<Building>> byType;
+        readonly LinkedList<LevelObject> all;
+        readonly Dictionary<ESide, LinkedList<LevelObject>> bySide;
+        readonly Dictionary<ELevelObj, LinkedList<LevelObject>> byType;
 
         public LevelObjectManager(Battle battle)
         {
@@ -28,33 +28,33 @@ namespace App.Battle2
             this.battle = battle;
 
 
-            all = new LinkedList<Building>();
-            bySide = new Dictionary<ESide, LinkedList<Building>>();
+            all = new LinkedList<LevelObject>();
+            bySide = new Dictionary<ESide, LinkedList<LevelObject>>();
 
             // Every enum value gets a list up front, so ObjectsOnSide and ObjectsOfType never miss
             // a key.
             foreach (ESide side in System.Enum.GetValues(typeof(ESide)))
             {
-                bySide[side] = new LinkedList<Building>();
+                bySide[side] = new LinkedList<LevelObject>();
             }
 
-            byType = new Dictionary<ELevelObj, LinkedList<Building>>();
+            byType = new Dictionary<ELevelObj, LinkedList<LevelObject>>();
 
             foreach (ELevelObj kind in System.Enum.GetValues(typeof(ELevelObj)))
             {
-                byType[kind] = new LinkedList<Building>();
+                byType[kind] = new LinkedList<LevelObject>();
             }
         }
 
-        public EntityPool<Building> Pool { get { return pool; } }
-        public LinkedList<Building> All { get { return all; } }
+        public EntityPool<LevelObject> Pool { get { return pool; } }
+        public LinkedList<LevelObject> All { get { return all; } }
 
-        public LinkedList<Building> ObjectsOnSide(ESide side)
+        public LinkedList<LevelObject> ObjectsOnSide(ESide side)
         {
             return bySide[side];
         }
 
-        public LinkedList<Building> ObjectsOfType(ELevelObj kind)
+        public LinkedList<LevelObject> ObjectsOfType(ELevelObj kind)
         {
             return byType[kind];
         }
@@ -63,9 +63,9 @@ namespace App.Battle2
         /// The returned building is inactive, already registered in every list and the pool, and
         /// has a non-null Soul.
         /// </summary>
-        public Building Spawn(GameObject source)
+        public LevelObject Spawn(GameObject source)
         {
-            var l = new Building();
+            var l = new LevelObject();
             l.GameObject = (GameObject) GameObject.Instantiate(source);
             l.GameObject.transform.localScale = source.transform.localScale;
             var levelObjData = source.GetComponent<LevelObjData>();
@@ -75,7 +75,7 @@ namespace App.Battle2
             l.Destructable = levelObjData.m_destructable;
             l.Height = battle.ItemManager.GetLevelObjHeight(l.LevelObj);
             // Only shrines use circle bounds; every other kind uses sphere bounds.
-            if (l.LevelObj == ELevelObj.Shrine)
+            if (l.LevelObj == ELevelObj.BuildingPlace)
             {
                 l.BoundingShape = new CircleBounds(l);
             }
@@ -97,7 +97,7 @@ namespace App.Battle2
         /// Call once per building. A second call would add duplicates and overwrite the stored
         /// nodes.
         /// </summary>
-        protected void Register(Building levelObj)
+        protected void Register(LevelObject levelObj)
         {
             levelObj.Nodes.nodeA = all.AddLast(levelObj);
             levelObj.Nodes.nodeB = bySide[levelObj.Side].AddLast(levelObj);
@@ -111,7 +111,7 @@ namespace App.Battle2
         /// InvalidOperationException for a node from another list and ArgumentNullException for a
         /// cleared node, so unregistering twice throws.
         /// </summary>
-        protected void Unregister(Building levelObj)
+        protected void Unregister(LevelObject levelObj)
         {
             all.Remove(levelObj.Nodes.nodeA);
             levelObj.Nodes.nodeA = null;
@@ -128,7 +128,7 @@ namespace App.Battle2
             pool.Remove(levelObj);
         }
 
-        protected void ResetState(Building levelObj)
+        protected void ResetState(LevelObject levelObj)
         {
             levelObj.GameObject.SetActiveRecursively(false);
 
@@ -143,26 +143,26 @@ namespace App.Battle2
         /// Soul is cleared first. Registered buildings therefore always have a Soul, and nothing
         /// should read Soul after despawn.
         /// </summary>
-        public void Despawn(Building levelObj)
+        public void Despawn(LevelObject levelObj)
         {
             levelObj.Soul = null;
             levelObj.GameObject.SetActiveRecursively(false);
             Unregister(levelObj);
         }
 
-        public Building FirstOfType(ELevelObj kind)
+        public LevelObject FirstOfType(ELevelObj kind)
         {
             // Null when no object of that kind exists; otherwise the earliest registered.
             var result = ObjectsOfType(kind).Count <= 0 ? null : ObjectsOfType(kind).First.Value;
             return result;
         }
 
-        public Building PickRandomObject(ELevelObj kind, ESide side)
+        public LevelObject PickRandomObject(ELevelObj kind, ESide side)
         {
             // RegenCircle and Lure2Circle use the global level cap; every other kind uses the
             // side's cap.
-            var level = kind == ELevelObj.RegenCircle || kind == ELevelObj.Lure2Circle ? Global.Consts.Battle.LevelObjs.LevelUp.LevelCap : battle.GetLevelCap(side);
-            var list = new List<Building>();
+            var level = kind == ELevelObj.MainCamp || kind == ELevelObj.Castle ? Global.Consts.Battle.LevelObjs.LevelUp.LevelCap : battle.GetLevelCap(side);
+            var list = new List<LevelObject>();
 
             foreach (var z in ObjectsOfType(kind))
             {
@@ -187,9 +187,9 @@ namespace App.Battle2
         /// sum of them, normalised with InverseLerp. For example, ToAnchor values 4, 9 and 16 give
         /// 0, 0.42 and 1.
         /// </summary>
-        protected void ApplyBalance(Building anchor, LinkedList<Building> linkedList, LinkedList<Building> linkedList1)
+        protected void ApplyBalance(LevelObject anchor, LinkedList<LevelObject> linkedList, LinkedList<LevelObject> linkedList1)
         {
-            var dictionary = new Dictionary<Building, ScoreSet>(linkedList.Count);
+            var dictionary = new Dictionary<LevelObject, ScoreSet>(linkedList.Count);
             var min = new ScoreSet(FixedNumber.MaxValue);
             // Maxima start from a table constant, not from the first score, so that constant is a
             // floor for each max.
@@ -257,8 +257,8 @@ namespace App.Battle2
         /// </summary>
         public void BalanceLanes()
         {
-            const ELevelObj butterfly = ELevelObj.ButterflyCircle;
-            const ELevelObj regenFountain = ELevelObj.RegenCircle;
+            const ELevelObj butterfly = ELevelObj.Castle;
+            const ELevelObj regenFountain = ELevelObj.MainCamp;
             var from = FirstOfType(butterfly);
             var to = FirstOfType(regenFountain);
 
@@ -269,8 +269,8 @@ namespace App.Battle2
 
             // Blue is weighed against Red around the butterfly circle; Red against Blue around the
             // regen circle.
-            ApplyBalance(from, ObjectsOnSide(ESide.Blue), ObjectsOnSide(ESide.Red));
-            ApplyBalance(to, ObjectsOnSide(ESide.Red), ObjectsOnSide(ESide.Blue));
+            ApplyBalance(from, ObjectsOnSide(ESide.Order), ObjectsOnSide(ESide.Chaos));
+            ApplyBalance(to, ObjectsOnSide(ESide.Chaos), ObjectsOnSide(ESide.Order));
         }
 
         /// <summary>
@@ -279,22 +279,22 @@ namespace App.Battle2
         /// a random factor of 0.5: total 0.7 becomes 0.35, then 0.15, then -0.35, so the second is
         /// picked.
         /// </summary>
-        public Building FindRandomTarget(ELevelObj kind, ESide side)
+        public LevelObject FindRandomTarget(ELevelObj kind, ESide side)
         {
             var eff = SideHelper.JSonLevelObjSide(kind);
 
 
             // Neutral kinds never pick a target.
-            if (eff == ELevelObjType.Neutral)
+            if (eff == ELevelObjType.Unknown)
             {
                 return null;
             }
 
-            var flag = eff == ELevelObjType.StrongToSame;
+            var flag = eff == ELevelObjType.Production;
             FixedNumber zero = FixedNumber.From(0f);
 
-            var list = new List<Building>();
-            foreach (var item in ObjectsOfType(ELevelObj.SpecialUnit))
+            var list = new List<LevelObject>();
+            foreach (var item in ObjectsOfType(ELevelObj.BuildingPlace))
             {
                 if (item.Side == side)
                 {
@@ -317,9 +317,9 @@ namespace App.Battle2
             return null;
         }
 
-        public Building FindNearest(Point refPos, ELevelObj kind, ESide side)
+        public LevelObject FindNearest(Point refPos, ELevelObj kind, ESide side)
         {
-            Building result = null;
+            LevelObject result = null;
 
             foreach (var i in ObjectsOfType(kind))
             {
@@ -339,9 +339,9 @@ namespace App.Battle2
             return result;
         }
 
-        public Building FindNearestOnSide(Point refPos, ESide side)
+        public LevelObject FindNearestOnSide(Point refPos, ESide side)
         {
-            Building result = null;
+            LevelObject result = null;
 
             foreach (var item in ObjectsOnSide(side))
             {
@@ -365,8 +365,8 @@ namespace App.Battle2
         /// </summary>
         public FixedVector ComputeInterceptPoint(FixedVector refPos, ESide side)
         {
-            Building result = null;
-            Building result2 = null;
+            LevelObject result = null;
+            LevelObject result2 = null;
 
             if (ObjectsOnSide(side).Count > 1)
             {
@@ -410,7 +410,7 @@ namespace App.Battle2
             return refPos;
         }
 
-        public Building FindClosestInWorld(Point refPos, ESide side)
+        public LevelObject FindClosestInWorld(Point refPos, ESide side)
         {
             return gameAccess.FindBestTarget(refPos, ObjectsOnSide(side));
         }
@@ -427,7 +427,7 @@ namespace App.Battle2
             {
                 ELevelObj kind = item.LevelObj;
 
-                if (kind != ELevelObj.Shrine && kind != ELevelObj.Lighthouse)
+                if (kind != ELevelObj.BuildingPlace && kind != ELevelObj.Prop)
                 {
                     result = false;
                     break;
@@ -443,11 +443,11 @@ namespace App.Battle2
         /// </summary>
         public bool HasLivingUnits(ESide side)
         {
-            LinkedList<Building> sideLevelObjsList = ObjectsOnSide(side);
+            LinkedList<LevelObject> sideLevelObjsList = ObjectsOnSide(side);
 
             foreach (var item in sideLevelObjsList)
             {
-                if (item.Presentable && item.Soul.Type != ELevelObjType.SelfHealKeeper)
+                if (item.Presentable && item.Soul.Type != ELevelObjType.BuildingPlace)
                 {
                     return false;
                 }
@@ -462,11 +462,11 @@ namespace App.Battle2
         /// </summary>
         public bool HasUpgradableUnits(ESide side)
         {
-            LinkedList<Building> sideLevelObjsList = ObjectsOnSide(side);
+            LinkedList<LevelObject> sideLevelObjsList = ObjectsOnSide(side);
 
             foreach (var item in sideLevelObjsList)
             {
-                if (item.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap && item.LevelObj != ELevelObj.Shrine)
+                if (item.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap && item.LevelObj != ELevelObj.BuildingPlace)
                 {
                     return false;
                 }
@@ -481,11 +481,11 @@ namespace App.Battle2
         /// </summary>
         public sealed class NodeTriple
         {
-            public LinkedListNode<Building> nodeA;
+            public LinkedListNode<LevelObject> nodeA;
 
-            public LinkedListNode<Building> nodeB;
+            public LinkedListNode<LevelObject> nodeB;
 
-            public LinkedListNode<Building> nodeC;
+            public LinkedListNode<LevelObject> nodeC;
         }
 
 
@@ -510,7 +510,7 @@ namespace App.Battle2
 
         protected sealed class DamageEstimator
         {
-            public Building owner;
+            public LevelObject owner;
             public FixedNumber baseScore;
             public FixedNumber score;
             public float damage;
@@ -528,7 +528,7 @@ namespace App.Battle2
                 this.damage = (FixedNumber.From(ConstantTable.GetFloat(3512))
                     - this.baseScore * FixedNumber.From(ConstantTable.GetFloat(3516))
                     - this.score * FixedNumber.From(ConstantTable.GetFloat(3520))).ToFloat();
-                if (this.owner.Soul.Type == ELevelObjType.FearCircle)
+                if (this.owner.Soul.Type == ELevelObjType.Defense)
                 {
                     this.damage *= this.owner.Soul.Game.SharedState.ItemManager.GetEnchantmentValue(EEnchantment.Fear, Global.Consts.Battle.Enchantments.Effect.Fear).ToFloat();
                 }

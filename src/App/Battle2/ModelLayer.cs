@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace App.Battle2
 {
-    public sealed class ModelLayer
+    public sealed partial class ModelLayer
     {
         protected World2 world;
 

@@ -128,7 +128,7 @@ namespace App.Battle2 {
         /// offset by a table base, and any offset not listed falls to the default projectile kind.
         /// </summary>
         public static EProjectile ChooseProjectileKind(Target shooter) {
-            Building building = ((Building)(shooter));
+            LevelObject building = ((LevelObject)(shooter));
             ELevelObj kind = building.N;
             switch (((int)kind) - ConstantTable.C(45168)) {
                 case 0:

@@ -6,7 +6,7 @@ namespace App.Battle2
     /// Arc from launch to target: constant horizontal speed, vertical motion under projectile
     /// gravity, then extra time so the particle tail can finish.
     /// </summary>
-    public sealed class ProjectileFlight
+    public sealed partial class ProjectileFlight
     {
         private readonly AnimationTimer timer = new AnimationTimer();
         private Measure time;

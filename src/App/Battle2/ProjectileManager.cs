@@ -35,10 +35,10 @@ namespace App.Battle2 {
                 UnityEngine.Object.Destroy(projectile.ProjectileModel);
                 this.ResolveImpact(projectile);
             }
-            return projectile.Balistics.C;
+            return projectile.Balistics.IsFinished;
         }
         
-        public void FireProjectile(Building tower, Target target, FixedNumber impactDamage, FixedNumber poisonDamage) {
+        public void FireProjectile(LevelObject tower, Target target, FixedNumber impactDamage, FixedNumber poisonDamage) {
             FixedNumber speed = SideHelper.L(tower.N);
             Projectile projectile = new Projectile(this.battle.m_prfbTowerProjectiles, tower, target, speed, impactDamage, poisonDamage);
             this.projectiles[projectile.Type].Add(projectile);
@@ -50,13 +50,13 @@ namespace App.Battle2 {
         /// bumped too. One table projectile kind also splashes nearby warriors, leaving out this
         /// building.
         /// </summary>
-        protected void ApplyImpact(Building building, Projectile projectile) {
+        protected void ApplyImpact(LevelObject building, Projectile projectile) {
             building.Soul.D(projectile.Balistics.LaunchPos, projectile.ImpactDamage);
-            if (building.Soul.E.Q) {
+            if (building.Soul.Model.Q) {
                 this.battle.BattleStatistics.RB += ConstantTable.C(45264);
                 if (((int)building.N == ConstantTable.C(45268))) {
                     Achievement achievement = this.battle.Game.SharedState.Achievements.C((EOrderAchievementType)ConstantTable.C(45272));
-                    achievement.D = (achievement.D + ConstantTable.C(45276));
+                    achievement.set_D(achievement.get_D() + ConstantTable.C(45276));
                 }
             }
             if (((int)projectile.Type == ConstantTable.C(45280))) {
@@ -75,7 +75,7 @@ namespace App.Battle2 {
             return inRange;
         }
         
-        protected bool IsInRange(Building building, FixedNumber distanceSq) {
+        protected bool IsInRange(LevelObject building, FixedNumber distanceSq) {
             FixedNumber radiusSq = FixedNumber.C(building.Radius, building.Radius);
             bool inRange = FixedNumber.G(distanceSq, radiusSq);
             return inRange;
@@ -138,7 +138,7 @@ namespace App.Battle2 {
                 else {
                     // Any target that is not a warrior is taken as a Building with "as". A target
                     // of some other type arrives here as null.
-                    Building targetBuilding = projectile.TargetModel as Building;
+                    LevelObject targetBuilding = projectile.TargetModel as LevelObject;
                     this.ApplyImpact(targetBuilding, projectile);
                     return;
                 }
@@ -158,7 +158,7 @@ namespace App.Battle2 {
                 this.C(nearest, projectile);
                 return;
             }
-            foreach (Building building in this.battle.Game.World.LevelObjs.C(enemySide)) {
+            foreach (LevelObject building in this.battle.Game.World.LevelObjs.C(enemySide)) {
                 FixedNumber distance = FixedVector.T(((WorldObject)building).N, impactPos).H();
                 if (this.IsInRange(building, distance)) {
                     this.ApplyImpact(building, projectile);

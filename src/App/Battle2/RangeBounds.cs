@@ -28,14 +28,14 @@ namespace App.Battle2
             }
         }
 
-        protected override Measure Min
+        protected override Measure E
         {
             get
             {
                 return this.min;
             }
         }
-        protected override Measure Max
+        protected override Measure F
         {
             get
             {
@@ -50,6 +50,12 @@ namespace App.Battle2
         {
             this.min = minValue;
             this.max = maxValue;
+        }
+
+        /// <summary>EL.G(max, min): SetRange with the bounds in the other order.</summary>
+        public void G(Measure maxValue, Measure minValue)
+        {
+            this.SetRange(minValue, maxValue);
         }
     }
 }

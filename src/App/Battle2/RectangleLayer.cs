@@ -27,5 +27,35 @@ namespace App.Battle2
         {
             rectanglesPool.RestoreFreeUpToCapacity();
         }
+
+        public UiRectangle C()
+        {
+            return Acquire();
+        }
+
+        public UiRectangle Create()
+        {
+            return Acquire();
+        }
+
+        public UiRectangle Add()
+        {
+            return Acquire();
+        }
+
+        public UiRectangle GetRectangle()
+        {
+            return Acquire();
+        }
+
+        public T C<T>() where T : UiRectangle
+        {
+            return (T)Acquire();
+        }
+
+        public void Destroy(UiRectangle element)
+        {
+            Release(element);
+        }
     }
 }

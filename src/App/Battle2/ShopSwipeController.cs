@@ -90,6 +90,12 @@ namespace App.Battle2 {
             return neighbor;
         }
         
+        public int GetIndexOfItem(EMarketplaceItem item) { return this.IndexOf(item); }
+        
+        public EMarketplaceItem GetItemFromIndex(int index) { return this.GetItemWrapped(index); }
+        
+        public EMarketplaceItem NextItem(EMarketplaceItem item, int offset) { return this.GetNeighbor(item, offset); }
+        
         private void RecordOffer() {
             this.game.SharedState.ShopOffers.C(this.shop.F);
         }

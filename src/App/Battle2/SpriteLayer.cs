@@ -27,5 +27,41 @@ namespace App.Battle2
         {
             spritesPool.RestoreFreeUpToCapacity();
         }
+
+        public Element C()
+        {
+            return Acquire();
+        }
+
+        public Element Create()
+        {
+            return Acquire();
+        }
+
+        public Element Add()
+        {
+            return Acquire();
+        }
+
+        public Element GetSprite()
+        {
+            return Acquire();
+        }
+
+        public T C<T>() where T : Element
+        {
+            return (T)Acquire();
+        }
+
+        /// <summary>The HUD's name for Destroy.</summary>
+        public void Free(Element element)
+        {
+            this.Destroy(element);
+        }
+
+        public void Destroy(Element element)
+        {
+            Release(element);
+        }
     }
 }

@@ -95,11 +95,11 @@ namespace App.Battle2
         }
 
         /// <summary>
-        /// Every side other than Warriors, ESide.None included, shares otherTargets.
+        /// Every side other than Warriors, ESide.Unknown included, shares otherTargets.
         /// </summary>
         public LinkedList<Unit> GetTargetList(ESide side)
         {
-            return side != ESide.Warriors ? otherTargets : warriorTargets;
+            return side != ESide.Order ? otherTargets : warriorTargets;
         }
 
         public bool HasAnyTargets(ESide side)
@@ -140,12 +140,12 @@ namespace App.Battle2
             {
                 return false;
             }
-            if (building.Side == ESide.None)
+            if (building.Side == ESide.Unknown)
             {
                 return false;
             }
             var state = building.Soul.State;
-            if (state != ESoulState.Complete && state != ESoulState.Hole)
+            if (state != ELevelObjState.Normal && state != ELevelObjState.Building)
             {
                 return false;
             }
@@ -190,7 +190,7 @@ namespace App.Battle2
                 return false;
             }
             var state = warrior.Soul.State;
-            if (state != ESoulState.Complete && state != ESoulState.Hole)
+            if (state != EWarriorState.Attacking && state != EWarriorState.Moving)
             {
                 return false;
             }
@@ -199,7 +199,7 @@ namespace App.Battle2
             {
                 return false;
             }
-            if (battle.SelectingOnlyOrcsEnabled && warrior.Side != ESide.Orcs)
+            if (battle.SelectingOnlyOrcsEnabled && warrior.Side != ESide.Chaos)
             {
                 return false;
             }
@@ -356,7 +356,7 @@ namespace App.Battle2
         public void ReassignBuildingAttackers(LevelObject building)
         {
             // Without a side on the building, the shared-state side picks which warriors to scan.
-            var side = building.Side != ESide.None ? SideHelper.C(building.Side) : battle.SharedState.Side;
+            var side = building.Side != ESide.Unknown ? SideHelper.C(building.Side) : battle.SharedState.Side;
             var soul = building.Soul;
             if (soul == null)
             {
@@ -379,9 +379,9 @@ namespace App.Battle2
                         if (warriorSoul.Waypoint is WalkPath path && path.Target is BuildingState target && target == soul)
                         {
                             warriorSoul.BadBuilding = building;
-                            if (warriorSoul.State == ESoulState.Walking)
+                            if (warriorSoul.State == EWarriorState.Moving)
                             {
-                                var followTargets = warriorSoul.SpellsManager.C(ESpell.HealRange) == Measure.D(0);
+                                var followTargets = warriorSoul.SpellsManager.C(ESpell.Berserker) == Measure.D(0);
                                 var newTarget = FindTargetFor(warrior.Pos, warrior.Side, warriorSoul.BadBuilding, followTargets);
                                 // Re-pathing happens only when the search returns a different
                                 // target.
@@ -409,7 +409,7 @@ namespace App.Battle2
 
         public void ReassignWarriorAttackers(WarriorView target)
         {
-            var side = target.Side != ESide.None ? SideHelper.C(target.Side) : battle.SharedState.Side;
+            var side = target.Side != ESide.Unknown ? SideHelper.C(target.Side) : battle.SharedState.Side;
             var soul = target.Soul;
             if (soul == null)
             {
@@ -422,7 +422,7 @@ namespace App.Battle2
                     var warriorSoul = warrior.Soul;
                     if (warriorSoul != null)
                     {
-                        if (warriorSoul.SpellsManager.C(ESpell.Revive) != Measure.D(0f))
+                        if (warriorSoul.SpellsManager.C(ESpell.Reanimate) != Measure.D(0f))
                         {
                             continue;
                         }
@@ -433,9 +433,9 @@ namespace App.Battle2
                         }
                         // Unlike the building case, the warrior restarts even when the search
                         // returns the same target, and BadBuilding is not updated.
-                        if (warriorSoul.Waypoint is WalkPath path && path.Target is WarriorSoul targetSoul && targetSoul == soul && warriorSoul.State == ESoulState.Walking)
+                        if (warriorSoul.Waypoint is WalkPath path && path.Target is WarriorSoul targetSoul && targetSoul == soul && warriorSoul.State == EWarriorState.Moving)
                         {
-                            var followTargets = warriorSoul.SpellsManager.C(ESpell.ReviveRange) == Measure.D(0);
+                            var followTargets = warriorSoul.SpellsManager.C(ESpell.Berserker) == Measure.D(0);
                             var newTarget = FindTargetFor(warrior.Pos, warrior.Side, warriorSoul.BadBuilding, followTargets);
                             warriorSoul.F(newTarget);
                             warriorSoul.Restart();
@@ -521,7 +521,7 @@ namespace App.Battle2
 
         private bool IsIntactBuilding(LevelObject building, LevelObject excluded)
         {
-            return building != null && building != excluded && building.Destructable && building.Soul != null && building.Soul.State == ESoulState.Complete;
+            return building != null && building != excluded && building.Destructable && building.Soul != null && building.Soul.State == ELevelObjState.Normal;
         }
 
         private bool PickByWeight(TargetWeights weights, ETargetType type, Measure weight)
@@ -556,7 +556,7 @@ namespace App.Battle2
         /// </summary>
         public void ClearBuildingLink(LevelObject building)
         {
-            if (building != null && building.Soul != null && building.Soul.State != ESoulState.Hole)
+            if (building != null && building.Soul != null && building.Soul.State != ELevelObjState.Building)
             {
                 DispatchAttackers((Unit)building);
             }
@@ -584,7 +584,7 @@ namespace App.Battle2
         /// </summary>
         private void DispatchAttackers(Unit target)
         {
-            var side = target.Side != ESide.None ? SideHelper.C(target.Side) : battle.SharedState.Side;
+            var side = target.Side != ESide.Unknown ? SideHelper.C(target.Side) : battle.SharedState.Side;
             var enemySide = SideHelper.C(side);
             SendBestWarrior(target, side, enemySide);
             SendFreeWarriors(target, side, enemySide);
@@ -704,7 +704,7 @@ namespace App.Battle2
             foreach (var target in GetTargetList(side))
             {
                 // Only visible, non-Hole buildings count; warriors in the list add nothing.
-                if (target is LevelObject building && building.IsVisible && building.Soul.State != ESoulState.Hole && filter(building.EffectiveTargetType))
+                if (target is LevelObject building && building.IsVisible && building.Soul.State != ELevelObjState.Building && filter(building.EffectiveTargetType))
                 {
                     var weight = GetDistanceWeight(building, warrior);
                     total += weight;
@@ -752,7 +752,7 @@ namespace App.Battle2
         public void OnBuildingSelectionChanged(Unit target)
         {
             // Only orc buildings trigger the watchtower refresh.
-            if (target.Side == ESide.Orcs && target is LevelObject)
+            if (target.Side == ESide.Chaos && target is LevelObject)
             {
                 RefreshWatchtowers();
             }
@@ -763,7 +763,7 @@ namespace App.Battle2
             // While any orc building in the list has effective type None, the selected watchtowers
             // get None and are released. Otherwise they get Regular and are linked.
             var hasUntargeted = HasUntargetedOrcBuildings();
-            foreach (var building in battle.World.LevelObjs.C(ELevelObj.Watchtower))
+            foreach (var building in battle.World.LevelObjs.C(ELevelObj.ScoutTower))
             {
                 if (ShouldShowBuildingTarget(building, building.EffectiveTargetType, hasUntargeted))
                 {
@@ -777,13 +777,13 @@ namespace App.Battle2
 
         private bool HasUntargetedOrcBuildings()
         {
-            return CountBuildingTargets(ESide.Orcs, ETargetType.None) > 0;
+            return CountBuildingTargets(ESide.Chaos, ETargetType.None) > 0;
         }
 
         public void OnWarriorSelectionChanged(Unit target)
         {
             // Triggers only for orc buildings, despite the method name.
-            if (target.Side == ESide.Orcs && target is LevelObject)
+            if (target.Side == ESide.Chaos && target is LevelObject)
             {
                 RefreshWarriorSelection();
             }
@@ -793,7 +793,7 @@ namespace App.Battle2
         {
             // Catapults change only their visual marker, never their effective targeting.
             var hasUnmarked = HasUnmarkedOrcBuildings();
-            foreach (var building in battle.World.LevelObjs.C(ELevelObj.GreatCatapult))
+            foreach (var building in battle.World.LevelObjs.C(ELevelObj.CannonTower))
             {
                 if (ShouldShowBuildingTarget(building, building.VisualTargetType, hasUnmarked))
                 {
@@ -804,7 +804,7 @@ namespace App.Battle2
 
         private bool HasUnmarkedOrcBuildings()
         {
-            return CountMarkedBuildings(ESide.Orcs, ETargetType.None) > 0;
+            return CountMarkedBuildings(ESide.Chaos, ETargetType.None) > 0;
         }
 
         /// <summary>
@@ -824,7 +824,7 @@ namespace App.Battle2
 
         private bool IsMissingOrHole(LevelObject building)
         {
-            return building == null || building.Soul.State == ESoulState.Hole;
+            return building == null || building.Soul.State == ELevelObjState.Building;
         }
 
         /// <summary>

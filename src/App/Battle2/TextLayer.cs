@@ -27,5 +27,42 @@ namespace App.Battle2
         {
             textsPool.RestoreFreeUpToCapacity();
         }
+
+        public TextLabel C()
+        {
+            return Acquire();
+        }
+
+        public TextLabel Create()
+        {
+            return Acquire();
+        }
+
+        public TextLabel Add()
+        {
+            return Acquire();
+        }
+
+        public T C<T>() where T : class
+        {
+            return (T)(object)Acquire();
+        }
+
+        /// <summary>C(text): Destroy under its letter.</summary>
+        public void C(TextLabel element)
+        {
+            this.Destroy(element);
+        }
+
+        /// <summary>The HUD's name for Destroy.</summary>
+        public void Free(TextLabel element)
+        {
+            this.Destroy(element);
+        }
+
+        public void Destroy(TextLabel element)
+        {
+            Release(element);
+        }
     }
 }

@@ -1,11 +1,5 @@
 using System;
 using UnityEngine;
-using Warlords19.Client.Protocol.Translated.LogOff;
-using Warlords19.Client.Protocol.Translated.Xml;
-using Warlords19.Shared.Protocol;
-using Warlords19.Shared.Protocol.Battle;
-using Warlords19.Shared.Protocol.SharedState;
-using Warlords19.Shared.Protocol.SharedState.WarriorOverrides;
 
 namespace App.Battle2
 {
@@ -306,6 +300,51 @@ namespace App.Battle2
 		/// <summary>
 		/// Narrators not listed keep narratorPos and tilt from the previous call.
 		/// </summary>
+		/// <summary>
+		/// A value set through C: a narrator picks the narrator, a flag sets AllowContinue.
+		/// </summary>
+		public struct Setting
+		{
+			private readonly bool isNarrator;
+			private readonly ETutorialNarrator narrator;
+			private readonly bool flag;
+
+			private Setting(bool isNarrator, ETutorialNarrator narrator, bool flag)
+			{
+				this.isNarrator = isNarrator;
+				this.narrator = narrator;
+				this.flag = flag;
+			}
+
+			public static implicit operator Setting(ETutorialNarrator narrator) { return new Setting(true, narrator, false); }
+			public static implicit operator Setting(bool flag) { return new Setting(false, default(ETutorialNarrator), flag); }
+
+			internal void ApplyTo(TutorialOverlay overlay)
+			{
+				if (this.isNarrator)
+				{
+					overlay.Narrator = this.narrator;
+				}
+				else
+				{
+					overlay.AllowContinue = this.flag;
+				}
+			}
+		}
+
+		public Setting C
+		{
+			set { value.ApplyTo(this); }
+		}
+
+		/// <summary>
+		/// The wait after the text (also named WaitTimer).
+		/// </summary>
+		public AnimationTimer D
+		{
+			get { return this.waitTimer; }
+		}
+
 		public void ApplyNarratorLayout(ETutorialNarrator narrator)
 		{
 			switch (narrator)
@@ -343,7 +382,7 @@ namespace App.Battle2
 			this.battle.SetDebugTimeScale((Measure)ConstLookup.GetInt(2880));
 			if (this.battle.Tutorial != null)
 			{
-				this.battle.Tutorial.StepTimer.Running = (ConstLookup.GetInt(2884) != 0);
+				this.battle.Tutorial.StepAnimation.Running = (ConstLookup.GetInt(2884) != 0);
 				this.battle.Tutorial.ShowArrows = (ConstLookup.GetInt(2888) != 0);
 			}
 			if (this.isCompact)
@@ -494,9 +533,9 @@ namespace App.Battle2
 						this.battle.StoryManager.SkipCurrent();
 						// A step timer that has not started is left alone; one in progress is
 						// completed.
-						if (tutorial != null && tutorial.StepTimer.Progress != AnimationTimer.StartValue)
+						if (tutorial != null && tutorial.StepAnimation.Progress != AnimationTimer.StartValue)
 						{
-							tutorial.StepTimer.Progress = AnimationTimer.EndValue;
+							tutorial.StepAnimation.Progress = AnimationTimer.EndValue;
 						}
 						this.Hide();
 					}
@@ -553,6 +592,15 @@ namespace App.Battle2
 				}
 			}
 		}
+		/// <summary>
+		/// Ends the current narration at once: the text counts as fully shown and its wait as over.
+		/// </summary>
+		public void SkipCurrent()
+		{
+			this.textTimer.Progress = AnimationTimer.EndValue;
+			this.waitTimer.Progress = AnimationTimer.EndValue;
+		}
+
 		public void Hide()
 		{
 			// Does nothing unless the overlay is visible and continuing is allowed. With continue
@@ -637,7 +685,7 @@ namespace App.Battle2
 	/// A screen rectangle that sizes itself from its font. Font must be set before any Fit method,
 	/// since each one calls into it.
 	/// </summary>
-	public sealed class TextLabel : ScreenRectangle
+	public sealed partial class TextLabel : ScreenRectangle
 	{
 		private string text = string.Empty;
 
@@ -716,7 +764,7 @@ namespace App.Battle2
 			this.Height = this.Height * Stage.FixNoStretch;
 		}
 	}
-	public sealed class CountdownTimer
+	public sealed partial class CountdownTimer
 	{
 		private readonly TextLabel label;
 

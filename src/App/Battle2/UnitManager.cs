@@ -4,12 +4,12 @@ using UnityEngine;
 
 namespace App.Battle2
 {
-	public sealed class UnitManager
+	public sealed partial class UnitManager
 	{
 		/// <summary>
 		/// Holds the unit's node in each of the three lists, so removal needs no search.
 		/// </summary>
-		public sealed class UnitNodes
+		public sealed partial class UnitNodes
 		{
 			public LinkedListNode<WarriorView> AllNode;
 

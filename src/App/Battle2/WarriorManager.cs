@@ -224,7 +224,7 @@ namespace App.Battle2
 			foreach ( F warrior in warriors_) warrior.C( frameSpeedMult, sortedSkins );
 			bool heightBasedShadingEnabled = ConstLookup.C(516) != 0;
 			foreach ( BuildingState skin in  sortedSkins ) skin.E ( heightBasedShadingEnabled ) ;
-			Measure shadeMult = Measure.D ( ! battle_.Game.World.ActiveCamera.get_N() ? ConstLookup.csv(524) : ConstLookup.csv(520) );
+			Measure shadeMult = Measure.D ( ! battle_.Game.World.ActiveCamera.IsValidFront ? ConstLookup.csv(524) : ConstLookup.csv(520) );
 			Color32 orderColour = Global.Math.Dim(new Color32((byte)ConstLookup.C(528), (byte)ConstLookup.C(532), (byte)ConstLookup.C(536), (byte)ConstLookup.C(540)), shadeMult);
 			Color32 chaosColour = Global.Math.Dim(new Color32((byte)ConstLookup.C(544), (byte)ConstLookup.C(548), (byte)ConstLookup.C(552), (byte)ConstLookup.C(556)), shadeMult);
 			// Sized to the live list each call, and SetParticles replaces the whole set. Held
@@ -239,7 +239,7 @@ namespace App.Battle2
 				particles[i].lifetime = ConstLookup.csv(564);
 				ESide side = SideHelper.cwy(warrior.WarriorData.Warrior);
 				particles[i].color = side != (ESide) ConstLookup.C(568) ? chaosColour : orderColour;
-				particles[i].size = warrior.get_C().dfp();
+				particles[i].size = warrior.CurrentRadius.dfp();
 				i += ConstLookup.C(572);
 			}
 			sparklesPs_.SetParticles(particles, warriors_.Count);
@@ -557,7 +557,7 @@ namespace App.Battle2
 			}
 		}
 	}
-	public abstract class ScreenElement : ViewElement
+	public abstract partial class ScreenElement : ViewElement
 	{
 		private int layer;
 		private Measure scale = ScreenElement.DefaultScale;
@@ -588,7 +588,7 @@ namespace App.Battle2
 			{
 				return this.layer;
 			}
-			protected set
+			set
 			{
 				// While visible, the element is unregistered before the change and registered
 				// after, so the engine never holds it under the stale value. Engine must be set by
@@ -911,7 +911,7 @@ namespace App.Battle2
 			}
 		}
 	}
-	public abstract class WorldObject : ViewElement
+	public abstract partial class WorldObject : ViewElement
 	{
 		protected GameObject gameObject;
 		protected Position3 position = Position3.get_K();

@@ -7,7 +7,7 @@ namespace App.Battle2
     /// Keeps the warrior list and a count per EWarrior kind in step; only Add and TakeAt change
     /// them, and both update the two together.
     /// </summary>
-    public sealed class WarriorRoster
+    public sealed partial class WarriorRoster
     {
         protected List<WarriorState> warriors = new List<WarriorState>();
         protected Dictionary<EWarrior, int> warriorCounts = new Dictionary<EWarrior, int>(ConstLookup.C(49600));

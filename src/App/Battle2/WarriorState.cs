@@ -5,7 +5,7 @@ namespace App.Battle2
     /// <summary>
     /// Runtime state of one warrior: health, experience, level, home and per-warrior multipliers.
     /// </summary>
-    public sealed class WarriorState
+    public sealed partial class WarriorState
     {
         private EWarrior warrior;
         private Measure healthNow;

@@ -101,6 +101,11 @@ namespace App.Battle2
             }
         }
 
+        public IEnumerable<ScreenElement> C()
+        {
+            return EnumerateRenderables();
+        }
+
         /// <summary>
         /// Only Presentable entries count. Returns null for an empty list or when none is
         /// presentable. Ties keep the earlier entry because the test is strict.

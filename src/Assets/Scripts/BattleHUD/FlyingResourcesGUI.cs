@@ -53,6 +53,11 @@ namespace Assets.Scripts.BattleHUD
 			pool_.Update();
 		}
 
+		public void Prepare() { Update(); }
+		public FlyingResourcesText Create() { return Allocate(); }
+		public FlyingResourcesText cta() { return Allocate(); }
+		public void Tick( Fixed deltaTime ) { Update( deltaTime ); }
+
 		public void Update( Fixed deltaTime )
 		{
 			Free();

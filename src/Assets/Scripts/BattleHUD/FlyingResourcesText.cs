@@ -140,6 +140,10 @@ namespace Assets.Scripts.BattleHUD
 			Recalculate();
 		}
 
+		public void Show( WorldPoint from, EBattleResource resource, int value ) { Create( from, resource, value ); }
+		public void C( WorldPoint from, EBattleResource resource, int value ) { Create( from, resource, value ); }
+		public void C( WorldPoint from, string text ) { Create( from, text ); }
+
 		public void Free()
 		{
 			if( text_ != null )

@@ -1,6 +1,4 @@
-using Com.Game.Data;
 using UnityEngine;
-using Com.Game.Utils;
 
 namespace Com.Game.Module.Campaign
 {

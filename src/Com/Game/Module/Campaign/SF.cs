@@ -1,8 +1,4 @@
-using Co.Dalvofen.Reputation;
-using Com.Game.Data;
-using Com.Game.Module.Level;
-using Com.Game.Utils;
-using Global;
+using static Global;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -220,7 +216,7 @@ namespace Com.Game.Module.Campaign
 			TextAndValueHolder.D(tT);
 		}
 
-		private static string GetSideText(Game game, string orderTextId, string chaosTextId)
+		private static string GetSideText(global::Game game, string orderTextId, string chaosTextId)
 		{
 			string txtID = (int)game.SharedState.Side != XQ.C(14752) ? chaosTextId : orderTextId;
 			return game.SharedState.Texts.C(txtID);
@@ -236,7 +232,7 @@ namespace Com.Game.Module.Campaign
 			return (int)get_F().Side != XQ.C(14760) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney;
 		}
 
-		private string GetPlayButtonText(Game game)
+		private string GetPlayButtonText(global::Game game)
 		{
 			// Both the text id and the button state come from cus(), so the label always matches
 			// whether play is enabled.
@@ -398,7 +394,7 @@ namespace Com.Game.Module.Campaign
 			if (panelShown && showFailureDialog)
 			{
 				Logger.C(WQ.C(9672));
-				Game.Wrappers.RB(get_F().Texts.C(WQ.C(9797)), get_F().Texts.C(WQ.C(9846)), get_F().Texts.C(WQ.C(9907)), get_F().Texts.C(WQ.C(9920)));
+				global::Game.Wrappers.RB(get_F().Texts.C(WQ.C(9797)), get_F().Texts.C(WQ.C(9846)), get_F().Texts.C(WQ.C(9907)), get_F().Texts.C(WQ.C(9920)));
 				panelShown = XQ.C(14852) != 0;
 				showFailureDialog = XQ.C(14856) != 0;
 			}

@@ -21,7 +21,7 @@ namespace Selnevo.InApp.Implementation.Android
         private bool waitingForConsume;
         private string baseString;
 
-        private InAppProcessor(InApp.Game aGame) : base(aGame)
+        private InAppProcessor(global::Game aGame) : base(aGame)
         {
             purchasedProducts = new List<GooglePurchase>();
             baseString = string.Empty;
@@ -41,7 +41,7 @@ namespace Selnevo.InApp.Implementation.Android
 
         private static InAppProcessor mInstance = null;
 
-        public static InAppProcessor Instance(InApp.Game aGame)
+        public static InAppProcessor Instance(global::Game aGame)
         {
             if (mInstance == null)
             {
@@ -354,7 +354,7 @@ namespace Selnevo.InApp.Implementation.Android
             game.MainServerCommunications.SetPurchaseResultExtraLogData(lReceiptType, lCont, lBucks, lExtraParameter, lPurchaseCurrencyAmount, aPurchase.orderId, baseString, aPurchase.signature);
 
             bool lDone = lPurchaseCurrencyAmount[1] == EncryptedConstants.GetInt32(232);
-            InApp.Game.Wrappers.ProcessReceiptOlder(aPurchase.productId, aPurchase.orderId, lCont, lBucks, lDone);
+            global::Game.Wrappers.ProcessReceiptOlder(aPurchase.productId, aPurchase.orderId, lCont, lBucks, lDone);
             initConnection(true);
         }
 

@@ -1,0 +1,32 @@
+/// <summary>
+/// The part of Achievement the collection (A.OH) uses: the guard on progress writes and the
+/// letter names of the reward, side and progress lookups.
+/// </summary>
+public partial class Achievement
+{
+    /// <summary>
+    /// Progress is written only while the achievement belongs to a collection attached for its
+    /// own side, outside automatch games.
+    /// </summary>
+    protected bool cvk()
+    {
+        return AchievementsCollection != null && AchievementsCollection.CurrentSide == Side && !AchievementsCollection.Automatch;
+    }
+
+    public bool IsUnlocked() { return IsCompleted(); }
+    public bool E() { return IsCompleted(); }
+
+    public static int C(EAchievmentGroup a) { return GetGroupValue(a); }
+    public static ESide cvj(EAchievmentGroup a) { return GetSideForGroup(a); }
+    public static EAchievmentGroup cvi(EAchievmentGroup a) { return GetPairedGroup(a); }
+    public static EAchievmentGroup D(EAchievmentGroup a) { return GetLinkedGroup(a); }
+    public float cvl() { return GetProgressPercent(); }
+    public Reward cvm() { return GetReward(); }
+    public void C(int a) { SetProgressClamped(a); }
+}
+
+public static class AchievementLetters
+{
+    public static int get_D(this Achievement achievement) { return achievement.Progress; }
+    public static void set_D(this Achievement achievement, int progress) { achievement.Progress = progress; }
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// The divine resource of a side (Faith for Order, Rage for Chaos).
+/// </summary>
+public abstract class Mana : BattleResource {
+	/// <summary>
+	/// Zero, bounded below by -1 and not bounded above, so amounts set later stay valid.
+	/// </summary>
+	protected Mana() : base(0, 0, "-1", int.MaxValue.ToString()) {
+	}
+
+	protected Mana(int nSumA, int nSumB, string strNegInf, string strPosInf) : base(nSumA, nSumB, strNegInf, strPosInf) {
+	}
+
+	/// <summary>
+	/// The largest amount the bounds allow; they are strict, so one below the upper bound.
+	/// </summary>
+	public override int GetMaxLimit() {
+		return PosInfinity() - 1;
+	}
+}
