@@ -115,5 +115,9 @@ public static partial class Scenes
 		intro.strNextStageName = "OSLogo";
 		OSLogo logo = Add<OSLogo>("OSLogo");
 		logo.m_type = FadeTransition.FadeDirection.Fadeout;
+		AddMainMenuStages();
 	}
+
+	/// <summary>The main-menu stages the splash's fade-out switches to (Scenes.Menu.cs).</summary>
+	static partial void AddMainMenuStages();
 }
