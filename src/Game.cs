@@ -147,12 +147,11 @@ public class Game : MonoBehaviour
 
 	/// <summary>
 	/// Queues bought currency (`G`old or `D`iamonds) in the saved state until a panel hands it
-	/// over; one `<currency><amount>,` entry each.
+	/// over; one `<currency><amount>,` entry each. The purchase code saves the state after it.
 	/// </summary>
 	public void AddPendingCurrencyNotification(char currency, int amount)
 	{
 		SharedState.PendingPurchaseNotifications += currency.ToString() + amount + ",";
-		WriteSharedState();
 	}
 
 	public void AddCurrency(char currency, int amount)
@@ -190,7 +189,6 @@ public class Game : MonoBehaviour
 	{
 		string pending = SharedState.PendingPurchaseNotifications;
 		SharedState.PendingPurchaseNotifications = pending.Substring(pending.IndexOf(',') + 1);
-		WriteSharedState();
 	}
 
 	public void Start()

@@ -1,3 +1,4 @@
+using IngameResourcesIncome = GameData.CurrencyGrant;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -70,5 +71,43 @@ public class StartTests
 		Engine.Frame();
 		Assert.False(game.Stylus.IsDown);
 		Assert.True(game.Stylus.ClickAttempt);
+	}
+
+	[Fact]
+	public void APendingSideTakesEffectAtTheNextStageSwitch()
+	{
+		Run(2, "", "OSLogos");
+		Game game = TheGame();
+		game.SharedState.Side = ESide.Order;
+		game.SharedState.NextSide = ESide.Chaos;
+		game.SharedState.NextStageName = "IntroVideo";
+		game.SetSceneChange();
+		game.LoadStage("IntroVideo");
+		Engine.Frame();
+
+		Assert.Equal(ESide.Chaos, game.SharedState.Side);
+		Assert.Equal(ESide.Unknown, game.SharedState.NextSide);
+	}
+
+	[Fact]
+	public void BoughtCurrencyWaitsUntilItIsHandedOver()
+	{
+		Run(1, "", "OSLogos");
+		Game game = TheGame();
+		Assert.Null(game.GetIngameResourcesIncome());
+
+		game.AddPendingCurrencyNotification('D', 50);
+		game.AddCurrency('G', 1000);
+		IngameResourcesIncome first = game.GetIngameResourcesIncome();
+		Assert.Equal(ECurrency.Diamonds, first.Currency);
+		Assert.Equal(50, first.Amount);
+
+		game.OnIngameResourcesIncomeGiven();
+		IngameResourcesIncome second = game.dao();
+		Assert.Equal(ECurrency.Gold, second.Currency);
+		Assert.Equal(1000, second.Amount);
+
+		game.OnIngameResourcesIncomeGiven();
+		Assert.Null(game.GetIngameResourcesIncome());
 	}
 }
