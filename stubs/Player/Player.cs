@@ -13,7 +13,7 @@ public static class Player
 		public string Script = "";
 		public int Width = 1024;
 		public int Height = 768;
-		public string PrefsPath = "PlayerPrefs.txt";
+		public string PrefsPath = "PlayerPrefs.json";
 		public string FirstScene = "OSLogos";
 	}
 
