@@ -41,6 +41,10 @@ public partial class Battle
 		CommonElements = ElementLoader.C<CommonElements>(ResourceText.ReadString(268045), SharedState.Side);
 		MissionElements = ElementLoader.C<MissionsPanelElements>(ResourceText.ReadString(267965), SharedState.Side);
 		LoginPanelElements = ElementLoader.C<LoginPanelElements>(ResourceText.ReadString(268008), SharedState.Side);
+		// Their textures are set up and the fonts built, as EndGame does with the same three.
+		ElementLoader.C(CommonElements);
+		ElementLoader.C(MissionElements);
+		ElementLoader.C(LoginPanelElements);
 		SharedElements = ElementsManager.GetElements<SharedPanelsElements>("SharedPanelsElements", SharedState.Side);
 		ShopElements = ElementsManager.GetElements<ShopElements>("ShopElements", SharedState.Side);
 		MarketElements = ElementsManager.GetElements<MarketplaceElements>(typeof(MarketplaceElements).Name, SharedState.Side);
@@ -62,12 +66,13 @@ public partial class Battle
 		world.DeadWarriorSoulsManager = new WarriorManager(this);
 		ProjectilesManager = new ProjectileManager(this);
 
+		// The HUD's pause panel reads the mission states when it is built.
+		MissionStatus = new MissionTracker(this);
 		RelatedButtons = new ButtonGroup(Game.Stylus, Game.SoundPlayer);
 		GUI = new BattleHud(Game, this, m_sndMenuClick, GameResourcesCurrent, RelatedButtons);
 		GUI.Setup(world);
 		BattleInput = new BattleInputHandler(this, world, RelatedButtons, Game.Stylus, GUI.Market);
 		Helper = new HelpOverlay(this, CommonElements.m_texContextHelp, m_sndContextHelpPopup, CommonElements.FontSmall, HelperLayer);
-		MissionStatus = new MissionTracker(this);
 		QuickInfo = new QuickInfoPanel(this, QuickInfoLayer);
 		// The tutorial scene and the battles with an intro run the tutorial's step machine (the
 		// intro's twin is left out; BattleIntro names the same class and stays unset). The

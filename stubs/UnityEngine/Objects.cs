@@ -581,6 +581,15 @@ namespace UnityEngine
 			get { return m_parent; }
 			set
 			{
+				// A transform cannot become its own ancestor: the call is refused, as the engine does.
+				for (Transform ancestor = value; ancestor != null; ancestor = ancestor.m_parent)
+				{
+					if (ancestor == this)
+					{
+						Debug.LogError("Cannot set the parent of " + gameObject.name + " to itself or one of its children");
+						return;
+					}
+				}
 				Vector3 worldPosition = position;
 				Quaternion worldRotation = rotation;
 				Vector3 worldScale = LossyScale();
