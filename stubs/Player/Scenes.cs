@@ -28,7 +28,10 @@ public static partial class Scenes
 	private static T Add<T>(string name) where T : Component
 	{
 		T component = new GameObject(name).AddComponent<T>();
-		FillArt(component);
+		if (component != null)
+		{
+			FillArt(component);
+		}
 		return component;
 	}
 

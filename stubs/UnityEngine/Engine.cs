@@ -286,7 +286,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Prints an exception the way the engine's log does and goes on.</summary>
-		private static void Report(Exception e)
+		internal static void Report(Exception e)
 		{
 			LastException = e;
 			Console.WriteLine(e.ToString());

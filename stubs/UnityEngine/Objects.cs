@@ -356,7 +356,17 @@ namespace UnityEngine
 					AddComponent(required.m_Type0);
 				}
 			}
-			Component component = (Component)Activator.CreateInstance(type, true);
+			Component component;
+			try
+			{
+				component = (Component)Activator.CreateInstance(type, true);
+			}
+			catch (System.Reflection.TargetInvocationException e)
+			{
+				// A script whose constructor throws is logged and not added, as the engine goes on.
+				Engine.Report(e.InnerException);
+				return null;
+			}
 			component.m_gameObject = this;
 			m_components.Add(component);
 			Engine.ActivateNew(this);
