@@ -26,8 +26,17 @@ namespace UnityEngine
 	/// <summary>No resource folder is shipped: every asset is absent.</summary>
 	public static class Resources
 	{
+		/// <summary>The game's art is not shipped: a text asset or texture loads as a blank one.</summary>
 		public static Object Load(string path, Type systemTypeInstance)
 		{
+			if (systemTypeInstance == typeof(TextAsset))
+			{
+				return new TextAsset();
+			}
+			if (systemTypeInstance == typeof(Texture2D))
+			{
+				return new Texture2D(1, 1, TextureFormat.RGBA32, false);
+			}
 			return null;
 		}
 	}
