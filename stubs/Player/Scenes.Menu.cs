@@ -80,12 +80,6 @@ public static partial class Scenes
 	/// <summary>Adds the component to the scene object of that name (made when there is none yet), with blank art.</summary>
 	private static T AddMenuComponent<T>(string name) where T : Component
 	{
-		GameObject gameObject = GameObject.Find(name) ?? new GameObject(name);
-		T component = gameObject.AddComponent<T>();
-		if (component != null)
-		{
-			FillArt(component);
-		}
-		return component;
+		return AddTo<T>(GameObject.Find(name) ?? new GameObject(name));
 	}
 }

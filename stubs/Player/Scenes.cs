@@ -27,7 +27,13 @@ public static partial class Scenes
 
 	private static T Add<T>(string name) where T : Component
 	{
-		T component = new GameObject(name).AddComponent<T>();
+		return AddTo<T>(new GameObject(name));
+	}
+
+	/// <summary>Adds the component with blank art (null when its constructor throws, as the engine logs).</summary>
+	private static T AddTo<T>(GameObject gameObject) where T : Component
+	{
+		T component = gameObject.AddComponent<T>();
 		if (component != null)
 		{
 			FillArt(component);
