@@ -16,6 +16,8 @@ public class CampaignMap : Stage
 	public FastTexture m_texBtnOptions;
 	public FastTexture m_texBtnAchievements;
 	public AudioClip m_sndMenuClick;
+	/// <summary>The battle map scene that a start button loads.</summary>
+	public string m_strBattleSceneName;
 
 	/// <summary>Depths: campaign buttons and the name row, then the shared panels (+4 … +24 inside), then the settings and achievements panels, then the quit prompt.</summary>
 	private const int MenuDepth = 5, SharedPanelsDepth = 10, PanelDepth = 40, QuitMessageDepth = 50;
@@ -41,6 +43,7 @@ public class CampaignMap : Stage
 
 		m_sharedPanels = new SharedPanels(this, m_panelManager, m_sndMenuClick, SharedPanelsDepth);
 		m_sharedPanels.OnShowQuitMessageEvent += OnShowQuitMessage;
+		m_sharedPanels.OnFadeEvent += OnFadeToPlay;
 		m_sharedPanels.SetupSharedPanels(commonElements, missionsPanelElements);
 
 		m_campaignMenus = new A.CampaignMenus(this, commonElements, m_texBtnChangeSide, m_texBtnMultiplayer, m_texBtnOptions, m_texBtnAchievements, MenuDepth);
@@ -79,6 +82,14 @@ public class CampaignMap : Stage
 		SharedState.NextStageName = ResourceText.ReadString(268727) + side;
 		Game.SetSceneChange();
 		Game.LoadStage(ResourceText.ReadString(268727) + side);
+	}
+
+	/// <summary>A start button of the spells panel (SharedPanels.FadeToPlay): the battle scene, whose stage is named as EndGame's replay names it.</summary>
+	private void OnFadeToPlay(object sender, EventArgs e)
+	{
+		SharedState.NextStageName = ResourceText.ReadString(40660) + SharedState.Side;
+		Game.SetSceneChange();
+		Game.LoadStage(m_strBattleSceneName);
 	}
 
 	private void OnMultiplayerClicked(object sender, EventArgs e)

@@ -5,8 +5,14 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The battle scene, and the name of its Battle stage object.</summary>
+	/// <summary>The battle scene.</summary>
 	public const string BattleSceneName = "Battle";
+
+	/// <summary>
+	/// The battle stage's name is a hidden prefix plus the side (CampaignMap, EndGame's replay):
+	/// blank, so it reads back empty.
+	/// </summary>
+	private const string BattleHiddenName = "";
 
 	/// <summary>Building slots each side's half of the map holds besides its main building.</summary>
 	private const int BattleSlotsPerSide = 3;
@@ -24,7 +30,7 @@ public static partial class Scenes
 	/// </summary>
 	private static void BuildBattle()
 	{
-		AddGame(BattleSceneName);
+		AddGame(BattleHiddenName + ESide.Order);
 
 		// The camera (Deity.GetCamera), the sparkles (WarriorManager), the map's marketplace list
 		// (LoadMarketplaceItems) and its starting settings (ApplyInitialSettings).
@@ -52,7 +58,25 @@ public static partial class Scenes
 			Add<AchievementsElements>(side + typeof(AchievementsElements).Name);
 		}
 
-		Battle battle = Add<Battle>(BattleSceneName);
+		// The stage of each side that can be played, on the side's object (named as its elements
+		// are, the hidden prefix being empty).
+		foreach (ESide side in new ESide[] { ESide.Order, ESide.Chaos })
+		{
+			FillBattle(AddTo<Battle>(GameObject.Find(BattleHiddenName + side)));
+		}
+
+		BattlePlacedLevelObj("Castle", ELevelObj.Castle, ESide.Order);
+		BattlePlacedLevelObj("MainCamp", ELevelObj.MainCamp, ESide.Chaos);
+		for (int i = 0; i < BattleSlotsPerSide; i++)
+		{
+			BattlePlacedLevelObj("BuildingPlaceOrder", ELevelObj.BuildingPlace, ESide.Order);
+			BattlePlacedLevelObj("BuildingPlaceChaos", ELevelObj.BuildingPlace, ESide.Chaos);
+		}
+	}
+
+	/// <summary>The prefabs a battle stage is given.</summary>
+	private static void FillBattle(Battle battle)
+	{
 		battle.m_prfbSelectedEntity = BattleModelPrefab("SelectedEntity");
 		battle.m_prfbSelectedTowerRange = BattleModelPrefab("SelectedTowerRange");
 		battle.m_prfbSpellRange = BattleModelPrefab("SpellRange");
@@ -71,14 +95,6 @@ public static partial class Scenes
 		for (int i = 0; i < battle.m_prfbTowerProjectiles.Length; i++)
 		{
 			battle.m_prfbTowerProjectiles[i] = BattleModelPrefab(projectiles[i]);
-		}
-
-		BattlePlacedLevelObj("Castle", ELevelObj.Castle, ESide.Order);
-		BattlePlacedLevelObj("MainCamp", ELevelObj.MainCamp, ESide.Chaos);
-		for (int i = 0; i < BattleSlotsPerSide; i++)
-		{
-			BattlePlacedLevelObj("BuildingPlaceOrder", ELevelObj.BuildingPlace, ESide.Order);
-			BattlePlacedLevelObj("BuildingPlaceChaos", ELevelObj.BuildingPlace, ESide.Chaos);
 		}
 	}
 

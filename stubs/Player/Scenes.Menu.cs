@@ -30,18 +30,19 @@ public static partial class Scenes
 		}
 		Engine.AddScene("ChooseSide", BuildChooseSide);
 		Engine.AddScene("EndCampaignScreen", BuildEndCampaignScreen);
+		Engine.AddScene(EndGameSceneName, BuildEndGame);
 	}
 
 	static partial void AddMainMenuStages()
 	{
-		AddMenuComponent<CampaignMap>("Main_Towers1");
+		AddMenuComponent<CampaignMap>("Main_Towers1").m_strBattleSceneName = BattleSceneName;
 		AddMenuElements();
 	}
 
 	private static void BuildMainMenu(string name)
 	{
 		AddGame(name);
-		AddMenuComponent<CampaignMap>(name);
+		AddMenuComponent<CampaignMap>(name).m_strBattleSceneName = BattleSceneName;
 		AddMenuElements();
 	}
 
@@ -57,6 +58,22 @@ public static partial class Scenes
 		AddGame("EndCampaignScreen");
 		AddMenuComponent<EndCampaignScreen>("EndCampaignScreen");
 		AddMenuElements();
+	}
+
+	/// <summary>
+	/// The battle's result scene (Battle.OnFadeFinished loads it by a hidden name, empty): one
+	/// EndGame stage per result, named by a hidden prefix (empty) plus the result.
+	/// </summary>
+	private const string EndGameSceneName = MenuHiddenName;
+
+	private static void BuildEndGame()
+	{
+		AddGame(MenuHiddenName + ELastGame.Victory);
+		AddMenuElements();
+		foreach (ELastGame result in Enum.GetValues(typeof(ELastGame)))
+		{
+			AddMenuComponent<EndGame>(MenuHiddenName + result);
+		}
 	}
 
 	/// <summary>
