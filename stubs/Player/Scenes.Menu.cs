@@ -35,13 +35,18 @@ public static partial class Scenes
 
 	static partial void AddMainMenuStages()
 	{
-		AddMenuComponent<CampaignMap>("Main_Towers1").m_strBattleSceneName = BattleSceneName;
-		AddMenuElements();
+		AddMainMenu("Main_Towers1");
 	}
 
 	private static void BuildMainMenu(string name)
 	{
 		AddGame(name);
+		AddMainMenu(name);
+	}
+
+	/// <summary>The main menu stage of that name, whose start buttons load the battle scene, and the elements.</summary>
+	private static void AddMainMenu(string name)
+	{
 		AddMenuComponent<CampaignMap>(name).m_strBattleSceneName = BattleSceneName;
 		AddMenuElements();
 	}
