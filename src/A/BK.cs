@@ -307,6 +307,7 @@ namespace A
 		{
 			m_overlay = (AK)XQ.C(44504);
 			m_overlaySprite.set_N(null);
+			C();
 		}
 
 		/// <summary>
