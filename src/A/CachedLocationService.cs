@@ -90,7 +90,7 @@ namespace A
 					// EQ.C, so it does not go past the bound.
 					remaining = EQ.C(ZP.D(XQ.C(72030)), ZP.F(remaining, RL.pollInterval));
 
-					this.progress(remaining);
+					EM.C(progress, remaining);
 				}
 				
 				RL.log.C(WQ.C(277154) + service.status);
@@ -302,7 +302,7 @@ namespace A
 			{
 				yield return new WaitForSeconds(YL.pollInterval.dfp());
 				remaining = EQ.C(ZP.D(XQ.C(72082)), ZP.F(remaining, YL.pollInterval));
-				this.progress(remaining);
+				EM.C(progress, remaining);
 			}
 			if (ZP.C(remaining, ZP.D(XQ.C(72090))))
 			{
