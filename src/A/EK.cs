@@ -543,7 +543,7 @@ namespace A
                     YB otherBody = obstacle as YB;
                     EK other = otherBody.get_J();
                     RX otherWeight = otherBody.get_J();
-                    RX ownWeight = other.Body.get_J();
+                    RX ownWeight = this.Body.get_J();
                     // For two warriors, share = other weight / (own + other). The heavier side
                     // moves less: with weights 1 and 3 the share is 0.75, and the blend follows
                     // that share.
@@ -1210,7 +1210,7 @@ namespace A
             }
             // Effects run here only when no step happened this frame; when a step did run, Step
             // already called UpdateEffects.
-            if (stepped)
+            if (!stepped)
             {
                 this.UpdateEffects(deltaTime);
             }

@@ -1219,7 +1219,7 @@ namespace A
 			{
 				((M)Warrior).E = Mathf.LerpAngle(bku, bkv, bky.A);
 			}
-			if (stepped)
+			if (!stepped)
 			{
 				UpdateEffects(deltaTime);
 			}
