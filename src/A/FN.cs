@@ -511,8 +511,9 @@ namespace A
 		}
 		
 		/// <summary>
-		/// Drives each stage by stepping its coroutine once per frame, checking the error flag
-		/// before every step so an error ends the run on the next frame.
+		/// Drives each stage by stepping its coroutine and passing on what it yields (one frame, or
+		/// the stage's timed wait), checking the error flag before every step so an error ends the
+		/// run at the next step.
 		/// </summary>
 		protected IEnumerator dbj()
 		{
@@ -532,7 +533,7 @@ namespace A
 						FN.startRequested = false;
 						yield break;
 					}
-					yield return null;
+					yield return connect.Current;
 				}
 				while ( connect.MoveNext() );
 			}

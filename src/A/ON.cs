@@ -372,7 +372,7 @@ namespace A
 						canStart = XQ.C(72670) != 0;
 						yield break;
 					}
-					yield return null;
+					yield return enumerator.Current;
 				} while(enumerator.MoveNext());
 			}
 
