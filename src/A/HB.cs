@@ -100,7 +100,7 @@ namespace A
                     }
                     // Each quad uses two triangles over consecutive top/bottom pairs; baseVertex
                     // is offset by this projectile's Vertices block.
-                    for (var quad = 0; quad < Global.Consts.Battle.Particles.ProjectilesTail.Quads; quad += 3) {
+                    for (var quad = 0; quad < Global.Consts.Battle.Particles.ProjectilesTail.Quads; quad++) {
                         var baseVertex = projectileIndex * Global.Consts.Battle.Particles.ProjectilesTail.Vertices + quad * 2;
                         triangles [triangleIndex++] = baseVertex;
                         triangles [triangleIndex++] = baseVertex + 1;
