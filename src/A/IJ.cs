@@ -365,7 +365,7 @@ namespace A
 				return;
 			}
 			this.ShowDamageIndicator ();
-			if (this.enchantment == EEnchantment.None) {
+			if (this.enchantment == EEnchantment.Armour) {
 				damage *= ((KJ)this).C.SharedState.ItemManager.A ((EEnchantment)YV.A (41217), PS.OS.RP.AP.ZO.A);
 			}
 			// Rounds the fractional part up or down by comparing it against a random threshold, so
