@@ -94,7 +94,7 @@ namespace A
             // Starts half the total height before the position so the stack is centered on it.
             BQ current = BQ.K (position, new BQ (ZP.D (TotalHeight, ZP.D (2)), ZP.D (0.0f)));
             foreach (K item in items) {
-                ZP halfSize = ZP.C (ZP.C (item.H, item.G), ZP.D (0.13f));
+                ZP halfSize = ZP.C (ZP.C (item.H, item.G), ZP.D (0.5f));
                 current = BQ.L (current, new BQ (halfSize, ZP.D (0)));
                 item.D = current;
                 // Steps past this item and the next gap; the y term of -1 also shifts each
