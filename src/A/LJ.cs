@@ -726,11 +726,9 @@ namespace A
 				{
 					((KJ)this).C.chw(Warrior.B);
 				}
-				// biy is read without a null check, so this relies on a homeless unit still having
-				// a current destination. The exact match with the building's position means the
-				// unit was walking home, so it gets a new target instead.
-				Vector2 destination = biy.A;
-				if (destination.x == ((M)building).B.x)
+				// biy is null while the unit rests at home. An exact match with the building's
+				// position means the unit was walking home, so it gets a new target instead.
+				if (biy != null && biy.A.x == ((M)building).B.x)
 				{
 					if (biy.A.y == ((M)building).B.y)
 					{

@@ -628,9 +628,9 @@ namespace A
 				if (this.m_notifyGodOnHomeLost) {
 					this.God.cwo(this.Warrior.get_N());
 				}
-				// Waypoint is read without a null check here.
-				BQ waypointPosition = this.Waypoint.Position;
-				if (waypointPosition.cmg == ((L)building).get_N().cmj) {
+				// Waypoint may be null here, for example while resting at home.
+				BQ waypointPosition = this.Waypoint != null ? this.Waypoint.Position : default(BQ);
+				if (this.Waypoint != null && waypointPosition.cmg == ((L)building).get_N().cmj) {
 					if (this.Waypoint.Position.cmh == ((L)building).get_N().cmk) {
 						this.FindNewTarget();
 					}
