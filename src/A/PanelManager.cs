@@ -28,7 +28,7 @@ namespace A
         {
             if (CurrentPanel != null)
             {
-                CurrentPanel.PanelPos = Panel.PanelPlacement.Custom;
+                CurrentPanel.PanelPos = Panel.PanelPlacement.Pushed;
                 // The covered panel slides aside, in the direction given by the side of the screen
                 // the new panel enters from.
                 CurrentPanel.PushedPanelPos = GetPushedPosition(CurrentPanel, _panel.HiddenPanelPos);
@@ -81,7 +81,7 @@ namespace A
             // along a different path than HideCurrent. There is no null check: CurrentPanel must
             // be set first.
             CurrentPanel.PushedPanelPos = GetPushedPosition(CurrentPanel, BQ.D(CurrentPanel.HiddenPanelPos));
-            CurrentPanel.PanelPos = Panel.PanelPlacement.Custom;
+            CurrentPanel.PanelPos = Panel.PanelPlacement.Pushed;
             CurrentPanel.Visible = false;
             if (CurrentPanel.Fragile)
             {
@@ -99,11 +99,11 @@ namespace A
             if (_panelStack.Count > 0)
             {
                 Panel previous = _panelStack.Pop();
-                // The popped panel is set to Hidden and Visible = false, and it still reads
+                // The popped panel is set to Pushed and Visible = true, and it still reads
                 // CurrentPanel, so CurrentPanel must not be null here.
                 previous.PushedPanelPos = GetPushedPosition(previous, CurrentPanel.HiddenPanelPos);
-                previous.PanelPos = Panel.PanelPlacement.Hidden;
-                previous.Visible = false;
+                previous.PanelPos = Panel.PanelPlacement.Pushed;
+                previous.Visible = true;
                 CurrentPanel = previous;
             }
             else
