@@ -196,14 +196,15 @@ namespace A
 				return;
 			WB[] texts = lineTexts;
 			int i = XQ.C(1696);
-			// The array is kept after release, so calling this twice returns the same texts to the
-			// pool twice; callers must pair it with one SetText.
+			// The array is emptied after release, so a later call returns nothing to the pool
+			// again.
 			while (i < texts.Length)
 			{
 				WB text = texts[i];
 				world.Texts.C(text);
 				i += XQ.C(1700);
 			}
+			lineTexts = new WB[0];
 		}
 
 		/// <summary>
