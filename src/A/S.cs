@@ -72,8 +72,8 @@ namespace A
 
 		public void SetPosition(BQ value)
 		{
-			// The bar is placed from the old Position, before the new value is assigned.
-			scrollBar.D(BQ.L(Position, new BQ(ZP.D(ZP.F(Area.cmg, ((KE)scrollBar).get_D()), ZP.D(XQ.C(1876))), ZP.D(XQ.C(1880)))));
+			// The bar is placed from the new value, before it is assigned to Position.
+			scrollBar.D(BQ.L(value, new BQ(ZP.D(ZP.F(Area.cmg, ((KE)scrollBar).get_D()), ZP.D(XQ.C(1876))), ZP.D(XQ.C(1880)))));
 			Position = value;
 			Layout();
 			// Alpha depends on line Y, so it is recomputed after Layout.
