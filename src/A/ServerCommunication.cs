@@ -1073,11 +1073,11 @@ namespace A
 				}
 				if (string.Equals(array3[XQ.C(62494)], "OpenGraphDelivery"))
 				{
-					openGraphDeliveryTime = DateTime.ParseExact(array3[XQ.C(62498)], "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture).ToBinary();
+					openGraphDeliveryTime = DateTime.ParseExact(string.Join(":", array3, XQ.C(62498), array3.Length - XQ.C(62498)), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture).ToBinary();
 				}
-				if (string.Equals(array3[XQ.C(62502)], "ExtraRewardPlayer") && !extraRewardTime.Equals(array3[XQ.C(62506)]))
+				if (string.Equals(array3[XQ.C(62502)], "ExtraRewardPlayer") && !extraRewardTime.Equals(string.Join(":", array3, XQ.C(62506), array3.Length - XQ.C(62506))))
 				{
-					extraRewardTime = array3[XQ.C(62510)];
+					extraRewardTime = string.Join(":", array3, XQ.C(62510), array3.Length - XQ.C(62510));
 					extraRewardPending = (XQ.C(62514) != 0);
 				}
 				if (string.Equals(array3[XQ.C(62518)], "ServerMessageReceived"))
