@@ -388,7 +388,7 @@ namespace A
                 // When N is not zero, the "[X]" placeholder in the chosen text is replaced with
                 // the object's soul level. For example, a text containing "[X]" with level 3 shows
                 // "3" in its place.
-                if (levelObject.N != 0)
+                if (levelObject.N != 0 && text != null)
                 {
                     text = text.Replace("[X]", levelObject.Soul.Level.ToString());
                 }
