@@ -387,7 +387,7 @@ namespace A
             // from an earlier load.
             if (updateMode==UM.Load && !Global.Helper.FailedChecksumCheck(SavedData, out s))
             {
-                sa=s.Split(new string[]{Separator}, System.StringSplitOptions.RemoveEmptyEntries);
+                sa=s.Split(new string[]{Separator}, System.StringSplitOptions.None);
                 // An odd token count means the key/value pairing cannot be trusted, so every entry
                 // is dropped and each field below falls back to its default.
                 if (sa.Length%2!=0) sa=new string[0];
