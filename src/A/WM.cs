@@ -27,7 +27,7 @@ namespace A
 		{
 			List<string> strRaiz2 = Global.Helper.GetUnicodeTextFields(bwt);
 
-			// Only these seven locales get tables, so C(string) throws KeyNotFoundException when
+			// Only these seven locales get tables, so C(string) uses the EN_GB table when
 			// the current locale is any other, such as ZH_CN or KO_KR.
 			translations.Clear();
 			translations.Add(EGameLocale.IT_TU, new Dictionary<string, string>());
@@ -80,7 +80,11 @@ namespace A
 		public string C(string str)
 		{
 			EGameLocale locale = Global.Helper.GetCurrentGameLocale();
-			Dictionary<string, string> dictionary = translations[locale];
+			Dictionary<string, string> dictionary;
+			if (!translations.TryGetValue(locale, out dictionary))
+			{
+				dictionary = translations[EGameLocale.EN_GB];
+			}
 			// A missing key yields an empty string, not the key itself, so untranslated text shows
 			// as blank.
 			if (dictionary.ContainsKey(str))
