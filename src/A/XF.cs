@@ -227,7 +227,7 @@ namespace A
             // -0.29. It is then placed relative to the panel origin, 480 units to the left.
             this.BtnLeft.C(BQ.L(this.F(), new BQ(ZP.C(ZP.D(-480), Stage.FixNoStretch), ZP.E(ZP.F(ZP.C(SpritePanelBackground.get_I(), ZP.D(-36)), ZP.C(this.BtnLeft.Entity.get_I(), ZP.D(-29))), ZP.C(ZP.D(0), Stage.FixNoStretch)))));
             this.BtnLeft.D();
-            this.BtnRight.C(BQ.L(this.F(), new BQ(ZP.C(ZP.D(445), Stage.FixNoStretch), ZP.E(ZP.F(ZP.C(SpritePanelBackground.get_I(), ZP.D(-135)), ZP.C(this.BtnRight.Entity.get_I(), ZP.D(-29))), ZP.C(ZP.D(0), Stage.FixNoStretch)))));
+            this.BtnRight.C(BQ.L(this.F(), new BQ(ZP.C(ZP.D(445), Stage.FixNoStretch), ZP.E(ZP.F(ZP.C(SpritePanelBackground.get_I(), ZP.D(-36)), ZP.C(this.BtnRight.Entity.get_I(), ZP.D(-29))), ZP.C(ZP.D(0), Stage.FixNoStretch)))));
             this.BtnRight.D();
         }
     }
