@@ -1405,12 +1405,14 @@ public class LevelObjSoul : ModelSoul
                     }
                 }
 
-                // GUI is dereferenced without a check, so a firing building expects ShowGUI to
-                // have run.
-                GUI.ReloadBar.Hide();
+                // GUI is set only after ShowGUI has run.
+                if (GUI != null)
+                {
+                    GUI.ReloadBar.Hide();
+                }
             }
 
-            if (!m_reloadPhase.IsAtMax())
+            if (!m_reloadPhase.IsAtMax() && GUI != null)
             {
                 // Uses the base m_fReloadTime, not the effective time, so the fade timing ignores
                 // damage, enchantment and daytime multipliers.
@@ -1505,9 +1507,7 @@ public class LevelObjSoul : ModelSoul
                     }
                 }
 
-                // GUI is dereferenced without a check here, so for the player's own side this path
-                // expects ShowGUI to have run.
-                if (Model.Side == Game.SharedState.Side && m_fResourceProductionTime > 0.0f)
+                if (Model.Side == Game.SharedState.Side && m_fResourceProductionTime > 0.0f && GUI != null)
                 {
                     GUI.ProductionBar.Show();
                     GUI.ProductionBar.Progress = m_resourceProductionPhase.Value;

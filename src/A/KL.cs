@@ -1227,10 +1227,13 @@ namespace A
 						}
 					}
 
-					GUI.ReloadBar.F();
+					if (GUI != null)
+					{
+						GUI.ReloadBar.F();
+					}
 				}
 
-				if (!ReloadTimer.D())
+				if (!ReloadTimer.D() && GUI != null)
 				{
 					// The reload bar fades out over the last FadeOutTime of the remaining reload.
 					var reloadRemaining = ZP.C(ZP.F(ZP.D(XQ.csv(50744)), ReloadTimer.get_C()), m_Reload);
@@ -1284,7 +1287,7 @@ namespace A
 						}
 					}
 
-					if (((W) Model).get_N() == Game.SharedState.Side && ZP.H(m_SoulMassOverworkHpPerSec, ZP.D(XQ.csv(50812))))
+					if (((W) Model).get_N() == Game.SharedState.Side && ZP.H(m_SoulMassOverworkHpPerSec, ZP.D(XQ.csv(50812))) && GUI != null)
 					{
 						GUI.ProductionBar.cyi();
 						GUI.ProductionBar.set_I(ProductionTimer.get_C());

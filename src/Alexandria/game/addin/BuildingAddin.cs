@@ -961,9 +961,11 @@ namespace Alexandria.game.addin {
                             this.m_BurstCount = Consts.Int(49228);
                         }
                     }
-                    this.m_Bars.Main.Reset();
+                    if (this.m_Bars != null) {
+                        this.m_Bars.Main.Reset();
+                    }
                 }
-                if (!this.m_Reload.IsFull) {
+                if (!this.m_Reload.IsFull && this.m_Bars != null) {
                     Fixed timeLeft = ((Fixed)Consts.Float(49232) - this.m_Reload.Value) * this.m_ReloadTime;
                     // The reload bar shrinks over the last ReloadBarFadeTime seconds before the
                     // reload completes. With a fade time of 0.5 and 0.25 seconds left, the bar is
@@ -1002,7 +1004,7 @@ namespace Alexandria.game.addin {
                             this.OnProduced(Consts.Int(49296) != 0);
                         }
                     }
-                    if (this.Building.Side == this.m_Game.SharedState.Side && this.m_ProductionTime > (Fixed)Consts.Float(49300)) {
+                    if (this.Building.Side == this.m_Game.SharedState.Side && this.m_ProductionTime > (Fixed)Consts.Float(49300) && this.m_Bars != null) {
                         this.m_Bars.Secondary.Show();
                         this.m_Bars.Secondary.Fill = this.m_Production.Value;
                     }
