@@ -28,12 +28,13 @@ public class AndroidGeneralWrappers : IGeneralWrappers
 			"com.talritec.battletowersandroid.Wrappers", 
 			new object[] { m_androidNativeActivity });
 		
-		// Detaches only if this object did the attaching. The flag is static, so it is shared by
-		// all instances and threads.
+		// Detaches only if this object did the attaching. The flag is thread-static, so it is shared
+		// by all instances but kept separately for each thread.
 		JavaDetachThreadIfNeeded();
 		}
 	
 	public static readonly int JNI_VERSION = 0x00010000;
+	[System.ThreadStatic]
 	private static bool ms_bJavaThreadAttached = false;
 	
 	private bool JavaVMNeedsToAttachThreads()
