@@ -629,7 +629,7 @@ namespace App.Battle2
 			ELevelObj homeType = (ELevelObj)((int)side != ConstLookup.C(31216) ? ConstLookup.C(31224) : ConstLookup.C(31220));
 			LevelObject home = game.World.LevelObjs.ctk(homeType);
 
-			if (home.IsActive && (int)home.Soul.State == ConstLookup.C(31228))
+			if (home != null && home.IsActive && (int)home.Soul.State == ConstLookup.C(31228))
 			{
 				return this.SpawnWarrior(home, warrior);
 			}
