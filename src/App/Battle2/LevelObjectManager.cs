@@ -401,7 +401,16 @@ namespace App.Battle2
                             result2 = result;
                             result = item;
                         }
+                        else if (Global.Math.IsPos1CloserToTargetPos(item.Position, result2.Position, refPos))
+                        {
+                            result2 = item;
+                        }
                     }
+                }
+
+                if (result2 == null)
+                {
+                    return refPos;
                 }
 
                 return (refPos + result.Position + result2.Position) / FixedNumber.From(ConstantTable.GetInt(3432));
