@@ -770,7 +770,7 @@ namespace App.Battle2
                     // The effective type is set before linking because the warrior search reads
                     // target.EffectiveTargetType.
                     ApplyEffectiveTarget(building, hasUntargeted ? ETargetType.None : ETargetType.Regular);
-                    UpdateTargetingFor(hasUntargeted, building);
+                    UpdateTargetingFor(!hasUntargeted, building);
                 }
             }
         }
