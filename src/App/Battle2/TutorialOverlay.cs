@@ -438,6 +438,10 @@ namespace App.Battle2
 				this.narratorSprite.Position = this.narratorPos;
 				PanelPosition lineOffset = new PanelPosition((Measure)ConstLookup.GetInt(2920), (Measure)(this.lineCount * ConstLookup.GetInt(2924)) * Stage.FixNoStretch);
 				this.textBoxPos = this.textBoxPos + lineOffset;
+				if (this.textBoxSprite == null)
+				{
+					this.textBoxSprite = this.world.Sprites.Create();
+				}
 				// With empty text, the box, text layout, alphas and blocked area keep whatever the
 				// previous call left.
 				if (this.Text != string.Empty)
