@@ -810,7 +810,7 @@ namespace App.Battle2
 			}
 			else
 			{
-				Measure extent = MathUtil.C ( this.halfWidth, this.marginTop );
+				Measure extent = MathUtil.C ( this.halfWidth, this.halfHeight );
 				Measure scaledExtent = Measure.C ( extent, Measure.D ( ConstLookup.csv(808) ) );
 				
 				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginLeft, this.position.cmg ) ), Measure.E ( this.marginLeft, scaledExtent ) ) )
