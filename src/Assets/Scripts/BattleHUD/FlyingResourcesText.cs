@@ -208,7 +208,7 @@ namespace Assets.Scripts.BattleHUD
 
 			state_.Update( deltaTime, Global.Consts.UI.FlyingResourcesText.AnimationDuration );
 
-			Fixed fade = Fixed.Greater( state_.Time, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage )
+			Fixed fade = Fixed.LessThan( state_.Time, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage )
 				? Fixed.Divide( state_.Time, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage )
 				: Fixed.From( ConstantPool.Float( 1076 ) );
 			// Alpha is scaled by the camera size passed in, so it varies with zoom.
