@@ -1432,7 +1432,7 @@ public partial class BattleGUI
             m_battle.BattleInput.Enabled = false;
             
             AttackEnabled = false;
-            m_btnMissions.Active = false;
+            if (m_btnMissions != null) m_btnMissions.Active = false;
             m_battle.Overlay.ForceShowBasic = true;
             
             m_bTopGuiCanBeVisible = false;
@@ -1464,7 +1464,7 @@ public partial class BattleGUI
             m_battle.BattleInput.Enabled = true;
 
             AttackEnabled = true;
-            m_btnMissions.Active = true;
+            if (m_btnMissions != null) m_btnMissions.Active = true;
             m_battle.Overlay.ForceShowBasic = false;
 
             m_bTopGuiCanBeVisible = true;
