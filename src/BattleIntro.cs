@@ -321,7 +321,7 @@ public partial class BattleIntro
   {
     foreach ( MarketItem marketplaceEvent in StashedItems )
     {
-      HideMarketItem(marketplaceEvent.C);
+      ShowMarketItem(marketplaceEvent.C);
     }
   }
 
@@ -622,7 +622,7 @@ public partial class BattleIntro
 
         // This waits, polling each frame, until F.daq() reports true before the overlay changes
         // and the popup closes.
-        if (!((BattleGui)OwnerBattle.GUI.C).F.daq())
+        if (((BattleGui)OwnerBattle.GUI.C).F.daq())
         {
           OwnerBattle.Overlay.C(OverlayManager.OverlayKind.C);
           OwnerBattle.Overlay.E = false;
