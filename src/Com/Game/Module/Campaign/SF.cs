@@ -237,7 +237,7 @@ namespace Com.Game.Module.Campaign
 			// Both the text id and the button state come from cus(), so the label always matches
 			// whether play is enabled.
 			string txtID = (!cus()) ? WQ.C(9302) : WQ.C(9295);
-			return WM.D(WQ.C(9309), txtID, XQ.C(14764), game.SharedState.Texts.C(WQ.C(9166)));
+			return WM.D(WQ.C(9309), game.SharedState.Texts.C(txtID), XQ.C(14764), game.SharedState.Texts.C(WQ.C(9166)));
 		}
 
 		private void OnScoresChanged(object sender, System.EventArgs args)
