@@ -1764,7 +1764,7 @@ public class ItemDataManager
 		warriorData.Warrior = eWarrior;
 		warriorData.Level = 1;
 		warriorData.ExperienceNow = 0;
-		warriorData.ExperienceMax = GetWarriorLevelUpExperience (eWarrior, warriorData.Level);
+		warriorData.ExperienceMax = GetWarriorLevelUpExperience (eWarrior, warriorData.Level - 1);
 		warriorData.HealthMax = GetWarriorHealth(eWarrior, warriorData.Level - 1);
 		warriorData.HealthNow = warriorData.HealthMax;
 		warriorData.Home = home;
