@@ -926,8 +926,9 @@ public class LevelObjSoul : ModelSoul
         //Summoned warriors suffer additional damage from torture
         if (warrior.Summoned)
         {
-            var fExtraDamage = Global.Consts.Battle.Spells.Effect.DuplicateHeathLoss*Model.HealthMax*
-                                  fReloadTime;
+            var fExtraDamage = MathFixed.Min(Global.Consts.Battle.Spells.Effect.DuplicateHeathLoss*warrior.HealthMax*
+                                  fReloadTime, warrior.HealthNow);
+            warrior.HealthNow -= fExtraDamage;
             fInflictedDamage += fExtraDamage;
         }
 

@@ -873,10 +873,11 @@ namespace A
 			hpDamage = EQ.D(hpDamage, firstPrisoner.HealthNow);
 			firstPrisoner.HealthNow = ZP.F(firstPrisoner.HealthNow, hpDamage);
 			
-			// Summoned prisoners take extra damage on top, based on this building's HealthMax.
+			// Summoned prisoners take extra damage on top, based on the prisoner's HealthMax.
 			if (firstPrisoner.Summoned)
 			{
-				var summonedLoss = ZP.C(ZP.C(Global.Consts.Battle.Spells.Effect.DuplicateHeathLoss, Model.HealthMax), torturingDelay);
+				var summonedLoss = EQ.D(ZP.C(ZP.C(Global.Consts.Battle.Spells.Effect.DuplicateHeathLoss, firstPrisoner.HealthMax), torturingDelay), firstPrisoner.HealthNow);
+				firstPrisoner.HealthNow = ZP.F(firstPrisoner.HealthNow, summonedLoss);
 				hpDamage = ZP.E(hpDamage, summonedLoss);
 			}
 
