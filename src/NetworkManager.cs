@@ -183,7 +183,7 @@ public class NetworkManager {
 								m_battle.TargetingManager.UpdateTrapsVisualAutoTargeting();
 								m_battle.TargetingManager.UpdateTrapsEffectiveAutoTargeting();
 							}
-							else {
+							else if (bPaid) {
 								EMarketplaceItem eMarketplceItem = Marketplace.GetMarketplaceItem(eLevelObj);
 								foreach (var item in m_battle.GUI.Marketplace.AllItems) {
 									if (item.Item == eMarketplceItem) {										
