@@ -124,6 +124,7 @@ public class OSLogo : Stage
 					: Global.Consts.Fade.FadeInTime.FastSplashScreen;
 			
 			fade.PrepareFade(fadeTime);
+			wasPressed	=	false;
 		}
 		else
 		{
