@@ -47,9 +47,10 @@ public class Powerup
         this.CostDiamonds = nCostDiamonds;
         // Price scales linearly with the share of the countdown still left, clamped so it never
         // goes below zero; with cost 100, a countdown of 60 and 15 seconds elapsed it gives 100 *
-        // (1 - 15/60) = 75. A zero countdown divides by zero here, unlike UpdateTimer, which
-        // guards it.
-        FixedPoint fNewCostGold = (nCostGold.GetUnsafeInt() * (1 - (MathFixed.Min(fSecondsSinceLastUse, nTimeTillFree) / nTimeTillFree)));
+        // (1 - 15/60) = 75. A non-positive countdown makes the item free at once, as in
+        // UpdateTimer.
+        FixedPoint fNewCostGold = (nTimeTillFree <= 0 ? 0
+                                     : nCostGold.GetUnsafeInt() * (1 - (MathFixed.Min(fSecondsSinceLastUse, nTimeTillFree) / nTimeTillFree)));
         this.CostGold = new Gold(2 * MathFixed.FloorToInt(fNewCostGold), -MathFixed.FloorToInt(fNewCostGold), "-1",
                                                         Global.Consts.SafeInts.Gold.PosInfinityPowerups);
         // The fractional part dropped by flooring seeds the drop phase, so the first tick comes
@@ -58,7 +59,8 @@ public class Powerup
 
         // Seconds per one-unit price drop, so the whole price reaches zero exactly when the
         // countdown ends; with a countdown of 60 and a cost of 100 a unit drops every 0.6 s.
-        m_fPriceDropDuration = ((FixedPoint)nTimeTillFree / nCostGold.GetUnsafeInt());
+        m_fPriceDropDuration = !nCostGold.IsPositiveNonZero() ? FixedPoint.MaxValue
+                                          : ((FixedPoint)nTimeTillFree / nCostGold.GetUnsafeInt());
         // A powerup needing no stars starts unlocked; every other one shows the lock banner until
         // an unlock call.
         m_bUnlocked = nStarsRequired.IsZero();
@@ -229,7 +231,7 @@ public class Powerup
         FixedPoint fNewCostGold = (nTimeTillFree <= 0 ? 0
                                      : nItemGoldCost.GetUnsafeInt() * ((nTimeTillFree - MathFixed.Min(fSecondsSinceLastUse, nTimeTillFree)) / nTimeTillFree));
         CostGold = new Gold(-MathFixed.FloorToInt(fNewCostGold), 2 * MathFixed.FloorToInt(fNewCostGold), "-1", Global.Consts.SafeInts.Gold.PosInfinity);
-        m_priceDropPhase.Value = 1f - (fNewCostGold - nItemGoldCost.GetUnsafeInt());
+        m_priceDropPhase.Value = 1f - (fNewCostGold - CostGold.GetUnsafeInt());
 
         // With no positive price there is nothing to drop, so the drop period becomes the maximum
         // value and the phase effectively never cycles.
