@@ -845,6 +845,11 @@ public class SharedPanels
 			m_game.MainServerCommunications.SendProgressUpdate();
 		}
 
+		if (m_panelManager.CurrentPanel == m_upgradesPanel)
+		{
+			CurrencyBoxes.AnimateUpgradesButton = true;
+		}
+
 		var ppn = GetActivePowerupsPanel();
 		// Closing the spell panel without starting hands back the gold of every sold spell.
 		if (m_panelManager.CurrentPanel == ppn)
