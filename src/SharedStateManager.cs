@@ -1003,7 +1003,9 @@ public partial class SharedStateManager
                 // Expired offers are dropped on load.
                 if (timeValidUntil > DateTime.Now)
                 {
-                    shopOfferList.Add(new ShopOffer(nPercentDiscount, timeValidUntil, eMarketplaceItem, eCurrency));
+                    ShopOffer shopOffer = new ShopOffer(nPercentDiscount, timeValidUntil, eMarketplaceItem, eCurrency);
+                    shopOffer.IsShown = int.Parse(arrSplitValues[4]) != 0;
+                    shopOfferList.Add(shopOffer);
                 }
             }
             catch (Exception)

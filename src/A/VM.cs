@@ -813,7 +813,7 @@ namespace A
                     // Offers whose time has passed are dropped on load, and the rest are added to
                     // the existing list, not replacing it.
                     if (ti>System.DateTime.Now)
-                        ls.Add(new OB(per, ti, mi, cu));
+                        ls.Add(new OB(per, ti, mi, cu) { IsShown = int.Parse(as2[4])!=0 });
                 }
                 catch (System.Exception)
                 {}
