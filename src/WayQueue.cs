@@ -14,6 +14,7 @@ class WayQueue
 {
 	Waypoint []m_WayQueue;
 	uint m_NextPosition = 0;
+	uint m_ReadPosition = 0;
 	bool m_Finalised = false;
 	
 	public WayQueue()
@@ -46,16 +47,19 @@ class WayQueue
 	
 	public void Clear()
 	{
-		// Only the index and the flag are reset, so old waypoints stay in the array until they are
+		// Only the indices and the flag are reset, so old waypoints stay in the array until they are
 		// written over.
 		m_NextPosition = 0;
+		m_ReadPosition = 0;
 		m_Finalised = false;
 	}
 	
 	public Waypoint Dequeue()
 	{
-		// Returns the slot at the next write position without moving the position, so repeated
-		// calls give the same result.
-		return m_WayQueue[m_NextPosition];
+		// Returns the oldest waypoint not yet dequeued and moves on to the next one, or null when
+		// every enqueued waypoint has been returned.
+		if (m_ReadPosition >= m_NextPosition)
+			return null;
+		return m_WayQueue[m_ReadPosition++];
 	}
 }
