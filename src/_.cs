@@ -259,11 +259,14 @@ public sealed class PurchaseEntity
 				}
 			}
 			
+			if(pos1 < pos) {
+				pos1 = pos;
+			}
 			string val = orig.Substring(0, pos);
 			if(val.Length > 0) {
 				// The prefix loses its last character when that character is '-' or the one before
 				// it is a space.
-				if(val[val.Length - 0x1] == '-' || val[val.Length - 0x2] == ' ') {
+				if(val[val.Length - 0x1] == '-' || (val.Length > 0x1 && val[val.Length - 0x2] == ' ')) {
 					val = orig.Substring(0x0, pos - 0x1);
 				}
 			}
@@ -271,8 +274,8 @@ public sealed class PurchaseEntity
 			string val1 = orig.Substring(pos1);
 			if(val1.Length > 0x0) {
 				// The suffix loses its first two characters when either of them is a space.
-				if(val1[0x0] == ' ' || val1[0x1] == ' ') {
-					val1 = orig.Substring(pos1 + 0x2);
+				if(val1[0x0] == ' ' || (val1.Length > 0x1 && val1[0x1] == ' ')) {
+					val1 = orig.Substring(Math.Min(pos1 + 0x2, orig.Length));
 				}
 			}
 			string val2 = val + val1;
