@@ -157,7 +157,7 @@ public class AchievementsPanel : BG
         }
         if (Navigation != null)
         {
-            Navigation.set_C(new BQ(ZP.D(Stage.ScreenWidth / XQ.C(14092)), ZP.E(get_F().cmh, ZP.C(ZP.D(XQ.C(14096)), Stage.FixY))));
+            Navigation.set_C(new BQ(ZP.D(Stage.ScreenWidth / XQ.C(14092)), ZP.E(get_F().CenterY, ZP.C(ZP.D(XQ.C(14096)), Stage.FixY))));
         }
     }
 }

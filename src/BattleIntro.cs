@@ -244,8 +244,8 @@ public partial class BattleIntro
       );
       ArrowSprites[i].D =
         new PanelPosition(
-          Measure.E(Measure.D(Measure.E(v2.cmg, v3.cmg), Measure.D((float)0.5)), x),
-          Measure.E(Measure.D(Measure.E(v2.cmh, v3.cmh), Measure.D((float)0.5)), y));
+          Measure.E(Measure.D(Measure.E(v2.x, v3.x), Measure.D((float)0.5)), x),
+          Measure.E(Measure.D(Measure.E(v2.y, v3.y), Measure.D((float)0.5)), y));
       // The pulse scale is applied only while active, and only to arrows whose C passes the check
       // against zero.
       if (Active && Measure.D(ArrowSprites[i].C, Measure.D((float)0f)))

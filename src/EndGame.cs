@@ -226,10 +226,10 @@ public partial class EndGame : Stage
         SharedPanels.E += OnPlayClicked;
 
         SharedPanels.C(CommonElements, missionsPanel);
-        SharedPanels.PowerupsPanelForCampaign.HiddenPanelPos = new PanelPosition(Measure.D(-Stage.ScreenWidth / ConstLookup.C(69090)), SharedPanels.PowerupsPanelForCampaign.VisiblePanelPos.cmh);
-        SharedPanels.PowerupsPanelForMultiplayer.HiddenPanelPos = new PanelPosition(Measure.D(-Stage.ScreenWidth / ConstLookup.C(69094)), SharedPanels.PowerupsPanelForMultiplayer.VisiblePanelPos.cmh);
-        SharedPanels.PasswordDialog.HiddenPanelPos = new PanelPosition(Measure.D(-Stage.ScreenWidth / ConstLookup.C(69098)), SharedPanels.PasswordDialog.VisiblePanelPos.cmh);
-        SharedPanels.GlobalGamePanel.HiddenPanelPos = new PanelPosition(Measure.D(-Stage.ScreenWidth / ConstLookup.C(69102)), SharedPanels.GlobalGamePanel.VisiblePanelPos.cmh);
+        SharedPanels.PowerupsPanelForCampaign.HiddenPanelPos = new PanelPosition(Measure.D(-Stage.ScreenWidth / ConstLookup.C(69090)), SharedPanels.PowerupsPanelForCampaign.VisiblePanelPos.y);
+        SharedPanels.PowerupsPanelForMultiplayer.HiddenPanelPos = new PanelPosition(Measure.D(-Stage.ScreenWidth / ConstLookup.C(69094)), SharedPanels.PowerupsPanelForMultiplayer.VisiblePanelPos.y);
+        SharedPanels.PasswordDialog.HiddenPanelPos = new PanelPosition(Measure.D(-Stage.ScreenWidth / ConstLookup.C(69098)), SharedPanels.PasswordDialog.VisiblePanelPos.y);
+        SharedPanels.GlobalGamePanel.HiddenPanelPos = new PanelPosition(Measure.D(-Stage.ScreenWidth / ConstLookup.C(69102)), SharedPanels.GlobalGamePanel.VisiblePanelPos.y);
 
         // Multiplayer results are counted separately for automatch and private-password games.
         if ((int)SharedState.GameType == ConstLookup.C(69106))
@@ -461,8 +461,8 @@ public partial class EndGame : Stage
         }
 
         Measure panelLeft = Measure.F(Measure.D(Stage.ScreenWidth), Measure.D(a.SpritePanelBackground.H, Measure.D(ConstLookup.C(69382))));
-        a.VisiblePanelPos = new PanelPosition(Measure.F(panelLeft, Measure.C(Measure.D(ConstLookup.C(69386)), Stage.FixNoStretch)), a.VisiblePanelPos.cmh);
-        a.HiddenPanelPos = new PanelPosition(a.VisiblePanelPos.cmg, Measure.C(Measure.D(ConstLookup.C(69390)), Stage.FixY));
+        a.VisiblePanelPos = new PanelPosition(Measure.F(panelLeft, Measure.C(Measure.D(ConstLookup.C(69386)), Stage.FixNoStretch)), a.VisiblePanelPos.y);
+        a.HiddenPanelPos = new PanelPosition(a.VisiblePanelPos.x, Measure.C(Measure.D(ConstLookup.C(69390)), Stage.FixY));
 
         // HandleBackButton picks BtnRight or BtnLeft with a LastGame test of the same shape.
         // Rewiring the buttons here means updating it there.
@@ -561,12 +561,12 @@ public partial class EndGame : Stage
 
         PanelPosition v = element.D;
 
-        PanelPosition distance = new PanelPosition(MathUtil.I(Measure.F(v.cmg, Measure.D(Game.Stylus.PosX))),
-            MathUtil.I(Measure.F(element.D.cmh, Measure.D(Game.Stylus.PosY))));
+        PanelPosition distance = new PanelPosition(MathUtil.I(Measure.F(v.x, Measure.D(Game.Stylus.PosX))),
+            MathUtil.I(Measure.F(element.D.y, Measure.D(Game.Stylus.PosY))));
 
         // This is a box test around the element's position, sized from the element's size and the
         // CurrencyBox sensitivity multipliers.
-        if (Measure.G(distance.cmg, areaWidth) && Measure.G(distance.cmh, areaHeight))
+        if (Measure.G(distance.x, areaWidth) && Measure.G(distance.y, areaHeight))
         {
             PanelPosition helperOriginalPosition = PanelPosition.L(element.D,
                 new PanelPosition(Measure.D(ConstLookup.C(69438)), Measure.C(Measure.D(ConstLookup.C(69442)), Stage.FixNoStretch)));

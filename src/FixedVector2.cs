@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Fixed-point 2-D vector (screen or ground position). The code also calls it BQ, PanelPosition,
-/// Point and GUIPoint (aliases in Aliases.cs); cmg/cmh are the obfuscated names of x/y.
+/// Point and GUIPoint (aliases in Aliases.cs).
 /// </summary>
 public struct FixedVector2
 {
@@ -19,8 +19,6 @@ public struct FixedVector2
         this.y = y;
     }
 
-    public FixedPoint cmg { get { return x; } set { x = value; } }
-    public FixedPoint cmh { get { return y; } set { y = value; } }
 
     #region Conversions
 

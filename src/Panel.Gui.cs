@@ -212,9 +212,9 @@ public sealed class PanelContext
 
 	public App.Battle2.RectangleLayer Rectangles { get { return panel.ContextWorld.Rectangles; } }
 
-	public FixedPoint cmg { get { return panel.CenterPos.x; } }
+	public FixedPoint CenterX { get { return panel.CenterPos.x; } }
 
-	public FixedPoint cmh { get { return panel.CenterPos.y; } }
+	public FixedPoint CenterY { get { return panel.CenterPos.y; } }
 
 	/// <summary>Whether the panel has fully slid in (the phase's D()).</summary>
 	public bool D()

@@ -232,9 +232,9 @@ public partial class PurchasePanel : BG {
   /// <summary>Updates the panel and lays out its elements.</summary>
   public override void C(ZP deltaTime) {
     base.C(deltaTime);
-    // The icons take cmh from slots 0 and 1, so they follow the rows when the spacing changes.
-    SpritePriceBarIcon.Position = new BQ(SpritePanelBackground.Position.cmg + SpritePriceBarIcon.Width / 2.ToZP() - 30.FixNoStretch(), FindSlotPos(0).cmh);
-    chaosMark.Position = new BQ(SpritePanelBackground.Position.cmg + chaosMark.Width / 2.ToZP() - 40.FixNoStretch(), FindSlotPos(1).cmh);
+    // The icons take y from slots 0 and 1, so they follow the rows when the spacing changes.
+    SpritePriceBarIcon.Position = new BQ(SpritePanelBackground.Position.x + SpritePriceBarIcon.Width / 2.ToZP() - 30.FixNoStretch(), FindSlotPos(0).y);
+    chaosMark.Position = new BQ(SpritePanelBackground.Position.x + chaosMark.Width / 2.ToZP() - 40.FixNoStretch(), FindSlotPos(1).y);
     
     for (int i = 0; i < Global.Consts.Campaign.PurchasePanel.GoldOptions.Length; i++) {
       BQ u2 = FindSlotPos(i);

@@ -1611,7 +1611,7 @@ public partial class Tutorial
       // its own angle.
       Measure lq = Measure.C(Measure.C(alc, Global.Consts.Tutorial.Arrow.Movement), ln);
       Measure lw = Measure.C(Measure.C(alc, Global.Consts.Tutorial.Arrow.Movement), ls);
-      this.Arrows[i].D = new PanelPosition(Measure.E(Measure.D(Measure.E(l1.cmg, l2.cmg), Measure.D(ConstLookup.C(49168))), lq), Measure.E(Measure.D(Measure.E(l1.cmh, l2.cmh), Measure.D(ConstLookup.C(49172))), lw));
+      this.Arrows[i].D = new PanelPosition(Measure.E(Measure.D(Measure.E(l1.x, l2.x), Measure.D(ConstLookup.C(49168))), lq), Measure.E(Measure.D(Measure.E(l1.y, l2.y), Measure.D(ConstLookup.C(49172))), lw));
       if (this.ShowArrows && Measure.D(this.Arrows[i].C, Measure.D(ConstLookup.csv(49176))))
       {
         this.Arrows[i].G = Measure.C(ComputeArrowScale(arrowFadeTimer.C), Measure.D(ConstLookup.csv(49180)));

@@ -58,11 +58,11 @@ namespace A
             float num;
             float num2;
             BQ panelPosition = base.get_F();
-            ZP zpCmg = panelPosition.cmg;
+            ZP zpCmg = panelPosition.x;
             Rect rectPlayerName = this.RectPlayerName;
             ZP left = ZP.E(ZP.F(zpCmg, ZP.D(rectPlayerName.width * XQ.csv(12896))), ZP.C(this.playerNameLabel.get_H(), ZP.D(XQ.csv(12900))));
             num = left.dfp();
-            ZP top = ZP.F(ZP.F(base.get_F().cmh, ZP.D(this.RectPlayerName.height * XQ.csv(12904))), ZP.C(ZP.D(XQ.C(12908)), Stage.FixNoStretch));
+            ZP top = ZP.F(ZP.F(base.get_F().CenterY, ZP.D(this.RectPlayerName.height * XQ.csv(12904))), ZP.C(ZP.D(XQ.C(12908)), Stage.FixNoStretch));
             num2 = top.dfp();
             this.RectPlayerName = new Rect(num, num2, this.RectPlayerName.width, this.RectPlayerName.height);
         }

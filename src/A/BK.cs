@@ -145,13 +145,13 @@ namespace A
 			BQ scaledSize = new BQ(ZP.D(source.width / scale), ZP.D(source.height / scale));
 			if (!stretch)
 			{
-				scaledSize = new BQ(ZP.C(scaledSize.cmg, Stage.FixX), ZP.C(scaledSize.cmh, Stage.FixNoStretch));
+				scaledSize = new BQ(ZP.C(scaledSize.x, Stage.FixX), ZP.C(scaledSize.y, Stage.FixNoStretch));
 			}
 			else
 			{
-				scaledSize = new BQ(ZP.C(scaledSize.cmg, Stage.FixX), ZP.C(scaledSize.cmh, Stage.FixY));
+				scaledSize = new BQ(ZP.C(scaledSize.x, Stage.FixX), ZP.C(scaledSize.y, Stage.FixY));
 			}
-			AQ currBounds = new AQ(ZP.D(size.cmg, ZP.D(scale)), ZP.D(size.cmh, ZP.D(scale)), scaledSize.cmg, scaledSize.cmh);
+			AQ currBounds = new AQ(ZP.D(size.x, ZP.D(scale)), ZP.D(size.y, ZP.D(scale)), scaledSize.x, scaledSize.y);
 			Texture2D result = new Texture2D(Stage.ScreenWidth / scale, Stage.ScreenHeight / scale, (TextureFormat)XQ.C(44232), XQ.C(44236) != 0);
 			Color32[] pixels = result.GetPixels32();
 			Color32[] sourcePixels = source.GetPixels32();
@@ -260,7 +260,7 @@ namespace A
 					break;
 				}
 				// Non-stretched sizes scale by FixY here, and stretched sizes by FixNoStretch.
-				size = ((!stretch) ? new BQ(ZP.C(size.cmg, Stage.FixX), ZP.C(size.cmh, Stage.FixY)) : new BQ(ZP.C(size.cmg, Stage.FixX), ZP.C(size.cmh, Stage.FixNoStretch)));
+				size = ((!stretch) ? new BQ(ZP.C(size.x, Stage.FixX), ZP.C(size.y, Stage.FixY)) : new BQ(ZP.C(size.x, Stage.FixX), ZP.C(size.y, Stage.FixNoStretch)));
 				m_overlayTextures[i] = new FastTexture(C(sources[i], size, stretch, fillColour), XQ.csv(44468));
 			}
 		}

@@ -71,7 +71,7 @@ namespace A
 						touchPos = pos;
 						touchTime = ZP.Zero;
 						touchMoved = false;
-						MarketplaceItem item = shelf.ItemAt(ZP.C(pos.cmg), ZP.C(pos.cmh));
+						MarketplaceItem item = shelf.ItemAt(ZP.C(pos.x), ZP.C(pos.y));
 						if (item != null && item.CanBeGrabbed())
 						{
 							draggedItem = item;
@@ -80,7 +80,7 @@ namespace A
 							itemDragPos = pos;
 							state = InputState.ItemDrag;
 						}
-						else if (shelf.IsPointOnShelf(ZP.C(pos.cmg), ZP.C(pos.cmh)))
+						else if (shelf.IsPointOnShelf(ZP.C(pos.x), ZP.C(pos.y)))
 						{
 							marketScrollSpeed = 0f;
 							state = InputState.MarketScroll;
@@ -159,7 +159,7 @@ namespace A
 					}
 					else
 					{
-						float move = (pos - touchPos).cmg.dfp();
+						float move = (pos - touchPos).x.dfp();
 						shelf.Scroll(move);
 						marketScrollSpeed = dt > ZP.Zero ? move / dt.dfp() : 0f;
 						touchPos = pos;
@@ -276,7 +276,7 @@ namespace A
 			Marketplace shelf = (Marketplace)market;
 			PB camera = view.ActiveCamera;
 			Vector3? hit = camera == null ? null : camera.cte(screenPos);
-			if (hit.HasValue && !shelf.IsPointOnShelf(ZP.C(screenPos.cmg), ZP.C(screenPos.cmh)) && item.DoesPlayerHaveEnoughResourceToBuy())
+			if (hit.HasValue && !shelf.IsPointOnShelf(ZP.C(screenPos.x), ZP.C(screenPos.y)) && item.DoesPlayerHaveEnoughResourceToBuy())
 			{
 				CQ ground = CQ.C(hit.Value);
 				switch (item.ItemType)

@@ -478,13 +478,13 @@ namespace A
 			if (dragLocked)
 			{
 				BQ targetDragPos = market.TargetDragPos;
-				int posX = ZP.C(targetDragPos.cmg);
-				int posY = ZP.C(EQ.E(ZP.D(ZP.C(a.cmh)), market.TargetDragPos.cmh, ZP.D(ZP.C(market.cvs().cmh))));
+				int posX = ZP.C(targetDragPos.x);
+				int posY = ZP.C(EQ.E(ZP.D(ZP.C(a.y)), market.TargetDragPos.y, ZP.D(ZP.C(market.cvs().y))));
 				((Marketplace)market).D(posX, posY);
 			}
 			else
 			{
-				((Marketplace)market).C(ZP.C(a.cmg), ZP.C(a.cmh));
+				((Marketplace)market).C(ZP.C(a.x), ZP.C(a.y));
 			}
 		}
 

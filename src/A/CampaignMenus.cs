@@ -111,7 +111,7 @@ namespace A
 				if (!Platform.IsUnityMetro && !Platform.IsUnityWP8 && !Platform.IsUnityWebPlayer && button == BtnMultiplayer) {
 					customValue = ZP.F (customValue, ZP.C (ZP.D (XQ.csv (10948)), Stage.FixNoStretch));
 				}
-				button.C (new BQ (button.Entity.get_D ().cmg, customValue));
+				button.C (new BQ (button.Entity.get_D ().x, customValue));
 			}
 		}
 
@@ -223,9 +223,9 @@ namespace A
 		private void UpdateChoiceButtons ()
 		{
 			infoText.set_I (get_F ());
-			BtnChoice1.C (BQ.L (get_F (), new BQ (ZP.E (ZP.D (ZP.D (SpritePanelBackground.get_H ()), ZP.D (XQ.C (11044))), choiceOffset.cmg), ZP.E (ZP.D (SpritePanelBackground.get_I (), ZP.D (XQ.C (11048))), choiceOffset.cmh))));
+			BtnChoice1.C (BQ.L (get_F (), new BQ (ZP.E (ZP.D (ZP.D (SpritePanelBackground.get_H ()), ZP.D (XQ.C (11044))), choiceOffset.x), ZP.E (ZP.D (SpritePanelBackground.get_I (), ZP.D (XQ.C (11048))), choiceOffset.y))));
 			BtnChoice1.D ();
-			BtnChoice2.C (BQ.L (get_F (), new BQ (ZP.F (ZP.D (SpritePanelBackground.get_H (), ZP.D (XQ.C (11052))), choiceOffset.cmg), ZP.E (ZP.D (SpritePanelBackground.get_I (), ZP.D (XQ.C (11056))), choiceOffset.cmh))));
+			BtnChoice2.C (BQ.L (get_F (), new BQ (ZP.F (ZP.D (SpritePanelBackground.get_H (), ZP.D (XQ.C (11052))), choiceOffset.x), ZP.E (ZP.D (SpritePanelBackground.get_I (), ZP.D (XQ.C (11056))), choiceOffset.y))));
 			BtnChoice2.D ();
 		}
 
@@ -675,7 +675,7 @@ namespace A
 
 		private bool Contains (BQ argTouchPos)
 		{
-			return area.C (ZP.C (argTouchPos.cmg), ZP.C (argTouchPos.cmh));
+			return area.C (ZP.C (argTouchPos.x), ZP.C (argTouchPos.y));
 		}
 
 		protected enum TouchState

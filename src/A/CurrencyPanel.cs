@@ -423,7 +423,7 @@ namespace A
 				this.text.S();
 				// The horizontal position is offset by part of the scaled text width, so the
 				// number stays anchored while its length changes.
-				this.text.D = new BQ(ZP.F(this.position.cmg, ZP.C(ZP.D(this.text.H, ZP.D(XQ.C(11812))), this.text.G)), ZP.E(this.position.cmh, ZP.D(XQ.C(11816))));
+				this.text.D = new BQ(ZP.F(this.position.x, ZP.C(ZP.D(this.text.H, ZP.D(XQ.C(11812))), this.text.G)), ZP.E(this.position.y, ZP.D(XQ.C(11816))));
 			}
 		}
 	}

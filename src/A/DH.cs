@@ -39,7 +39,7 @@ namespace A
 		public void C(BQ position, string rankText, string nameText, string scoreText)
 		{
 			this.position = position;
-			ZP left = position.cmg - width / 2;
+			ZP left = position.x - width / 2;
 			Place(rank, rankText, left);
 			Place(name, nameText, left + width * nameOffset);
 			Place(score, scoreText, left + width * scoreOffset);
@@ -50,7 +50,7 @@ namespace A
 		{
 			text.Value = value;
 			text.ResizeToFitTextFixNoStretch();
-			text.CenterPos = new BQ(x + text.Width / 2, position.cmh);
+			text.CenterPos = new BQ(x + text.Width / 2, position.y);
 		}
 
 		public void set_C(ZP alpha)
@@ -63,8 +63,8 @@ namespace A
 		/// <summary>Whether the point lies on the row.</summary>
 		public bool C(BQ point)
 		{
-			return MathFixed.Abs(point.cmg - position.cmg) <= width / 2
-			       && MathFixed.Abs(point.cmh - position.cmh) <= height / 2;
+			return MathFixed.Abs(point.x - position.x) <= width / 2
+			       && MathFixed.Abs(point.y - position.y) <= height / 2;
 		}
 	}
 }

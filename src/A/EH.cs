@@ -56,7 +56,7 @@ namespace A
 			ZP thumbHeight = thumb.Height * thumb.Scale;
 			ZP travel = Height - thumbHeight;
 			bar.CenterPos = Position;
-			thumb.CenterPos = new BQ(Position.cmg, Position.cmh - travel / 2 + travel * value);
+			thumb.CenterPos = new BQ(Position.x, Position.y - travel / 2 + travel * value);
 		}
 	}
 }

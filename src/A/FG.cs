@@ -340,16 +340,16 @@ namespace A {
             BtnGlobalStart.C(BtnGlobalStart.Entity.get_D());
             BtnGlobalStart.D();
             // The wait text is centred horizontally on the midpoint between the public and global
-            // buttons, offset by the panel's own cmg. Its Y comes from the background height.
+            // buttons, offset by the panel's own centre x. Its Y comes from the background height.
             waitTimeText
                 .set_D(BQ.L(((BG) this).get_F(),
                     new BQ(ZP.F(ZP.D(ZP.E(BtnPublicStart
                                     .Entity
                                     .get_D()
-                                    .cmg,
-                                BtnGlobalStart.Entity.get_D().cmg),
+                                    .x,
+                                BtnGlobalStart.Entity.get_D().x),
                             ZP.D(XQ.C(18216))),
-                        ((BG) this).get_F().cmg),
+                        ((BG) this).get_F().CenterX),
                         ZP.F(ZP.C(SpritePanelBackground.get_I(), ZP.D(XQ.csv(18220))),
                             ZP.C(ZP.D(XQ.C(18224)),
                                 Stage.FixNoStretch)))));

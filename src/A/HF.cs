@@ -25,7 +25,7 @@ namespace A
 		public virtual void D(BQ offset)
 		{
 			BQ controlPos = BQ.L(offset, aaj);
-			label.CenterPos = new BQ(controlPos.cmg - label.Width / 2 - label.Height, controlPos.cmh);
+			label.CenterPos = new BQ(controlPos.x - label.Width / 2 - label.Height, controlPos.y);
 		}
 	}
 

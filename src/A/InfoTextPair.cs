@@ -58,7 +58,7 @@ namespace A
 
 		public bool Contains(BQ pos)
 		{
-			return this.clickArea.C(ZP.C(pos.cmg), ZP.C(pos.cmh));
+			return this.clickArea.C(ZP.C(pos.x), ZP.C(pos.y));
 		}
 
 		private readonly WB textSigned;

@@ -62,8 +62,8 @@ namespace A
 
 		public bool Contains(BQ point)
 		{
-			return MathFixed.Abs(point.cmg - position.cmg) <= width / 2
-			       && MathFixed.Abs(point.cmh - position.cmh) <= height / 2;
+			return MathFixed.Abs(point.x - position.x) <= width / 2
+			       && MathFixed.Abs(point.y - position.y) <= height / 2;
 		}
 
 		/// <summary>Follows the stylus for this frame.</summary>

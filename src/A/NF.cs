@@ -149,10 +149,10 @@ namespace A
         {
             ZP rowGap = ZP.C(ZP.D(XQ.C(14184)), Stage.FixNoStretch);
             BQ infoTextPos = infoText_.get_D();
-            ZP top = ZP.E(infoTextPos.cmh, ZP.C(ZP.D(XQ.C(14188)), Stage.FixNoStretch));
+            ZP top = ZP.E(infoTextPos.y, ZP.C(ZP.D(XQ.C(14188)), Stage.FixNoStretch));
             for (int i = XQ.C(14192); i < list_.Count; i += XQ.C(14196))
             {
-                BQ bq = new BQ(get_F().cmg, ZP.E(top, ZP.C(ZP.D(i), rowGap)));
+                BQ bq = new BQ(get_F().CenterX, ZP.E(top, ZP.C(ZP.D(i), rowGap)));
                 list_[i].Update(bq);
             }
         }

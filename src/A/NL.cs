@@ -460,12 +460,12 @@ namespace A
 		{
 			ZP radius = this.Model.Radius;
 			ZP dst = radius + target.Radius;
-			ZP deltaX = EQ.I(position.cmg - ((L)target).get_N().cmj);
+			ZP deltaX = EQ.I(position.x - ((L)target).get_N().cmj);
 			if (deltaX > dst) {
 				return XQ.C(51028) != 0;
 			}
 			
-			ZP deltaY = EQ.I(position.cmh - ((L)target).get_N().cmk);
+			ZP deltaY = EQ.I(position.y - ((L)target).get_N().cmk);
 			if (deltaY > dst) {
 				return XQ.C(51032) != 0;
 			}
@@ -481,7 +481,7 @@ namespace A
 			// At exact overlap the direction is undefined, so the warrior is put one contact
 			// distance off along the second axis.
 			if (barrierDistanceSqr == (ZP)XQ.csv(51040)) {
-				position = new BQ(barrier.cmg, barrier.cmh + dst);
+				position = new BQ(barrier.x, barrier.y + dst);
 				return XQ.C(51044) != 0;
 			}
 			if (barrierDistanceSqr < dst * dst) {
@@ -530,7 +530,7 @@ namespace A
 			ZP pushedLength = (barrier - position).G();
 			ZP lostLength = desiredLength - pushedLength;
 			BQ toTarget = targetPosition - position;
-			var side = new BQ(toTarget.cmh, -toTarget.cmg);
+			var side = new BQ(toTarget.y, -toTarget.x);
 			ZP dot = BQ.F(desired, side);
 			bool clockwise = dot >= (ZP)XQ.csv(51084);
 			ZP step = range * (ZP)XQ.csv(51088);
@@ -540,7 +540,7 @@ namespace A
 			
 			BQ fromTarget = barrier - targetPosition;
 			UnityEngine.Quaternion angleRot = UnityEngine.Quaternion.AngleAxis(appliedRotationAngle.dfp(), new UnityEngine.Vector3(XQ.csv(51104), XQ.csv(51108), XQ.csv(51112)));
-			CQ rotated = (CQ)(angleRot * new UnityEngine.Vector3(fromTarget.cmg.dfp(), fromTarget.cmh.dfp(), XQ.csv(51116)));
+			CQ rotated = (CQ)(angleRot * new UnityEngine.Vector3(fromTarget.x.dfp(), fromTarget.y.dfp(), XQ.csv(51116)));
 			BQ res = targetPosition + (BQ)rotated;
 			position = res;
 		}
@@ -585,7 +585,7 @@ namespace A
 				ZP targetRadius = closestWarrior.Radius;
 				this.ReachTarget(ref computedPosition, barrier, offset, this.Waypoint.Position, this.Warrior.Radius, target, targetRadius);
 			}
-			((L)this.Warrior).set_N(new CQ(computedPosition.cmg, computedPosition.cmh, ((L)this.Warrior).get_N().cml));
+			((L)this.Warrior).set_N(new CQ(computedPosition.x, computedPosition.y, ((L)this.Warrior).get_N().cml));
 		}
 		
 		/// <summary>
@@ -594,7 +594,7 @@ namespace A
 		/// </summary>
 		protected void UpdateHeading(BQ direction, ZP dt)
 		{
-			if (direction.cmg != (ZP)XQ.C(51136) || direction.cmh != (ZP)XQ.C(51140)) {
+			if (direction.x != (ZP)XQ.C(51136) || direction.y != (ZP)XQ.C(51140)) {
 				ZP heading = (Global.Math.CalcHeading(direction) + (ZP)XQ.csv(51144)) * (ZP)XQ.csv(51148);
 				ZP delta = heading - this.Warrior.get_J();
 				if (delta < (ZP)XQ.csv(51152)) {
@@ -630,8 +630,8 @@ namespace A
 				}
 				// Waypoint may be null here, for example while resting at home.
 				BQ waypointPosition = this.Waypoint != null ? this.Waypoint.Position : default(BQ);
-				if (this.Waypoint != null && waypointPosition.cmg == ((L)building).get_N().cmj) {
-					if (this.Waypoint.Position.cmh == ((L)building).get_N().cmk) {
+				if (this.Waypoint != null && waypointPosition.x == ((L)building).get_N().cmj) {
+					if (this.Waypoint.Position.y == ((L)building).get_N().cmk) {
 						this.FindNewTarget();
 					}
 				}
@@ -813,8 +813,8 @@ namespace A
 				}
 				else if (this.Home != null) {
 					BQ pos = this.Waypoint.Position;
-					if (pos.cmg == ((L)this.Home).get_N().cmj) {
-						if (this.Waypoint.Position.cmh == ((L)this.Home).get_N().cmk) {
+					if (pos.x == ((L)this.Home).get_N().cmj) {
+						if (this.Waypoint.Position.y == ((L)this.Home).get_N().cmk) {
 							this.Waypoint.ReachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
 						}
 					}

@@ -29,7 +29,7 @@ namespace A
             buttonArea_ = new LB(BtnLeft.Entity.get_D(), BtnLeft.Entity.get_H(), BtnLeft.Entity.get_I());
             // The bar area height covers the distance between the first and last bar plus a share
             // of one bar's height.
-            barsArea_ = new LB(SpritePanelBackground.get_D(), SpritePanelBackground.get_H(), ZP.E(ZP.F(lastBar_.get_D().cmh, firstBar_.get_D().cmh), ZP.C(firstBar_.get_I(), ZP.D(XQ.csv(14420)))));
+            barsArea_ = new LB(SpritePanelBackground.get_D(), SpritePanelBackground.get_H(), ZP.E(ZP.F(lastBar_.get_D().y, firstBar_.get_D().y), ZP.C(firstBar_.get_I(), ZP.D(XQ.csv(14420)))));
             IB screenArea = new IB();
             screenArea.get_D().Add(buttonArea_);
             screenArea.get_D().Add(barsArea_);
@@ -60,7 +60,7 @@ namespace A
             buttonArea_.CenterPos = BtnLeft.Entity.get_D();
             // The bar area is centred vertically midway between the first and last bar, and moves
             // with them every frame.
-            barsArea_.CenterPos = new BQ(SpritePanelBackground.get_D().cmg, ZP.C(ZP.E(firstBar_.get_D().cmh, lastBar_.get_D().cmh), ZP.D(XQ.csv(14368))));
+            barsArea_.CenterPos = new BQ(SpritePanelBackground.get_D().x, ZP.C(ZP.E(firstBar_.get_D().y, lastBar_.get_D().y), ZP.D(XQ.csv(14368))));
         }
 
         private void UpdateMapPic()

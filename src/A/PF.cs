@@ -23,9 +23,9 @@ namespace A
             LoginPanelElements login = game.LoginPanelElements;
             bool[] noLock = new bool[Global.Consts.Campaign.BattleMap.Count];
             ZP maxWidth = ZP.C(ZP.D(120), Stage.FixNoStretch);
-            BQ row = new BQ(VisiblePanelPos.cmg, ZP.E(VisiblePanelPos.cmh, ZP.C(ZP.D(150), Stage.FixNoStretch)));
-            FacebookCheckBox = CreateCheckBox(new FastTexture[] { login.m_texLoginFacebook, login.m_texConnectedFacebook }, state, default(BH.AH), new BQ(ZP.E(row.cmg, ZP.C(firstOffset, Stage.FixNoStretch)), row.cmh), layer + 12, noLock, noLock, maxWidth);
-            TwitterCheckBox = CreateCheckBox(new FastTexture[] { login.m_texLoginTwitter, login.m_texConnectedTwitter }, state, default(BH.AH), new BQ(ZP.E(row.cmg, ZP.C(secondOffset, Stage.FixNoStretch)), row.cmh), layer + 12, noLock, noLock, maxWidth);
+            BQ row = new BQ(VisiblePanelPos.x, ZP.E(VisiblePanelPos.y, ZP.C(ZP.D(150), Stage.FixNoStretch)));
+            FacebookCheckBox = CreateCheckBox(new FastTexture[] { login.m_texLoginFacebook, login.m_texConnectedFacebook }, state, default(BH.AH), new BQ(ZP.E(row.x, ZP.C(firstOffset, Stage.FixNoStretch)), row.y), layer + 12, noLock, noLock, maxWidth);
+            TwitterCheckBox = CreateCheckBox(new FastTexture[] { login.m_texLoginTwitter, login.m_texConnectedTwitter }, state, default(BH.AH), new BQ(ZP.E(row.x, ZP.C(secondOffset, Stage.FixNoStretch)), row.y), layer + 12, noLock, noLock, maxWidth);
         }
 
         public BH FacebookCheckBox

@@ -239,15 +239,15 @@ namespace A
 				// The title is lifted by a depth-scaled amount from the background and title
 				// heights, so it stays attached as Depth scales the panel.
 				ZP titleLift = ZP.C(ZP.C(ZP.E(SpritePanelBackground.get_I(), ZP.C(SpriteTitleBackground.get_I(), ZP.D(XQ.csv(17340)))), depth), ZP.D(XQ.csv(17344)));
-				SpriteTitleBackground.set_D(new BQ(panelPos.cmg, ZP.F(panelPos.cmh, titleLift)));
+				SpriteTitleBackground.set_D(new BQ(panelPos.x, ZP.F(panelPos.y, titleLift)));
 				SpriteTitleBackground.set_G(depth);
 				TxtTitle.set_D(SpriteTitleBackground.get_D());
 				TxtTitle.set_G(ZP.C(Global.Consts.UI.Panel.TitleScale, depth));
 			}
 			if (BtnClose != null)
 			{
-				ZP closeX = ZP.E(panelPos.cmg, ZP.C(ZP.C(ZP.E(SpritePanelBackground.get_H(), ZP.C(BtnClose.Entity.get_H(), _closeButtonOffset.cmg)), depth), ZP.D(XQ.csv(17348))));
-				ZP closeY = ZP.E(ZP.F(panelPos.cmh, ZP.C(ZP.C(SpritePanelBackground.get_I(), depth), ZP.D(XQ.csv(17352)))), ZP.C(BtnClose.Entity.get_I(), _closeButtonOffset.cmh));
+				ZP closeX = ZP.E(panelPos.x, ZP.C(ZP.C(ZP.E(SpritePanelBackground.get_H(), ZP.C(BtnClose.Entity.get_H(), _closeButtonOffset.x)), depth), ZP.D(XQ.csv(17348))));
+				ZP closeY = ZP.E(ZP.F(panelPos.y, ZP.C(ZP.C(SpritePanelBackground.get_I(), depth), ZP.D(XQ.csv(17352)))), ZP.C(BtnClose.Entity.get_I(), _closeButtonOffset.y));
 				BtnClose.C(new BQ(closeX, closeY));
 				BtnClose.D();
 			}

@@ -48,15 +48,15 @@ namespace A
             // An X past the screen width sends the pushed panel off to the left, an X below zero
             // sends it off to the right, and anything else keeps the visible X and uses the given
             // Y.
-            if (ZP.H(push_point.cmg, ZP.D(Stage.ScreenWidth)))
+            if (ZP.H(push_point.x, ZP.D(Stage.ScreenWidth)))
             {
-                return new BQ(ZP.D(-Stage.ScreenWidth / XQ.C(17448)), panel.VisiblePanelPos.cmh);
+                return new BQ(ZP.D(-Stage.ScreenWidth / XQ.C(17448)), panel.VisiblePanelPos.y);
             }
-            if (ZP.G(push_point.cmg, ZP.D(0)))
+            if (ZP.G(push_point.x, ZP.D(0)))
             {
-                return new BQ(ZP.D(Stage.ScreenWidth * XQ.csv(17456)), panel.VisiblePanelPos.cmh);
+                return new BQ(ZP.D(Stage.ScreenWidth * XQ.csv(17456)), panel.VisiblePanelPos.y);
             }
-            return new BQ(panel.VisiblePanelPos.cmg, ZP.D(push_point.cmh));
+            return new BQ(panel.VisiblePanelPos.x, ZP.D(push_point.y));
         }
 
         public void HideCurrent()

@@ -60,14 +60,14 @@ namespace A {
                         if (!withinActivation) {
                             // The panel x is captured when the drag begins, so the panel follows
                             // the pointer's movement rather than jumping to it.
-                            this.dragStartX = this.panel.get_F().cmg;
+                            this.dragStartX = this.panel.get_F().CenterX;
                             this.state = (State)XQ.C(25852);
                         }
                     }
                     else {
                         if ((int)this.state == XQ.C(25856)) {
                             // Only x follows the pointer. The current y is kept.
-                            this.panel.VisiblePanelPos = new BQ((this.dragStartX + pointerPos.x.D()).F(this.pressPos.x.D()), this.panel.VisiblePanelPos.cmh);
+                            this.panel.VisiblePanelPos = new BQ((this.dragStartX + pointerPos.x.D()).F(this.pressPos.x.D()), this.panel.VisiblePanelPos.y);
                         }
                         else {
                             if ((int)this.state == XQ.C(25860)) {

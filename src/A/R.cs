@@ -117,7 +117,7 @@ namespace A
 			{
 				// The early return fires only when neither coordinate differs, so a change on
 				// either axis alone still moves and re-lays the lines.
-				if (!ZP.D(position.cmg, value.cmg) && !ZP.D(position.cmh, value.cmh))
+				if (!ZP.D(position.x, value.x) && !ZP.D(position.y, value.y))
 					return;
 				position = value;
 				Layout();
@@ -152,7 +152,7 @@ namespace A
 			// The old lines go back to the pool before new ones are taken, otherwise every SetText
 			// would leak pooled texts.
 			ReleaseTexts();
-			List<string> lines = SplitTrimmedLines(text, font, TextArea.cmg);
+			List<string> lines = SplitTrimmedLines(text, font, TextArea.x);
 			lineTexts = CreateLineTexts(lines.Count, sortOrder);
 			ZP width;
 			// Glyph height comes from measuring one fixed string, so LineHeight is the same for

@@ -105,7 +105,7 @@ namespace A
 				ZP offsetY = ((int)side != XQ.C(12348) ? ZP.C(ZP.D(XQ.C(12356)), Stage.FixNoStretch) : ZP.D(XQ.C(12352)));
 				// Text is placed with its right part anchored at Position, using the measured
 				// width times scale, so longer numbers grow to the left.
-				text.set_D(new BQ(ZP.F(Position.cmg, ZP.C(ZP.D(text.get_H(), ZP.D(XQ.C(12360))), text.get_G())), ZP.E(Position.cmh, offsetY)));
+				text.set_D(new BQ(ZP.F(Position.x, ZP.C(ZP.D(text.get_H(), ZP.D(XQ.C(12360))), text.get_G())), ZP.E(Position.y, offsetY)));
 			}
 		}
 

@@ -139,7 +139,7 @@ namespace A
                 string name = address.Substring(4, separator - 4);
                 string encodedPosition = address.Substring(separator + 1);
                 BQ decodedPosition = Global.Math.GetDecodedPositionFrom16bitInt(encodedPosition);
-                CQ cq = new CQ(decodedPosition.cmg, decodedPosition.cmh, ZP.D(0.75d));
+                CQ cq = new CQ(decodedPosition.x, decodedPosition.y, ZP.D(0.75d));
                 // Only enum values 1 to 19 are tried; a name outside that range is ignored without
                 // any error.
                 for (int i = 1; i < 20; i++)

@@ -60,8 +60,8 @@ namespace A {
         /// </summary>
         private BQ ClampPos(BQ a, BQ b) {
             var sum = BQ.L(a, b);
-            var x = EQ.E(sum.cmg, this.C, this.D);
-            var y = EQ.E(sum.cmh, this.E, this.F);
+            var x = EQ.E(sum.x, this.C, this.D);
+            var y = EQ.E(sum.y, this.E, this.F);
             return new BQ(x, y);
         }
 
@@ -103,7 +103,7 @@ namespace A {
         /// </summary>
         public BQ H() {
             var a = this.ScrollPos;
-            return new BQ(a.cmg.C(Stage.FixX), this.ScrollPos.cmh.C(Stage.FixY));
+            return new BQ(a.x.C(Stage.FixX), this.ScrollPos.y.C(Stage.FixY));
         }
 
 

@@ -87,7 +87,7 @@ namespace A
         public bool IsOver(TB target, BQ position)
         {
             BQ anchor = target.D;
-            ZP left = anchor.cmg - (2.Z() + target.H), bottom = target.D.cmh - (10.Z() + target.I);
+            ZP left = anchor.x - (2.Z() + target.H), bottom = target.D.y - (10.Z() + target.I);
             AQ bounds = new AQ(left, bottom, target.H, target.I);
             // The point is converted with C() and BQ.D before the test, so the caller's raw
             // position is not used directly.
@@ -138,7 +138,7 @@ namespace A
                 // Each axis goes through EQ.E together with the matching pair of shopRect edges: C
                 // and D for x, E and F for y. The result is what the popup is moved to, not the
                 // raw position.
-                ZP relativeX = EQ.E(position.cmg, shopRect.C, shopRect.D), relativeY = EQ.E(position.cmh, shopRect.E, shopRect.F);
+                ZP relativeX = EQ.E(position.x, shopRect.C, shopRect.D), relativeY = EQ.E(position.y, shopRect.E, shopRect.F);
                 BQ relative = new BQ(relativeX, relativeY);
                 popup.C(relative);
             }

@@ -43,7 +43,7 @@ namespace A
 			wb.set_H(ZP.C(wb.get_H(), widthScale));
 			// baseY is the letter's vertical centre, half its height offset from the given
 			// position.
-			baseY = ZP.E(position.cmh, ZP.D(height, ZP.D(XQ.C(12488))));
+			baseY = ZP.E(position.y, ZP.D(height, ZP.D(XQ.C(12488))));
 			// Alpha animations are scaled by the colour's own alpha, so a translucent colour never
 			// becomes fully opaque.
 			this.maxAlpha = ZP.D(colour.a);
@@ -69,7 +69,7 @@ namespace A
 		{
 			fadingOut = XQ.C(12452) != 0;
 			Sprite.set_I(height);
-			Sprite.set_D(new BQ(Sprite.get_D().cmg, ZP.F(baseY, ZP.D(height, ZP.D(XQ.C(12456))))));
+			Sprite.set_D(new BQ(Sprite.get_D().x, ZP.F(baseY, ZP.D(height, ZP.D(XQ.C(12456))))));
 			Sprite.set_E(Sprite.get_E() - XQ.C(12460));
 			alphaAtFadeOut = Sprite.get_C();
 		}
@@ -97,7 +97,7 @@ namespace A
 				Sprite.set_I(ZP.F(bottom, top));
 				// Height and centre are set from the bottom and top edges, stretching the glyph
 				// during the bounce.
-				Sprite.set_D(new BQ(Sprite.get_D().cmg, ZP.D(ZP.E(bottom, top), ZP.D(XQ.C(12484)))));
+				Sprite.set_D(new BQ(Sprite.get_D().x, ZP.D(ZP.E(bottom, top), ZP.D(XQ.C(12484)))));
 			}
 		}
 	}

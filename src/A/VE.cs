@@ -87,7 +87,7 @@ namespace A
 			height = ZP.C(height, ZP.C(this.scale, Stage.FixY));
 			// Centres the text block by offsetting half its scaled width and height from the
 			// centre point.
-			D(text, new BQ(ZP.F(center.cmg, ZP.D(width, ZP.D(XQ.C(12492)))), ZP.F(center.cmh, ZP.D(height, ZP.D(XQ.C(12496))))), spacing);
+			D(text, new BQ(ZP.F(center.x, ZP.D(width, ZP.D(XQ.C(12492)))), ZP.F(center.y, ZP.D(height, ZP.D(XQ.C(12496))))), spacing);
 		}
 
 		/*
@@ -212,7 +212,7 @@ namespace A
 		protected bool D()
 		{
 			// Moves the cursor to the next line at the original x.
-			this.cursor = new BQ(this.origin.cmg, ZP.E(this.cursor.cmh, this.lineHeight));
+			this.cursor = new BQ(this.origin.x, ZP.E(this.cursor.y, this.lineHeight));
 			this.row += XQ.C(12588);
 			bool result;
 			// Exceeding the row limit ends the text by jumping index to the end, so the remaining
@@ -271,7 +271,7 @@ namespace A
 				{
 					// A space only advances the cursor by the width of a fixed glyph; it creates
 					// no sprite.
-					this.cursor = new BQ(ZP.E(this.cursor.cmg, ZP.C(ZP.C(ZP.C(ZP.D(this.font.Chars[XQ.C(12600)].G), this.spacing), this.scale), Stage.FixX)), this.cursor.cmh);
+					this.cursor = new BQ(ZP.E(this.cursor.x, ZP.C(ZP.C(ZP.C(ZP.D(this.font.Chars[XQ.C(12600)].G), this.spacing), this.scale), Stage.FixX)), this.cursor.y);
 				}
 				else if (letter == WQ.C(7846))
 				{
@@ -297,7 +297,7 @@ namespace A
 					// Characters outside the font's table advance by a fixed amount instead of
 					// indexing past the array.
 					int advance = (code < this.font.Chars.Length) ? this.font.Chars[(int)letter[XQ.C(12612)]].G : XQ.C(12616);
-					this.cursor = new BQ(ZP.E(this.cursor.cmg, ZP.C(ZP.C(ZP.C(ZP.D(advance), this.spacing), this.scale), Stage.FixX)), this.cursor.cmh);
+					this.cursor = new BQ(ZP.E(this.cursor.x, ZP.C(ZP.C(ZP.C(ZP.D(advance), this.spacing), this.scale), Stage.FixX)), this.cursor.y);
 					// The letter is advanced by the leftover timer so letters spawned in one frame
 					// are staggered correctly.
 					letterSprite.C(this.spawnTimer);

@@ -74,24 +74,24 @@ namespace A
 				lineHeight = ZP.C(lineHeight, ZP.C(ZP.D(XQ.csv(2072)), Stage.FixNoStretch));
 				// A new line is started only while lines remain; on the last line, words are added
 				// only if they fit.
-				if (ZP.H(ZP.E(cursor.cmg, wordWidth), bounds.cmg) && currentLine < lineCount - XQ.C(2076))
+				if (ZP.H(ZP.E(cursor.x, wordWidth), bounds.x) && currentLine < lineCount - XQ.C(2076))
 				{
-					cursor.cmg = ZP.E(ZP.D(position.x), margin.cmg);
+					cursor.x = ZP.E(ZP.D(position.x), margin.x);
 					currentLine += XQ.C(2080);
-					cursor.cmh = ZP.E(cursor.cmh, lineHeight);
+					cursor.y = ZP.E(cursor.y, lineHeight);
 					// Offsets accumulate line heights, so offset i is line i's distance from the
 					// first line.
 					lineOffsets.Add(ZP.E(lineHeight, lineOffsets[lineOffsets.Count - XQ.C(2084)]));
 				}
-				if (ZP.E(ZP.E(cursor.cmg, wordWidth), bounds.cmg))
+				if (ZP.E(ZP.E(cursor.x, wordWidth), bounds.x))
 				{
-					lineTexts[currentLine].set_D(new BQ(ZP.E(ZP.D(position.x), margin.cmg), cursor.cmh));
+					lineTexts[currentLine].set_D(new BQ(ZP.E(ZP.D(position.x), margin.x), cursor.y));
 					WB line = lineTexts[currentLine];
 					line.set_N(line.get_N() + words[i]);
 					lineTexts[currentLine].S();
 					lineTexts[currentLine].V();
 					lineTexts[currentLine].set_F(UnityEngine.Color.black);
-					cursor.cmg = ZP.E(cursor.cmg, wordWidth);
+					cursor.x = ZP.E(cursor.x, wordWidth);
 				}
 				i += XQ.C(2088);
 			}
@@ -144,7 +144,7 @@ namespace A
 				// Removes the margin scaled by the old scale and adds it scaled by the new one,
 				// then does the same for the line offset.
 				lineTexts[i].set_D(BQ.L(BQ.K(lineTexts[i].get_D(), BQ.J(margin, lineTexts[i].get_G())), BQ.J(margin, value)));
-				lineTexts[i].set_D(new BQ(lineTexts[i].get_D().cmg, ZP.E(ZP.F(lineTexts[i].get_D().cmh, ZP.C(lineOffsets[i], lineTexts[i].get_G())), ZP.C(lineOffsets[i], value))));
+				lineTexts[i].set_D(new BQ(lineTexts[i].get_D().x, ZP.E(ZP.F(lineTexts[i].get_D().y, ZP.C(lineOffsets[i], lineTexts[i].get_G())), ZP.C(lineOffsets[i], value))));
 				lineHeight = ZP.C(lineHeight, value);
 				lineTexts[i].set_G(value);
 				i += XQ.C(2120);

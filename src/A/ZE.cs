@@ -60,11 +60,11 @@ namespace A
             float num;
             float num2;
             BQ panelPosition = base.get_F();
-            ZP zpCmg = panelPosition.cmg;
+            ZP zpCmg = panelPosition.x;
             Rect rectPassword = this.RectPassword;
             ZP left = ZP.E(ZP.F(zpCmg, ZP.D(rectPassword.width * XQ.csv(12780))), ZP.C(this.passwordLabel.get_H(), ZP.D(XQ.csv(12784))));
             num = left.dfp();
-            ZP top = ZP.F(ZP.F(base.get_F().cmh, ZP.D(this.RectPassword.height * XQ.csv(12788))), ZP.C(ZP.D(XQ.C(12792)), Stage.FixNoStretch));
+            ZP top = ZP.F(ZP.F(base.get_F().CenterY, ZP.D(this.RectPassword.height * XQ.csv(12788))), ZP.C(ZP.D(XQ.C(12792)), Stage.FixNoStretch));
             num2 = top.dfp();
             this.RectPassword = new Rect(num, num2, this.RectPassword.width, this.RectPassword.height);
         }

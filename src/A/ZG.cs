@@ -46,11 +46,11 @@ namespace A
 		/// <summary>Reads the stylus and redraws at D.</summary>
 		public void Redraw()
 		{
-			ZP left = D.cmg - width / 2;
-			ZP top = D.cmh - height / 2;
+			ZP left = D.x - width / 2;
+			ZP top = D.y - height / 2;
 			if (stylus.IsDown
-			    && MathFixed.Abs((ZP)stylus.PosX - D.cmg) <= width / 2
-			    && MathFixed.Abs((ZP)stylus.PosY - D.cmh) <= height / 2
+			    && MathFixed.Abs((ZP)stylus.PosX - D.x) <= width / 2
+			    && MathFixed.Abs((ZP)stylus.PosY - D.y) <= height / 2
 			    && max != min)
 			{
 				ZP t = MathFixed.Clamp01(((ZP)stylus.PosX - left) / width);

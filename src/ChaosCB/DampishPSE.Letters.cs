@@ -29,13 +29,13 @@ namespace ChaosCB
                     return;
                 }
                 ZP activation = Global.Consts.UI.Drag.ActivationDistance * Stage.FixX;
-                if (!m_dragging && MathFixed.Abs(touchPos.cmh - m_pressStartPos.cmh) > activation)
+                if (!m_dragging && MathFixed.Abs(touchPos.y - m_pressStartPos.y) > activation)
                 {
                     m_dragging = true;
                 }
                 if (m_dragging)
                 {
-                    m_scroller.G(r, new BQ(0, touchPos.cmh - m_pressLastPos.cmh));
+                    m_scroller.G(r, new BQ(0, touchPos.y - m_pressLastPos.y));
                 }
                 m_pressLastPos = touchPos;
             }

@@ -77,7 +77,7 @@ namespace ChaosCB
             BQ scrollPos = m_scroller.ScrollPos;
             // Only the scroll amount within one cell moves the cells; whole cells shift the list
             // index instead.
-            scrollOffset = ZP.D(scrollPos.cmh.dfp() % m_retVariableDampishHeight.dfp());
+            scrollOffset = ZP.D(scrollPos.y.dfp() % m_retVariableDampishHeight.dfp());
             cellY = ZP.E(ZP.E(ZP.E(ZP.D(m_textElementOffset), m_extrasmallPanelInterval), scrollOffset), ZP.C(m_retVariableDampishHeight, ZP.D(i)));
             return BQ.L(panelPos, new BQ(ZP.D(XQ.C(13432)), cellY));
         }
@@ -146,15 +146,15 @@ namespace ChaosCB
                     alpha = s_clear;
                 }
 
-                ZP topEdge = ZP.F(panelPos.cmh, m_textElementOffset);
-                ZP cellTop = ZP.F(cellPos.cmh, m_extrasmallPanelInterval);
+                ZP topEdge = ZP.F(panelPos.y, m_textElementOffset);
+                ZP cellTop = ZP.F(cellPos.y, m_extrasmallPanelInterval);
                 ZP topDist = ZP.F(topEdge, cellTop);
                 // Cells fade near the top and bottom edges: alpha scales by the clamped distance
                 // to the edge over the fade distance.
                 ZP topFade = ZP.F(ZP.D(XQ.C(13500)), EQ.dgb(ZP.D(topDist, fadeDistance)));
 
-                ZP bottomEdge = ZP.E(panelPos.cmh, m_textElementOffset);
-                ZP cellBottom = ZP.E(cellPos.cmh, m_extrasmallPanelInterval);
+                ZP bottomEdge = ZP.E(panelPos.y, m_textElementOffset);
+                ZP cellBottom = ZP.E(cellPos.y, m_extrasmallPanelInterval);
                 ZP bottomDist = ZP.F(cellBottom, bottomEdge);
                 ZP bottomFade = ZP.F(ZP.D(XQ.C(13504)), EQ.dgb(ZP.D(bottomDist, fadeDistance)));
 
@@ -169,7 +169,7 @@ namespace ChaosCB
             int r = i;
             BQ pos = m_scroller.ScrollPos;
             // Index is the cell number minus the whole cells scrolled past, truncated toward zero.
-            return r - (int)(pos.cmh.dfp() / m_retVariableDampishHeight.dfp());
+            return r - (int)(pos.y.dfp() / m_retVariableDampishHeight.dfp());
         }
 
         private void HandleClick(BQ touchPos, List<AP> list)

@@ -121,7 +121,7 @@ namespace ChaosCB
             ZP endX = ZP.C(ZP.D(XQ.C(13572)), Stage.FixX);
             ZP progress = ZP.F(ZP.D(XQ.csv(13576)), EQ.E(m_fade.get_D(), ZP.D(XQ.csv(13580))));
             ZP posX = EQ.F(startX, endX, progress);
-            Button.C(new BQ(posX, Button.Entity.get_D().cmh));
+            Button.C(new BQ(posX, Button.Entity.get_D().y));
         }
     }
     #endregion

@@ -134,13 +134,13 @@ namespace App.Battle2 {
                     if ((withinActivation == false)) {
                         // Captures the panel's x when the drag begins. The drag branch then places
                         // the panel from this x and the finger's offset from the press x.
-                        this.dragStartX = ((PanelBase)this.shop).F.cmg;
+                        this.dragStartX = ((PanelBase)this.shop).F.CenterX;
                         this.state = ((SwipeState)(ConstantTable.C(45332)));
                     }
                 }
                 else if (((int)this.state == ConstantTable.C(45336))) {
                     // Only x follows the finger; y is kept.
-                    this.shop.VisiblePanelPos = new Point(FixedNumber.F(FixedNumber.E(this.dragStartX, FixedNumber.D(touchPos.x)), FixedNumber.D(this.pressPosition.x)), this.shop.VisiblePanelPos.cmh);
+                    this.shop.VisiblePanelPos = new Point(FixedNumber.F(FixedNumber.E(this.dragStartX, FixedNumber.D(touchPos.x)), FixedNumber.D(this.pressPosition.x)), this.shop.VisiblePanelPos.y);
                 }
                 else if (((int)this.state == ConstantTable.C(45340))) {
                     this.shop.ShopNavigation.C(Point.D(touchPos));

@@ -405,7 +405,7 @@ namespace App.Battle2
         /// </summary>
         protected new int BuildMatrix ()
         {
-            return System.Math.Max ( ConstLookup.C(684), MathUtil.E(Measure.E(Measure.F(pivot.cmh, Measure.C(sprite.Height2, Measure.D(ConstLookup.csv(688)))), Measure.C(body.Height2, Measure.D(ConstLookup.csv(692))))));
+            return System.Math.Max ( ConstLookup.C(684), MathUtil.E(Measure.E(Measure.F(pivot.y, Measure.C(sprite.Height2, Measure.D(ConstLookup.csv(688)))), Measure.C(body.Height2, Measure.D(ConstLookup.csv(692))))));
         }
 
         public override Measure Height2
@@ -611,7 +611,7 @@ namespace App.Battle2
 			}
 			set
 			{
-				if ( Measure.D ( this.position.cmg, value.cmg ) || Measure.D ( this.position.cmh, value.cmh ) )
+				if ( Measure.D ( this.position.x, value.x ) || Measure.D ( this.position.y, value.y ) )
 				{
 					this.position = value;
 					this.Refresh();
@@ -795,13 +795,13 @@ namespace App.Battle2
 			if ( Measure.C ( this.Rotation, Measure.D(ConstLookup.csv(796)) ) )
 			{
 				
-				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginLeft, this.position.cmg ) ), Measure.E ( this.marginLeft, this.halfWidth ) ) )
+				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginLeft, this.position.x ) ), Measure.E ( this.marginLeft, this.halfWidth ) ) )
 				{
 					this.IsVisible = ConstLookup.C(800) != 0;
 					return;
 				}
 				
-				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginTop, this.position.cmh ) ), Measure.E ( this.marginTop, this.halfHeight ) ) )
+				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginTop, this.position.y ) ), Measure.E ( this.marginTop, this.halfHeight ) ) )
 				{
 					this.IsVisible = ConstLookup.C(804) != 0;
 					return;
@@ -813,13 +813,13 @@ namespace App.Battle2
 				Measure extent = MathUtil.C ( this.halfWidth, this.halfHeight );
 				Measure scaledExtent = Measure.C ( extent, Measure.D ( ConstLookup.csv(808) ) );
 				
-				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginLeft, this.position.cmg ) ), Measure.E ( this.marginLeft, scaledExtent ) ) )
+				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginLeft, this.position.x ) ), Measure.E ( this.marginLeft, scaledExtent ) ) )
 				{
 					this.IsVisible = ConstLookup.C(812) != 0;
 					return;
 				}
 				
-				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginTop, this.position.cmh ) ), Measure.E ( this.marginTop, scaledExtent ) ) )
+				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginTop, this.position.y ) ), Measure.E ( this.marginTop, scaledExtent ) ) )
 				{
 					this.IsVisible = ConstLookup.C(816) != 0;
 					return;
@@ -883,7 +883,7 @@ namespace App.Battle2
 			rotation.eulerAngles = new Vector3 ( ConstLookup.csv(940), ConstLookup.csv(944), -this.rotation.dfp() * ConstLookup.csv(948) );
 			// Y is flipped from top-down panel coordinates to bottom-up. For example, y = 100 on a
 			// 1080-high screen becomes 980. Rotation is negated to match.
-			Vector3 position = new Vector3 ( this.position.cmg.dfp(), Stage.ScreenHeight - this.position.cmh.dfp(), ConstLookup.csv(952) );
+			Vector3 position = new Vector3 ( this.position.x.dfp(), Stage.ScreenHeight - this.position.y.dfp(), ConstLookup.csv(952) );
 			Vector3 scale = new Vector3 ( this.scale.dfp(), this.scale.dfp(), ConstLookup.csv(956) );
 			Matrix4x4 value = Matrix4x4.TRS(position, rotation, scale);
 			return value;
