@@ -43,9 +43,9 @@ public class AutoSpawn
                     // The two end points sit on the marker's local axis, half the spawn width to
                     // either side, so spawns spread across the full width.
                     entry.PointA = CQ.C(spawnPoint.transform.TransformPoint(XQ.csv(4852), XQ.csv(4856), spawner.m_SpawnWidth / XQ.csv(4860)));
-                    entry.PointA.cmk = ZP.D(XQ.C(4864));
+                    entry.PointA.y = ZP.D(XQ.C(4864));
                     entry.PointB = CQ.C(spawnPoint.transform.TransformPoint(XQ.csv(4868), XQ.csv(4872), -spawner.m_SpawnWidth / XQ.csv(4876)));
-                    entry.PointB.cmk = ZP.D(XQ.C(4880));
+                    entry.PointB.y = ZP.D(XQ.C(4880));
                     entry.Level = Mathf.RoundToInt(Mathf.Clamp(spawner.m_Level, XQ.C(4884), XQ.C(4888)));
                     entry.ScaleMult = ZP.D(spawner.m_ScaleMult);
                     entry.HealthMult = ZP.D(spawner.m_HealthMult);
@@ -110,9 +110,9 @@ public class AutoSpawn
                 // Picks a random point on the segment between PointA and PointB. The next three
                 // lines swap two of the point's components before the warrior is created there.
                 CQ point = CQ.C(entry.PointA, entry.PointB, ZP.D(UnityEngine.Random.value));
-                ZP swap = point.cml;
-                point.cml = point.cmk;
-                point.cmk = swap;
+                ZP swap = point.z;
+                point.z = point.y;
+                point.y = swap;
                 BC body = battle.God.C(entry.Warrior, point);
                 NL soul = body.Soul;
                 soul.ForceAttack = entry.ForceAttack;

@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Fixed-point 3-D vector: x and y on the ground, z the height. The code also calls it CQ,
-/// Position3, FixedVector and WorldPoint (aliases in Aliases.cs); cmj/cmk/cml and X/Y/Z are other
-/// names of x/y/z.
+/// Position3, FixedVector and WorldPoint (aliases in Aliases.cs); X/Y/Z are other names of x/y/z.
 /// </summary>
 public struct FixedVector3
 {
@@ -20,9 +19,6 @@ public struct FixedVector3
         this.z = z;
     }
 
-    public FixedPoint cmj { get { return x; } set { x = value; } }
-    public FixedPoint cmk { get { return y; } set { y = value; } }
-    public FixedPoint cml { get { return z; } set { z = value; } }
     public FixedPoint X { get { return x; } set { x = value; } }
     public FixedPoint Y { get { return y; } set { y = value; } }
     public FixedPoint Z { get { return z; } set { z = value; } }

@@ -421,9 +421,9 @@ public partial class Tutorial
     for (Int32 a = ConstLookup.C(46772); a < ConstLookup.C(46816); a += ConstLookup.C(46812))
     {
       Position3 b = Position3.C(new Position3(Measure.D(ConstLookup.C(46776)), Measure.D(ConstLookup.C(46780)), Measure.D(ConstLookup.C(46784))), new Position3(Measure.D(ConstLookup.C(46788)), Measure.D(ConstLookup.C(46792)), Measure.D(ConstLookup.C(46796))), Measure.D(UnityEngine.Random.value));
-      Measure t = b.cml;
-      b.cml = b.cmk;
-      b.cmk = t;
+      Measure t = b.z;
+      b.z = b.y;
+      b.y = t;
       WarriorView c = this.Battle.God.C((EWarrior)ConstLookup.C(46800), b);
       WarriorSoul g = c.Soul;
       g.ForceAttack = ConstLookup.C(46804) != 0;
@@ -465,9 +465,9 @@ public partial class Tutorial
       Position3 b = new Position3(Measure.D(ConstLookup.C(46828) + (a % ConstLookup.C(46832) != 0 ? ConstLookup.C(46840) : ConstLookup.C(46836))), Measure.D(ConstLookup.C(46844)), Measure.E(Measure.D(ConstLookup.C(46848)), c));
       // Two components of the built position are swapped after construction, so the constructor
       // arguments above land in exchanged axes. The same swap is done in SpawnRandomWarriors.
-      Measure t = b.cml;
-      b.cml = b.cmk;
-      b.cmk = t;
+      Measure t = b.z;
+      b.z = b.y;
+      b.y = t;
       WarriorView y = (this.Battle.God.C((EWarrior)ConstLookup.C(46852), b));
       WarriorSoul m = y.Soul;
       m.ForceAttack = ConstLookup.C(46856) != 0;
@@ -1234,7 +1234,7 @@ public partial class Tutorial
             // Recomputed every frame so the camera follows the dead-soul position. The third
             // component is then replaced by a fixed value.
             this.FocusPosition = Position3.U(this.World.DeadWarriorSoulsManager.C((EWarrior)ConstLookup.C(48520)), Position3.C(Global.Consts.Tutorial.CameraOffset));
-            this.FocusPosition = new Position3(this.FocusPosition.cmj, this.FocusPosition.cmk, Measure.D(ConstLookup.C(48524)));
+            this.FocusPosition = new Position3(this.FocusPosition.x, this.FocusPosition.y, Measure.D(ConstLookup.C(48524)));
             this.Battle.CameraSoul.czg(this.FocusPosition);
             this.Battle.Overlay.C((OverlayManager.OverlayKind)ConstLookup.C(48528));
             break;

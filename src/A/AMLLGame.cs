@@ -424,8 +424,8 @@ namespace A
             // X and Y each follow a cubic spline. The inner control points are the endpoints
             // shifted by their tangents. Height comes from CQ.get_K() rather than from the
             // endpoints.
-            point.cmj = Global.Math.GetSpline(CameraSplineStart.cmj, ZP.E(CameraSplineStart.cmj, ZP.D(CameraSplineStartTangent.x)), ZP.E(CameraSplineEnd.cmj, ZP.D(CameraSplineEndTangent.x)), CameraSplineEnd.cmj, CameraCenterTransition.get_C());
-            point.cmk = Global.Math.GetSpline(CameraSplineStart.cmk, ZP.E(CameraSplineStart.cmk, ZP.D(CameraSplineStartTangent.y)), ZP.E(CameraSplineEnd.cmk, ZP.D(CameraSplineEndTangent.y)), CameraSplineEnd.cmk, CameraCenterTransition.get_C());
+            point.x = Global.Math.GetSpline(CameraSplineStart.x, ZP.E(CameraSplineStart.x, ZP.D(CameraSplineStartTangent.x)), ZP.E(CameraSplineEnd.x, ZP.D(CameraSplineEndTangent.x)), CameraSplineEnd.x, CameraCenterTransition.get_C());
+            point.y = Global.Math.GetSpline(CameraSplineStart.y, ZP.E(CameraSplineStart.y, ZP.D(CameraSplineStartTangent.y)), ZP.E(CameraSplineEnd.y, ZP.D(CameraSplineEndTangent.y)), CameraSplineEnd.y, CameraCenterTransition.get_C());
             czg(point);
         }
 
@@ -474,7 +474,7 @@ namespace A
             // When the view is not centred, one component of the plane vector is overwritten
             // before normalising. Panning then stays on the ground plane.
             if (!_CameraCentered)
-                cameraPlaneVector.cml = ZP.D(XQ.csv(49880));
+                cameraPlaneVector.z = ZP.D(XQ.csv(49880));
             cameraPlaneVector.dfw();
             // The forward direction for the arrow keys is derived from the camera plane vector.
             // Up, down, left and right therefore follow the camera's yaw.
@@ -561,9 +561,9 @@ namespace A
                     var intervalmaxX = EQ.F(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.xMax), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.xMax), mixerOf);
                     var intervalminY = EQ.F(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.yMin), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.yMin), mixerOf);
                     var intervalmaxY = EQ.F(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.yMax), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.yMax), mixerOf);
-                    var clampedX = EQ.E(vms.cmj, intervalminX, intervalmaxX);
-                    var clampedY = EQ.E(vms.cmk, intervalminY, intervalmaxY);
-                    var clampedPos = new CQ(clampedX, clampedY, vms.cml);
+                    var clampedX = EQ.E(vms.x, intervalminX, intervalmaxX);
+                    var clampedY = EQ.E(vms.y, intervalminY, intervalmaxY);
+                    var clampedPos = new CQ(clampedX, clampedY, vms.z);
                     var offsetToGo = CQ.T(clampedPos, vms);
                     BattleCamera.P(offsetToGo);
                     CameraWatchPoint = CQ.U(CameraWatchPoint, offsetToGo);

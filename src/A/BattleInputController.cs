@@ -777,12 +777,12 @@ namespace A
 				if ((int)a.ItemType != XQ.C(27260) && (int)a.ItemType != XQ.C(27264) && selected != null)
 				{
 					CQ selectedPos = ((L)selected).get_N();
-					selectedPos.cml = ZP.D(XQ.C(27268));
+					selectedPos.z = ZP.D(XQ.C(27268));
 					CQ? screenPos = view.ActiveCamera.N(selectedPos);
 					if (screenPos.HasValue)
 					{
 						CQ value = screenPos.Value;
-						dropPos = new BQ(value.cmj, value.cmk);
+						dropPos = new BQ(value.x, value.y);
 					}
 				}
 				battle.G(a.Resource, ZP.D(a.FinalPrice.GetSaferInt()));

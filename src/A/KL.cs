@@ -610,7 +610,7 @@ namespace A
 				if (soldier == null)
 				{
 					// Fallback: the warrior search centred on the tower, within the same radius.
-					soldier = God.World.Warriors.C(new BQ(((L) Model).get_N().cmj, ((L) Model).get_N().cmk), radius, oppositeSide);
+					soldier = God.World.Warriors.C(new BQ(((L) Model).get_N().x, ((L) Model).get_N().y), radius, oppositeSide);
 				}
 			}
 
@@ -1363,7 +1363,7 @@ namespace A
 
 			if ((int) levelObjType == 0)
 			{
-				((L) levelObj).set_N(new CQ(((L) levelObj).get_N().cmj, ((L) levelObj).get_N().cmk, Global.Consts.Battle.OtherObjects.BuildingPlace.PosZ));
+				((L) levelObj).set_N(new CQ(((L) levelObj).get_N().x, ((L) levelObj).get_N().y, Global.Consts.Battle.OtherObjects.BuildingPlace.PosZ));
 				levelObj.set_G(Global.Consts.Battle.OtherObjects.BuildingPlace.Scale);
 			}
 			else
@@ -1404,7 +1404,7 @@ namespace A
 				ZP levelScale = EQ.E(Global.Consts.Battle.LevelObjs.LevelUp.ScaleMult, ZP.D(soul.Level - XQ.C(50912)));
 				((L) levelObj).set_N(ZP.C(levelObj.ScaleZ, levelScale));
 				((L) levelObj).set_O(ZP.C(((L) levelObj).get_O(), levelScale));
-				((L) levelObj).set_N(new CQ(((L) levelObj).get_N().cmj, ((L) levelObj).get_N().cmk, height));
+				((L) levelObj).set_N(new CQ(((L) levelObj).get_N().x, ((L) levelObj).get_N().y, height));
 			}
 		}
 		#endregion

@@ -154,7 +154,7 @@ namespace A
 				if (left < Global.Consts.Battle.Warriors.DescentToGraveDuration)
 				{
 					CQ position = ((L)this.Warrior).get_N();
-					position.cml = -this.Warrior.Height * (ZP.One - left / Global.Consts.Battle.Warriors.DescentToGraveDuration);
+					position.z = -this.Warrior.Height * (ZP.One - left / Global.Consts.Battle.Warriors.DescentToGraveDuration);
 					((L)this.Warrior).set_N(position);
 				}
 			}

@@ -460,18 +460,18 @@ namespace A
 		{
 			ZP radius = this.Model.Radius;
 			ZP dst = radius + target.Radius;
-			ZP deltaX = EQ.I(position.x - ((L)target).get_N().cmj);
+			ZP deltaX = EQ.I(position.x - ((L)target).get_N().x);
 			if (deltaX > dst) {
 				return XQ.C(51028) != 0;
 			}
 			
-			ZP deltaY = EQ.I(position.y - ((L)target).get_N().cmk);
+			ZP deltaY = EQ.I(position.y - ((L)target).get_N().y);
 			if (deltaY > dst) {
 				return XQ.C(51032) != 0;
 			}
 			
 			CQ t = ((L)target).get_N();
-			var barrier = new BQ(t.cmj, ((L)target).get_N().cmk);
+			var barrier = new BQ(t.x, ((L)target).get_N().y);
 			// Targets with collisions turned off never block.
 			if (!target.get_O()) {
 				return XQ.C(51036) != 0;
@@ -585,7 +585,7 @@ namespace A
 				ZP targetRadius = closestWarrior.Radius;
 				this.ReachTarget(ref computedPosition, barrier, offset, this.Waypoint.Position, this.Warrior.Radius, target, targetRadius);
 			}
-			((L)this.Warrior).set_N(new CQ(computedPosition.x, computedPosition.y, ((L)this.Warrior).get_N().cml));
+			((L)this.Warrior).set_N(new CQ(computedPosition.x, computedPosition.y, ((L)this.Warrior).get_N().z));
 		}
 		
 		/// <summary>
@@ -630,8 +630,8 @@ namespace A
 				}
 				// Waypoint may be null here, for example while resting at home.
 				BQ waypointPosition = this.Waypoint != null ? this.Waypoint.Position : default(BQ);
-				if (this.Waypoint != null && waypointPosition.x == ((L)building).get_N().cmj) {
-					if (this.Waypoint.Position.y == ((L)building).get_N().cmk) {
+				if (this.Waypoint != null && waypointPosition.x == ((L)building).get_N().x) {
+					if (this.Waypoint.Position.y == ((L)building).get_N().y) {
 						this.FindNewTarget();
 					}
 				}
@@ -663,7 +663,7 @@ namespace A
 		
 		public void TurnTowards(CQ target, ZP dt)
 		{
-			var direction = new BQ(target.cmj - ((L)this.Warrior).get_N().cmj, target.cmk - ((L)this.Warrior).get_N().cmk);
+			var direction = new BQ(target.x - ((L)this.Warrior).get_N().x, target.y - ((L)this.Warrior).get_N().y);
 			this.UpdateHeading(direction, dt);
 		}
 		
@@ -813,8 +813,8 @@ namespace A
 				}
 				else if (this.Home != null) {
 					BQ pos = this.Waypoint.Position;
-					if (pos.x == ((L)this.Home).get_N().cmj) {
-						if (this.Waypoint.Position.y == ((L)this.Home).get_N().cmk) {
+					if (pos.x == ((L)this.Home).get_N().x) {
+						if (this.Waypoint.Position.y == ((L)this.Home).get_N().y) {
 							this.Waypoint.ReachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
 						}
 					}
@@ -1023,9 +1023,9 @@ namespace A
 				CQ pos = ((L)this.m_attackTarget).get_N();
 				var parts = new object[XQ.C(51648)];
 				parts[XQ.C(51652)] = WQ.C(36159);
-				parts[XQ.C(51656)] = pos.cmj;
+				parts[XQ.C(51656)] = pos.x;
 				parts[XQ.C(51660)] = WQ.C(29624);
-				parts[XQ.C(51664)] = pos.cmk;
+				parts[XQ.C(51664)] = pos.y;
 				parts[XQ.C(51668)] = WQ.C(7159);
 				return string.Concat(parts);
 			}
@@ -1590,7 +1590,7 @@ namespace A
 			}
 			ZP reachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
 			CQ homePosition = ((L)this.Home).get_N();
-			var position = new BQ(homePosition.cmj, ((L)this.Home).get_N().cmk);
+			var position = new BQ(homePosition.x, ((L)this.Home).get_N().y);
 			this.PushWaypoint(new LD(position, reachDistance));
 		}
 
@@ -1601,7 +1601,7 @@ namespace A
 			}
 			ZP reachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
 			CQ homePosition = ((L)this.Home).get_N();
-			var position = new BQ(homePosition.cmj, ((L)this.Home).get_N().cmk);
+			var position = new BQ(homePosition.x, ((L)this.Home).get_N().y);
 			this.EnqueueWaypoint(new LD(position, reachDistance));
 		}
 

@@ -104,9 +104,9 @@ namespace ChaosCB
                 m_absolutePos = CQ.C(CQ.D(worldPos.Value));
 
                 // Pixel correction
-                m_absolutePos.cmj = ZP.D(EQ.E(m_absolutePos.cmj));
+                m_absolutePos.x = ZP.D(EQ.E(m_absolutePos.x));
                 // Both screen coordinates are rounded to whole pixels to avoid blurry text.
-                m_absolutePos.cmk = ZP.D(EQ.E(m_absolutePos.cmk));
+                m_absolutePos.y = ZP.D(EQ.E(m_absolutePos.y));
             }
         }
     }

@@ -13,7 +13,7 @@ namespace App.Battle2
         /// </summary>
         public override bool IsInside(Position3 pos, Position3 posOther, Measure radiusOther)
         {
-            Measure distance = PanelPosition.K(this.Center, new PanelPosition(posOther.cmj, posOther.cmk)).G();
+            Measure distance = PanelPosition.K(this.Center, new PanelPosition(posOther.x, posOther.y)).G();
             Measure limit = this.Radius + Global.Consts.UI.Map.CircleSensitiveAreaAdd;
             return (distance <= limit);
         }

@@ -285,7 +285,7 @@ namespace App.Battle2
 				Position3 oldPosition = levelObj.Position;
 				// The replacement keeps the x and y of the old position but takes the fixed z for
 				// level objects. It is created before OnLevelObjRemoved fires for the old object.
-				position = new Position3(oldPosition.cmj, levelObj.Position.cmk, Global.Consts.Battle.LevelObjs.PosZ);
+				position = new Position3(oldPosition.x, levelObj.Position.y, Global.Consts.Battle.LevelObjs.PosZ);
 				LevelObject replacement = this.CreateLevelObj(replacementPrefab, ConstLookup.C(30992), position, levelObj.Rotation);
 				if (replacement != null)
 				{

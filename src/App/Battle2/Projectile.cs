@@ -114,12 +114,12 @@ namespace App.Battle2 {
         }
         
         /// <summary>
-        /// The projectile aims at the target's position with its cml component shifted by a table
+        /// The projectile aims at the target's position with its z component shifted by a table
         /// share of the target's Height, not at its base point.
         /// </summary>
         protected FixedVector GetTargetPosition(Target target) {
             FixedVector position = ((WorldObject)target).N;
-            position.cml = FixedNumber.E(position.cml, FixedNumber.D(target.Height, FixedNumber.D(ConstantTable.C(45164))));
+            position.z = FixedNumber.E(position.z, FixedNumber.D(target.Height, FixedNumber.D(ConstantTable.C(45164))));
             return position;
         }
         
@@ -156,9 +156,9 @@ namespace App.Battle2 {
                 if ((this.TargetModel is WarriorView)) {
                     this.Balistics.SetTarget(this.GetTargetPosition(this.TargetModel));
                 }
-                // The components are passed as cmj, cml, cmk, so cml becomes the middle component
+                // The components are passed as x, z, y, so z becomes the middle component
                 // of the Unity position.
-                this.ProjectileModel.transform.position = new FixedVector(this.Balistics.Position.cmj, this.Balistics.Position.cml, this.Balistics.Position.cmk).C();
+                this.ProjectileModel.transform.position = new FixedVector(this.Balistics.Position.x, this.Balistics.Position.z, this.Balistics.Position.y).C();
                 this.ProjectileModel.transform.rotation = Quaternion.Euler(this.Balistics.Rotation.C());
             }
         }

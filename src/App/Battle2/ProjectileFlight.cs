@@ -174,14 +174,14 @@ namespace App.Battle2
             this.TargetPos = target;
             // Only the first two components of target minus launch are kept, so the height
             // difference is carried by VerticalSpeed alone.
-            this.HorizontalVector = new Position3(target.cmj, target.cmk, Measure.D(ConstLookup.C(49648))) - new Position3(this.LaunchPos.cmj, this.LaunchPos.cmk, Measure.D(ConstLookup.C(49652)));
+            this.HorizontalVector = new Position3(target.x, target.y, Measure.D(ConstLookup.C(49648))) - new Position3(this.LaunchPos.x, this.LaunchPos.y, Measure.D(ConstLookup.C(49652)));
             // For example, HorizontalVector.G() of 20 at speed 10 gives a fly time of 2. Speed
             // must be nonzero, and the target must differ from launch in the first two components,
             // because the next line divides by this result.
             this.ProjectileFlyTime = this.HorizontalVector.G() / this.HorizontalSpeed;
             // Combines a gravity term proportional to fly time with the launch-to-target height
             // difference spread over that time.
-            this.VerticalSpeed = ((Global.Consts.Battle.Physics.GravityForProjectiles * this.ProjectileFlyTime) * Measure.D(ConstLookup.csv(49656))) - ((this.LaunchPos.cml - target.cml) / this.ProjectileFlyTime);
+            this.VerticalSpeed = ((Global.Consts.Battle.Physics.GravityForProjectiles * this.ProjectileFlyTime) * Measure.D(ConstLookup.csv(49656))) - ((this.LaunchPos.z - target.z) / this.ProjectileFlyTime);
             // Adds the time the tail needs to cover its length (second distance plus quads times
             // per-quad length) at horizontal speed. For example, fly time 2, tail length 5 and
             // speed 10 give 2.5.

@@ -123,9 +123,9 @@ namespace App.Battle2 {
         /// </summary>
         protected void ResolveImpact(Projectile projectile) {
             FixedVector targetPos = projectile.Balistics.TargetPos;
-            // The impact point keeps cmj and cmk from the target position, and its third component
+            // The impact point keeps x and y from the target position, and its third component
             // is a table value.
-            FixedVector impactPos = new FixedVector(targetPos.cmj, projectile.Balistics.TargetPos.cmk, FixedNumber.D(ConstantTable.C(45296)));
+            FixedVector impactPos = new FixedVector(targetPos.x, projectile.Balistics.TargetPos.y, FixedNumber.D(ConstantTable.C(45296)));
             if ((projectile.TargetModel != null)) {
                 FixedNumber targetDistance = FixedVector.T(((WorldObject)projectile.TargetModel).N, impactPos).H();
                 WarriorView targetWarrior = projectile.TargetModel as WarriorView;

@@ -253,7 +253,7 @@ namespace App.Battle2
                 marker.MarkerModel = battle.Game.World.Models.C(battle.GetTargetPrefab(type));
                 // Two coordinates come from the target; the third is the fixed marker depth from
                 // the constants.
-                marker.MarkerModel.Pos = new Position3(target.Pos.cmj, target.Pos.cmk, Global.Consts.Battle.OtherObjects.TargetingMarker.PosZ);
+                marker.MarkerModel.Pos = new Position3(target.Pos.x, target.Pos.y, Global.Consts.Battle.OtherObjects.TargetingMarker.PosZ);
                 marker.MarkerModel.Scale = target.Radius * Global.Consts.Battle.OtherObjects.TargetingMarker.Scale;
                 target.VisualTargetingNode = markers.AddLast(marker);
                 target.VisualTargetType = type;
@@ -328,7 +328,7 @@ namespace App.Battle2
                 var sizeFactor = Measure.D(1f) + MathUtil.G(marker.SizePhase.C * MathUtil.cmq * Measure.D(1)) * Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationScale;
                 // Position and scale are recomputed every frame so markers follow moving and
                 // resized targets.
-                marker.MarkerModel.Pos = new Position3(marker.TargetModel.Pos.cmj, marker.TargetModel.Pos.cmk, Global.Consts.Battle.OtherObjects.TargetingMarker.PosZ);
+                marker.MarkerModel.Pos = new Position3(marker.TargetModel.Pos.x, marker.TargetModel.Pos.y, Global.Consts.Battle.OtherObjects.TargetingMarker.PosZ);
                 marker.MarkerModel.Scale = marker.TargetModel.Radius * Global.Consts.Battle.OtherObjects.TargetingMarker.Scale * sizeFactor;
                 // Rotation accumulates without wrapping.
                 marker.MarkerModel.Rot += deltaTime * Global.Consts.Battle.OtherObjects.TargetingMarker.RotationSpeed;

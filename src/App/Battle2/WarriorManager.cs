@@ -196,7 +196,7 @@ namespace App.Battle2
 			if ( IsParticleMissing ( ) || ! C ( data ) )
 			return null;
 			F warriorObject = new F () ;
-			Position3 finalPosition = new Position3( position.cmj, position.cmk, position.cml ) ;
+			Position3 finalPosition = new Position3( position.x, position.y, position.z ) ;
 			ESide side = SideHelper.cwy(data.Warrior);
 			Measure speedMult = warriorSpeedMults_ [ side ] ;
 			warriorObject.C ( finalPosition, data, parent, battle_.ItemManager, speedMult ) ;
@@ -233,9 +233,9 @@ namespace App.Battle2
 			int i = ConstLookup.C(560);
 			foreach ( F warrior in  warriors_ )
 			{
-				// Components go in the order cmj, cml, cmk, the same axis mapping
+				// Components go in the order x, z, y, the same axis mapping
 				// WorldObject.Position uses for x, y, z.
-				particles[i].position = (new Position3(warrior.get_C().cmj, warrior.get_C().cml, warrior.get_C().cmk)).C();
+				particles[i].position = (new Position3(warrior.get_C().x, warrior.get_C().z, warrior.get_C().y)).C();
 				particles[i].lifetime = ConstLookup.csv(564);
 				ESide side = SideHelper.cwy(warrior.WarriorData.Warrior);
 				particles[i].color = side != (ESide) ConstLookup.C(568) ? chaosColour : orderColour;
@@ -951,7 +951,7 @@ namespace App.Battle2
 			set
 			{
 				this.position = value;
-				this.transform.localPosition = new Vector3 ( value.cmj.dfp(), value.cml.dfp(), value.cmk.dfp() ) ;
+				this.transform.localPosition = new Vector3 ( value.x.dfp(), value.z.dfp(), value.y.dfp() ) ;
 			}
 		}
 		public Measure Scale
