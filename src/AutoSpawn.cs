@@ -35,11 +35,11 @@ public class AutoSpawn
                     entry.Warrior = spawner.m_Warrior;
                     entry.Delay = ZP.D(spawner.m_DelayBeforeSpawning * XQ.csv(4836));
                     entry.Frequency = ZP.D(spawner.m_SpawnFrequency * XQ.csv(4840));
-                    // A duration equal to the sentinel is replaced by ZP.cmb instead of being
+                    // A duration equal to the sentinel is replaced by ZP.MaxValue instead of being
                     // scaled, so that spawner is not bounded by the usual countdown.
                     entry.Duration = (spawner.m_SpawnDuration != XQ.csv(4844) ?
                         ZP.D(spawner.m_SpawnDuration * XQ.csv(4848)) :
-                        ZP.cmb);
+                        ZP.MaxValue);
                     // The two end points sit on the marker's local axis, half the spawn width to
                     // either side, so spawns spread across the full width.
                     entry.PointA = CQ.C(spawnPoint.transform.TransformPoint(XQ.csv(4852), XQ.csv(4856), spawner.m_SpawnWidth / XQ.csv(4860)));

@@ -81,10 +81,6 @@ public struct FixedPoint
 
     #region Obfuscated members (ZP, Measure, FixedNumber)
 
-    public static readonly FixedPoint cmb = MaxValue;
-    public static FixedPoint dfr(string s) { return Parse(s); }
-    public float dfp() { return ToFloat(); }
-    public double dfq() { return ToDouble(); }
 
     public static FixedPoint D(int value) { return value; }
     public static FixedPoint D(float value) { return value; }
@@ -128,7 +124,7 @@ public struct FixedPoint
             return o.op == 'C' ? o.a == o.b : o.op == 'D' ? o.a != o.b : o.op == 'E' ? o.a <= o.b : o.a >= o.b;
         }
 
-        public float dfp() { return ((FixedPoint)this).ToFloat(); }
+        public float ToFloat() { return ((FixedPoint)this).ToFloat(); }
         public override string ToString() { return ((FixedPoint)this).ToString(); }
     }
 

@@ -29,7 +29,7 @@ public class MusicSource
 		}
 		set
 		{
-			source.volume = value.dfp();
+			source.volume = value.ToFloat();
 		}
 	}
 }

@@ -47,7 +47,7 @@ public class WarriorsCam : MonoBehaviour
 		previousAmbientLight = RenderSettings.ambientLight;
 		// The health value is clamped by ZP.C against 1 before use.
 		RenderSettings.ambientLight = Color.Lerp(previousAmbientLight, BestColor,
-			ZP.C(healthPerc, ZP.D(1)).dfp());
+			ZP.C(healthPerc, ZP.D(1)).ToFloat());
 	}
 
 	public void OnPostRender()

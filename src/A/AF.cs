@@ -31,7 +31,7 @@ namespace A
             b.FontSmall.C(out fieldWidth, out fieldHeight, new string((char) XQ.C(12992), XQ.C(12996)));
             fieldWidth = ZP.C(fieldWidth, Stage.FixNoStretch);
             fieldHeight = ZP.C(fieldHeight, Stage.FixNoStretch);
-            this.RectPlayerName = new Rect(XQ.csv(13000), XQ.csv(13004), fieldWidth.dfp(), fieldHeight.dfp());
+            this.RectPlayerName = new Rect(XQ.csv(13000), XQ.csv(13004), fieldWidth.ToFloat(), fieldHeight.ToFloat());
             this.UpdatePlayerNameRect();
             this.playerNameLabel.set_D(BQ.L(base.get_F(), new BQ(ZP.C(ZP.D(fieldWidth), ZP.D(XQ.csv(13008))), ZP.C(ZP.D(XQ.C(13012)), Stage.FixNoStretch))));
             ahk.C(this.playerNameLabel, this.SpritePanelBackground);
@@ -61,9 +61,9 @@ namespace A
             ZP zpCmg = panelPosition.x;
             Rect rectPlayerName = this.RectPlayerName;
             ZP left = ZP.E(ZP.F(zpCmg, ZP.D(rectPlayerName.width * XQ.csv(12896))), ZP.C(this.playerNameLabel.get_H(), ZP.D(XQ.csv(12900))));
-            num = left.dfp();
+            num = left.ToFloat();
             ZP top = ZP.F(ZP.F(base.get_F().CenterY, ZP.D(this.RectPlayerName.height * XQ.csv(12904))), ZP.C(ZP.D(XQ.C(12908)), Stage.FixNoStretch));
-            num2 = top.dfp();
+            num2 = top.ToFloat();
             this.RectPlayerName = new Rect(num, num2, this.RectPlayerName.width, this.RectPlayerName.height);
         }
 

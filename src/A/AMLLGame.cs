@@ -233,12 +233,12 @@ namespace A
         public void F(CQ watchPoint, ZP angle, ZP speed)
         {
             if (ZP.E(speed, ZP.D(XQ.csv(49736))))
-                H(CQ.C(watchPoint.C()), ZP.D(angle.dfp()));
+                H(CQ.C(watchPoint.C()), ZP.D(angle.ToFloat()));
             else
             {
                 CameraRotationSpeed = speed;
                 CameraWatchPoint = watchPoint;
-                CameraRotationTarget = angle.dfp();
+                CameraRotationTarget = angle.ToFloat();
                 CameraRotationTransition.set_C(QM.bwj);
             }
         }
@@ -246,7 +246,7 @@ namespace A
         public void I(CQ watchPoint, ZP angle, ZP speed, ZP easing)
         {
             F(watchPoint, angle, speed);
-            CameraRotationEasing = easing.dfp();
+            CameraRotationEasing = easing.ToFloat();
             CameraIsEasingRotation = XQ.C(49740) != 0;
         }
 
@@ -301,7 +301,7 @@ namespace A
                 return;
             // The exponent shapes the progress curve. The transition's own progress value is
             // raised to this power before the subtraction.
-            float progress = XQ.csv(49768) - UnityEngine.Mathf.Pow(CameraZoomTransition.get_D().dfp(), CameraZoomExponent);
+            float progress = XQ.csv(49768) - UnityEngine.Mathf.Pow(CameraZoomTransition.get_D().ToFloat(), CameraZoomExponent);
             float zoom = UnityEngine.Mathf.Lerp(XQ.csv(49772), CameraTargetZoom, progress);
             var factor = ZP.D(zoom / CameraCurrentZoom);
             BattleCamera.N(factor, CQ.C(CQ.D(groundPoint.Value)));
@@ -322,7 +322,7 @@ namespace A
             var groundPoint = groundVector.HasValue ? new CQ?(CQ.C(groundVector.Value)) : default(CQ?);
             if ((groundPoint.HasValue ? 1 : 0) == XQ.C(49776))
                 return;
-            float zoom = Global.Math.GetSpline(XQ.csv(49780), XQ.csv(49784) + CameraZoomSplineOffset.x, CameraTargetZoom + CameraZoomSplineOffset.y, CameraTargetZoom, CameraZoomTransition.get_C().dfp());
+            float zoom = Global.Math.GetSpline(XQ.csv(49780), XQ.csv(49784) + CameraZoomSplineOffset.x, CameraTargetZoom + CameraZoomSplineOffset.y, CameraTargetZoom, CameraZoomTransition.get_C().ToFloat());
             var factor = ZP.D(zoom / CameraCurrentZoom);
             BattleCamera.N(factor, CQ.C(CQ.D(groundPoint.Value)));
             CameraCurrentZoom = zoom;
@@ -521,7 +521,7 @@ namespace A
                     CameraMouseOffsetX = XQ.csv(49920);
                     CameraMouseOffsetY = XQ.csv(49924);
                 }
-                var castRotationX = UnityEngine.Quaternion.AngleAxis(ZP.E(cameraSpeedX, CameraInclination).dfp(), new UnityEngine.Vector3(XQ.csv(49928), XQ.csv(49932), XQ.csv(49936))) * UnityEngine.Quaternion.AngleAxis(cameraSpeedY.dfp(), rotatedUpArrow.C());
+                var castRotationX = UnityEngine.Quaternion.AngleAxis(ZP.E(cameraSpeedX, CameraInclination).ToFloat(), new UnityEngine.Vector3(XQ.csv(49928), XQ.csv(49932), XQ.csv(49936))) * UnityEngine.Quaternion.AngleAxis(cameraSpeedY.ToFloat(), rotatedUpArrow.C());
                 var rotationQuaternionMatrix = UnityEngine.Matrix4x4.TRS(UnityEngine.Vector3.zero, castRotationX, UnityEngine.Vector3.one);
                 currentMouseOffset = CQ.C(rotationQuaternionMatrix.MultiplyVector(currentMouseOffset.C()));
                 // With a pending inclination, both the camera and its focus orbit

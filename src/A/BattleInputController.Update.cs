@@ -159,9 +159,9 @@ namespace A
 					}
 					else
 					{
-						float move = (pos - touchPos).x.dfp();
+						float move = (pos - touchPos).x.ToFloat();
 						shelf.Scroll(move);
-						marketScrollSpeed = dt > ZP.Zero ? move / dt.dfp() : 0f;
+						marketScrollSpeed = dt > ZP.Zero ? move / dt.ToFloat() : 0f;
 						touchPos = pos;
 					}
 					break;
@@ -226,7 +226,7 @@ namespace A
 			Vector3 offset = a.Value - b.Value;
 			camera.P(CQ.C(offset));
 			cameraPivot = b.Value;
-			cameraVelocity = dt > ZP.Zero ? offset / dt.dfp() : Vector3.zero;
+			cameraVelocity = dt > ZP.Zero ? offset / dt.ToFloat() : Vector3.zero;
 		}
 
 		/// <summary>
@@ -251,7 +251,7 @@ namespace A
 				state = turn != ZP.Zero ? InputState.CameraRotate : InputState.CameraZoom;
 				if (dt > ZP.Zero)
 				{
-					rotationVelocity = -(turn / dt).dfp();
+					rotationVelocity = -(turn / dt).ToFloat();
 					zoomVelocity = 0f;
 				}
 			}

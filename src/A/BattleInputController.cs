@@ -289,7 +289,7 @@ namespace A
 		{
 			previousSelected = selected;
 			selected = null;
-			ZP bestDistance = ZP.cmb;
+			ZP bestDistance = ZP.MaxValue;
 			PB activeCamera = view.ActiveCamera;
 			if (activeCamera == null)
 			{
@@ -458,8 +458,8 @@ namespace A
 			}
 			// The pivot moves by the same offset as the camera, so the rotation and zoom below
 			// stay centred on the point the camera was tracking.
-			activeCamera.P(CQ.C(cameraVelocity * a.dfp()));
-			cameraPivot += cameraVelocity * a.dfp();
+			activeCamera.P(CQ.C(cameraVelocity * a.ToFloat()));
+			cameraPivot += cameraVelocity * a.ToFloat();
 			activeCamera.O(ZP.C(ZP.D(0f - rotationVelocity), a), CQ.C(cameraPivot));
 			ZP distance = CQ.T(((L)activeCamera).get_N(), CQ.C(cameraPivot)).G();
 			// Zoom is given as a ratio of the new distance to the current one, so a zoom velocity
@@ -946,7 +946,7 @@ namespace A
 					marketScrollSpeed = speed;
 					autoScrollTimer = ZP.F(autoScrollTimer, step);
 				}
-				((Marketplace)market).E(marketScrollSpeed * a.dfp());
+				((Marketplace)market).E(marketScrollSpeed * a.ToFloat());
 			}
 		}
 	}

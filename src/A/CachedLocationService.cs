@@ -69,7 +69,7 @@ namespace A
 		}
 
 		IEnumerator RequestLocation(ZP interval, LocationService service) {
-			yield return new WaitForSeconds(interval.dfp());
+			yield return new WaitForSeconds(interval.ToFloat());
 
 			ZP remaining = RL.timeout;
 			this.OnStarted(remaining);
@@ -84,7 +84,7 @@ namespace A
 				// Polls until the service leaves Initializing or the time budget runs out.
 				while( service.status == LocationServiceStatus.Initializing && ZP.H(remaining, ZP.D(XQ.C(72038))) ) {
 					RL.log.C(WQ.C(277045) + service.status);
-					yield return new WaitForSeconds(RL.pollInterval.dfp());
+					yield return new WaitForSeconds(RL.pollInterval.ToFloat());
 
 					// Remaining time decreases by one poll interval each step and is clamped by
 					// EQ.C, so it does not go past the bound.
@@ -154,8 +154,8 @@ namespace A
 			// A fixed decimal separator keeps the URL independent of the device culture.
 			NumberFormatInfo format = new NumberFormatInfo();
 			format.NumberDecimalSeparator = WQ.C(37648);
-			string longitude = coordinates.D.dfq().ToString(format);
-			string latitude = coordinates.C.dfq().ToString(format);
+			string longitude = coordinates.D.ToDouble().ToString(format);
+			string latitude = coordinates.C.ToDouble().ToString(format);
 			return string.Format(WQ.C(37651), latitude, longitude, WQ.C(37851), WQ.C(37872));
 		}
 
@@ -300,7 +300,7 @@ namespace A
 			// remaining time.
 			while (!www.isDone && ZP.H(remaining, ZP.D(XQ.C(72086))))
 			{
-				yield return new WaitForSeconds(YL.pollInterval.dfp());
+				yield return new WaitForSeconds(YL.pollInterval.ToFloat());
 				remaining = EQ.C(ZP.D(XQ.C(72082)), ZP.F(remaining, YL.pollInterval));
 				EM.C(progress, remaining);
 			}

@@ -380,7 +380,7 @@ namespace A
 			{
 				// Uses a different easing exponent depending on direction, so gains and losses
 				// count at different rates. At t = 1 the result equals toValue.
-				float t = XQ.csv(11796) - Mathf.Pow(this.animator.D.dfp(), (this.toValue <= this.fromValue) ? XQ.csv(11804) : XQ.csv(11800));
+				float t = XQ.csv(11796) - Mathf.Pow(this.animator.D.ToFloat(), (this.toValue <= this.fromValue) ? XQ.csv(11804) : XQ.csv(11800));
 				int result = Mathf.RoundToInt(Mathf.Lerp(this.fromValue, this.toValue, t));
 				return result;
 			}

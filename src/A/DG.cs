@@ -128,10 +128,10 @@ namespace A
                     state1 = XQ.C(17740);
                     state2 = XQ.C(17744);
                 }
-                // The elapsed time is capped at ZP.cmb, so a timestamp far in the past cannot push
+                // The elapsed time is capped at ZP.MaxValue, so a timestamp far in the past cannot push
                 // a huge seconds value into the DK.
                 TimeSpan timeSpan = DateTime.Now - itemWithState.get_E();
-                ZP timePassed = !(timeSpan.TotalSeconds > ZP.cmb.dfq()) ? ZP.D(timeSpan.TotalSeconds) : ZP.cmb;
+                ZP timePassed = !(timeSpan.TotalSeconds > ZP.MaxValue.ToDouble()) ? ZP.D(timeSpan.TotalSeconds) : ZP.MaxValue;
                 DK dk = new DK(this.ahj, this.uiElements, this, emarketItem, index, state1, primaryValue, state2, secondaryValue, timePassed, position + XQ.C(17748));
                 this.Powerups.Add(dk);
             }
@@ -224,7 +224,7 @@ namespace A
                             this.Powerups[index].set_C(XQ.C(17560) != 0);
                     }
                     TimeSpan timeSpan = DateTime.Now - emarketItemWithState.get_E();
-                    ZP timePassed = !(timeSpan.TotalSeconds > ZP.cmb.dfq()) ? ZP.D(timeSpan.TotalSeconds) : ZP.cmb;
+                    ZP timePassed = !(timeSpan.TotalSeconds > ZP.MaxValue.ToDouble()) ? ZP.D(timeSpan.TotalSeconds) : ZP.MaxValue;
                     this.Powerups[index].C(primaryValue, secondaryValue, timePassed);
                 }
             }

@@ -217,7 +217,7 @@ namespace A
 			m_costCounter.set_C(ZP.F(ZP.D(XQ.csv(44940)), ZP.F(cost, ZP.D(CostGold))));
 			// One gold comes off per interval, so the full price runs out in about steps units.
 			// For example, steps 10 and costGold 50 give 0.2 per gold.
-			m_costTickInterval = ((costGold == 0) ? ZP.cmb : ZP.D(ZP.D(steps), ZP.D(costGold)));
+			m_costTickInterval = ((costGold == 0) ? ZP.MaxValue : ZP.D(ZP.D(steps), ZP.D(costGold)));
 			// Assigns the field rather than IsUnlocked, because the setter calls UpdateSpellText
 			// and m_spellText is not created yet.
 			m_unlocked = (starsRequired == XQ.C(44944));
@@ -328,8 +328,8 @@ namespace A
 			ZP cost = (steps <= XQ.C(44624)) ? ZP.D(XQ.C(44628)) : ZP.C(ZP.D(costGold), ZP.D(ZP.F(ZP.D(steps), EQ.D(discount, ZP.D(steps))), ZP.D(steps)));
 			CostGold = EQ.dga(cost);
 			m_costCounter.set_C(ZP.F(ZP.D(XQ.csv(44632)), ZP.F(cost, ZP.D(CostGold))));
-			// A costGold at or below the threshold gets ZP.cmb, which avoids dividing by zero.
-			m_costTickInterval = ((costGold <= XQ.C(44636)) ? ZP.cmb : ZP.D(ZP.D(m_stepCount), ZP.D(costGold)));
+			// A costGold at or below the threshold gets ZP.MaxValue, which avoids dividing by zero.
+			m_costTickInterval = ((costGold <= XQ.C(44636)) ? ZP.MaxValue : ZP.D(ZP.D(m_stepCount), ZP.D(costGold)));
 		}
 
 		private void UpdateAlphas()

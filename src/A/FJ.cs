@@ -373,9 +373,9 @@ break;case EWarrior.SuperMutant:phase=attackType==EAttackType.Normal1?Global.Con
 break;default:phase=ZP.D(0);break;}
 return phase;}
 /// <summary>
-/// Second hit phase. ZP.cmb is returned for every warrior and attack pair not listed.
+/// Second hit phase. ZP.MaxValue is returned for every warrior and attack pair not listed.
 /// </summary>
-public ZP E(EWarrior warrior, EAttackType attackType) {ZP phase=ZP.cmb;switch(attackType)
+public ZP E(EWarrior warrior, EAttackType attackType) {ZP phase=ZP.MaxValue;switch(attackType)
 {case EAttackType.Normal1:switch(warrior)
 {case EWarrior.Orc:phase=Global.Consts.Battle.Warriors.Weapons.NormalHitAtPhase1.Orc2;break;case EWarrior.Mutant:phase=Global.Consts.Battle.Warriors.Weapons.NormalHitAtPhase1.Mutant2;
 break;case EWarrior.SuperMutant:phase=Global.Consts.Battle.Warriors.Weapons.NormalHitAtPhase1.SuperMutant2;break;}

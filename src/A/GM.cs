@@ -105,16 +105,16 @@ namespace A
 			{
 				Quad f = m_quads[i];
 				GL.Color( f.Tint );
-				GL.TexCoord2( f.UMin.dfp(), f.VMax.dfp() );
+				GL.TexCoord2( f.UMin.ToFloat(), f.VMax.ToFloat() );
 				GL.Vertex( f.TopLeft );
 				GL.Color( f.Tint );
-				GL.TexCoord2( f.UMax.dfp(), f.VMax.dfp() );
+				GL.TexCoord2( f.UMax.ToFloat(), f.VMax.ToFloat() );
 				GL.Vertex( f.TopRight );
 				GL.Color( f.Tint );
-				GL.TexCoord2( f.UMax.dfp(), f.VMin.dfp() );
+				GL.TexCoord2( f.UMax.ToFloat(), f.VMin.ToFloat() );
 				GL.Vertex( f.BottomRight );
 				GL.Color( f.Tint );
-				GL.TexCoord2( f.UMin.dfp(), f.VMin.dfp() );
+				GL.TexCoord2( f.UMin.ToFloat(), f.VMin.ToFloat() );
 				GL.Vertex( f.BottomLeft );
 			}
 			GL.End();
@@ -198,8 +198,8 @@ namespace A
 				{
 					Quad quad = this.NextQuad();
 					Matrix4x4 matrix = ((K)sprite).N();
-					float halfWidth = sprite.H.dfp() * 0.5f;
-					float halfHeight = sprite.I.dfp() * 0.5f;
+					float halfWidth = sprite.H.ToFloat() * 0.5f;
+					float halfHeight = sprite.I.ToFloat() * 0.5f;
 					quad.BottomLeft = matrix.MultiplyPoint(new Vector3(-halfWidth, -halfHeight, 0));
 					quad.BottomRight = matrix.MultiplyPoint(new Vector3(halfWidth, -halfHeight, 0));
 					quad.TopLeft = matrix.MultiplyPoint(new Vector3(-halfWidth, halfHeight, 0));
@@ -218,8 +218,8 @@ namespace A
 					float texelWidth = 1.0f / fontTexture.RealWidth;
 					float texelHeight = 1.0f / fontTexture.RealHeight;
 					string text = label.N;
-					float width = label.H.dfp();
-					float height = label.I.dfp();
+					float width = label.H.ToFloat();
+					float height = label.I.ToFloat();
 					float left = -width * 0.5f;
 					float top = -height * 0.5f;
 					// Measures at size 128, then scales glyph metrics to fill the label's width
@@ -277,14 +277,14 @@ namespace A
 				{
 					Quad quad = this.NextQuad();
 					Matrix4x4 matrix = box.N();
-					float halfWidth = box.H.dfp() * 0.5f;
-					float halfHeight = box.I.dfp() * 0.5f;
+					float halfWidth = box.H.ToFloat() * 0.5f;
+					float halfHeight = box.I.ToFloat() * 0.5f;
 					quad.BottomLeft = matrix.MultiplyPoint(new Vector3(-halfWidth, -halfHeight, 0));
 					quad.BottomRight = matrix.MultiplyPoint(new Vector3(halfWidth, -halfHeight, 0));
 					quad.TopLeft = matrix.MultiplyPoint(new Vector3(-halfWidth, halfHeight, 0));
 					quad.TopRight = matrix.MultiplyPoint(new Vector3(halfWidth, halfHeight, 0));
 					// Box alpha comes from C, not from the tint colour.
-					quad.Tint = new Color(box.F.r, box.F.g, box.F.b, box.C.dfp());
+					quad.Tint = new Color(box.F.r, box.F.g, box.F.b, box.C.ToFloat());
 					ZP texelU = ZP.D( 1.0f / m_whiteTexture.RealWidth );
 					ZP texelV = ZP.D( 1.0f / m_whiteTexture.RealHeight );
 					// Insets UVs by one texel so sampling stays inside the white texture.

@@ -86,13 +86,13 @@ namespace A
                         // The tail fades out over the time past the flight duration: 1 during
                         // flight, reaching 0 when Time reaches TotalTime.
                         var fade = ZP.F (ZP.D (1f), ZP.D (ZP.F (EQ.C (projectile.Balistics.Time, projectile.Balistics.ProjectileFlyTime), projectile.Balistics.ProjectileFlyTime), ZP.F (projectile.Balistics.TotalTime, projectile.Balistics.ProjectileFlyTime)));
-                        var color = new UnityEngine.Color (Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.dfp (), Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.dfp (), Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.dfp (), ZP.C (alpha, fade).dfp ());
-                        color *= brightnessFactor.dfp ();
+                        var color = new UnityEngine.Color (Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.ToFloat (), Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.ToFloat (), Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.ToFloat (), ZP.C (alpha, fade).ToFloat ());
+                        color *= brightnessFactor.ToFloat ();
                         colors [topIndex] = color;
                         colors [bottomIndex] = color;
                         // U follows the distance flown, so the texture stays fixed in the world
                         // instead of sliding with the projectile.
-                        var u = (ZP.C (ZP.C (time, projectile.Balistics.ProjectileFlyTime), projectile.Balistics.HorizontalSpeed)).dfp ();
+                        var u = (ZP.C (ZP.C (time, projectile.Balistics.ProjectileFlyTime), projectile.Balistics.HorizontalSpeed)).ToFloat ();
                         uvs [topIndex] = new UnityEngine.Vector2 (u, 0);
                         uvs [bottomIndex] = new UnityEngine.Vector2 (u, 1);
                         topIndex += 2;

@@ -539,8 +539,8 @@ namespace A
 			ZP appliedRotationAngle = lostLength / step * (ZP)XQ.C(51092) * (ZP)(!clockwise ? XQ.csv(51100) : XQ.csv(51096));
 			
 			BQ fromTarget = barrier - targetPosition;
-			UnityEngine.Quaternion angleRot = UnityEngine.Quaternion.AngleAxis(appliedRotationAngle.dfp(), new UnityEngine.Vector3(XQ.csv(51104), XQ.csv(51108), XQ.csv(51112)));
-			CQ rotated = (CQ)(angleRot * new UnityEngine.Vector3(fromTarget.x.dfp(), fromTarget.y.dfp(), XQ.csv(51116)));
+			UnityEngine.Quaternion angleRot = UnityEngine.Quaternion.AngleAxis(appliedRotationAngle.ToFloat(), new UnityEngine.Vector3(XQ.csv(51104), XQ.csv(51108), XQ.csv(51112)));
+			CQ rotated = (CQ)(angleRot * new UnityEngine.Vector3(fromTarget.x.ToFloat(), fromTarget.y.ToFloat(), XQ.csv(51116)));
 			BQ res = targetPosition + (BQ)rotated;
 			position = res;
 		}
@@ -711,12 +711,12 @@ namespace A
 		}
 		
 		/// <summary>
-		/// The result with a null target is ZP.cmb divided by a constant, so a missing target
+		/// The result with a null target is ZP.MaxValue divided by a constant, so a missing target
 		/// compares as very far away.
 		/// </summary>
 		protected ZP GetCurrentWarriorsAimDistance(W target)
 		{
-			ZP retDist = ZP.cmb / (ZP)XQ.C(51212);
+			ZP retDist = ZP.MaxValue / (ZP)XQ.C(51212);
 			if (target != null) {
 				retDist = ((BQ)((L)target).get_N() - (BQ)((L)this.Warrior).get_N()).G();
 			}
@@ -729,7 +729,7 @@ namespace A
 		/// </summary>
 		protected ZP GetCurrentWarriorsAimDistance()
 		{
-			ZP retDist = ZP.cmb / (ZP)XQ.C(51216);
+			ZP retDist = ZP.MaxValue / (ZP)XQ.C(51216);
 			if (this.m_attackTarget != null) {
 				retDist = ((BQ)((L)this.m_attackTarget).get_N() - (BQ)((L)this.Warrior).get_N()).G() - this.Warrior.Radius - this.m_attackTarget.Radius - (ZP)XQ.csv(51220);
 			}
@@ -1234,7 +1234,7 @@ namespace A
 				}
 			}
 			if (((W)this.Warrior).get_N() == this.Game.SharedState.Side) {
-				this.Game.SharedState.DamageDoneByPlayerWarriors += (damageDealt + splashDamage).dfp();
+				this.Game.SharedState.DamageDoneByPlayerWarriors += (damageDealt + splashDamage).ToFloat();
 			}
 			// Experience is based on damage before the custom multiplier, so that multiplier does
 			// not speed up levelling.
@@ -1282,7 +1282,7 @@ namespace A
 				damage = damage * Global.Consts.Battle.Warriors.Weapons.RareHitDamageMult;
 			}
 			if (((W)this.Warrior).get_N() == this.Game.SharedState.Side) {
-				this.Game.SharedState.DamageDoneByPlayerWarriors += damage.dfp();
+				this.Game.SharedState.DamageDoneByPlayerWarriors += damage.ToFloat();
 			}
 			if (this.Warrior.get_N() != default(EWarrior) && (int)this.Warrior.get_N() != XQ.C(52040)) {
 				target.HitOnlyByWeaklings = XQ.C(52044) != 0;

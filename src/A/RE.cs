@@ -60,7 +60,7 @@ namespace A
 			{
 				// The exponent differs for rising and falling values, so increases and decreases
 				// ease at different rates; progress is one minus the powered animation value.
-				float progress = XQ.csv(12336) - Mathf.Pow(changeAnimation.get_D().dfp(), (toValue <= fromValue ? XQ.csv(12344) : XQ.csv(12340)));
+				float progress = XQ.csv(12336) - Mathf.Pow(changeAnimation.get_D().ToFloat(), (toValue <= fromValue ? XQ.csv(12344) : XQ.csv(12340)));
 				// Rounded lerp between old and new amount, so a change from 100 to 200 at progress
 				// 0.5 shows 150.
 				int shown = Mathf.RoundToInt(Mathf.Lerp((float)fromValue, (float)toValue, progress));

@@ -495,7 +495,7 @@ namespace A
 						this.openGraphTimer.E(ZP.D(XQ.csv(72910)), Global.Consts.MainServerCommunications.OpenGraphDeliveryTimeOut);
 					}
 				}
-				yield return new WaitForSeconds(Global.Consts.MainServerCommunications.DelayBetweenOpenGraphChecks.dfp());
+				yield return new WaitForSeconds(Global.Consts.MainServerCommunications.DelayBetweenOpenGraphChecks.ToFloat());
 			}
 		}
 
@@ -555,9 +555,9 @@ namespace A
 				FacebookBinding.LoginWithReadPermissions(new string[] { WQ.C(265516) });
 				while (facebookLoginPending)
 				{
-					yield return new WaitForSeconds(Global.Consts.MainServerCommunications.ExtraDelayForFacebookLogin.dfp());
+					yield return new WaitForSeconds(Global.Consts.MainServerCommunications.ExtraDelayForFacebookLogin.ToFloat());
 				}
-				yield return new WaitForSeconds(Global.Consts.MainServerCommunications.DelayFacebookLoginChecks.dfp());
+				yield return new WaitForSeconds(Global.Consts.MainServerCommunications.DelayFacebookLoginChecks.ToFloat());
 				if (!FacebookBinding.IsSessionValid())
 				{
 					UnsubscribeFacebookEvents();
@@ -575,9 +575,9 @@ namespace A
 				FacebookBinding.ReauthorizeWithPublishPermissions(new string[] { "publish_actions" }, (FacebookSessionDefaultAudience)XQ.C(72970));
 				while (facebookLoginPending)
 				{
-					yield return new WaitForSeconds(Global.Consts.MainServerCommunications.ExtraDelayForFacebookLogin.dfp());
+					yield return new WaitForSeconds(Global.Consts.MainServerCommunications.ExtraDelayForFacebookLogin.ToFloat());
 				}
-				yield return new WaitForSeconds(Global.Consts.MainServerCommunications.DelayFacebookLoginChecks.dfp());
+				yield return new WaitForSeconds(Global.Consts.MainServerCommunications.DelayFacebookLoginChecks.ToFloat());
 			}
 			this.facebookLoginCallback();
 			this.facebookLoginCallback = null;
@@ -668,12 +668,12 @@ namespace A
 						yield return pendingRequest;
 						if (!ProcessServerResponse())
 						{
-							yield return new WaitForSeconds(Global.Consts.MainServerCommunications.DelayForServerError.dfp());
+							yield return new WaitForSeconds(Global.Consts.MainServerCommunications.DelayForServerError.ToFloat());
 						}
 						sinceLastMessage = ZP.D(XQ.csv(73018));
 					}
 				}
-				yield return new WaitForSeconds(checkDelay.dfp());
+				yield return new WaitForSeconds(checkDelay.ToFloat());
 				sinceLastMessage = ZP.E(sinceLastMessage, checkDelay);
 			}
 		}
@@ -893,7 +893,7 @@ namespace A
 		protected string CreateClientStartedMessage()
 		{
 			Dictionary<string, string> dictionary = this.CreateMessage("ClientStarted");
-			dictionary.Add("_Received", (Global.Math.GetUnixTimestamp() - game.SharedState.TotalSecondsPlayed.dfq()).ToString());
+			dictionary.Add("_Received", (Global.Math.GetUnixTimestamp() - game.SharedState.TotalSecondsPlayed.ToDouble()).ToString());
 			dictionary.Add("PlayerSide", game.SharedState.Side.ToString());
 			dictionary.Add("MapNumber", game.SharedState.MapNumber.ToString());
 			dictionary.Add("DifficultyLevel", game.SharedState.Difficulty.ToString());
@@ -935,7 +935,7 @@ namespace A
 		protected string CreatePlayerLocatedMessage()
 		{
 			Dictionary<string, string> dictionary = this.CreateMessage("PlayerLocated");
-			dictionary.Add("_Received", (Global.Math.GetUnixTimestamp() - game.SharedState.TotalSecondsPlayed.dfq()).ToString());
+			dictionary.Add("_Received", (Global.Math.GetUnixTimestamp() - game.SharedState.TotalSecondsPlayed.ToDouble()).ToString());
 			dictionary.Add("Country", game.SharedState.LastKnownDeviceLocationCountry);
 			dictionary.Add("City", game.SharedState.LastKnownDeviceLocationCity);
 			dictionary.Add("StarsVolume", (int)game.SharedState.Side != XQ.C(62382) ? "Loss" : "Win");
@@ -1099,8 +1099,8 @@ namespace A
 			}
 			try
 			{
-				ZP a = ZP.dfr(Global.Consts.Version);
-				ZP b = ZP.dfr(lastUpdateVersion);
+				ZP a = ZP.Parse(Global.Consts.Version);
+				ZP b = ZP.Parse(lastUpdateVersion);
 				updateAvailable = ZP.H(b, a);
 				if (extraRewardPending && openGraphDeliveryTime != 0L && extraRewardTime.Length > XQ.C(62542))
 				{

@@ -212,9 +212,9 @@ namespace A
 		void _ApplyVolumes()
 		{
 			SharedState.MasterMusicVolume = _music.get_C();
-			Game.MusicPlayer.volume = _music.get_C().dfp();
+			Game.MusicPlayer.volume = _music.get_C().ToFloat();
 			SharedState.MasterSoundVolume = _sound.get_C();
-			Game.SoundPlayer.volume = _sound.get_C().dfp();
+			Game.SoundPlayer.volume = _sound.get_C().ToFloat();
 		}
 		#endregion
 	}

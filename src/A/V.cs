@@ -178,7 +178,7 @@ namespace A
 			if (ZP.H(Collapse, ZP.D(XQ.csv(1928))))
 			{
 				mode = (EShaderMode)XQ.C(1932);
-				tint = UnityEngine.Color.Lerp(UnityEngine.Color.white, Global.Consts.Battle.LevelObjs.Colour.Collapsed, Collapse.dfp());
+				tint = UnityEngine.Color.Lerp(UnityEngine.Color.white, Global.Consts.Battle.LevelObjs.Colour.Collapsed, Collapse.ToFloat());
 			}
 			else
 			{
@@ -202,7 +202,7 @@ namespace A
 				default:
 					mode = (EShaderMode)XQ.C(1952);
 					// Normal state lerps white toward the damage colour by the damage amount.
-					tint = UnityEngine.Color.Lerp(UnityEngine.Color.white, Global.Consts.Battle.LevelObjs.Colour.Damage, Damage.dfp());
+					tint = UnityEngine.Color.Lerp(UnityEngine.Color.white, Global.Consts.Battle.LevelObjs.Colour.Damage, Damage.ToFloat());
 					break;
 				}
 			}

@@ -342,11 +342,11 @@ namespace A
 
             // Indecisiveness acts as an extra virtual weight. When the random roll falls inside
             // that share, nothing is bought this turn.
-            if (ZP.E(ZP.D(UnityEngine.Random.Range(XQ.csv(5596), ZP.E(this.totalPriority, Global.Consts.Battle.AI.Improver.IndecisivenessValue).dfp())),
+            if (ZP.E(ZP.D(UnityEngine.Random.Range(XQ.csv(5596), ZP.E(this.totalPriority, Global.Consts.Battle.AI.Improver.IndecisivenessValue).ToFloat())),
                 Global.Consts.Battle.AI.Improver.IndecisivenessValue)) {
                 return;
             }
-            ZP a = ZP.D(UnityEngine.Random.Range(XQ.csv(5600), this.totalPriority.dfp()));
+            ZP a = ZP.D(UnityEngine.Random.Range(XQ.csv(5600), this.totalPriority.ToFloat()));
             foreach (VC.EnchantmentStrategy b in this.strategies) {
 
                 this.lh = Marketplace.C(b.Enchantment);

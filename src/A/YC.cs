@@ -42,7 +42,7 @@ namespace A
         protected override void C()
         {
             // Weighted draw over the items. If the list is empty, lh keeps its previous value.
-            ZP a = ZP.D(UnityEngine.Random.Range(XQ.csv(5660), this.totalPriority.dfp()));
+            ZP a = ZP.D(UnityEngine.Random.Range(XQ.csv(5660), this.totalPriority.ToFloat()));
             foreach (YC.WeightedItem b in this.items) {
 
                 this.lh = b.Item;

@@ -31,7 +31,7 @@ namespace A
             b.FontSmall.C(out fieldWidth, out fieldHeight, WQ.C(7921));
             fieldWidth = ZP.C(fieldWidth, Stage.FixNoStretch);
             fieldHeight = ZP.C(fieldHeight, Stage.FixNoStretch);
-            this.RectPassword = new Rect(XQ.csv(12880), XQ.csv(12884), fieldWidth.dfp(), fieldHeight.dfp());
+            this.RectPassword = new Rect(XQ.csv(12880), XQ.csv(12884), fieldWidth.ToFloat(), fieldHeight.ToFloat());
             // The field rectangle needs an immediate update because IMGUI rects are absolute
             // screen coordinates, unlike the sprites attached to the panel.
             this.UpdatePasswordRect();
@@ -63,9 +63,9 @@ namespace A
             ZP zpCmg = panelPosition.x;
             Rect rectPassword = this.RectPassword;
             ZP left = ZP.E(ZP.F(zpCmg, ZP.D(rectPassword.width * XQ.csv(12780))), ZP.C(this.passwordLabel.get_H(), ZP.D(XQ.csv(12784))));
-            num = left.dfp();
+            num = left.ToFloat();
             ZP top = ZP.F(ZP.F(base.get_F().CenterY, ZP.D(this.RectPassword.height * XQ.csv(12788))), ZP.C(ZP.D(XQ.C(12792)), Stage.FixNoStretch));
-            num2 = top.dfp();
+            num2 = top.ToFloat();
             this.RectPassword = new Rect(num, num2, this.RectPassword.width, this.RectPassword.height);
         }
 

@@ -40,10 +40,10 @@ namespace ChaosCB
             m_selectedAlpha = selectedAlpha;
             // One more container than fit fully in the list height, so a partly scrolled list has
             // no gap at the edge.
-            int noOfContainers = ZP.C(ZP.D(ZP.D(listHeight.dfp()), m_retVariableDampishHeight)) + XQ.C(13540);
+            int noOfContainers = ZP.C(ZP.D(ZP.D(listHeight.ToFloat()), m_retVariableDampishHeight)) + XQ.C(13540);
             // Leftover height when the list is not a whole number of cells; subtracted from the
             // scroll range so the last entry stops at the bottom edge.
-            m_scrollRemainder = ZP.D(listHeight.dfp() % m_retVariableDampishHeight.dfp());
+            m_scrollRemainder = ZP.D(listHeight.ToFloat() % m_retVariableDampishHeight.ToFloat());
 
             m_scroller = new EL();
             m_cells = SetPanelsIn(noOfContainers, game, commonStuff, panelPos, textFontpH, m_retVariableDampishHeight,
@@ -77,7 +77,7 @@ namespace ChaosCB
             BQ scrollPos = m_scroller.ScrollPos;
             // Only the scroll amount within one cell moves the cells; whole cells shift the list
             // index instead.
-            scrollOffset = ZP.D(scrollPos.y.dfp() % m_retVariableDampishHeight.dfp());
+            scrollOffset = ZP.D(scrollPos.y.ToFloat() % m_retVariableDampishHeight.ToFloat());
             cellY = ZP.E(ZP.E(ZP.E(ZP.D(m_textElementOffset), m_extrasmallPanelInterval), scrollOffset), ZP.C(m_retVariableDampishHeight, ZP.D(i)));
             return BQ.L(panelPos, new BQ(ZP.D(XQ.C(13432)), cellY));
         }
@@ -169,7 +169,7 @@ namespace ChaosCB
             int r = i;
             BQ pos = m_scroller.ScrollPos;
             // Index is the cell number minus the whole cells scrolled past, truncated toward zero.
-            return r - (int)(pos.y.dfp() / m_retVariableDampishHeight.dfp());
+            return r - (int)(pos.y.ToFloat() / m_retVariableDampishHeight.ToFloat());
         }
 
         private void HandleClick(BQ touchPos, List<AP> list)

@@ -10,10 +10,10 @@ public class FixedPointTests
 	{
 		ZP three = ZP.D(3), two = ZP.D(2);
 		ZP product = ZP.C(three, two), quotient = ZP.D(three, two), sum = ZP.E(three, two), difference = ZP.F(three, two);
-		Assert.Equal(6f, product.dfp());
-		Assert.Equal(1.5f, quotient.dfp());
-		Assert.Equal(5f, sum.dfp());
-		Assert.Equal(1f, difference.dfp());
+		Assert.Equal(6f, product.ToFloat());
+		Assert.Equal(1.5f, quotient.ToFloat());
+		Assert.Equal(5f, sum.ToFloat());
+		Assert.Equal(1f, difference.ToFloat());
 
 		Assert.False(ZP.C(three, two));
 		Assert.True(ZP.D(three, two));

@@ -390,16 +390,16 @@ namespace App.Battle2
 			moveMult = Measure.C(moveMult, battle.DebugTimeMult);
 			Measure walkFactor = this.GetWalkSpeedFactor(warrior.Warrior);
 			Animation animation = warrior.GameObject.animation;
-			animation[ResourceText.ReadString(30394)].speed = Measure.C(Measure.D(Measure.D(baseSpeed, walkFactor), warrior.Scale), moveMult).dfp();
+			animation[ResourceText.ReadString(30394)].speed = Measure.C(Measure.D(Measure.D(baseSpeed, walkFactor), warrior.Scale), moveMult).ToFloat();
 			// The second clip always plays at the same speed as the first.
 			animation[ResourceText.ReadString(30401)].speed = animation[ResourceText.ReadString(30394)].speed;
-			animation[ResourceText.ReadString(30410)].normalizedSpeed = Measure.D(Measure.D(ConstLookup.C(31040)), Measure.D(firstAttackSpeed, attackMult)).dfp();
-			animation[ResourceText.ReadString(30437)].normalizedSpeed = Measure.D(Measure.D(ConstLookup.C(31044)), Measure.D(secondAttackSpeed, attackMult)).dfp();
-			animation[ResourceText.ReadString(30464)].normalizedSpeed = Measure.D(Measure.D(ConstLookup.C(31048)), Measure.D(specialSpeed, attackMult)).dfp();
-			animation[ResourceText.ReadString(30485)].speed = Measure.C(Measure.D(Measure.D(ConstLookup.csv(31052)), warrior.Scale), battle.DebugTimeMult).dfp();
-			animation[ResourceText.ReadString(30498)].speed = Measure.C(Measure.D(Measure.D(ConstLookup.csv(31056)), warrior.Scale), battle.DebugTimeMult).dfp();
-			animation[ResourceText.ReadString(30511)].speed = Measure.C(Measure.C(Measure.D(Measure.D(ConstLookup.csv(31060)), warrior.Scale), battle.DebugTimeMult), Global.Consts.Battle.Warriors.DeathReleaseAnimationSpeed).dfp();
-			animation[ResourceText.ReadString(30538)].speed = Measure.C(Measure.C(Measure.D(Measure.D(ConstLookup.csv(31064)), warrior.Scale), battle.DebugTimeMult), Global.Consts.Battle.Warriors.DeathReleaseAnimationSpeed).dfp();
+			animation[ResourceText.ReadString(30410)].normalizedSpeed = Measure.D(Measure.D(ConstLookup.C(31040)), Measure.D(firstAttackSpeed, attackMult)).ToFloat();
+			animation[ResourceText.ReadString(30437)].normalizedSpeed = Measure.D(Measure.D(ConstLookup.C(31044)), Measure.D(secondAttackSpeed, attackMult)).ToFloat();
+			animation[ResourceText.ReadString(30464)].normalizedSpeed = Measure.D(Measure.D(ConstLookup.C(31048)), Measure.D(specialSpeed, attackMult)).ToFloat();
+			animation[ResourceText.ReadString(30485)].speed = Measure.C(Measure.D(Measure.D(ConstLookup.csv(31052)), warrior.Scale), battle.DebugTimeMult).ToFloat();
+			animation[ResourceText.ReadString(30498)].speed = Measure.C(Measure.D(Measure.D(ConstLookup.csv(31056)), warrior.Scale), battle.DebugTimeMult).ToFloat();
+			animation[ResourceText.ReadString(30511)].speed = Measure.C(Measure.C(Measure.D(Measure.D(ConstLookup.csv(31060)), warrior.Scale), battle.DebugTimeMult), Global.Consts.Battle.Warriors.DeathReleaseAnimationSpeed).ToFloat();
+			animation[ResourceText.ReadString(30538)].speed = Measure.C(Measure.C(Measure.D(Measure.D(ConstLookup.csv(31064)), warrior.Scale), battle.DebugTimeMult), Global.Consts.Battle.Warriors.DeathReleaseAnimationSpeed).ToFloat();
 			Measure animationMult = warrior.Soul == null ? Measure.D(ConstLookup.csv(31068)) : warrior.Soul.AnimationSpeedMult;
 			// This must run last. ScaleAnimations multiplies the speeds already set above,
 			// including the attack clips whose speed came from normalizedSpeed.
@@ -437,7 +437,7 @@ namespace App.Battle2
 
 		private void ScaleAnimations(WarriorView warrior, Measure factor)
 		{
-			float scale = factor.dfp();
+			float scale = factor.ToFloat();
 			Animation animation = warrior.GameObject.animation;
 			animation[ResourceText.ReadString(30394)].speed *= scale;
 			animation[ResourceText.ReadString(30401)].speed *= scale;

@@ -145,7 +145,7 @@ namespace App.Battle2 {
             }
             ESide enemySide = SideHelper.C(projectile.Side);
             WarriorView nearest = null;
-            FixedNumber nearestDistance = FixedNumber.cmb;
+            FixedNumber nearestDistance = FixedNumber.MaxValue;
             foreach (WarriorView warrior in this.battle.Game.World.Warriors.C(enemySide)) {
                 FixedNumber distance = FixedVector.T(((WorldObject)warrior).N, impactPos).H();
                 if (FixedNumber.G(distance, nearestDistance)) {

@@ -321,7 +321,7 @@ namespace App.Battle2
         {
             // One colour is shared by all markers in a frame, chosen from the camera state.
             var brightness = Measure.D(battle.Game.World.ActiveCamera.IsValidFront ? -1f : 1f);
-            var color = new Color(brightness.dfp(), brightness.dfp(), brightness.dfp());
+            var color = new Color(brightness.ToFloat(), brightness.ToFloat(), brightness.ToFloat());
             foreach (var marker in markers)
             {
                 marker.SizePhase.dat(deltaTime, Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationDuration);

@@ -68,7 +68,7 @@ namespace App.Battle2
 		/// <summary>Rounds the centre to whole pixels so glyphs are not sampled between texels.</summary>
 		public void AllignPositionToPixels()
 		{
-			this.Position = new PanelPosition(Mathf.Round(this.Position.x.dfp()), Mathf.Round(this.Position.y.dfp()));
+			this.Position = new PanelPosition(Mathf.Round(this.Position.x.ToFloat()), Mathf.Round(this.Position.y.ToFloat()));
 		}
 	}
 

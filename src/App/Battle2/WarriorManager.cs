@@ -239,7 +239,7 @@ namespace App.Battle2
 				particles[i].lifetime = ConstLookup.csv(564);
 				ESide side = SideHelper.cwy(warrior.WarriorData.Warrior);
 				particles[i].color = side != (ESide) ConstLookup.C(568) ? chaosColour : orderColour;
-				particles[i].size = warrior.CurrentRadius.dfp();
+				particles[i].size = warrior.CurrentRadius.ToFloat();
 				i += ConstLookup.C(572);
 			}
 			sparklesPs_.SetParticles(particles, warriors_.Count);
@@ -726,7 +726,7 @@ namespace App.Battle2
 			{
 				if ( Measure.D ( Measure.D(this.tint.a), value ) )
 				{
-					this.tint.a = value.dfp();
+					this.tint.a = value.ToFloat();
 					this.Refresh();
 				}
 			}
@@ -880,11 +880,11 @@ namespace App.Battle2
 		public Matrix4x4 BuildMatrix ()
 		{
 			Quaternion rotation = default(Quaternion);
-			rotation.eulerAngles = new Vector3 ( ConstLookup.csv(940), ConstLookup.csv(944), -this.rotation.dfp() * ConstLookup.csv(948) );
+			rotation.eulerAngles = new Vector3 ( ConstLookup.csv(940), ConstLookup.csv(944), -this.rotation.ToFloat() * ConstLookup.csv(948) );
 			// Y is flipped from top-down panel coordinates to bottom-up. For example, y = 100 on a
 			// 1080-high screen becomes 980. Rotation is negated to match.
-			Vector3 position = new Vector3 ( this.position.x.dfp(), Stage.ScreenHeight - this.position.y.dfp(), ConstLookup.csv(952) );
-			Vector3 scale = new Vector3 ( this.scale.dfp(), this.scale.dfp(), ConstLookup.csv(956) );
+			Vector3 position = new Vector3 ( this.position.x.ToFloat(), Stage.ScreenHeight - this.position.y.ToFloat(), ConstLookup.csv(952) );
+			Vector3 scale = new Vector3 ( this.scale.ToFloat(), this.scale.ToFloat(), ConstLookup.csv(956) );
 			Matrix4x4 value = Matrix4x4.TRS(position, rotation, scale);
 			return value;
 		}
@@ -951,7 +951,7 @@ namespace App.Battle2
 			set
 			{
 				this.position = value;
-				this.transform.localPosition = new Vector3 ( value.x.dfp(), value.z.dfp(), value.y.dfp() ) ;
+				this.transform.localPosition = new Vector3 ( value.x.ToFloat(), value.z.ToFloat(), value.y.ToFloat() ) ;
 			}
 		}
 		public Measure Scale
@@ -963,7 +963,7 @@ namespace App.Battle2
 			}
 			set
 			{
-				float magnitude = value.dfp();
+				float magnitude = value.ToFloat();
 				this.transform.localScale = new Vector3 ( magnitude, magnitude, magnitude ) ;
 			}
 		}
@@ -975,7 +975,7 @@ namespace App.Battle2
 			}
 			set
 			{
-				this.transform.localScale = new Vector3 ( this.transform.localScale.x, this.transform.localScale.y , value.dfp() ) ;
+				this.transform.localScale = new Vector3 ( this.transform.localScale.x, this.transform.localScale.y , value.ToFloat() ) ;
 			}
 		}
 		public Measure ScaleXY
@@ -987,7 +987,7 @@ namespace App.Battle2
 			}
 			set
 			{
-				float magnitude = value.dfp();
+				float magnitude = value.ToFloat();
 				this.transform.localScale = new Vector3 ( magnitude, magnitude, this.transform.localScale.z ) ;
 			}
 		}
@@ -1005,7 +1005,7 @@ namespace App.Battle2
 				{
 					Quaternion localRotation = this.transform.localRotation;
 					Vector3 eulerAngles = localRotation.eulerAngles;
-					localRotation.eulerAngles = new Vector3 ( eulerAngles.x, value.dfp(), eulerAngles.z ) ;
+					localRotation.eulerAngles = new Vector3 ( eulerAngles.x, value.ToFloat(), eulerAngles.z ) ;
 					this.transform.localRotation = localRotation;
 					this.zRotation = value;
 				}
