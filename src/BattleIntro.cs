@@ -177,7 +177,7 @@ public partial class BattleIntro
   /// The fade timer restarts only when the value changes from false to true. Setting true again
   /// while already active keeps the current fade.
   /// </summary>
-  public bool Active { get { return IsActive; } set { if (IsActive != value) { IsActive = value; if (IsActive) ArrowFadeTimer.C = AnimationTimer.bwj; } } }
+  public bool Active { get { return IsActive; } set { if (IsActive != value) { IsActive = value; if (IsActive) ArrowFadeTimer.C = AnimationTimer.MIN; } } }
 
   public PanelPosition[] ArrowPositions { get { return ArrowPosArray; } }
 
@@ -971,8 +971,8 @@ public partial class BattleIntro
     // demonstration then starts over from the first phase once the drag ends.
     if (((Marketplace)Market).C != null)
     {
-      PressTimer.C = AnimationTimer.bwj;
-      ReleaseTimer.C = AnimationTimer.bwj;
+      PressTimer.C = AnimationTimer.MIN;
+      ReleaseTimer.C = AnimationTimer.MIN;
       Hand.C = Measure.D(0f);
       return;
     }
@@ -1009,7 +1009,7 @@ public partial class BattleIntro
     }
     else
     {
-      PressTimer.C = AnimationTimer.bwj;
+      PressTimer.C = AnimationTimer.MIN;
       SetHandImage(true);
     }
   }

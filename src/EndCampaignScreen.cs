@@ -188,7 +188,7 @@ public class EndCampaignScreen : Stage {
         this.m_btnMainMenu.C = (A.ZD.XD)A.XQ.C(68902);
         // The button waits for the final delay, so it does not show before the text has finished.
         this.m_btnMainMenu.C = Global.Consts.UI.EndGame.DelayBeforeFinalMainMenuButton;
-        this.m_btnMainMenu.C.C = QM.bwj;
+        this.m_btnMainMenu.C.C = QM.MIN;
         this.m_btnMainMenu.D();
         this.m_btnMainMenu.C += new System.EventHandler(this.OnMainMenuClicked);
         this.m_btnMainMenu.ClickSound = this.m_sndMenuClick;

@@ -108,7 +108,7 @@ public partial class EndGame : Stage
     private bool rateCooldownElapsed;
     private bool stylusWasDown;
 
-    protected AnimationTimer animationTimer = new AnimationTimer(AnimationTimer.bwj);
+    protected AnimationTimer animationTimer = new AnimationTimer(AnimationTimer.MIN);
     private readonly PanelStack panelStack = new PanelStack();
     protected Measure helperHoldTimer = Measure.D(ConstLookup.csv(70398));
 
@@ -1299,7 +1299,7 @@ public partial class EndGame : Stage
 
         if (animationTimer.D())
         {
-            animationTimer.C = AnimationTimer.bwj;
+            animationTimer.C = AnimationTimer.MIN;
             rewardPhase = g;
             return ConstLookup.C(69934) != 0;
         }
@@ -1312,7 +1312,7 @@ public partial class EndGame : Stage
     /// </summary>
     protected void SetRewardPhase(RewardPhase g)
     {
-        animationTimer.C = AnimationTimer.bwj;
+        animationTimer.C = AnimationTimer.MIN;
         rewardPhase = g;
     }
 
@@ -1524,7 +1524,7 @@ public partial class EndGame : Stage
                 }
                 else if (AdvanceAnimation(a, Global.Consts.UI.EndGame.Animations.BeforeDiamondsReward, (RewardPhase)ConstLookup.C(70310)))
                 {
-                    animationTimer.C = AnimationTimer.bwk;
+                    animationTimer.C = AnimationTimer.MAX;
                 }
                 break;
 

@@ -87,8 +87,6 @@ public class Phase
     public static readonly FixedPoint EndValue = MAX;
     public static readonly FixedPoint RunType = MIN;
     public static readonly FixedPoint IdleType = MAX;
-    public static readonly FixedPoint bwj = MIN;
-    public static readonly FixedPoint bwk = MAX;
 
     public FixedPoint Progress { get { return C; } set { C = value; } }
     public FixedPoint Type { get { return C; } set { C = value; } }

@@ -296,7 +296,7 @@ public partial class Tutorial
         ArrowsVisible = value;
         if (ArrowsVisible == true)
         {
-          arrowFadeTimer.C = AnimationTimer.bwj;
+          arrowFadeTimer.C = AnimationTimer.MIN;
         }
       }
     }
@@ -937,8 +937,8 @@ public partial class Tutorial
               this.Narrator.Skippable = ConstLookup.C(47836) != 0;
               this.Battle.ExitPauseState();
               this.Narrator.BeginWait(Measure.D(ConstLookup.csv(47840)));
-              this.Narrator.D.C = AnimationTimer.bwk;
-              this.CooldownTimer.C = AnimationTimer.bwj;
+              this.Narrator.D.C = AnimationTimer.MAX;
+              this.CooldownTimer.C = AnimationTimer.MIN;
               this.Step += ConstLookup.C(47844);
             }
             break;
@@ -988,8 +988,8 @@ public partial class Tutorial
               this.Narrator.Skippable = ConstLookup.C(47920) != 0;
               this.Battle.ExitPauseState();
               this.Narrator.BeginWait(Measure.D(ConstLookup.csv(47924)));
-              this.Narrator.D.C = AnimationTimer.bwk;
-              this.CooldownTimer.C = AnimationTimer.bwj;
+              this.Narrator.D.C = AnimationTimer.MAX;
+              this.CooldownTimer.C = AnimationTimer.MIN;
               this.Step += ConstLookup.C(47928);
             }
             break;
@@ -1039,9 +1039,9 @@ public partial class Tutorial
               this.Narrator.Skippable = ConstLookup.C(48004) != 0;
               this.Battle.ExitPauseState();
               this.Narrator.BeginWait(Measure.D(ConstLookup.csv(48008)));
-              this.Narrator.D.C = AnimationTimer.bwk;
+              this.Narrator.D.C = AnimationTimer.MAX;
               this.Battle.Game.C(ConstLookup.C(48012), ResourceText.ReadString(34780));
-              this.CooldownTimer.C = AnimationTimer.bwj;
+              this.CooldownTimer.C = AnimationTimer.MIN;
               this.Step += ConstLookup.C(48016);
             }
             break;
@@ -1100,7 +1100,7 @@ public partial class Tutorial
             {
               // StepTimer is shared with WaitForDeadWarriorsAnim, so it is reset when each of
               // these steps ends.
-              this.StepTimer.C = AnimationTimer.bwj;
+              this.StepTimer.C = AnimationTimer.MIN;
               this.Step += ConstLookup.C(48168);
             }
             else
@@ -1226,7 +1226,7 @@ public partial class Tutorial
             }
             else
             {
-              this.StepTimer.C = AnimationTimer.bwj;
+              this.StepTimer.C = AnimationTimer.MIN;
               this.Battle.CameraSoul.E(ConstLookup.csv(48496), Measure.D(ConstLookup.csv(48500)), ConstLookup.csv(48504), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48508)), (float)(Stage.ScreenHeight / ConstLookup.C(48512)))));
               this.Step += ConstLookup.C(48516);
             }
@@ -1518,8 +1518,8 @@ public partial class Tutorial
     // pointer sprite is changed, so the demo restarts from the beginning when that value clears.
     if (((Marketplace)this.Marketplace).SelectedItem != null)
     {
-      this.PressTimer.C = AnimationTimer.bwj;
-      this.ReleaseTimer.C = AnimationTimer.bwj;
+      this.PressTimer.C = AnimationTimer.MIN;
+      this.ReleaseTimer.C = AnimationTimer.MIN;
       this.PointerSprite.C = Measure.D(ConstLookup.C(49100));
       return;
     }
@@ -1561,7 +1561,7 @@ public partial class Tutorial
     else
     {
       // Restarts the cycle once both phases are done.
-      this.PressTimer.C = AnimationTimer.bwj;
+      this.PressTimer.C = AnimationTimer.MIN;
       UpdateHandSprite(ConstLookup.C(49136) != 0);
     }
   }

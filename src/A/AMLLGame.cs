@@ -6,13 +6,13 @@ namespace A
     {
         /// <summary>
         /// Each setting below is the resting state before any transition is started. The three
-        /// transitions begin in the state that QM.bwk names.
+        /// transitions begin in the state that QM.MAX names.
         /// </summary>
         public JL()
         {
             CameraInclination = ZP.D(XQ.C(49956));
             CameraRotationSpeed = ZP.D(XQ.C(49960));
-            CameraRotationTransition = new QM(QM.bwk);
+            CameraRotationTransition = new QM(QM.MAX);
             CameraWatchPoint = CQ.C(UnityEngine.Vector3.zero);
             CameraCenterOffset = CQ.get_K();
             CameraSplineStart = CQ.C(UnityEngine.Vector3.zero);
@@ -20,9 +20,9 @@ namespace A
             CameraSplineStartTangent = UnityEngine.Vector2.zero;
             CameraSplineEndTangent = UnityEngine.Vector2.zero;
             CameraZoomSplineOffset = UnityEngine.Vector2.zero;
-            CameraCenterTransition = new QM(QM.bwk);
+            CameraCenterTransition = new QM(QM.MAX);
             CameraCenterSpeed = ZP.D(XQ.csv(49964));
-            CameraZoomTransition = new QM(QM.bwk);
+            CameraZoomTransition = new QM(QM.MAX);
             CameraZoomSpeed = ZP.D(XQ.csv(49968));
             // O gates all scripted transitions in C. While it is false, only keyboard and mouse
             // control runs.
@@ -132,7 +132,7 @@ namespace A
                 CameraCenterSpeed = speed;
                 // Restarting the transition here, together with the lerping flag, makes C choose
                 // UpdateSplineCenter over the offset-based path.
-                CameraCenterTransition.set_C(QM.bwj);
+                CameraCenterTransition.set_C(QM.MIN);
                 CameraIsLerping = XQ.C(49704) != 0;
                 CameraSplineStartTangent = startTangent;
                 CameraSplineEndTangent = endTangent;
@@ -151,7 +151,7 @@ namespace A
             {
                 CameraCenterSpeed = speed;
                 CameraCenterOffset = E(leader.get_N());
-                CameraCenterTransition.set_C(QM.bwj);
+                CameraCenterTransition.set_C(QM.MIN);
             }
         }
 
@@ -179,7 +179,7 @@ namespace A
                     CameraSplineStart = groundPoint.Value;
                 CameraSplineEnd = point;
                 CameraCenterSpeed = speed;
-                CameraCenterTransition.set_C(QM.bwj);
+                CameraCenterTransition.set_C(QM.MIN);
                 CameraIsLerping = XQ.C(49724) != 0;
                 CameraSplineStartTangent = startTangent;
                 CameraSplineEndTangent = endTangent;
@@ -194,7 +194,7 @@ namespace A
             {
                 CameraCenterSpeed = speed;
                 CameraCenterOffset = E(point);
-                CameraCenterTransition.set_C(QM.bwj);
+                CameraCenterTransition.set_C(QM.MIN);
             }
         }
 
@@ -239,7 +239,7 @@ namespace A
                 CameraRotationSpeed = speed;
                 CameraWatchPoint = watchPoint;
                 CameraRotationTarget = angle.ToFloat();
-                CameraRotationTransition.set_C(QM.bwj);
+                CameraRotationTransition.set_C(QM.MIN);
             }
         }
 
@@ -364,7 +364,7 @@ namespace A
         /// </summary>
         public void E(float targetZoom, BQ screenPoint)
         {
-            CameraZoomTransition.set_C(QM.bwj);
+            CameraZoomTransition.set_C(QM.MIN);
             CameraCurrentZoom = XQ.csv(49808);
             CameraTargetZoom = targetZoom;
             CameraZoomSpeed = ZP.D(XQ.C(49812));
@@ -375,7 +375,7 @@ namespace A
 
         public void E(float targetZoom, ZP speed, float exponent, BQ screenPoint)
         {
-            CameraZoomTransition.set_C(QM.bwj);
+            CameraZoomTransition.set_C(QM.MIN);
             CameraCurrentZoom = XQ.csv(49824);
             CameraTargetZoom = targetZoom;
             CameraZoomSpeed = speed;
@@ -386,7 +386,7 @@ namespace A
 
         public void E(float targetZoom, ZP speed, BQ screenPoint, UnityEngine.Vector2 splineOffset)
         {
-            CameraZoomTransition.set_C(QM.bwj);
+            CameraZoomTransition.set_C(QM.MIN);
             CameraCurrentZoom = XQ.csv(49832);
             CameraTargetZoom = targetZoom;
             CameraZoomSpeed = speed;

@@ -799,7 +799,7 @@ namespace A
 			market.cxj();
 			state = (InputState)XQ.C(27276);
 			selected = null;
-			highlight.set_C(QM.bwj);
+			highlight.set_C(QM.MIN);
 			marketHints.I();
 		}
 

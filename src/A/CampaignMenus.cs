@@ -8,7 +8,7 @@ namespace A
 	public sealed class CampaignMenus
 	{
 		private readonly OJ animations = new OJ ();
-		private readonly QM openingTween = new QM (QM.bwk);
+		private readonly QM openingTween = new QM (QM.MAX);
 		private bool isOn = XQ.C (10952) != 0;
 
 		public CampaignMenus (Stage argStage, CommonElements argCommonElements, FastTexture argFastTextureChange, FastTexture argFastTextureMultiplayer, FastTexture argFastTextureOptions, FastTexture argFastTextureAchievements, int argDepth)

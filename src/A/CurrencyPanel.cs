@@ -358,7 +358,7 @@ namespace A
 				this.text.G = ZP.D(XQ.csv(11824));
 				this.fromValue = value;
 				this.toValue = value;
-				this.animator = new QM(QM.bwk);
+				this.animator = new QM(QM.MAX);
 				this.suffix = suffix;
 				this.position = position;
 				this.Update(ZP.D(XQ.csv(11828)), value);
@@ -401,7 +401,7 @@ namespace A
 				{
 					this.fromValue = this.toValue;
 					this.toValue = value;
-					this.animator.C = QM.bwj;
+					this.animator.C = QM.MIN;
 				}
 				// Equal from and to values count as a decrease and use the down duration.
 				ZP duration = (this.toValue <= this.fromValue) ? Global.Consts.Campaign.CurrencyBox.ValueChangeDownAnimationDuration : Global.Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration;

@@ -6,7 +6,7 @@ namespace A
 	/// </summary>
 	public sealed partial class KL
 	{
-		private QM m_SpawnTimer = new QM(QM.bwk);
+		private QM m_SpawnTimer = new QM(QM.MAX);
 
 		/// <summary>
 		/// Paces the release of the warriors in CorpsesCage: the first goes at once, then one per

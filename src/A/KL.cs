@@ -19,12 +19,12 @@ namespace A
 		public KL(Game game, Battle battle, V lo, XI lod)
 		{
 			AttackingTimer = new QM();
-			ReloadTimer = new QM(QM.bwk);
+			ReloadTimer = new QM(QM.MAX);
 			ProductionTimer = new QM();
-			m_SellTimer = new QM(QM.bwk);
+			m_SellTimer = new QM(QM.MAX);
 			BuildingTimer = new QM();
 			Enchantment = (EEnchantment) XQ.C(50916);
-			EnchantmentFadingOutTimer = new QM(QM.bwj);
+			EnchantmentFadingOutTimer = new QM(QM.MIN);
 			m_SlavesCleaningUpCounter = ZP.D(XQ.csv(50920));
 			m_SlavesTorturingCounter = ZP.D(XQ.csv(50924));
 			SlavesCage = new DL();
@@ -35,10 +35,10 @@ namespace A
 			Model = lo;
 			God = lod;
 
-			BuildingTimer.set_C(QM.bwj);
+			BuildingTimer.set_C(QM.MIN);
 			State = (ELevelObjState) XQ.C(50928);
-			AttackingTimer.set_C(QM.bwj);
-			ReloadTimer.set_C(QM.bwk);
+			AttackingTimer.set_C(QM.MIN);
+			ReloadTimer.set_C(QM.MAX);
 
 			BuildTime = Game.SharedState.ItemManager.J(lo.get_N());
 			DamageStrength = ZP.D(XQ.csv(50932));
@@ -90,11 +90,11 @@ namespace A
 
 		public void E()
 		{
-			BuildingTimer.set_C(QM.bwj);
+			BuildingTimer.set_C(QM.MIN);
 			State = (ELevelObjState) XQ.C(49976);
 
-			AttackingTimer = new QM(QM.bwj);
-			ProductionTimer.set_C(QM.bwj);
+			AttackingTimer = new QM(QM.MIN);
+			ProductionTimer.set_C(QM.MIN);
 
 			ExperienceNow = XQ.C(49980);
 			Level = XQ.C(49984);
@@ -235,7 +235,7 @@ namespace A
 					onNewEnchantmentActivated(Enchantment);
 				}
 
-				EnchantmentFadingOutTimer.set_C(QM.bwk);
+				EnchantmentFadingOutTimer.set_C(QM.MAX);
 
 				H();
 			}
@@ -254,7 +254,7 @@ namespace A
 			}
 			
 			Enchantment = (EEnchantment) XQ.C(50124);
-			EnchantmentFadingOutTimer.set_C(QM.bwk);
+			EnchantmentFadingOutTimer.set_C(QM.MAX);
 		}
 
 		public void H()
@@ -305,7 +305,7 @@ namespace A
 			I();
 
 			Model.set_N((V.EEffectState) XQ.C(50144));
-			BuildingTimer.set_C(QM.bwk);
+			BuildingTimer.set_C(QM.MAX);
 			State = (ELevelObjState) XQ.C(50148);
 			G(Model);
 			Battle.M(Model);
@@ -494,7 +494,7 @@ namespace A
 
 				if ((int) Model.get_N() == XQ.C(50236) && !ReloadTimer.D())
 				{
-					ReloadTimer.set_C(QM.bwj);
+					ReloadTimer.set_C(QM.MIN);
 				}
 			}
 		}
@@ -938,7 +938,7 @@ namespace A
 				}
 
 				GUI.SlaveInCage.D();
-				ReloadTimer.set_C(QM.bwj);
+				ReloadTimer.set_C(QM.MIN);
 
 				Battle.det(firstPrisoner.Warrior);
 				Game.World.DeadWarriorSoulsManager.C(((L) Model).get_N(), firstPrisoner, (NL) null);
@@ -950,7 +950,7 @@ namespace A
 
 		protected void LockSelling()
 		{
-			m_SellTimer.set_C(QM.bwj);
+			m_SellTimer.set_C(QM.MIN);
 			if (GUI != null)
 			{
 				GUI.SellButton.set_C(XQ.C(50524) != 0);
@@ -959,7 +959,7 @@ namespace A
 
 		protected void UnlockSelling()
 		{
-			m_SellTimer.set_C(QM.bwk);
+			m_SellTimer.set_C(QM.MAX);
 			if (GUI != null)
 			{
 				GUI.SellButton.set_C(XQ.C(50528) != 0);
@@ -1197,14 +1197,14 @@ namespace A
 						if (SelectedTargetModel != null)
 						{
 							ReloadTimer.set_C(ZP.D(XQ.csv(50720)));
-							AttackingTimer.set_C(QM.bwk);
+							AttackingTimer.set_C(QM.MAX);
 						}
 
 						SelectedTargetModel = DamageOperateTower(SelectedTargetModel);
 						if (SelectedTargetModel != null)
 						{
 							ReloadTimer.set_C(ZP.D(XQ.csv(50724)));
-							AttackingTimer.set_C(QM.bwk);
+							AttackingTimer.set_C(QM.MAX);
 							SelectedTargetModel = null;
 							if ((int) Model.get_N() == XQ.C(50728))
 							{

@@ -132,7 +132,7 @@ namespace A
 				}
 				else
 				{
-					this.AttackPhase.set_C(QM.bwj);
+					this.AttackPhase.set_C(QM.MIN);
 					this.RetargetNearestEnemy();
 				}
 			}
@@ -216,8 +216,8 @@ namespace A
 			this.SpellsManager.D();
 			this.AttackTarget = null;
 			this.State = EWarriorState.Dying;
-			this.DyingPhase.set_C(QM.bwj);
-			this.GettingColderPhase.set_C(QM.bwj);
+			this.DyingPhase.set_C(QM.MIN);
+			this.GettingColderPhase.set_C(QM.MIN);
 			ESide side = ((W)this.Warrior).get_N();
 			EWarrior kind = this.Warrior.get_N();
 			if (this.Home != null)

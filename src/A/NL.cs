@@ -31,7 +31,7 @@ namespace A
 		private ZP m_toHeading;
 		private ZP m_updateDelay = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
 		private ZP m_lastUpdateDelay = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
-		private QM m_updateTimer = new QM(QM.bwk);
+		private QM m_updateTimer = new QM(QM.MAX);
 		private QM m_backToDefaultTimer = new QM();
 		private EAttackType m_attackType;
 		private int m_hitDivisor = XQ.C(52460);
@@ -284,19 +284,19 @@ namespace A
 		protected void SetLastUpdateDelay(ZP delay)
 		{
 			this.m_lastUpdateDelay = EQ.D(this.m_lastUpdateDelay, delay);
-			this.m_updateTimer.set_C(QM.bwj);
+			this.m_updateTimer.set_C(QM.MIN);
 		}
 		
 		protected void CaptureLastValue()
 		{
 			this.m_toPosition = ((L)this.Warrior).get_N();
 			this.m_toHeading = this.Warrior.get_J();
-			this.m_updateTimer.set_C(QM.bwk);
+			this.m_updateTimer.set_C(QM.MAX);
 		}
 		
 		protected void StartAttack()
 		{
-			this.m_attackTimer.set_C(QM.bwj);
+			this.m_attackTimer.set_C(QM.MIN);
 			this.m_attackStartPosition = ((L)this.Warrior).get_N();
 			this.m_hitsSinceTargetCheck = XQ.C(50956);
 		}
@@ -1087,7 +1087,7 @@ namespace A
 				this.m_toPosition = ((L)this.Warrior).get_N();
 				this.m_fromHeading = EQ.F(this.Warrior.get_J(), (ZP)XQ.C(51700));
 				this.m_toHeading = this.m_fromHeading;
-				this.m_updateTimer.set_C(QM.bwk);
+				this.m_updateTimer.set_C(QM.MAX);
 				this.m_firstUpdate = XQ.C(51704) != 0;
 			}
 			
@@ -1098,7 +1098,7 @@ namespace A
 			// with a step of 0.1 and dt of 0.25, it runs twice and leaves 0.05 for the timer to
 			// advance below.
 			while (timeToNextUpdate <= timesLeft) {
-				this.m_updateTimer.set_C(QM.bwj);
+				this.m_updateTimer.set_C(QM.MIN);
 				this.m_fromPosition = this.m_toPosition;
 				this.m_fromHeading = this.m_toHeading;
 				// A delay requested through SetLastUpdateDelay only takes effect at a step
@@ -1119,7 +1119,7 @@ namespace A
 			// back-to-default timer elapses. It only does so while the delay is below the default.
 			if (this.m_lastUpdateDelay < Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default && this.m_backToDefaultTimer.dat(dt, Global.Consts.Battle.Warriors.Souls.UpdateDelay.BackToDefault)) {
 				this.m_lastUpdateDelay = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
-				this.m_backToDefaultTimer.set_C(QM.bwj);
+				this.m_backToDefaultTimer.set_C(QM.MIN);
 			}
 			//Lerp
 			((L)this.Warrior).set_N(CQ.C(this.m_fromPosition, this.m_toPosition, this.m_updateTimer.get_C()));
@@ -1418,7 +1418,7 @@ namespace A
 		private void PopWaypoint()
 		{
 			if (this.Waypoint != null && (int)this.Waypoint.Type == XQ.C(52116) && (int)this.State != XQ.C(52120)) {
-				this.AttackPhase.set_C(QM.bwj);
+				this.AttackPhase.set_C(QM.MIN);
 				this.State = (EWarriorState)XQ.C(52124);
 				this.SetLastUpdateDelay(Global.Consts.Battle.Warriors.Souls.UpdateDelay.Attack);
 			}

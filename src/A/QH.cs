@@ -114,7 +114,7 @@ namespace A {
                 // Every branch above sets F and CustomPanelPos first. The visible position and
                 // animation are then taken from them.
                 this.panel.VisiblePanelPos = this.panel.F();
-                this.panel.get_F().C = QM.bwj;
+                this.panel.get_F().C = QM.MIN;
                 this.state = (State)XQ.C(25896);
             }
             else if ((int)this.state == XQ.C(25900)) {
@@ -141,7 +141,7 @@ namespace A {
                     this.panel.set_F(BG.AG.I);
                     this.panel.CustomPanelPos = this.panel.get_F();
                     this.panel.VisiblePanelPos = this.panel.F();
-                    this.panel.get_F().C = QM.bwj;
+                    this.panel.get_F().C = QM.MIN;
                     this.state = (State)XQ.C(25920);
                     this.panel.set_G(Global.Consts.Campaign.Panel.ShowDurationNormal);
                 }
@@ -179,7 +179,7 @@ namespace A {
             this.SelectGroup(Achievement.D(this.panel.SelectedGroup));
             this.panel.set_F(BG.AG.J);
             this.panel.CustomPanelPos = this.previousPanel.get_F();
-            this.panel.get_F().C = QM.bwj;
+            this.panel.get_F().C = QM.MIN;
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace A {
             this.SelectGroup(Achievement.cvi(this.panel.SelectedGroup));
             this.panel.set_F(BG.AG.K);
             this.panel.CustomPanelPos = this.nextPanel.get_F();
-            this.panel.get_F().C = QM.bwj;
+            this.panel.get_F().C = QM.MIN;
         }
 
         #endregion

@@ -38,7 +38,7 @@ namespace A
 				text.set_G(ZP.D(XQ.csv(12368)));
 				fromValue = value;
 				toValue = value;
-				changeAnimation = new QM(QM.bwk);
+				changeAnimation = new QM(QM.MAX);
 				this.suffix = suffix;
 				Position = position;
 				D(ZP.D(XQ.csv(12372)), value);
@@ -80,7 +80,7 @@ namespace A
 					// a change arriving mid-roll jumps the start point.
 					fromValue = toValue;
 					toValue = target;
-					changeAnimation.set_C(QM.bwj);
+					changeAnimation.set_C(QM.MIN);
 				}
 				// The duration is picked after the update, so it matches the direction of the
 				// newest change.

@@ -190,7 +190,7 @@ namespace A
 
 		protected static ServerInfo serverInfo;
 
-		protected static QM serverInfoTimer = new QM(QM.bwk);
+		protected static QM serverInfoTimer = new QM(QM.MAX);
 
 		protected static bool serverInfoRequestAllowed = (XQ.C(62610) != 0);
 
@@ -246,12 +246,12 @@ namespace A
 		public void ResetServerInfo()
 		{
 			serverInfo = null;
-			serverInfoTimer.C = QM.bwk;
+			serverInfoTimer.C = QM.MAX;
 		}
 
 		public void ResetServerInfoTimer()
 		{
-			serverInfoTimer.C = QM.bwk;
+			serverInfoTimer.C = QM.MAX;
 		}
 
 		public ServerInfo GetServerInfo()
@@ -483,11 +483,11 @@ namespace A
 						game.OpenGraph.C(message);
 						game.SharedState.UnsentOpenGraphMessages.RemoveAt(game.SharedState.UnsentOpenGraphMessages.Count - XQ.C(72898));
 						openGraphReady = (XQ.C(72902) != 0);
-						this.openGraphTimer.C = QM.bwj;
+						this.openGraphTimer.C = QM.MIN;
 					}
 					else if (this.openGraphTimer.D())
 					{
-						this.openGraphTimer.C = QM.bwj;
+						this.openGraphTimer.C = QM.MIN;
 						openGraphReady = (XQ.C(72906) != 0);
 					}
 					else

@@ -241,7 +241,7 @@ namespace App.Battle2
 				levelObj.Rotation = rotation;
 				BuildingState state = levelObj.Soul;
 				state.E();
-				state.BuildingTimer.C = AnimationTimer.bwk;
+				state.BuildingTimer.C = AnimationTimer.MAX;
 				// Level is set before UpdateLevelObjModel because the model is chosen from it.
 				// Health is filled from HealthMax only after state.G has run.
 				state.State = (ELevelObjState)(levelObjType != 0 ? ConstLookup.C(30988) : ConstLookup.C(30984));

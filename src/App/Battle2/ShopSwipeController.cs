@@ -208,7 +208,7 @@ namespace App.Battle2 {
                     this.shop.CustomPanelPos = this.shop.VisiblePanelPos;
                 }
                 this.shop.VisiblePanelPos = this.shop.cva();
-                ((PanelBase)this.shop).F.C = LayoutMetrics.bwj;
+                ((PanelBase)this.shop).F.C = LayoutMetrics.MIN;
                 this.state = ((SwipeState)(ConstantTable.C(45388)));
             }
             else if (((int)this.state == ConstantTable.C(45392))) {
@@ -236,7 +236,7 @@ namespace App.Battle2 {
                     ((PanelBase)this.shop).F = ((PanelBase.PanelMode)(ConstantTable.C(45408)));
                     this.shop.CustomPanelPos = ((PanelBase)this.shop).F;
                     this.shop.VisiblePanelPos = this.shop.cva();
-                    ((PanelBase)this.shop).F.C = LayoutMetrics.bwj;
+                    ((PanelBase)this.shop).F.C = LayoutMetrics.MIN;
                     this.state = ((SwipeState)(ConstantTable.C(45412)));
                     this.shop.G = Global.Consts.Campaign.Panel.ShowDurationNormal;
                 }
@@ -262,7 +262,7 @@ namespace App.Battle2 {
             this.LeftShop.SelectedStatNum = ConstantTable.C(45424);
             ((PanelBase)this.shop).F = ((PanelBase.PanelMode)(ConstantTable.C(45428)));
             this.shop.CustomPanelPos = ((PanelBase)this.LeftShop).F;
-            ((PanelBase)this.shop).F.C = LayoutMetrics.bwj;
+            ((PanelBase)this.shop).F.C = LayoutMetrics.MIN;
             this.shop.M();
             this.LeftShop.M();
             this.RightShop.M();
@@ -280,7 +280,7 @@ namespace App.Battle2 {
             this.RightShop.SelectedStatNum = ConstantTable.C(45436);
             ((PanelBase)this.shop).F = ((PanelBase.PanelMode)(ConstantTable.C(45440)));
             this.shop.CustomPanelPos = ((PanelBase)this.RightShop).F;
-            ((PanelBase)this.shop).F.C = LayoutMetrics.bwj;
+            ((PanelBase)this.shop).F.C = LayoutMetrics.MIN;
             this.shop.M();
             this.LeftShop.M();
             this.RightShop.M();

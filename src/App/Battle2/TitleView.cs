@@ -17,7 +17,7 @@ namespace App.Battle2
 
         public void ResetAnimation()
         {
-            showPhase.C = AnimationTimer.bwj;
+            showPhase.C = AnimationTimer.MIN;
         }
 
         public Measure AnimationTime
