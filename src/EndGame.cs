@@ -544,9 +544,9 @@ public partial class EndGame : Stage
 
         // Called from C before any reward is paid, so PlayerStars does not yet include this
         // battle's diamonds.
-        if (SharedState.RewardDiamonds.dfz() != 0)
+        if (SharedState.RewardDiamonds.GetSaferInt() != 0)
         {
-            Game.OpenGraph.I(SharedState.PlayerStars.dfz() + SharedState.RewardDiamonds.dfz(), SharedState);
+            Game.OpenGraph.I(SharedState.PlayerStars.GetSaferInt() + SharedState.RewardDiamonds.GetSaferInt(), SharedState);
         }
     }
 
@@ -1170,7 +1170,7 @@ public partial class EndGame : Stage
         // go.
         SetRewardPhase((RewardPhase)ConstLookup.C(69878));
 
-        int goldReward = SharedState.RewardGold.dfz();
+        int goldReward = SharedState.RewardGold.GetSaferInt();
 
         // RewardGold holds only what the animation has not yet paid, because GiveGold subtracts
         // every payment. Skipping by tap or leaving the stage therefore pays the remainder, not
@@ -1183,7 +1183,7 @@ public partial class EndGame : Stage
         int diamondsGiven = ConstLookup.C(69886);
 
         // This loop ends only because GiveDiamond lowers RewardDiamonds on every call.
-        while (SharedState.RewardDiamonds.dfz() > ConstLookup.C(69894))
+        while (SharedState.RewardDiamonds.GetSaferInt() > ConstLookup.C(69894))
         {
             GiveDiamond();
             diamondsGiven += ConstLookup.C(69890);
@@ -1328,7 +1328,7 @@ public partial class EndGame : Stage
         RewardCounter diamondsReward = resultPanel.DiamondsReward;
         diamondsReward.C = diamondsReward.C + ConstLookup.C(69958);
 
-        SharedPanels.CurrencyBoxes.CurrencyDiamonds.D(Global.Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration, SharedState.PlayerDiamonds.dfz());
+        SharedPanels.CurrencyBoxes.CurrencyDiamonds.D(Global.Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration, SharedState.PlayerDiamonds.GetSaferInt());
 
         if ((int)SharedState.GameType != ConstLookup.C(69962))
         {
@@ -1354,7 +1354,7 @@ public partial class EndGame : Stage
             // Game Center. It can also unlock powerups priced in stars.
             SharedState.PlayerStars.E(ConstLookup.C(69978));
 
-            int stars = SharedState.PlayerStars.dfz();
+            int stars = SharedState.PlayerStars.GetSaferInt();
 
             GameCenter.UpdateLeaderboards(stars);
 
@@ -1446,7 +1446,7 @@ public partial class EndGame : Stage
 
             int cost = item.G;
 
-            if (SharedState.PlayerStars.dfz() >= cost)
+            if (SharedState.PlayerStars.GetSaferInt() >= cost)
             {
                 SharedState.ItemManager.C(marketItemId).Available = ConstLookup.C(70274) != 0;
 
@@ -1463,7 +1463,7 @@ public partial class EndGame : Stage
             cost = item.G;
 
             // Upgrades unlock on the same star test, but they have no panel entry to refresh.
-            if (SharedState.PlayerStars.dfz() >= cost)
+            if (SharedState.PlayerStars.GetSaferInt() >= cost)
             {
                 SharedState.ItemManager.C(marketItemId).Available = ConstLookup.C(70282) != 0;
             }
@@ -1479,7 +1479,7 @@ public partial class EndGame : Stage
         base.G.OB(a, ConstLookup.C(70290) != 0);
         SharedState.RewardGold.F(a);
 
-        SharedPanels.CurrencyBoxes.CurrencyGold.D(Global.Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration, SharedState.PlayerGold.dfz());
+        SharedPanels.CurrencyBoxes.CurrencyGold.D(Global.Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration, SharedState.PlayerGold.GetSaferInt());
 
         SharedPanels.ShopPanelCenter.M();
         SharedPanels.ShopPanelLeft.M();
@@ -1518,7 +1518,7 @@ public partial class EndGame : Stage
             case RewardPhase.BeforeDiamonds:
                 // With no diamonds owed, the diamond steps are skipped at once instead of waiting
                 // out their delay.
-                if (SharedState.RewardDiamonds.dfz() == 0)
+                if (SharedState.RewardDiamonds.GetSaferInt() == 0)
                 {
                     rewardPhase = (RewardPhase)ConstLookup.C(70306);
                 }
@@ -1533,7 +1533,7 @@ public partial class EndGame : Stage
                 // until RewardDiamonds runs out.
                 if (AdvanceAnimation(a, Global.Consts.UI.EndGame.Animations.GiveDiamondsDelay, (RewardPhase)ConstLookup.C(70314)))
                 {
-                    if (SharedState.RewardDiamonds.dfz() > ConstLookup.C(70318))
+                    if (SharedState.RewardDiamonds.GetSaferInt() > ConstLookup.C(70318))
                         GiveDiamond();
                     else
                         rewardPhase = (RewardPhase)ConstLookup.C(70322);
@@ -1546,9 +1546,9 @@ public partial class EndGame : Stage
                     // This snapshots the gold still owed when the gold phase begins. GiveGold
                     // lowers RewardGold as it pays, so the live value cannot serve as the
                     // animation's total.
-                    goldRewardTotal = SharedState.RewardGold.dfz();
+                    goldRewardTotal = SharedState.RewardGold.GetSaferInt();
 
-                    if (SharedState.RewardGold.dfz() != 0)
+                    if (SharedState.RewardGold.GetSaferInt() != 0)
                     {
                         Game.SoundPlayer.PlayOneShot(SharedPanels.SharedPanelsElements.m_sndGoldReward);
                     }

@@ -273,8 +273,7 @@ public class SafeInt
 		return GetUnsafeInt().ToString();	
 		}
 
-	// The obfuscated code names these reads and writes dfz/ToInt (read), D (set), E (add), F (subtract).
-	public int dfz() { return GetSaferInt(); }
+	// The obfuscated code names these reads and writes ToInt (read), D (set), E (add), F (subtract).
 	public int ToInt() { return GetSaferInt(); }
 	public void D(int nValue) { SetUnsafeValue(nValue); }
 	public void E(int nAdd) { Add(ConstructTemporarySafeInt(nAdd)); }

@@ -146,9 +146,9 @@ namespace A
 
 			ESide side = this.game.SharedState.Side;
 			Color colour = side == ESide.Order ? Global.Consts.UI.FontColour.OrderMoney : Global.Consts.UI.FontColour.ChaosMenuInfoTextColour;
-			this.CurrencyStars = new CurrencyElement(world, commonElements.FontSmall, depth + 2, this.SpriteStarBar.D, this.game.SharedState.PlayerStars.dfz(), colour, string.Empty);
-			this.CurrencyGold = new CurrencyElement(world, commonElements.FontSmall, depth + 2, this.SpriteGoldBar.D, this.game.SharedState.PlayerGold.dfz(), colour, string.Empty);
-			this.CurrencyDiamonds = new CurrencyElement(world, commonElements.FontSmall, depth + 2, this.SpriteDiamondBar.D, this.game.SharedState.PlayerDiamonds.dfz(), colour, string.Empty);
+			this.CurrencyStars = new CurrencyElement(world, commonElements.FontSmall, depth + 2, this.SpriteStarBar.D, this.game.SharedState.PlayerStars.GetSaferInt(), colour, string.Empty);
+			this.CurrencyGold = new CurrencyElement(world, commonElements.FontSmall, depth + 2, this.SpriteGoldBar.D, this.game.SharedState.PlayerGold.GetSaferInt(), colour, string.Empty);
+			this.CurrencyDiamonds = new CurrencyElement(world, commonElements.FontSmall, depth + 2, this.SpriteDiamondBar.D, this.game.SharedState.PlayerDiamonds.GetSaferInt(), colour, string.Empty);
 
 			FastTexture plusTexture = pics[(int)(trippleOffers ? ECurrencyBarPic.Btn3x : ECurrencyBarPic.BtnPlus)];
 			this.spriteGoldPlus = CreateSprite(world, plusTexture, depth + 3);
@@ -239,9 +239,9 @@ namespace A
 
 		protected void UpdateElements(ZP elapsed)
 		{
-			this.CurrencyGold.Update(elapsed, this.game.SharedState.PlayerGold.dfz());
-			this.CurrencyDiamonds.Update(elapsed, this.game.SharedState.PlayerDiamonds.dfz());
-			this.CurrencyStars.Update(elapsed, this.game.SharedState.PlayerStars.dfz());
+			this.CurrencyGold.Update(elapsed, this.game.SharedState.PlayerGold.GetSaferInt());
+			this.CurrencyDiamonds.Update(elapsed, this.game.SharedState.PlayerDiamonds.GetSaferInt());
+			this.CurrencyStars.Update(elapsed, this.game.SharedState.PlayerStars.GetSaferInt());
 		}
 
 		/// <summary>

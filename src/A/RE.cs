@@ -251,7 +251,7 @@ namespace A
 			// shrink or grow it twice.
 			tb.set_G(ZP.C(tb.get_G(), ZP.D(XQ.csv(12220))));
 
-			goldValue = new RE.QE(battle.Game.World, commonElements.FontMain, depth + XQ.C(12224), new BQ(ZP.C(ZP.D(XQ.C(12228)), Stage.FixX), ZP.C(ZP.D(XQ.C(12232)), Stage.FixNoStretch)), game.SharedState.PlayerGold.dfz(), Global.Consts.UI.FontColour.OrderGoldCurrency, string.Empty, battle.Game.SharedState.Side);
+			goldValue = new RE.QE(battle.Game.World, commonElements.FontMain, depth + XQ.C(12224), new BQ(ZP.C(ZP.D(XQ.C(12228)), Stage.FixX), ZP.C(ZP.D(XQ.C(12232)), Stage.FixNoStretch)), game.SharedState.PlayerGold.GetSaferInt(), Global.Consts.UI.FontColour.OrderGoldCurrency, string.Empty, battle.Game.SharedState.Side);
 			this.goldPlus = battle.Game.World.Sprites.C();
 			// Highlighted bars start with a different plus texture; C() swaps it back once the
 			// highlight is cleared.
@@ -278,7 +278,7 @@ namespace A
 			TB tb2 = diamondIcon;
 			tb2.set_G(ZP.C(tb2.get_G(), ZP.D(XQ.csv(12268))));
 
-			diamondValue = new RE.QE(battle.Game.World, commonElements.FontMain, depth + XQ.C(12272), new BQ(ZP.C(ZP.D(XQ.C(12276)), Stage.FixX), ZP.C(ZP.D(XQ.C(12280)), Stage.FixNoStretch)), game.SharedState.PlayerDiamonds.dfz(), Global.Consts.UI.FontColour.OrderDiamondsCurrency, string.Empty, battle.Game.SharedState.Side);
+			diamondValue = new RE.QE(battle.Game.World, commonElements.FontMain, depth + XQ.C(12272), new BQ(ZP.C(ZP.D(XQ.C(12276)), Stage.FixX), ZP.C(ZP.D(XQ.C(12280)), Stage.FixNoStretch)), game.SharedState.PlayerDiamonds.GetSaferInt(), Global.Consts.UI.FontColour.OrderDiamondsCurrency, string.Empty, battle.Game.SharedState.Side);
 			this.diamondPlus = battle.Game.World.Sprites.C();
 			this.diamondPlus.set_N(panelsElements.m_texCurrencyBarPics[!highlighted ? XQ.C(12288) : XQ.C(12284)]);
 			this.diamondPlus.P();
@@ -374,8 +374,8 @@ namespace A
 
 		protected void C(ZP elapsed)
 		{
-			this.goldValue.D(elapsed, this.game.SharedState.PlayerGold.dfz());
-			this.diamondValue.D(elapsed, this.game.SharedState.PlayerDiamonds.dfz());
+			this.goldValue.D(elapsed, this.game.SharedState.PlayerGold.GetSaferInt());
+			this.diamondValue.D(elapsed, this.game.SharedState.PlayerDiamonds.GetSaferInt());
 		}
 
 		/// <summary>

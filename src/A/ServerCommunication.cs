@@ -751,9 +751,9 @@ namespace A
 			Dictionary<string, string> dictionary = this.CreateMessage("ClientEnded");
 			int num = game.SharedState.WonOrderMaps + game.SharedState.WonChaosMaps;
 			dictionary.Add("SavedGamesCount", game.SharedStateManager.C());
-			dictionary.Add("GoldVolume", game.SharedState.PlayerGold.dfz().ToString());
-			dictionary.Add("DiamondVolume", game.SharedState.PlayerDiamonds.dfz().ToString());
-			dictionary.Add("StarsVolume", game.SharedState.PlayerStars.dfz().ToString());
+			dictionary.Add("GoldVolume", game.SharedState.PlayerGold.GetSaferInt().ToString());
+			dictionary.Add("DiamondVolume", game.SharedState.PlayerDiamonds.GetSaferInt().ToString());
+			dictionary.Add("StarsVolume", game.SharedState.PlayerStars.GetSaferInt().ToString());
 			dictionary.Add("WinsVolume", num.ToString());
 			string message = SerializeMessage(dictionary);
 			QueueMessage(message);

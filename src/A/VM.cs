@@ -49,7 +49,7 @@ namespace A
         /// <param name="key">The key for saving/loading</param>
         /// <param name="value">The default value in case of an exception</param>
         /// <param name="mode">Save or load</param>
-        protected void Save(ref DQ variable, string key, int            value, UM mode) { switch (mode) { case UM.Save: SavedData+=(SavedData==string.Empty)?string.Empty:Separator; SavedData+=key+Separator+Global.Helper.ConvertStringToHex(variable.dfz().ToString());  break; case UM.Load: try { if (UserPrefs.ContainsKey(key)) variable.D(int.Parse(Global.Helper.ConvertHexToString(UserPrefs[key]))); else variable.D(value); } catch (System.Exception) { variable.D(value); } break; } }
+        protected void Save(ref DQ variable, string key, int            value, UM mode) { switch (mode) { case UM.Save: SavedData+=(SavedData==string.Empty)?string.Empty:Separator; SavedData+=key+Separator+Global.Helper.ConvertStringToHex(variable.GetSaferInt().ToString());  break; case UM.Load: try { if (UserPrefs.ContainsKey(key)) variable.D(int.Parse(Global.Helper.ConvertHexToString(UserPrefs[key]))); else variable.D(value); } catch (System.Exception) { variable.D(value); } break; } }
 
         /// <summary>Save/Load helper method for long values</summary>
         /// <param name="variable">Value of this variable will be updated on save/load</param>
@@ -417,9 +417,9 @@ namespace A
             Save(ref ss.LastDifficulty,                              WQ.C(42318),                              ss.LastDifficulty,                              updateMode);
             // Fixed point values are stored by their raw integer, so the default is the current
             // raw value.
-            Save(ref ss.PlayerGold,                                  WQ.C(42347),                                  ss.PlayerGold.dfz(),                            updateMode);
-            Save(ref ss.PlayerStars,                                 WQ.C(42368),                                 ss.PlayerStars.dfz(),                           updateMode);
-            Save(ref ss.PlayerDiamonds,                              WQ.C(42391),       ss.PlayerDiamonds.dfz(),        updateMode);
+            Save(ref ss.PlayerGold,                                  WQ.C(42347),                                  ss.PlayerGold.GetSaferInt(),                            updateMode);
+            Save(ref ss.PlayerStars,                                 WQ.C(42368),                                 ss.PlayerStars.GetSaferInt(),                           updateMode);
+            Save(ref ss.PlayerDiamonds,                              WQ.C(42391),       ss.PlayerDiamonds.GetSaferInt(),        updateMode);
             Save(ref ss.OrderMissionLists,                                 WQ.C(42420),                                    ESide.Order,                                    updateMode);
             Save(ref ss.ChaosMissionLists,                                   WQ.C(42455),       ESide.Chaos,                    updateMode);
             Save(ref ss.CompletedTutorial,                           WQ.C(42490),                        ss.CompletedTutorial,                           updateMode);

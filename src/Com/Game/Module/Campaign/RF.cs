@@ -46,7 +46,7 @@ namespace Com.Game.Module.Campaign
 			DiamondsReward = new TE(get_F(), elements.m_texCurrency[XQ.C(14704)], elements.FontSmall, XQ.C(14708), Global.Consts.UI.FontColour.OrderDiamondsCurrency, Global.Consts.Campaign.MissionsPanel.RewardFontScale, layer + XQ.C(14712));
 			// The diamond reward widget is visible only when the reward count is above the
 			// threshold; gold is always shown.
-			DiamondsReward.set_C(get_F().RewardDiamonds.dfz() > XQ.C(14716));
+			DiamondsReward.set_C(get_F().RewardDiamonds.GetSaferInt() > XQ.C(14716));
 			VisiblePanelPos = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(14720)), ZP.C(ZP.D(XQ.C(14724)), Stage.FixY));
 		}
 
