@@ -17,11 +17,7 @@ public partial class Achievement
     public bool E() { return IsCompleted(); }
 
     public static int C(EAchievmentGroup a) { return GetGroupValue(a); }
-    public static ESide cvj(EAchievmentGroup a) { return GetSideForGroup(a); }
-    public static EAchievmentGroup cvi(EAchievmentGroup a) { return GetPairedGroup(a); }
     public static EAchievmentGroup D(EAchievmentGroup a) { return GetLinkedGroup(a); }
-    public float cvl() { return GetProgressPercent(); }
-    public Reward cvm() { return GetReward(); }
     public void C(int a) { SetProgressClamped(a); }
 }
 

@@ -31,7 +31,7 @@ public class AutoSpawn
                 // component adds no entry.
                 if ((int)spawner.m_Warrior != XQ.C(4832)) {
                     AutoSpawn.SpawnEntry entry = new AutoSpawn.SpawnEntry();
-                    entry.Side = FJ.cwy(spawner.m_Warrior);
+                    entry.Side = FJ.GetWarriorSide(spawner.m_Warrior);
                     entry.Warrior = spawner.m_Warrior;
                     entry.Delay = ZP.D(spawner.m_DelayBeforeSpawning * XQ.csv(4836));
                     entry.Frequency = ZP.D(spawner.m_SpawnFrequency * XQ.csv(4840));
@@ -93,12 +93,12 @@ public class AutoSpawn
                     if (ZP.C(entry.Delay, ZP.D(XQ.csv(4924)))) {
                         spawn = true;
                     }
-                } else if (entry.SpawnTimer.dat(step, entry.Frequency)) {
+                } else if (entry.SpawnTimer.IncrementCycled(step, entry.Frequency)) {
                     spawn = true;
                 }
             }
             if (spawn) {
-                ESide side = ((entry.Side != default(ESide)) ? entry.Side : FJ.cwy(entry.Warrior));
+                ESide side = ((entry.Side != default(ESide)) ? entry.Side : FJ.GetWarriorSide(entry.Warrior));
                 ELevelObj strongholdType = (ELevelObj)((int)side != XQ.C(4936) ? XQ.C(4944) : XQ.C(4940));
                 V stronghold = battle.Game.World.LevelObjs.ctk(strongholdType);
                 // Once the spawning side's stronghold is gone or out of health, the whole tick

@@ -25,7 +25,7 @@ public class AutoSpawnWarriors : MonoBehaviour
     void OnDrawGizmos()
     {
         // Only sides A and B get an icon; other sides just show the spawn line.
-        ESide side = FJ.cwy(m_Warrior);
+        ESide side = FJ.GetWarriorSide(m_Warrior);
 
         switch (side)
         {

@@ -224,7 +224,7 @@ public partial class BattleIntro
     if (Active)
       ArrowFadeTimer.E(dt, Measure.D(Global.Consts.Tutorial.Arrow.FadeInDuration, Measure.D(ConstLookup.csv(27492))));
 
-    ArrowMoveTimer.dat(dt, Global.Consts.Tutorial.Arrow.AnimationDuration);
+    ArrowMoveTimer.IncrementCycled(dt, Global.Consts.Tutorial.Arrow.AnimationDuration);
 
     Measure animate = ComputeBobOffset(ArrowMoveTimer.C);
     for ( int i = 0; i < ArrowSprites.Length; i += 1 )
@@ -979,7 +979,7 @@ public partial class BattleIntro
     // Branch order matters. This branch keeps the hand at rest, the next holds it at the drag
     // target, the third moves it from rest toward the target by the press timer, and the last
     // resets the press timer.
-    if (PressTimer.daq() && !ReleaseTimer.D())
+    if (PressTimer.IsAtMin() && !ReleaseTimer.D())
     {
       ReleaseTimer.E(dt, Global.Consts.Tutorial.Demo.PickDuration);
       HandPosition = HandRestPosition;
@@ -994,9 +994,9 @@ public partial class BattleIntro
         SetHandImage(true);
       }
     }
-    else if (PressTimer.D() && !ReleaseTimer.daq())
+    else if (PressTimer.D() && !ReleaseTimer.IsAtMin())
     {
-      ReleaseTimer.dau(dt, Global.Consts.Tutorial.Demo.ReleaseDuration);
+      ReleaseTimer.Decrement(dt, Global.Consts.Tutorial.Demo.ReleaseDuration);
       HandPosition = Market.TargetDragPos;
       bool touching = Measure.H(ReleaseTimer.C, Measure.D(0.5f));
       SetHandImage(touching);
@@ -1109,7 +1109,7 @@ public partial class BattleIntro
 
   public void UpdateTutorial(Measure dt)
   {
-    ContextHelp.cuk(dt);
+    ContextHelp.Update(dt);
     if (((BattleGui)OwnerBattle.GUI.C).F.daq() && !OwnerBattle.IsInGameOverState() && ((BattleGui)OwnerBattle.GUI.C).F.daq())
     {
       // A snapshot left by SaveState is restored on the first update that passes the check above,

@@ -6,6 +6,6 @@ public partial class EndGame
     /// </summary>
     private bool dfk()
     {
-        return loginPanel != null && !Game.MainServerCommunications.dcf();
+        return loginPanel != null && !Game.MainServerCommunications.HasPublishPermission();
     }
 }

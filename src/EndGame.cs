@@ -199,14 +199,14 @@ public partial class EndGame : Stage
         // the weight already accumulated, so the more time AverageFPSWeight already counts, the
         // less one session moves the average.
         Measure currentFPSWeight = !Measure.G(SharedState.AverageFPSWeight, Measure.D(ConstLookup.csv(69074)))
-            ? MathUtil.dgb(Measure.D(currentElapsedSeconds, SharedState.AverageFPSWeight))
+            ? MathUtil.Clamp01(Measure.D(currentElapsedSeconds, SharedState.AverageFPSWeight))
             : Measure.D(ConstLookup.C(69078));
 
         SharedState.AverageFramesPerSecond = Measure.E(Measure.C(averageFPS, currentFPSWeight),
             Measure.C(SharedState.AverageFramesPerSecond, Measure.F(Measure.D(ConstLookup.C(69082)), currentFPSWeight)));
         // This must run after the blend above, which reads the old weight. Updating it first would
         // compute this session's share from a weight that already includes it.
-        SharedState.AverageFPSWeight = MathUtil.dgb(Measure.E(SharedState.AverageFPSWeight, currentElapsedSeconds));
+        SharedState.AverageFPSWeight = MathUtil.Clamp01(Measure.E(SharedState.AverageFPSWeight, currentElapsedSeconds));
 
         // Spells are stamped with local time. The Clear comes after the loop because changing a
         // Dictionary while enumerating its Keys throws InvalidOperationException.
@@ -502,8 +502,8 @@ public partial class EndGame : Stage
     private void ReportMarketplaceUsage()
     {
         // Returning here skips the accumulation too, so TotalMarketplaceItemUses grows only while
-        // dcf() holds.
-        if (!Game.MainServerCommunications.dcf())
+        // HasPublishPermission() holds.
+        if (!Game.MainServerCommunications.HasPublishPermission())
             return;
 
         for (int i = ConstLookup.C(69410); i < ConstLookup.C(69426); i += ConstLookup.C(69422))
@@ -519,7 +519,7 @@ public partial class EndGame : Stage
                 if (totalItemUses > ConstLookup.C(69414))
                 {
                     EMarketplaceItem item = (EMarketplaceItem)i;
-                    EMarketplaceItemType marketplaceItem = Marketplace.cxl(item);
+                    EMarketplaceItemType marketplaceItem = Marketplace.GetMarketplaceItemType(item);
 
                     // The item type is shifted by a lookup offset. Types 1 and 3 share one report,
                     // and types outside 0 to 3 are not reported.
@@ -968,7 +968,7 @@ public partial class EndGame : Stage
         if ((int)SharedState.LastGame == ConstLookup.C(69750) && (int)SharedState.GameType != ConstLookup.C(69754))
         {
             // Publish the battle report on Facebook and/or Twitter if the player checked the boxes
-            if (CurrentResultPanel.FacebookCheckBox.C && Game.MainServerCommunications.dcf())
+            if (CurrentResultPanel.FacebookCheckBox.C && Game.MainServerCommunications.HasPublishPermission())
             {
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
 
@@ -1062,7 +1062,7 @@ public partial class EndGame : Stage
 
     private void OnFacebookConnected()
     {
-        if (!Game.MainServerCommunications.dcf())
+        if (!Game.MainServerCommunications.HasPublishPermission())
             return;
 
         // If the user has not obtained his reward, he gets it now!
@@ -1146,7 +1146,7 @@ public partial class EndGame : Stage
     {
         // Starts a connect only when not already connected; OnFacebookConnected runs as its
         // callback.
-        if (!Game.MainServerCommunications.dcf())
+        if (!Game.MainServerCommunications.HasPublishPermission())
         {
             Game.MainServerCommunications.C(new Action(OnFacebookConnected));
         }

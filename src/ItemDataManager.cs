@@ -2202,7 +2202,6 @@ public class ItemDataManager
 	public EMarketplaceItem[] GetOrderItems() { return GetValidOrderItemArray(); }
 	public EMarketplaceItem[] GetChaosItems() { return GetValidChaosItemArray(); }
 	public void Load(string strDatasString) { SetItemsData(strDatasString); }
-	public string cwt() { return GetDataString(); }
 	public FixedPoint GetSpeed(EWarrior eWarrior) { return GetWarriorSpeed(eWarrior); }
 	public FixedPoint GetScale(EWarrior eWarrior) { return GetWarriorScale(eWarrior); }
 	public FixedPoint C(ELevelObj eLevelObj) { return GetLevelObjHealth(eLevelObj); }
@@ -2228,9 +2227,7 @@ public class ItemDataManager
 	public FixedPoint I(EWarrior eWarrior) { return GetWarriorRareAttackDuration(eWarrior); }
 	public FixedPoint D(EWarrior eWarrior, EAttackType eAttackType) { return GetWarriorNormalHitAtPhase(eWarrior, eAttackType); }
 	public FixedPoint E(EWarrior eWarrior, EAttackType eAttackType) { return GetWarriorSecondHitAtPhase(eWarrior, eAttackType); }
-	public int cxd(EWarrior eWarrior, EAttackType eAttackType) { return GetWarriorAttackCount(eWarrior, eAttackType); }
 	public FixedPoint J(EWarrior eWarrior) { return GetWarriorRareHitAtPhase(eWarrior); }
-	public static int cwz(EWarrior eWarrior, int nLevel) { return GetWarriorLevelUpExperience(eWarrior, nLevel); }
 	public int cwx(EWarrior eWarrior) { return GetWarriorChaosFoodOnKill(eWarrior).GetUnsafeInt(); }
 	public int cxa(EWarrior eWarrior) { return GetWarriorFaithOnKill(eWarrior).GetUnsafeInt(); }
 	public int D(EWarrior eWarrior, int nLevel) { return GetWarriorOrderFoodOnKill(eWarrior, nLevel).GetUnsafeInt(); }
@@ -2250,14 +2247,10 @@ public class ItemDataManager
 	public static FixedPoint K(EWarrior eWarrior) { return GetWarriorDefaultRadius(eWarrior); }
 	public static FixedPoint L(EWarrior eWarrior) { return GetWarriorScale(eWarrior); }
 	public static FixedPoint L(ELevelObj eLevelObj) { return GetProjectileSpeed(eLevelObj); }
-	public static ESide cwy(EWarrior eWarrior) { return GetWarriorSide(eWarrior); }
 	public static ESide GetSide(EWarrior eWarrior) { return GetWarriorSide(eWarrior); }
 	public static ESide SideOf(EWarrior eWarrior) { return GetWarriorSide(eWarrior); }
-	public static ESide cxb(EEnchantment eEnchantment) { return GetEnchantmentSide(eEnchantment); }
 	public static ESide SideOf(EEnchantment eEnchantment) { return GetEnchantmentSide(eEnchantment); }
-	public static ESide cwv(ELevelObj eLevelObj) { return GetLevelObjSide(eLevelObj); }
 	public static ESide SideOf(ELevelObj eLevelObj) { return GetLevelObjSide(eLevelObj); }
-	public static ESide cxc(ESpell eSpell) { return GetSpellSide(eSpell); }
 	public static ESide SideOf(ESpell eSpell) { return GetSpellSide(eSpell); }
 	public static ESide C(ESide eSide) { return GetEnemySide(eSide); }
 	public static ESide Opposite(ESide eSide) { return GetEnemySide(eSide); }

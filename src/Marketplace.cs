@@ -654,18 +654,10 @@ public class Marketplace
     public static EMarketplaceItem C(ESpell eSpell) { return GetMarketplaceItem(eSpell); }
     public static ESide C(EMarketplaceItem eItem) { return GetMarketplaceItemSide(eItem); }
     public static ESpell D(EMarketplaceItem eItem) { return GetSpellType(eItem); }
-    public static EMarketplaceItemType cxl(EMarketplaceItem eItem) { return GetMarketplaceItemType(eItem); }
-    public static EChaosPowerup cxm(EMarketplaceItem eItem) { return GetChaosPowerup(eItem); }
-    public static EOrderPowerup cxn(EMarketplaceItem eItem) { return GetOrderPowerup(eItem); }
-    public static EEnchantment cxp(EMarketplaceItem eItem) { return GetEnchantmentType(eItem); }
-    public static EWarrior cxq(EMarketplaceItem eItem) { return GetWarriorType(eItem); }
     public void C(int nX, int nY) { DragTo(nX, nY); }
     public void D(int nX, int nY) { DragTo(nX, nY); }
     public void E(float fMovePx) { Scroll(fMovePx); }
-    public FixedVector2 cvs() { return GetSelectedSlotPos(); }
     public MarketplaceItem get_C() { return SelectedItem; }
-    public void cxj() { EndDrag(); }
-    public void cxs() { RefreshInfo(); }
 
     #endregion
 }

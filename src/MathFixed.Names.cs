@@ -27,8 +27,6 @@ public static partial class MathFixed
     public static FixedPoint I(FixedPoint nNumber) { return Abs(nNumber); }
     public static FixedPoint J(FixedPoint nFrom, FixedPoint nTo, FixedPoint nValue) { return InverseLerp(nFrom, nTo, nValue); }
     public static FixedPoint K(FixedPoint nFrom, FixedPoint nTo, FixedPoint nAmount) { return LerpAngle(nFrom, nTo, nAmount); }
-    public static int dga(FixedPoint nNumber) { return FloorToInt(nNumber); }
-    public static FixedPoint dgb(FixedPoint nNumber) { return Clamp01(nNumber); }
 
     public static int ToInt(FixedPoint nNumber) { return RoundToInt(nNumber); }
     public static int Floor(FixedPoint nNumber) { return FloorToInt(nNumber); }

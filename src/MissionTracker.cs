@@ -127,5 +127,4 @@ public class MissionTracker
 
     public int C() { return Count(); }
     public Mission C(int nIndex) { return Get(nIndex); }
-    public MissionState cyc(int nIndex) { return GetState(nIndex); }
 }

@@ -97,19 +97,14 @@ public class Phase
     public void set_C(FixedPoint value) { C = value; }
 
     public bool IsFinished() { return IsAtMax(); }
-    public bool daq() { return IsAtMin(); }
     public void Advance(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }
     public void AdvanceClamped(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }
     public void Update(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }
     public void E(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }
-    public void dau(FixedPoint dt, FixedPoint duration) { Decrement(dt, duration); }
     public bool AdvanceLooped(FixedPoint dt, FixedPoint period) { return IncrementCycled(dt, period); }
     public bool TickEvery(FixedPoint dt, FixedPoint period) { return IncrementCycled(dt, period); }
-    public bool dat(FixedPoint dt, FixedPoint period) { return IncrementCycled(dt, period); }
     /// <summary>Cycles once a second.</summary>
     public bool Tick(FixedPoint dt) { return IncrementCycled(dt, MAX); }
-    public bool dar(FixedPoint dt) { return IncrementCycled(dt, MAX); }
-    public FixedPoint daw(FixedPoint from, FixedPoint to) { return BlendFromTo(from, to); }
 
     #endregion
 }

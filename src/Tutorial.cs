@@ -521,7 +521,7 @@ public partial class Tutorial
         switch ((TutorialStep)this.Step)
         {
           case TutorialStep.Prepare:
-            if (this.GoblinTimer.daq())
+            if (this.GoblinTimer.IsAtMin())
             {
               ((Marketplace)this.Battle.GUI.C).LockMarketplaceItems = ConstLookup.C(46936) != 0;
               this.Highlight.C = ConstLookup.C(46940) != 0;
@@ -1088,7 +1088,7 @@ public partial class Tutorial
           // Runs every frame of this step. The camera, FocusPosition and SelectingThisWarriorPos
           // are recomputed after the timer logic so they follow the moving warrior.
           case TutorialStep.HighlightWarriors:
-            if (this.StepTimer.daq())
+            if (this.StepTimer.IsAtMin())
             {
               this.Highlight.C = ConstLookup.C(48132) != 0;
               this.Highlight.D = ConstLookup.C(48136) != 0;
@@ -1212,7 +1212,7 @@ public partial class Tutorial
           // StepTimer must already be reset by HighlightWarriors. Otherwise this step's setup
           // block and wait would start from a finished timer.
           case TutorialStep.WaitForDeadWarriorsAnim:
-            if (this.StepTimer.daq())
+            if (this.StepTimer.IsAtMin())
             {
               this.Battle.ExitPauseState();
               this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48456)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(48460)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(34893)));
@@ -1524,7 +1524,7 @@ public partial class Tutorial
       return;
     }
 
-    if (this.PressTimer.daq() && !this.ReleaseTimer.D())
+    if (this.PressTimer.IsAtMin() && !this.ReleaseTimer.D())
     {
       this.ReleaseTimer.E(a, Global.Consts.Tutorial.Demo.PickDuration);
       this.DragFrom = this.DragStart;
@@ -1537,9 +1537,9 @@ public partial class Tutorial
         UpdateHandSprite(ConstLookup.C(49112) != 0);
       }
     }
-    else if (this.PressTimer.D() && !this.ReleaseTimer.daq())
+    else if (this.PressTimer.D() && !this.ReleaseTimer.IsAtMin())
     {
-      this.ReleaseTimer.dau(a, Global.Consts.Tutorial.Demo.ReleaseDuration);
+      this.ReleaseTimer.Decrement(a, Global.Consts.Tutorial.Demo.ReleaseDuration);
       this.DragFrom = this.Marketplace.TargetDragPos;
       if (Measure.H(this.ReleaseTimer.C, Measure.D(ConstLookup.csv(49116))))
       {
@@ -1594,7 +1594,7 @@ public partial class Tutorial
     {
       this.arrowFadeTimer.E(a, Measure.D(Global.Consts.Tutorial.Arrow.FadeInDuration, Measure.D(ConstLookup.csv(49160))));
     }
-    this.arrowBounceTimer.dat(a, Global.Consts.Tutorial.Arrow.AnimationDuration);
+    this.arrowBounceTimer.IncrementCycled(a, Global.Consts.Tutorial.Arrow.AnimationDuration);
 
     Measure alc = ComputeArrowOffset(this.arrowBounceTimer.C);
     // The loop bound comes from Arrows, but arrowPositions is indexed too. arrowPositions must
@@ -1826,7 +1826,7 @@ public partial class Tutorial
   /// </summary>
   public void Tick(Measure a)
   {
-    this.Popup.cuk(a);
+    this.Popup.Update(a);
     this.ChoiceDialog.C(a);
     if (this.ChoiceDialog.VisibilityPhase.IsAtMin())
     {

@@ -93,7 +93,7 @@ namespace A
 
         public void C(ZP a)
         {
-            if (this.timer.dat(a, this.frequency)) {
+            if (this.timer.IncrementCycled(a, this.frequency)) {
                 this.PickBuilding();
             }
         }

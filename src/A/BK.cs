@@ -162,9 +162,9 @@ namespace A
 			// Destination rows and columns are clamped to the output texture, so bounds that run
 			// off screen are cropped rather than written out of range.
 			int top = EQ.D(EQ.C(ZP.D(XQ.C(44248)), currBounds.get_E()));
-			int bottom = EQ.dga(EQ.D(ZP.D(result.height - XQ.C(44252)), currBounds.get_F()));
+			int bottom = EQ.FloorToInt(EQ.D(ZP.D(result.height - XQ.C(44252)), currBounds.get_F()));
 			int left = EQ.D(EQ.C(ZP.D(XQ.C(44256)), currBounds.get_C()));
-			int right = EQ.dga(EQ.D(ZP.D(result.width - XQ.C(44260)), currBounds.get_D()));
+			int right = EQ.FloorToInt(EQ.D(ZP.D(result.width - XQ.C(44260)), currBounds.get_D()));
 			int width = right - left;
 			int height = bottom - top;
 			int stride = result.width;

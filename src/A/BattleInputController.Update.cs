@@ -293,7 +293,7 @@ namespace A
 					}
 					case EMarketplaceItemType.Enchantment:
 					{
-						EEnchantment enchantment = Marketplace.cxp(item.Item);
+						EEnchantment enchantment = Marketplace.GetEnchantmentType(item.Item);
 						if (HasEnchantmentTarget(enchantment, ground) && battle.ApplyEnchantmentAt(ground, enchantment))
 						{
 							OnEnchantmentUsed(enchantment);
@@ -303,7 +303,7 @@ namespace A
 					}
 					case EMarketplaceItemType.Warrior:
 					{
-						EWarrior warrior = Marketplace.cxq(item.Item);
+						EWarrior warrior = Marketplace.GetWarriorType(item.Item);
 						if (battle.CanSpawnWarrior(warrior))
 						{
 							OnWarriorBought(warrior);

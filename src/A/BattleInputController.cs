@@ -479,7 +479,7 @@ namespace A
 			{
 				BQ targetDragPos = market.TargetDragPos;
 				int posX = ZP.C(targetDragPos.x);
-				int posY = ZP.C(EQ.E(ZP.D(ZP.C(a.y)), market.TargetDragPos.y, ZP.D(ZP.C(market.cvs().y))));
+				int posY = ZP.C(EQ.E(ZP.D(ZP.C(a.y)), market.TargetDragPos.y, ZP.D(ZP.C(market.GetSelectedSlotPos().y))));
 				((Marketplace)market).D(posX, posY);
 			}
 			else
@@ -496,7 +496,7 @@ namespace A
 		{
 			bool result = XQ.C(27028) != 0;
 			ESpell spell = Marketplace.D(a.Item);
-			ESide targetSide = FJ.cxc(spell);
+			ESide targetSide = FJ.GetSpellSide(spell);
 			ZP radius = battle.ItemManager.D(spell);
 			switch ((int)spell - XQ.C(27032))
 			{
@@ -641,7 +641,7 @@ namespace A
 		protected bool HasEnchantmentTarget(EEnchantment a, CQ b)
 		{
 			bool result = XQ.C(27108) != 0;
-			ESide targetSide = FJ.cxb(a);
+			ESide targetSide = FJ.GetEnchantmentSide(a);
 			ZP radius = battle.ItemManager.D(a);
 			System.Collections.Generic.LinkedList<V>.Enumerator enumerator = battle.Game.World.LevelObjs.C(targetSide).GetEnumerator();
 			try
@@ -673,7 +673,7 @@ namespace A
 			EMarketplaceItem item = Marketplace.C(a);
 			battle.Game.SharedState.LastBattleMarketItemUses[(int)item] += XQ.C(27116);
 			battle.BattleStatistics.PB += XQ.C(27120);
-			int soundIndex = (int)side != XQ.C(27124) ? (int)Marketplace.cxn(item) : (int)Marketplace.cxm(item);
+			int soundIndex = (int)side != XQ.C(27124) ? (int)Marketplace.GetOrderPowerup(item) : (int)Marketplace.GetChaosPowerup(item);
 			battle.Game.SoundPlayer.PlayOneShot(battle.m_sndEnchantments[soundIndex]);
 			if (!battle.HasBattleIntro)
 			{
@@ -703,7 +703,7 @@ namespace A
 
 		protected void OnWarriorBought(EWarrior a)
 		{
-			ESide warriorSide = FJ.cwy(a);
+			ESide warriorSide = FJ.GetWarriorSide(a);
 			EMarketplaceItem item = Marketplace.C(a);
 			// Market usage is recorded only for warriors of the player's own side.
 			if (warriorSide == battle.Game.SharedState.Side)
@@ -796,7 +796,7 @@ namespace A
 			{
 				((Marketplace)market).get_C().IsSemiTransparent = XQ.C(27272) != 0;
 			}
-			market.cxj();
+			market.EndDrag();
 			state = (InputState)XQ.C(27276);
 			selected = null;
 			highlight.set_C(QM.MIN);

@@ -62,7 +62,7 @@ namespace A
 			{
 				if (m_trackedMissions[i])
 				{
-					ZJ.MissionState missionResult = m_battle.MissionStatus.cyc(i);
+					ZJ.MissionState missionResult = m_battle.MissionStatus.GetState(i);
 					MissionBars.get_C()[i].set_N(GetProgressTexture(missionResult));
 					MissionBars.get_C()[i].P();
 				}

@@ -418,8 +418,8 @@ namespace A
 				if (!this.stripTween.D ()) {
 					this.stripTween.E (argTimeDelta, Global.Consts.Tutorial.CinematicStrips.ShowDuration);
 				}
-			} else if (!this.stripTween.daq ()) {
-				this.stripTween.dau (argTimeDelta, Global.Consts.Tutorial.CinematicStrips.HideDuration);
+			} else if (!this.stripTween.IsAtMin ()) {
+				this.stripTween.Decrement (argTimeDelta, Global.Consts.Tutorial.CinematicStrips.HideDuration);
 			}
 			
 			// The strips are placed every frame from the tween value. Each strip slides between a
@@ -489,7 +489,7 @@ namespace A
 					// The background width is only recomputed when the value actually changes.
 					// Setting the same progress every frame is cheap.
 					if (ZP.D (this.barWidth, value)) {
-						this.barWidth = EQ.dgb (value);
+						this.barWidth = EQ.Clamp01 (value);
 						// The black background covers the part not yet done: its width is
 						// barAvailableSize minus the filled share. At zero progress it spans the
 						// whole inner area, and as progress rises it shrinks and uncovers the bar
@@ -558,7 +558,7 @@ namespace A
 		{
 			// The phase advances over totalAnimationTime. The shine value below maps it onto a
 			// window of shiningTime.
-			this.phase.dat (argTimeDelta, this.totalAnimationTime);
+			this.phase.IncrementCycled (argTimeDelta, this.totalAnimationTime);
 			this.shine.set_C (ZP.D (ZP.C (this.phase.get_C (), this.totalAnimationTime), this.shiningTime));
 			ZP varSkippedPart = this.shine.get_C ();
 			// The sprite is shown only while the shine value is inside the window. Outside it the

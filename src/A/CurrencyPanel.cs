@@ -250,7 +250,7 @@ namespace A
 		/// </summary>
 		protected void AnimateButton(ZD btn, ZP elapsed, QM animator, ZP animDuration, ZP maximumScale)
 		{
-			animator.dat(elapsed, animDuration);
+			animator.IncrementCycled(elapsed, animDuration);
 			if (this.RelatedButtons.D && this.MonoEnabled)
 			{
 				ZP b = EQ.E(EQ.G(ZP.C(animator.C, EQ.cmq)), ZP.D(XQ.C(11380)));
@@ -260,7 +260,7 @@ namespace A
 
 		protected void AnimatePickaxe(ZP elapsed)
 		{
-			this.pickaxeAnimator.dat(elapsed, ZP.D(XQ.csv(11392)));
+			this.pickaxeAnimator.IncrementCycled(elapsed, ZP.D(XQ.csv(11392)));
 		}
 
 		/// <summary>
@@ -287,7 +287,7 @@ namespace A
 		/// </summary>
 		protected void AnimatePowerSprite(ref QM animator, TB sprite, ZP elapsed)
 		{
-			if (animator.dar(elapsed))
+			if (animator.Tick(elapsed))
 			{
 				sprite.J = ZP.D(UnityEngine.Random.Range(XQ.csv(11408), XQ.csv(11412)));
 			}

@@ -213,7 +213,7 @@ namespace A
 			// the counter starts from the leftover part so the first tick accounts for what
 			// rounding dropped.
 			ZP cost = (steps <= 0) ? ZP.D(0) : ZP.C(ZP.D(costGold), ZP.F(ZP.D(XQ.C(44936)), ZP.D(EQ.D(discount, ZP.D(steps)), ZP.D(steps))));
-			CostGold = EQ.dga(cost);
+			CostGold = EQ.FloorToInt(cost);
 			m_costCounter.set_C(ZP.F(ZP.D(XQ.csv(44940)), ZP.F(cost, ZP.D(CostGold))));
 			// One gold comes off per interval, so the full price runs out in about steps units.
 			// For example, steps 10 and costGold 50 give 0.2 per gold.
@@ -303,8 +303,8 @@ namespace A
 
 		public string C()
 		{
-			EMarketplaceItemType itemType = Marketplace.cxl(EMarketItem);
-			string result = ((int)itemType != XQ.C(44620)) ? Marketplace.cxp(EMarketItem).ToString() : Marketplace.D(EMarketItem).ToString();
+			EMarketplaceItemType itemType = Marketplace.GetMarketplaceItemType(EMarketItem);
+			string result = ((int)itemType != XQ.C(44620)) ? Marketplace.GetEnchantmentType(EMarketItem).ToString() : Marketplace.D(EMarketItem).ToString();
 			return result;
 		}
 
@@ -326,7 +326,7 @@ namespace A
 			// Steps at or below the threshold give a fixed cost, which also avoids dividing by
 			// steps.
 			ZP cost = (steps <= XQ.C(44624)) ? ZP.D(XQ.C(44628)) : ZP.C(ZP.D(costGold), ZP.D(ZP.F(ZP.D(steps), EQ.D(discount, ZP.D(steps))), ZP.D(steps)));
-			CostGold = EQ.dga(cost);
+			CostGold = EQ.FloorToInt(cost);
 			m_costCounter.set_C(ZP.F(ZP.D(XQ.csv(44632)), ZP.F(cost, ZP.D(CostGold))));
 			// A costGold at or below the threshold gets ZP.MaxValue, which avoids dividing by zero.
 			m_costTickInterval = ((costGold <= XQ.C(44636)) ? ZP.MaxValue : ZP.D(ZP.D(m_stepCount), ZP.D(costGold)));
@@ -467,7 +467,7 @@ namespace A
 			UpdateGlow();
 			// The counter advances on every call, but a gold is taken off only while HasGoldCost
 			// holds.
-			if (m_costCounter.dat(deltaTime, m_costTickInterval) && HasGoldCost())
+			if (m_costCounter.IncrementCycled(deltaTime, m_costTickInterval) && HasGoldCost())
 			{
 				CostGold -= XQ.C(44928);
 				m_goldText.set_N(CostGold.ToString());

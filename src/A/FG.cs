@@ -277,7 +277,7 @@ namespace A {
             if (((BG) this)
                 .get_F()) {
                 ServerCommunication.ServerInfo serverState = ahj.MainServerCommunications
-                    .dbt();
+                    .GetServerInfo();
                 // The enabled flag depends only on whether the server returned a state object. The
                 // contents of that state play no part in it.
                 bool enabled = (serverState == null ? 1 : 0) == XQ.C(18156);

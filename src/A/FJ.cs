@@ -14,7 +14,7 @@ private List<EJ> itemsData;
 /// marked available.
 /// </summary>
 public FJ(WM context){ItemsData=new List<EJ>();for(int index=XQ.C(32316);index<XQ.C(32328);index+=XQ.C(32324))
-{EMarketplaceItem item=(EMarketplaceItem)index;EMarketplaceItemType itemType=Marketplace.cxl(item);switch(itemType)
+{EMarketplaceItem item=(EMarketplaceItem)index;EMarketplaceItemType itemType=Marketplace.GetMarketplaceItemType(item);switch(itemType)
 {case EMarketplaceItemType.LevelObjBuilding:case EMarketplaceItemType.Unit:ItemsData.Add(new BL(context,item));break;case EMarketplaceItemType.Spell:
 case EMarketplaceItemType.Enchantment:ItemsData.Add(new PK(item));break;}}
 EMarketplaceItem[] orderItems=Global.Consts.Battle.Marketplace.OrderDefaultItems;for(int i=0;i<orderItems.Length;i+=1)
@@ -65,16 +65,16 @@ return items.ToArray();}
 /// Format per entry is "\n&lt;item&gt;=&lt;0|1&gt;&lt;extra&gt;;". After the last entry comes "\r"
 /// and the MD5 sum of everything before it, which is what C(string) checks.
 /// </summary>
-public string cwt() {string text=string.Empty;foreach(EJ data in ItemsData)
+public string GetDataString() {string text=string.Empty;foreach(EJ data in ItemsData)
 {text+="\n";text+=data.MarketItem;text+="=";text+=data.Available?1:0;text+=data.C();text+=";";}
 text=text+"\r"+Global.Helper.GetMd5Sum(text);return text;}
 /// <summary>
-/// Restores the Available flags and extra data from text made by cwt. If the checksum check fails,
+/// Restores the Available flags and extra data from text made by GetDataString. If the checksum check fails,
 /// the method returns and leaves every entry as it was.
 /// </summary>
 public void C(string text) {string content;if(Global.Helper.FailedChecksumCheck(text,out content))
 {return;}
-// Index i + 1 is used because cwt starts every record with "\n", so element 0 of the split is the
+// Index i + 1 is used because GetDataString starts every record with "\n", so element 0 of the split is the
 // empty text before the first record. Records are matched by position, and a record is applied
 // only when its name equals that entry's MarketItem.
 string[]lines=content.Split(new char[]{'\n'});for(int i=0;i<ItemsData.Count;i++)
@@ -311,7 +311,7 @@ case ELevelObj.CannonTower:return Global.Consts.Battle.LevelObjs.Height.CannonTo
 /// </summary>
 public int C(ELevelObj levelObj, int level) {if(levelObj==ELevelObj.BuildingPlace)
 {return-1;}
-int faith=0;ESide side=cwv(levelObj);if(side==ESide.Order)
+int faith=0;ESide side=GetLevelObjSide(levelObj);if(side==ESide.Order)
 {ZP value=ZP.D(cwu(levelObj)*level);faith=EQ.E(value*Global.Consts.Battle.LevelObjs.OrderFaithOnDestructionCostMult);}
 return faith;}
 /// <summary>
@@ -320,7 +320,7 @@ return faith;}
 /// </summary>
 public int D(ELevelObj levelObj, int level) {if(levelObj==ELevelObj.BuildingPlace)
 {return-1;}
-int food=0;ESide side=cwv(levelObj);if(side==ESide.Chaos)
+int food=0;ESide side=GetLevelObjSide(levelObj);if(side==ESide.Chaos)
 {ZP value=ZP.D(cwu(levelObj)*level);food=EQ.E(value*Global.Consts.Battle.LevelObjs.FoodOnDestructionCostMult);}
 return food;}
 public ZP G(EWarrior warrior) {switch(warrior)
@@ -388,7 +388,7 @@ return phase;}
 /// <summary>
 /// Kinds not listed get 10000. Melee kinds share values that depend on the attack type.
 /// </summary>
-public int cxd(EWarrior warrior, EAttackType attackType) {int result=10000;switch(warrior)
+public int GetWarriorAttackCount(EWarrior warrior, EAttackType attackType) {int result=10000;switch(warrior)
 {case EWarrior.Mercenary:case EWarrior.Paladin:case EWarrior.ChiefPaladin:result=7658;break;case EWarrior.Knight:result=attackType!=EAttackType.Normal2?13382:10309;
 break;case EWarrior.Orc:case EWarrior.Mutant:case EWarrior.SuperMutant:result=attackType==EAttackType.Normal1?10309:7658;break;case
  EWarrior.Goblin:result=attackType!=EAttackType.Rare?10309:3383;break;}
@@ -405,7 +405,7 @@ return phase;}
 /// Experience needed for the next level: the base experience scaled by the level-up experience
 /// factor for the given level.
 /// </summary>
-public static int cwz(EWarrior warrior, int level) {int experience;switch(warrior)
+public static int GetWarriorLevelUpExperience(EWarrior warrior, int level) {int experience;switch(warrior)
 {case EWarrior.Knight:experience=Global.Consts.Battle.Warriors.LevelUpExperience.Knight;break;case EWarrior.Mercenary:experience=Global.Consts.Battle.Warriors.LevelUpExperience.Mercenary;
 break;case EWarrior.Paladin:experience=Global.Consts.Battle.Warriors.LevelUpExperience.Paladin;break;case EWarrior.Orc:experience=Global.Consts.Battle.Warriors.LevelUpExperience.Orc;
 break;case EWarrior.Goblin:experience=Global.Consts.Battle.Warriors.LevelUpExperience.Goblin;break;case EWarrior.Mutant:experience=Global.Consts.Battle.Warriors.LevelUpExperience.Mutant;
@@ -433,18 +433,18 @@ return food;}
 /// A new level 0 warrior. Health is computed with level -1, and the experience needed with level 0,
 /// unlike the overloads below, which both use Level - 1.
 /// </summary>
-public CL C(EWarrior warrior, V home) {CL soul=new CL();soul.Warrior=warrior;soul.Level=0;soul.ExperienceNow=0;soul.ExperienceMax=cwz(warrior,soul.Level);soul.HealthMax=
+public CL C(EWarrior warrior, V home) {CL soul=new CL();soul.Warrior=warrior;soul.Level=0;soul.ExperienceNow=0;soul.ExperienceMax=GetWarriorLevelUpExperience(warrior,soul.Level);soul.HealthMax=
 this.C(warrior,soul.Level-1);soul.HealthNow=soul.HealthMax;soul.Home=home;soul.PoisonDamage=ZP.D(0);soul.Summoned=false;soul.CustomDamageMult=ZP.D(1);
 soul.CustomHealthMult=ZP.D(1);soul.CustomScaleMult=ZP.D(1);soul.HealAtHome=ZP.D(Global.Consts.Battle.Warriors.AllWarriorsHealHP);return soul; }
-public CL C(EWarrior warrior, V home, int level) {CL soul=new CL();soul.Warrior=warrior;soul.Level=level;soul.ExperienceNow=0;soul.ExperienceMax=cwz(warrior,soul.Level-
+public CL C(EWarrior warrior, V home, int level) {CL soul=new CL();soul.Warrior=warrior;soul.Level=level;soul.ExperienceNow=0;soul.ExperienceMax=GetWarriorLevelUpExperience(warrior,soul.Level-
 1);soul.HealthMax=this.C(warrior,soul.Level-1);soul.HealthNow=soul.HealthMax;soul.Home=home;soul.PoisonDamage=ZP.D(0);soul.Summoned=false;soul.CustomDamageMult=
 ZP.D(1);soul.CustomHealthMult=ZP.D(1);soul.CustomScaleMult=ZP.D(1);soul.HealAtHome=ZP.D(Global.Consts.Battle.Warriors.AllWarriorsHealHP);
 return soul; }
 /// <summary>
 /// With nearLevelUp set, experience starts one point short of ExperienceMax.
 /// </summary>
-public CL C(EWarrior warrior, V home, int level, bool nearLevelUp) {CL soul=new CL();soul.Warrior=warrior;soul.Level=level;soul.ExperienceNow=nearLevelUp?cwz(warrior,soul.Level-1)-1:
-0;soul.ExperienceMax=cwz(warrior,soul.Level-1);soul.HealthMax=this.C(warrior,soul.Level-1);soul.HealthNow=soul.HealthMax;soul.Home=home;soul.PoisonDamage=ZP.D(
+public CL C(EWarrior warrior, V home, int level, bool nearLevelUp) {CL soul=new CL();soul.Warrior=warrior;soul.Level=level;soul.ExperienceNow=nearLevelUp?GetWarriorLevelUpExperience(warrior,soul.Level-1)-1:
+0;soul.ExperienceMax=GetWarriorLevelUpExperience(warrior,soul.Level-1);soul.HealthMax=this.C(warrior,soul.Level-1);soul.HealthNow=soul.HealthMax;soul.Home=home;soul.PoisonDamage=ZP.D(
 0);soul.Summoned=false;soul.CustomDamageMult=ZP.D(1);soul.CustomHealthMult=ZP.D(1);soul.CustomScaleMult=ZP.D(1);soul.HealAtHome=ZP.D(
 Global.Consts.Battle.Warriors.AllWarriorsHealHP);return soul; }
 /// <summary>
@@ -472,16 +472,16 @@ case EMarketplaceItem.Enchantment_Explosives:case EMarketplaceItem.Enchantment_D
 ;break;case EMarketplaceItem.Enchantment_PatchUp:case EMarketplaceItem.Enchantment_Fear:case EMarketplaceItem.Enchantment_Overwork:
 case EMarketplaceItem.Enchantment_Spikes:cost=this.D(item);resource=EBattleResource.ChaosFood;break;}
 return cost;}
-public static ESide cwy(EWarrior warrior) {switch(warrior)
+public static ESide GetWarriorSide(EWarrior warrior) {switch(warrior)
 {case EWarrior.Mercenary:case EWarrior.Knight:case EWarrior.Paladin:case EWarrior.ChiefPaladin:return ESide.Order;
 case EWarrior.Goblin:case EWarrior.Orc:case EWarrior.Mutant:case EWarrior.SuperMutant:return ESide.Chaos;default:
 return ESide.Unknown;}}
-public static ESide cxb(EEnchantment enchantment) {ESide side=ESide.Unknown;switch(enchantment)
+public static ESide GetEnchantmentSide(EEnchantment enchantment) {ESide side=ESide.Unknown;switch(enchantment)
 {case EEnchantment.Armour:case EEnchantment.Repair:case EEnchantment.Explosives:case EEnchantment.DoubleEffort:side=
 ESide.Order;break;case EEnchantment.PatchUp:case EEnchantment.Fear:case EEnchantment.Spikes:case EEnchantment.Overwork
 :side=ESide.Chaos;break;}
 return side;}
-public static ESide cwv(ELevelObj levelObj) {ESide side=ESide.Unknown;switch(levelObj)
+public static ESide GetLevelObjSide(ELevelObj levelObj) {ESide side=ESide.Unknown;switch(levelObj)
 {case ELevelObj.BuildingPlace:side=ESide.Neutral;break;case ELevelObj.Castle:case ELevelObj.Cottage:case ELevelObj.Temple:
 case ELevelObj.GuardTower:case ELevelObj.CannonTower:side=ESide.Order;break;case ELevelObj.MainCamp:case ELevelObj.Slaughterhouse
 :case ELevelObj.SlavesCage:case ELevelObj.ScoutTower:case ELevelObj.PoisonTower:side=ESide.Chaos;break;}
@@ -494,7 +494,7 @@ public static ESide C(ESide side) {ESide value=side;if(value==ESide.Order)
 if(value==ESide.Chaos)
 {return ESide.Order;}
 return ESide.Unknown;}
-public static ESide cxc(ESpell spell) {switch(spell)
+public static ESide GetSpellSide(ESpell spell) {switch(spell)
 {case ESpell.Heal:case ESpell.Sprint:case ESpell.Might:case ESpell.Duplicate:return ESide.Order;case ESpell.Berserker
 :case ESpell.StoneSkin:case ESpell.Reanimate:case ESpell.Invisibility:return ESide.Chaos;default:return ESide.Unknown;
 }}

@@ -299,7 +299,7 @@ namespace A
 				{
 					Global.Log( "[NETWORK] Sending to MS for ASI" );
 				}
-				actionServerInfo = this.game.MainServerCommunications.dbt();
+				actionServerInfo = this.game.MainServerCommunications.GetServerInfo();
 				if ( actionServerInfo == null )
 				{
 					yield return new WaitForSeconds( Global.Consts.ActionServer.GetActionServerInfoDelay );
@@ -348,7 +348,7 @@ namespace A
 				// the same value.
 				string side = ( this.game.SharedState.Side != ESide.Order ? "$E" : "$P" );
 				this.C( side );
-				string items = this.game.SharedState.ItemManager.cwt();
+				string items = this.game.SharedState.ItemManager.GetDataString();
 				this.C( "$Q " + side + "::" + Global.Helper.ConvertStringToHex( items ) );
 				this.C( "$V:" + Global.Consts.Version );
 

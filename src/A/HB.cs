@@ -72,9 +72,9 @@ namespace A
                         } else {
                             time = ZP.F (time, ZP.D (ZP.D (ZP.E (Global.Consts.Battle.Particles.ProjectilesTail.TailSecondDist, ZP.C (Global.Consts.Battle.Particles.ProjectilesTail.TailNextQuadsLen, ZP.D (i - 2))), projectile.Balistics.HorizontalSpeed), projectile.Balistics.ProjectileFlyTime));
                         }
-                        // EQ.dgb limits the time before sampling, since points behind the launch
+                        // EQ.Clamp01 limits the time before sampling, since points behind the launch
                         // would fall outside the flight.
-                        time = EQ.dgb (time);
+                        time = EQ.Clamp01 (time);
                         var point = projectile.Balistics.C (time);
                         point = new CQ (point.X, point.Z, point.Y);
                         // up down coordinates

@@ -11,6 +11,5 @@ namespace A
 
 		public void D() { this.Hide(); }
 
-		public void cuk(ZP elapsed) { this.Update(elapsed); }
 	}
 }

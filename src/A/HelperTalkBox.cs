@@ -121,7 +121,7 @@ namespace A
 			}
 			else
 			{
-				this.animator.dau(cardGameMillisecondsPassed, Global.Consts.UI.Helper.AnimationDuration);
+				this.animator.Decrement(cardGameMillisecondsPassed, Global.Consts.UI.Helper.AnimationDuration);
 			}
 			this.AnimateSpecialTalkBox();
 		}

@@ -201,7 +201,7 @@ namespace A
 		{
 			if (Game.SharedState.Side == ((W) Model).get_N())
 			{
-				M levelText = Game.World.FlyingResourcesTexts.cta();
+				M levelText = Game.World.FlyingResourcesTexts.Allocate();
 				CQ pos = CQ.U(((L) Model).get_N(), new CQ(ZP.D(XQ.C(50096)), Model.Height, ZP.D(XQ.C(50100))));
 				string name;
 				int level = Model.Soul.Level;
@@ -360,7 +360,7 @@ namespace A
 			// The damage is rounded to a whole amount at random: its whole part is kept, and its
 			// fractional part is compared with a Global.NetRandom draw to pick which of two fixed
 			// increments is added. Line 810 uses the same scheme for prisoner torture damage.
-			dmg = ZP.D(EQ.dga(dmg) + (!ZP.H(ZP.F(dmg, ZP.D(EQ.dga(dmg))), Global.NetRandom.GetValue(WQ.C(35650))) ? XQ.csv(50160) : XQ.csv(50156)));
+			dmg = ZP.D(EQ.FloorToInt(dmg) + (!ZP.H(ZP.F(dmg, ZP.D(EQ.FloorToInt(dmg))), Global.NetRandom.GetValue(WQ.C(35650))) ? XQ.csv(50160) : XQ.csv(50156)));
 			// healthNow is passed in here so the statistics and the productivity penalty below use
 			// the same figure that is taken off health.
 			dmg = EQ.D(dmg, healthNow);
@@ -391,12 +391,12 @@ namespace A
 			// they are skipped.
 			if (ZP.H(curReloadTime, ZP.D(XQ.csv(50176))))
 			{
-				ReloadTimer.dau(productivityPenalty, curReloadTime);
+				ReloadTimer.Decrement(productivityPenalty, curReloadTime);
 			}
 			ZP curProductionTime = ProductionTime();
 			if (ZP.H(curProductionTime, ZP.D(XQ.csv(50180))))
 			{
-				ProductionTimer.dau(productivityPenalty, curProductionTime);
+				ProductionTimer.Decrement(productivityPenalty, curProductionTime);
 			}
 
 			var isOrder = (int) ((W) Model).get_N() == XQ.C(50184);
@@ -423,7 +423,7 @@ namespace A
 					God.C(goldCost);
 					if (FI.C((EBattleResource) XQ.C(50204), Game.SharedState.Side))
 					{
-						M flyingGoldFunds = Game.World.FlyingResourcesTexts.cta();
+						M flyingGoldFunds = Game.World.FlyingResourcesTexts.Allocate();
 						CQ position = ((L) Model).get_N();
 						flyingGoldFunds.C(position, (EBattleResource) XQ.C(50208), goldCost);
 					}
@@ -435,7 +435,7 @@ namespace A
 					Battle.GameResourcesCurrent.cvv((EBattleResource) XQ.C(50212), refundMetalCost);
 					if (FI.C((EBattleResource) XQ.C(50216), Game.SharedState.Side))
 					{
-						M flyingMetalFunds = Game.World.FlyingResourcesTexts.cta();
+						M flyingMetalFunds = Game.World.FlyingResourcesTexts.Allocate();
 						CQ position = ((L) Model).get_N();
 						flyingMetalFunds.C(position, (EBattleResource) XQ.C(50220), refundMetalCost);
 					}
@@ -451,7 +451,7 @@ namespace A
 				{
 					foreach (var cl in SlavesCage.get_C())
 					{
-						ESide side = FJ.cwy(cl.Warrior);
+						ESide side = FJ.GetWarriorSide(cl.Warrior);
 						Battle.God.D(cl.Warrior, side);
 					}
 				}
@@ -731,7 +731,7 @@ namespace A
 
 			if (FI.C(restype, base.get_E().Side))
 			{
-				M flyText = Battle.Game.World.FlyingResourcesTexts.cta();
+				M flyText = Battle.Game.World.FlyingResourcesTexts.Allocate();
 				CQ dir = CQ.U(((L) Model).get_N(), new CQ(ZP.D(XQ.C(50396)), ZP.D(XQ.C(50400)), ZP.C(Model.Height, Global.Consts.UI.FlyingResourcesText.InitialLevelObjHeightMult)));
 				flyText.C(dir, restype, realProduction);
 			}
@@ -757,7 +757,7 @@ namespace A
 				{
 					prisoner.ExperienceNow -= prisoner.ExperienceMax;
 					prisoner.Level += XQ.C(50408);
-					prisoner.ExperienceMax = FJ.cwz(prisoner.Warrior, prisoner.Level - XQ.C(50412));
+					prisoner.ExperienceMax = FJ.GetWarriorLevelUpExperience(prisoner.Warrior, prisoner.Level - XQ.C(50412));
 					
 					// The break must follow the Remove: continuing a foreach over the modified
 					// collection would throw. At most one prisoner reaches the cap per call.
@@ -869,7 +869,7 @@ namespace A
 			var poisonTimed = ZP.C(firstPrisoner.PoisonDamage, torturingDelay);
 
 			var hpDamage = ZP.E(attackTimed, poisonTimed);
-			hpDamage = ZP.D(EQ.dga(hpDamage) + (!ZP.H(ZP.F(hpDamage, ZP.D(EQ.dga(hpDamage))), Global.NetRandom.GetValue(WQ.C(35772))) ? XQ.csv(50472) : XQ.csv(50468)));
+			hpDamage = ZP.D(EQ.FloorToInt(hpDamage) + (!ZP.H(ZP.F(hpDamage, ZP.D(EQ.FloorToInt(hpDamage))), Global.NetRandom.GetValue(WQ.C(35772))) ? XQ.csv(50472) : XQ.csv(50468)));
 			hpDamage = EQ.D(hpDamage, firstPrisoner.HealthNow);
 			firstPrisoner.HealthNow = ZP.F(firstPrisoner.HealthNow, hpDamage);
 			
@@ -925,7 +925,7 @@ namespace A
 						Battle.GameResourcesCurrent.cvv((EBattleResource) XQ.C(50512), droppedGold);
 						if (FI.C((EBattleResource) XQ.C(50516), Game.SharedState.Side))
 						{
-							M flyText = Game.World.FlyingResourcesTexts.cta();
+							M flyText = Game.World.FlyingResourcesTexts.Allocate();
 							CQ dir = ((L) Model).get_N();
 							flyText.C(dir, (EBattleResource) XQ.C(50520), droppedGold);
 						}
@@ -942,7 +942,7 @@ namespace A
 
 				Battle.det(firstPrisoner.Warrior);
 				Game.World.DeadWarriorSoulsManager.C(((L) Model).get_N(), firstPrisoner, (NL) null);
-				ESide warriorSide = FJ.cwy(firstPrisoner.Warrior);
+				ESide warriorSide = FJ.GetWarriorSide(firstPrisoner.Warrior);
 				Battle.God.D(firstPrisoner.Warrior, warriorSide);
 				Battle.L(Model);
 			}
@@ -973,8 +973,8 @@ namespace A
 				ZP duration = Game.SharedState.ItemManager.C(Enchantment);
 				// The enchantment times out after ItemManager.C(Enchantment). During the final
 				// FadeOutTime its icon alpha goes from 1 to 0.
-				EnchantmentFadingOutTimer.dau(step, duration);
-				if (EnchantmentFadingOutTimer.daq())
+				EnchantmentFadingOutTimer.Decrement(step, duration);
+				if (EnchantmentFadingOutTimer.IsAtMin())
 				{
 					G();
 				}
@@ -1077,8 +1077,8 @@ namespace A
 					// The collapse lasts BuildTime * CollapseMult. When it finishes, God.E removes
 					// the model and the GUI is released.
 					ZP collapseTime = ZP.C(BuildTime, Global.Consts.Battle.LevelObjs.CollapseMult);
-					BuildingTimer.dau(step, collapseTime);
-					if (BuildingTimer.daq())
+					BuildingTimer.Decrement(step, collapseTime);
+					if (BuildingTimer.IsAtMin())
 					{
 						God.E(Model);
 						if (GUI != null)
@@ -1192,7 +1192,7 @@ namespace A
 				{
 					// Once reloaded, the building waits up to AimingTimeMax before searching
 					// again.
-					if (AttackingTimer.dat(step, Global.Consts.Battle.LevelObjs.Weapons.AimingTimeMax))
+					if (AttackingTimer.IncrementCycled(step, Global.Consts.Battle.LevelObjs.Weapons.AimingTimeMax))
 					{
 						if (SelectedTargetModel != null)
 						{
@@ -1270,7 +1270,7 @@ namespace A
 					// The production time is recomputed each tick so that damage and enchantment
 					// changes apply immediately.
 					m_SoulMassOverworkHpPerSec = ProductionTime();
-					if (ProductionTimer.dat(step, m_SoulMassOverworkHpPerSec))
+					if (ProductionTimer.IncrementCycled(step, m_SoulMassOverworkHpPerSec))
 					{
 						if (m_SlavesSuckingMassSoulMachine)
 						{
@@ -1377,7 +1377,7 @@ namespace A
 				if (ZP.H(elapsed, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime))
 				{
 					var raising = new QM(ZP.F(ZP.D(XQ.csv(50848)), ZP.D(ZP.F(elapsed, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime), ZP.F(buildTime, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime))));
-					height = raising.daw(ZP.C(ZP.C(levelObj.Height, Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult), ZP.D(XQ.csv(50852))), ZP.D(XQ.csv(50856)));
+					height = raising.BlendFromTo(ZP.C(ZP.C(levelObj.Height, Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult), ZP.D(XQ.csv(50852))), ZP.D(XQ.csv(50856)));
 					((L) levelObj).set_N(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult);
 					((L) levelObj).set_O(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult);
 				}
@@ -1385,8 +1385,8 @@ namespace A
 				{
 					var jumping = new QM(ZP.F(ZP.D(XQ.csv(50860)), ZP.D(ZP.F(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime), ZP.F(Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))));
 					height = ZP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, EQ.G(ZP.C(jumping.get_C(), EQ.cmq)));
-					((L) levelObj).set_N(jumping.daw(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, ZP.D(XQ.csv(50864))));
-					((L) levelObj).set_O(jumping.daw(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, ZP.D(XQ.csv(50868))));
+					((L) levelObj).set_N(jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, ZP.D(XQ.csv(50864))));
+					((L) levelObj).set_O(jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, ZP.D(XQ.csv(50868))));
 				}
 				else
 				{

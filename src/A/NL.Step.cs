@@ -58,7 +58,7 @@ namespace A
 			PC attackPoint = this.Waypoint as PC;
 			if (attackPoint != null)
 			{
-				if (this.m_reserveTimer.dat(delay, Global.Consts.Battle.Physics.WarriorLookAtTargetUpdateDelay))
+				if (this.m_reserveTimer.IncrementCycled(delay, Global.Consts.Battle.Physics.WarriorLookAtTargetUpdateDelay))
 				{
 					this.RetargetNearestEnemy();
 					if (this.Waypoint != attackPoint)

@@ -309,7 +309,7 @@ namespace A
 		{
 			this.CanDescendToGrave = XQ.C(50968) != 0;
 			this.DyingPhase.set_C(EQ.C(this.DyingPhase.get_C(), (ZP)XQ.csv(50972) - (ZP)Global.Consts.Battle.Warriors.DescentToGraveDuration / (ZP)Global.Consts.Battle.Warriors.DyingDuration));
-			this.Battle.GUI.get_C().cxs();
+			this.Battle.GUI.get_C().RefreshInfo();
 		}
 		
 		public void ApplySpell(ESpell spellType)
@@ -690,7 +690,7 @@ namespace A
 			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).get_N(), this.Warrior.Summoned);
 			ZP attackSpeedMultByWarriorsCount = EQ.F(Global.Consts.Battle.Warriors.AttackSpeedWorstTimeMult, Global.Consts.Battle.Warriors.AttackSpeedBestTimeMult, warriorsCountRatio);
 			this.AttackSpeedMultEffective = attackSpeedMultByHealth * attackSpeedMultByWarriorsCount * this.AttackSpeedMult;
-			this.m_hitDivisor = this.Battle.ItemManager.cxd(this.Warrior.get_N(), this.m_attackType);
+			this.m_hitDivisor = this.Battle.ItemManager.GetWarriorAttackCount(this.Warrior.get_N(), this.m_attackType);
 			this.m_damagePerSec = this.Battle.ItemManager.E(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
 			string animAttack;
 			if (this.m_isRareHit) {
@@ -764,7 +764,7 @@ namespace A
 			ZP runSpeedMultPerLevel = EQ.E(Global.Consts.Battle.Warriors.LevelUp.RunSpeedMult, (ZP)(this.Level - XQ.C(51236)));
 			
 			//Throwing darts slows army.
-			ZP slowdownStrength = EQ.E(EQ.dgb(this.PoisonDamage / Global.Consts.Battle.Warriors.PoisonPerDartDamage), Global.Consts.Battle.Warriors.PoisonSlowDownStrengthPow);
+			ZP slowdownStrength = EQ.E(EQ.Clamp01(this.PoisonDamage / Global.Consts.Battle.Warriors.PoisonPerDartDamage), Global.Consts.Battle.Warriors.PoisonSlowDownStrengthPow);
 			ZP slowdownRatio = EQ.F((ZP)XQ.csv(51240), Global.Consts.Battle.Warriors.PoisonRunSpeedMult, slowdownStrength);
 
 			ZP spellRunSpeedMult = (ZP)XQ.csv(51244);
@@ -846,7 +846,7 @@ namespace A
 				attackSpeedMult = attackSpeedMult * Global.Consts.Battle.Spells.Effect.StoneSkinAttackSpeedMult;
 			}
 			
-			this.ExperienceMax = FJ.cwz(this.Warrior.get_N(), level - XQ.C(51332));
+			this.ExperienceMax = FJ.GetWarriorLevelUpExperience(this.Warrior.get_N(), level - XQ.C(51332));
 			this.Warrior.HealthMax = this.Game.SharedState.ItemManager.C(this.Warrior.get_N(), level - XQ.C(51336)) * this.CustomHealthMult;
 			this.Warrior.DamageMult = EQ.E(Global.Consts.Battle.Warriors.LevelUp.DamageMult, (ZP)(level - XQ.C(51340))) * damageMult * this.CustomDamageMult;
 			this.AttackSpeedMult = EQ.E(Global.Consts.Battle.Warriors.LevelUp.AttackSpeedMult, (ZP)(level - XQ.C(51344))) * attackSpeedMult;
@@ -989,7 +989,7 @@ namespace A
 		
 		protected void ShowFloatingText(string msg)
 		{
-			M floatingTextInstance = this.Game.World.FlyingResourcesTexts.cta();
+			M floatingTextInstance = this.Game.World.FlyingResourcesTexts.Allocate();
 			CQ pos = ((L)this.Warrior).get_N() + new CQ((ZP)XQ.C(51628), this.Warrior.Height, (ZP)XQ.C(51632));
 			floatingTextInstance.C(pos, msg);
 		}
@@ -1117,7 +1117,7 @@ namespace A
 			this.m_updateTimer.E(timesLeft, this.m_updateDelay);
 			// A shortened delay, such as the attack delay, falls back to the default once the
 			// back-to-default timer elapses. It only does so while the delay is below the default.
-			if (this.m_lastUpdateDelay < Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default && this.m_backToDefaultTimer.dat(dt, Global.Consts.Battle.Warriors.Souls.UpdateDelay.BackToDefault)) {
+			if (this.m_lastUpdateDelay < Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default && this.m_backToDefaultTimer.IncrementCycled(dt, Global.Consts.Battle.Warriors.Souls.UpdateDelay.BackToDefault)) {
 				this.m_lastUpdateDelay = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
 				this.m_backToDefaultTimer.set_C(QM.MIN);
 			}
@@ -1136,7 +1136,7 @@ namespace A
 
 		protected void RefreshStatsTimer(ZP dt)
 		{
-			if (this.m_statsRefreshTimer.dar(dt)) {
+			if (this.m_statsRefreshTimer.Tick(dt)) {
 				this.ApplyRunSpeed();
 				this.ApplyWarriorScale();
 				this.God.C(this.Warrior);
@@ -1308,9 +1308,9 @@ namespace A
 		/// </summary>
 		protected void UpdateAfterMove(ZP dt)
 		{
-			this.Warrior.set_P(EQ.dgb(this.PoisonDamage));
+			this.Warrior.set_P(EQ.Clamp01(this.PoisonDamage));
 			if (this.Warrior.get_P() > (ZP)XQ.csv(52060)) {
-				this.m_poisonBlinkTimer.dat(dt, Global.Consts.Battle.Warriors.PoisonedBlinkingDuration);
+				this.m_poisonBlinkTimer.IncrementCycled(dt, Global.Consts.Battle.Warriors.PoisonedBlinkingDuration);
 				this.Warrior.set_O(EQ.G(this.m_poisonBlinkTimer.get_C() * EQ.cmq));
 			}
 			switch ((int)this.State - XQ.C(52064)) {

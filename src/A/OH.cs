@@ -111,7 +111,7 @@ namespace A
 				NH args = new NH( achievement );
 				this.achievementUnlocked( this , args );
 			}
-			Achievement.Reward reward = achievement.cvm();
+			Achievement.Reward reward = achievement.GetReward();
 			if ( reward.Currency == ECurrency.Diamonds )
 			{
 				this.game.SharedState.PlayerDiamonds.E( reward.Amount );
@@ -184,7 +184,7 @@ namespace A
 		public List<Achievement> C( EAchievmentGroup group )
 		{
 			List<Achievement> list = new List<Achievement>();
-			ESide eSide = Achievement.cvj( group );
+			ESide eSide = Achievement.GetSideForGroup( group );
 			if ( eSide == ESide.Order )
 			{
 				foreach ( Achievement current in this.orderAchievements.Values )
@@ -224,7 +224,7 @@ namespace A
 					{
 						if ( current.WasChanged || force )
 						{
-							dictionary.Add( current.GameCenterID , current.cvl() );
+							dictionary.Add( current.GameCenterID , current.GetProgressPercent() );
 						}
 					}
 					break;
@@ -235,7 +235,7 @@ namespace A
 					{
 						if ( current2.WasChanged || force )
 						{
-							dictionary.Add( current2.GameCenterID , current2.cvl() );
+							dictionary.Add( current2.GameCenterID , current2.GetProgressPercent() );
 						}
 					}
 					break;

@@ -14,11 +14,11 @@ namespace A
 		/// </summary>
 		protected IEnumerator dbm()
 		{
-			ServerCommunication.ServerInfo serverInfo = game.MainServerCommunications.dbt();
+			ServerCommunication.ServerInfo serverInfo = game.MainServerCommunications.GetServerInfo();
 			while(serverInfo == null)
 			{
 				yield return new WaitForSeconds(Global.Consts.ActionServer.GetActionServerInfoDelay);
-				serverInfo = game.MainServerCommunications.dbt();
+				serverInfo = game.MainServerCommunications.GetServerInfo();
 			}
 
 			tcpClient = Connect(serverInfo.Address);

@@ -208,7 +208,7 @@ namespace A
 				string ss = side != ESide.Neutral ? "noSpawn" : "normal";
 				C(ss);
 
-				string items = game.SharedState.ItemManager.cwt();
+				string items = game.SharedState.ItemManager.GetDataString();
 				C("Data" + ss + "," + Global.Helper.ConvertStringToHex(items));
 
 				C("version" + Global.Consts.Version);

@@ -162,7 +162,7 @@ namespace A {
         private void SelectGroup(EAchievmentGroup group) {
             this.previousPanel.G(Achievement.D(group));
             this.panel.G(group);
-            this.nextPanel.G(Achievement.cvi(group));
+            this.nextPanel.G(Achievement.GetPairedGroup(group));
             var sharedState = this.game.SharedState;
             if (sharedState.Side == AchievementsSide.Order) {
                 sharedState.CurrentOrderAchievementsGroup = group;
@@ -186,7 +186,7 @@ namespace A {
         /// Selects the next group and animates from the next panel's position.
         /// </summary>
         private void ShowNext() {
-            this.SelectGroup(Achievement.cvi(this.panel.SelectedGroup));
+            this.SelectGroup(Achievement.GetPairedGroup(this.panel.SelectedGroup));
             this.panel.set_F(BG.AG.K);
             this.panel.CustomPanelPos = this.nextPanel.get_F();
             this.panel.get_F().C = QM.MIN;

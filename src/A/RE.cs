@@ -384,7 +384,7 @@ namespace A
 		/// </summary>
 		protected void C(ZD button, ZP elapsed, QM pulse, ZP period, ZP maxScale)
 		{
-			pulse.dat(elapsed, period);
+			pulse.IncrementCycled(elapsed, period);
 			if (this.buttons.get_D() && this.get_D())
 			{
 				ZP wave = EQ.E(EQ.G(ZP.C(pulse.get_C(), EQ.cmq)), ZP.D(XQ.C(11968)));
@@ -413,7 +413,7 @@ namespace A
 		/// </summary>
 		protected void C(ref QM timer, TB sprite, ZP elapsed)
 		{
-			if (timer.dar(elapsed))
+			if (timer.Tick(elapsed))
 			{
 				sprite.set_J(ZP.D(UnityEngine.Random.Range(XQ.csv(11992), XQ.csv(11996))));
 			}

@@ -147,7 +147,7 @@ namespace A
                     EWarrior ewarrior = (EWarrior)i;
                     if (name.Equals(ewarrior.ToString()))
                     {
-                        ESide eside = A.FJ.cwy(ewarrior);
+                        ESide eside = A.FJ.GetWarriorSide(ewarrior);
                         ELevelObj objType = (eside == ESide.A) ? ELevelObj.PowerUp_A : ELevelObj.PowerUp_B;
                         V v = this.battle.Game.World.LevelObjs.ctk(objType);
                         if (v != null)
@@ -170,7 +170,7 @@ namespace A
                     if (name.Equals(eLevelObj.ToString()))
                     {
                         BQ position = Global.Math.GetDecodedPositionFrom16bitInt(encodedPosition);
-                        ESide eSide = A.FJ.cwv(eLevelObj);
+                        ESide eSide = A.FJ.GetLevelObjSide(eLevelObj);
                         V levelObj;
                         if (eLevelObj != ELevelObj.CARNIVOURGUARD && eLevelObj != ELevelObj.Dummy)
                         {

@@ -43,11 +43,11 @@ namespace A
 			overTop = ZP.F(topEdge, lineTop);
 			// Each fade clamps how far the line crosses an edge, in fade lengths, and subtracts
 			// that from one; a line fully inside keeps its full alpha.
-			topFade = ZP.F(ZP.D(XQ.C(1856)), EQ.dgb(ZP.D(overTop, fadeLength)));
+			topFade = ZP.F(ZP.D(XQ.C(1856)), EQ.Clamp01(ZP.D(overTop, fadeLength)));
 			bottomEdge = ZP.E(Position.y, halfArea);
 			lineBottom = ZP.E(lineTop, LineHeight);
 			overBottom = ZP.F(lineBottom, bottomEdge);
-			bottomFade = ZP.F(ZP.D(XQ.C(1860)), EQ.dgb(ZP.D(overBottom, fadeLength)));
+			bottomFade = ZP.F(ZP.D(XQ.C(1860)), EQ.Clamp01(ZP.D(overBottom, fadeLength)));
 			result = value;
 			result = ZP.C(result, topFade);
 			result = ZP.C(result, bottomFade);

@@ -173,11 +173,9 @@ namespace A
 
 		// Other versions' names for the members of the first part.
 		public bool CanPublishOnFacebook() { return HasPublishPermission(); }
-		public bool dcf() { return HasPublishPermission(); }
 		public void ConnectToFacebook(Action callback) { LoginToFacebook(callback); }
 		public void C(Action callback) { LoginToFacebook(callback); }
 		public ServerInfo GetActionServerInfo() { return GetServerInfo(); }
-		public ServerInfo dbt() { return GetServerInfo(); }
 		public void ForceResetActionServerInfo() { ResetServerInfo(); }
 		public void C() { ResetServerInfo(); }
 		public void D() { ResetServerInfoTimer(); }

@@ -257,7 +257,7 @@ namespace A
 		public ServerInfo GetServerInfo()
 		{
 			ZP a = (serverInfo != null) ? Global.Consts.MainServerCommunications.ActionServerInfoRefetchDelay : Global.Consts.MainServerCommunications.ActionServerInfoFirstGetDelay;
-			if (serverInfoRequestAllowed && serverInfoTimer.dat(ZP.D(Time.deltaTime), a))
+			if (serverInfoRequestAllowed && serverInfoTimer.IncrementCycled(ZP.D(Time.deltaTime), a))
 			{
 				serverInfoRequestAllowed = (XQ.C(62166) != 0);
 				game.SharedState.StartCoroutine(FetchServerInfo());

@@ -149,7 +149,7 @@ namespace A
         }
         public void Tick(ZP time)
         {
-            popup.cuk(time);
+            popup.Update(time);
         }
         /// <summary>
         /// Calling Hide when already hidden does nothing except the zero-time tick.

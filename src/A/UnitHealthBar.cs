@@ -31,7 +31,7 @@ namespace A
 			ZP healthMax = ZP.D(EQ.E(this.bjn.D.HealthMax));
 			// A health maximum that fails the threshold check gives a fixed ratio instead of
 			// dividing by it. This avoids a zero or negative maximum.
-			this.I = ((!ZP.H(healthMax, ZP.D(XQ.csv(11852)))) ? ZP.D(XQ.csv(11856)) : EQ.dgb(ZP.D(healthNow, healthMax)));
+			this.I = ((!ZP.H(healthMax, ZP.D(XQ.csv(11852)))) ? ZP.D(XQ.csv(11856)) : EQ.Clamp01(ZP.D(healthNow, healthMax)));
 			this.UpdateColour();
 			base.D(elapsed);
 			// Below the threshold, both inner sprites are forced to a fixed value.

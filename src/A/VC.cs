@@ -69,7 +69,7 @@ namespace A
             b.Enchantment = a;
             b.Priority = ZP.D(XQ.csv(5004));
 
-            this.improvingSide = FJ.cxb(a);
+            this.improvingSide = FJ.GetEnchantmentSide(a);
             this.strategies.Add(b);
         }
 
@@ -103,7 +103,7 @@ namespace A
                         }
                         break;
                     case VC.BuildingKind.Third:
-                        if ((int)FJ.cwv(building.N) != XQ.C(5032)) {
+                        if ((int)FJ.GetLevelObjSide(building.N) != XQ.C(5032)) {
                             continue;
                         }
                         break;
@@ -123,7 +123,7 @@ namespace A
                         }
                         break;
                     case VC.BuildingKind.Seventh:
-                        if ((int)FJ.cwv(building.N) != XQ.C(5056)) {
+                        if ((int)FJ.GetLevelObjSide(building.N) != XQ.C(5056)) {
                             continue;
                         }
                         break;

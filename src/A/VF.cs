@@ -324,7 +324,7 @@ namespace A
             // No resource is bought here, so PurchasedResource is set to a fixed value. It must
             // not be read as a real purchase.
             this.PurchasedResource = (EBattleResource) XQ.C(15240);
-            EMarketplaceItemType type = Marketplace.cxl(purchase.C);
+            EMarketplaceItemType type = Marketplace.GetMarketplaceItemType(purchase.C);
             GJ itemInfo = new GJ(this.texts, purchase.C);
             // Two marketplace item types count as spells. Only these are looked up in the battle
             // ItemManager and have an Available flag.
@@ -639,7 +639,7 @@ namespace A
             this.resourceIcon.N = this.sharedPanelsElements.m_texBattleResourcesPics[(int) this.PurchasedResource];
             this.resourceIcon.P();
             this.resourceIcon.G = ZP.D(XQ.csv(15460));
-            EMarketplaceItemType type = Marketplace.cxl(purchase.C);
+            EMarketplaceItemType type = Marketplace.GetMarketplaceItemType(purchase.C);
             string str = string.Empty;
             // The requirement name depends on the item's type, counted from a base value. Types 1
             // and 3 share one text. Any other type leaves the name empty.

@@ -312,7 +312,7 @@ namespace A
             {
                 case UM.Save:
                     SavedData+=(SavedData==string.Empty)?string.Empty:Separator;
-                    SavedData+=key+Separator+Global.Helper.ConvertStringToHex(variable.cwt());
+                    SavedData+=key+Separator+Global.Helper.ConvertStringToHex(variable.GetDataString());
                     break;
                 case UM.Load:
                     try { if (UserPrefs.ContainsKey(key)) variable.C(Global.Helper.ConvertHexToString(UserPrefs[key])); } catch (System.Exception) {}

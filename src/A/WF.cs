@@ -207,7 +207,7 @@ namespace A
                  ConnectedToFacebook = (this.ConnectedToFacebook = false);
                  ConnectedToTwitter = (this.ConnectedToTwitter = false);
                  } else {
-                 ConnectedToFacebook = (this.ConnectedToFacebook = ahj.MainServerCommunications.dcf());
+                 ConnectedToFacebook = (this.ConnectedToFacebook = ahj.MainServerCommunications.HasPublishPermission());
                  ConnectedToTwitter = (this.ConnectedToTwitter = ahj.TwitterWrapper.C());
 
                  }

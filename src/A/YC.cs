@@ -52,8 +52,8 @@ namespace A
                 }
             }
 
-            EWarrior c = Marketplace.cxq(this.lh);
-            ESide d = FJ.cwy(c);
+            EWarrior c = Marketplace.GetWarriorType(this.lh);
+            ESide d = FJ.GetWarriorSide(c);
 
             // The target is the stronghold chosen from the side of the warrior that the bought
             // item produces.

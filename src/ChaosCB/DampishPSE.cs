@@ -151,12 +151,12 @@ namespace ChaosCB
                 ZP topDist = ZP.F(topEdge, cellTop);
                 // Cells fade near the top and bottom edges: alpha scales by the clamped distance
                 // to the edge over the fade distance.
-                ZP topFade = ZP.F(ZP.D(XQ.C(13500)), EQ.dgb(ZP.D(topDist, fadeDistance)));
+                ZP topFade = ZP.F(ZP.D(XQ.C(13500)), EQ.Clamp01(ZP.D(topDist, fadeDistance)));
 
                 ZP bottomEdge = ZP.E(panelPos.y, m_textElementOffset);
                 ZP cellBottom = ZP.E(cellPos.y, m_extrasmallPanelInterval);
                 ZP bottomDist = ZP.F(cellBottom, bottomEdge);
-                ZP bottomFade = ZP.F(ZP.D(XQ.C(13504)), EQ.dgb(ZP.D(bottomDist, fadeDistance)));
+                ZP bottomFade = ZP.F(ZP.D(XQ.C(13504)), EQ.Clamp01(ZP.D(bottomDist, fadeDistance)));
 
                 alpha = ZP.C(alpha, topFade);
                 alpha = ZP.C(alpha, bottomFade);

@@ -23,7 +23,7 @@ namespace ChaosCB
             m_world = world;
             m_model = model;
             // Distance is rounded to a whole value when stored.
-            m_extraSmallerDist = ZP.D(EQ.dga(pD));
+            m_extraSmallerDist = ZP.D(EQ.FloorToInt(pD));
         }
 
         #region accessors

@@ -157,7 +157,7 @@ namespace App.Battle2 {
         /// always share top and bottom.
         /// </summary>
         public FixedNumber ComputeBarHeightPx() {
-            return FixedNumber.D(FixedMath.dga(FixedNumber.C(this.barHeight, Stage.FixNoStretch)));
+            return FixedNumber.D(FixedMath.FloorToInt(FixedNumber.C(this.barHeight, Stage.FixNoStretch)));
         }
         
         /// <summary>
@@ -170,7 +170,7 @@ namespace App.Battle2 {
                 return;
             }
             if (this.host.D()) {
-                FixedNumber filled = FixedNumber.D(FixedMath.dga(FixedNumber.E(FixedNumber.C(width, this.margin), FixedNumber.D(ConstantTable.csv(45060)))));
+                FixedNumber filled = FixedNumber.D(FixedMath.FloorToInt(FixedNumber.E(FixedNumber.C(width, this.margin), FixedNumber.D(ConstantTable.csv(45060)))));
                 if (FixedNumber.H(this.margin, FixedNumber.D(ConstantTable.csv(45064)))) {
                     filled = FixedMath.C(this.anchor, filled);
                 }
@@ -178,8 +178,8 @@ namespace App.Battle2 {
                 // is derived also moves the shadow.
                 FixedNumber remaining = FixedNumber.F(width, filled);
                 FixedNumber height = this.ComputeBarHeightPx();
-                FixedNumber left = FixedNumber.D(FixedMath.dga(FixedNumber.F(origin.x, FixedNumber.D(width, FixedNumber.D(ConstantTable.C(45068))))));
-                FixedNumber top = FixedNumber.D(FixedMath.dga(FixedNumber.F(origin.y, height)));
+                FixedNumber left = FixedNumber.D(FixedMath.FloorToInt(FixedNumber.F(origin.x, FixedNumber.D(width, FixedNumber.D(ConstantTable.C(45068))))));
+                FixedNumber top = FixedNumber.D(FixedMath.FloorToInt(FixedNumber.F(origin.y, height)));
                 FixedNumber right = FixedNumber.E(left, width);
                 FixedNumber bottom = FixedNumber.E(top, height);
                 // New fill bounds are set only when filled passes the table threshold. Otherwise
@@ -230,8 +230,8 @@ namespace App.Battle2 {
                 FixedNumber right;
                 FixedNumber bottom;
                 FixedVector position = this.host.D;
-                left = FixedNumber.D(FixedMath.dga(FixedNumber.F(position.x, FixedNumber.D(this.host.D, FixedNumber.D(ConstantTable.C(45104))))));
-                top = FixedNumber.D(FixedMath.dga(FixedNumber.F(this.host.D.y, height)));
+                left = FixedNumber.D(FixedMath.FloorToInt(FixedNumber.F(position.x, FixedNumber.D(this.host.D, FixedNumber.D(ConstantTable.C(45104))))));
+                top = FixedNumber.D(FixedMath.FloorToInt(FixedNumber.F(this.host.D.y, height)));
                 right = FixedNumber.E(left, this.host.D);
                 bottom = FixedNumber.E(top, height);
                 if (FixedNumber.H(filled, FixedNumber.D(ConstantTable.csv(45108)))) {

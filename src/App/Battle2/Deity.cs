@@ -347,7 +347,7 @@ namespace App.Battle2
 		public void AddDamage(EWarrior warrior, Measure amount)
 		{
 			// The side comes from the warrior type, not from the unit that dealt the damage.
-			ESide side = SideHelper.cwy(warrior);
+			ESide side = SideHelper.GetWarriorSide(warrior);
 			Deity.SideTotals totals = this.GetTotals(side);
 			totals.Damage = Measure.E(totals.Damage, amount);
 			int blood = MathUtil.E(amount);
@@ -584,7 +584,7 @@ namespace App.Battle2
 		public void RegisterOwned(EWarrior warrior)
 		{
 			ownedCounts[warrior] += ConstLookup.C(31204);
-			ESide side = SideHelper.cwy(warrior);
+			ESide side = SideHelper.GetWarriorSide(warrior);
 			RD gui = battle.GUI;
 
 			// GUI counters update only for the local player's side and only when a GUI exists.
@@ -625,7 +625,7 @@ namespace App.Battle2
 
 		public bool TrySpawnAtHome(EWarrior warrior)
 		{
-			ESide side = SideHelper.cwy(warrior);
+			ESide side = SideHelper.GetWarriorSide(warrior);
 			ELevelObj homeType = (ELevelObj)((int)side != ConstLookup.C(31216) ? ConstLookup.C(31224) : ConstLookup.C(31220));
 			LevelObject home = game.World.LevelObjs.ctk(homeType);
 
@@ -658,7 +658,7 @@ namespace App.Battle2
 
 		public bool SpawnWarrior(LevelObject levelObj, EWarrior warrior)
 		{
-			ESide side = SideHelper.cwy(warrior);
+			ESide side = SideHelper.GetWarriorSide(warrior);
 			bool queued = battle.GetSpawnFlag(side);
 			this.AddWarrior(levelObj, warrior, queued);
 			this.RegisterOwned(warrior);
@@ -775,7 +775,7 @@ namespace App.Battle2
 				return;
 			}
 
-			ESide side = SideHelper.cwy(state.Warrior);
+			ESide side = SideHelper.GetWarriorSide(state.Warrior);
 			ELevelObj homeType = (ELevelObj)((int)side != ConstLookup.C(31316) ? ConstLookup.C(31324) : ConstLookup.C(31320));
 			LevelObject home = game.World.LevelObjs.ctk(homeType);
 
@@ -904,7 +904,7 @@ namespace App.Battle2
 				this.SpawnFromQueue(levelObj);
 				// battle.GUI must be non-null whenever spawns are queued. RegisterOwned checks for
 				// null, but this call does not.
-				battle.GUI.C.cxs();
+				battle.GUI.C.RefreshInfo();
 			}
 
 			spawningLevelObjs.Clear();
@@ -915,7 +915,7 @@ namespace App.Battle2
 		/// </summary>
 		public WarriorView SpawnWarriorAt(EWarrior warrior, Position3 position)
 		{
-			ESide side = SideHelper.cwy(warrior);
+			ESide side = SideHelper.GetWarriorSide(warrior);
 			LevelObject home = (int)side != ConstLookup.C(31416) ? game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(31424)) : game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(31420));
 			WarriorState state = itemManager.C(warrior, home);
 			Unit target = battle.TargetingManager.C(position, side, (LevelObject)null, (state.Home == null ? 1 : 0) == ConstLookup.C(31428));

@@ -195,7 +195,7 @@ namespace App.Battle2
         public void Advance(Measure delta)
         {
             this.Time += delta;
-            this.timer.C = MathUtil.dgb(this.Time / this.ProjectileFlyTime);
+            this.timer.C = MathUtil.Clamp01(this.Time / this.ProjectileFlyTime);
             this.Position = this.ComputePosition(this.timer.C);
             // Rotation changes only while timer.D() is false; after that it keeps its last value.
             if (!this.timer.D())

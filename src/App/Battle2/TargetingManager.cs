@@ -324,7 +324,7 @@ namespace App.Battle2
             var color = new Color(brightness.ToFloat(), brightness.ToFloat(), brightness.ToFloat());
             foreach (var marker in markers)
             {
-                marker.SizePhase.dat(deltaTime, Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationDuration);
+                marker.SizePhase.IncrementCycled(deltaTime, Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationDuration);
                 var sizeFactor = Measure.D(1f) + MathUtil.G(marker.SizePhase.C * MathUtil.cmq * Measure.D(1)) * Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationScale;
                 // Position and scale are recomputed every frame so markers follow moving and
                 // resized targets.

@@ -151,7 +151,7 @@ namespace App.Battle2
 			// restored to max before the state is handed over.
 			F warriorObject = WarriorDatas_ [ home ];
 			WarriorDatas_.Remove (home);
-			ESide side = SideHelper.cwy(warriorObject.WarriorData.Warrior);
+			ESide side = SideHelper.GetWarriorSide(warriorObject.WarriorData.Warrior);
 			warriorObject.WarriorData.HealthNow = warriorObject.WarriorData.HealthMax;
 			bool inverted = battle_.GetSpawnFlag(side);
 			battle_.God.C(warriorObject.WarriorData.Home, warriorObject.WarriorData, inverted);
@@ -173,7 +173,7 @@ namespace App.Battle2
 		{
 			if ( battle_.Game.World.LevelObjs.C( type ).Count == 0)
 			return;
-			ESide side = SideHelper.cwv(type);
+			ESide side = SideHelper.GetLevelObjSide(type);
 			int level = ((battle_.Game.World.LevelObjs.C(type)).First.Value.Soul.Level) ;
 			Measure speedMult = MathUtil.E ( Global.Consts.Battle.Warriors.Souls.MainBuildingLevelUpSpeedMult, Measure.D ( level - ConstLookup.C(452) ));
 			speedMult = Measure.C ( speedMult, side != (ESide) ConstLookup.C(456) ? Global.Consts.Battle.Warriors.Souls.ChaosSoulSpeedMult : Global.Consts.Battle.Warriors.Souls.OrderSoulSpeedMult );
@@ -181,7 +181,7 @@ namespace App.Battle2
 			foreach ( F warriorObject in warriors_ )
 			{
 				EWarrior warrior = warriorObject.WarriorData.Warrior;
-				ESide soldierSide = SideHelper.cwy(warrior);
+				ESide soldierSide = SideHelper.GetWarriorSide(warrior);
 					if ( soldierSide == side )
 					warriorObject.E ( speedMult );
 			}
@@ -197,7 +197,7 @@ namespace App.Battle2
 			return null;
 			F warriorObject = new F () ;
 			Position3 finalPosition = new Position3( position.x, position.y, position.z ) ;
-			ESide side = SideHelper.cwy(data.Warrior);
+			ESide side = SideHelper.GetWarriorSide(data.Warrior);
 			Measure speedMult = warriorSpeedMults_ [ side ] ;
 			warriorObject.C ( finalPosition, data, parent, battle_.ItemManager, speedMult ) ;
 			EWarrior warrior2 = data.Warrior;
@@ -237,7 +237,7 @@ namespace App.Battle2
 				// WorldObject.Position uses for x, y, z.
 				particles[i].position = (new Position3(warrior.get_C().x, warrior.get_C().z, warrior.get_C().y)).C();
 				particles[i].lifetime = ConstLookup.csv(564);
-				ESide side = SideHelper.cwy(warrior.WarriorData.Warrior);
+				ESide side = SideHelper.GetWarriorSide(warrior.WarriorData.Warrior);
 				particles[i].color = side != (ESide) ConstLookup.C(568) ? chaosColour : orderColour;
 				particles[i].size = warrior.CurrentRadius.ToFloat();
 				i += ConstLookup.C(572);

@@ -55,7 +55,6 @@ namespace Assets.Scripts.BattleHUD
 
 		public void Prepare() { Update(); }
 		public FlyingResourcesText Create() { return Allocate(); }
-		public FlyingResourcesText cta() { return Allocate(); }
 		public void Tick( Fixed deltaTime ) { Update( deltaTime ); }
 
 		public void Update( Fixed deltaTime )
