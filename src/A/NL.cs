@@ -629,8 +629,7 @@ namespace A
 					this.God.cwo(this.Warrior.get_N());
 				}
 				// Waypoint may be null here, for example while resting at home.
-				BQ waypointPosition = this.Waypoint != null ? this.Waypoint.Position : default(BQ);
-				if (this.Waypoint != null && waypointPosition.x == ((L)building).get_N().x) {
+				if (this.Waypoint != null && this.Waypoint.Position.x == ((L)building).get_N().x) {
 					if (this.Waypoint.Position.y == ((L)building).get_N().y) {
 						this.FindNewTarget();
 					}

@@ -446,10 +446,6 @@ namespace App.Battle2
 				// previous call left.
 				if (this.Text != string.Empty)
 				{
-					if (this.textBoxSprite == null)
-					{
-						this.textBoxSprite = this.world.Sprites.Create();
-					}
 					// After the offset, counts 0 to 2 pick dedicated textures. Any other count,
 					// including fewer lines, uses the default texture.
 					switch (this.lineCount - ConstLookup.GetInt(2928))
