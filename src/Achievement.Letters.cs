@@ -14,11 +14,7 @@ public partial class Achievement
     }
 
     public bool IsUnlocked() { return IsCompleted(); }
-    public bool E() { return IsCompleted(); }
 
-    public static int C(EAchievmentGroup a) { return GetGroupValue(a); }
-    public static EAchievmentGroup D(EAchievmentGroup a) { return GetLinkedGroup(a); }
-    public void C(int a) { SetProgressClamped(a); }
 }
 
 public static class AchievementLetters

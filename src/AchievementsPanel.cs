@@ -57,7 +57,7 @@ public class AchievementsPanel : BG
 
     private void UpdateHeader(EAchievmentGroup group)
     {
-        int achievmentGroup = Achievement.C(group);
+        int achievmentGroup = Achievement.GetGroupValue(group);
         string textKey = string.Concat(get_F().Side, WQ.C(8801), achievmentGroup + XQ.C(13988));
         set_F(get_F().Texts.C(textKey));
     }
@@ -116,7 +116,7 @@ public class AchievementsPanel : BG
 
         if (Navigation != null)
         {
-            Navigation.set_C(Achievement.C(group));
+            Navigation.set_C(Achievement.GetGroupValue(group));
         }
     }
 

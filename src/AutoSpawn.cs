@@ -85,11 +85,11 @@ public class AutoSpawn
             // An entry whose duration has run out never spawns again. The duration is reduced
             // every tick, even while the delay is still counting down.
             if (ZP.H(entry.Duration, ZP.D(XQ.csv(4916)))) {
-                entry.Duration = ZP.F(entry.Duration, EQ.D(entry.Duration, step));
+                entry.Duration = ZP.F(entry.Duration, EQ.Min(entry.Duration, step));
                 // The first spawn waits for the delay to run out. Only after that does the
                 // repeating timer take over, at the entry's frequency.
                 if (ZP.H(entry.Delay, ZP.D(XQ.csv(4920)))) {
-                    entry.Delay = ZP.F(entry.Delay, EQ.D(entry.Delay, step));
+                    entry.Delay = ZP.F(entry.Delay, EQ.Min(entry.Delay, step));
                     if (ZP.C(entry.Delay, ZP.D(XQ.csv(4924)))) {
                         spawn = true;
                     }
@@ -109,7 +109,7 @@ public class AutoSpawn
                 }
                 // Picks a random point on the segment between PointA and PointB. The next three
                 // lines swap two of the point's components before the warrior is created there.
-                CQ point = CQ.C(entry.PointA, entry.PointB, ZP.D(UnityEngine.Random.value));
+                CQ point = CQ.Lerp(entry.PointA, entry.PointB, ZP.D(UnityEngine.Random.value));
                 ZP swap = point.z;
                 point.z = point.y;
                 point.y = swap;

@@ -1786,12 +1786,6 @@ public partial class BattleGUI
         m_messageBoxSurrender.Visible = false;
     }
 
-    /// <summary>
-    /// Handles the pause key or button in priority order: tutorial skip, battle intro, multiplayer
-    /// surrender box, then the topmost open dialog, then pause.
-    /// </summary>
-    public void K() { TogglePauseButton(); }
-
     public void TogglePauseButton()
     {
         if (m_battle.IsTutorialEnabled())

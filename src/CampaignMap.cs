@@ -95,7 +95,7 @@ public class CampaignMap : Stage
 	private void OnMultiplayerClicked(object sender, EventArgs e)
 	{
 		SharedState.GameType = EGameType.Multiplayer;
-		Game.MainServerCommunications.D();
+		Game.MainServerCommunications.ResetServerInfoTimer();
 		m_panelManager.ShowPanel(m_sharedPanels.PowerupsPanelForMultiplayer);
 	}
 

@@ -80,7 +80,6 @@ public class CountText
         m_zoomPhase.Value = Phase.MIN;
     }
 
-    public void F() { Bump(); }
 
     public void Enable()
     {

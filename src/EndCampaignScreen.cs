@@ -127,7 +127,7 @@ public class EndCampaignScreen : Stage {
     System.Int32 iCurrentLine = A.XQ.C(68762);
     while (iCurrentLine < this.m_arTextLines.Length) {
       this.m_CommonElements.FontMain.C(out width, out height, this.m_arTextLines[iCurrentLine]);
-      maxWidth = EQ.C(maxWidth, ZP.C(ZP.C(width, Stage.FixX), margin));
+      maxWidth = EQ.Max(maxWidth, ZP.C(ZP.C(width, Stage.FixX), margin));
       iCurrentLine += A.XQ.C(68766);
     }
     ZP offsetX = ZP.D(A.XQ.C(68770));

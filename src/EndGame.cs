@@ -158,8 +158,8 @@ public partial class EndGame : Stage
 
         // The shop offer count is derived from total play time.
         Measure playedSeconds = Measure.D(SharedState.TotalSecondsPlayed, Measure.D(ConstLookup.csv(69006)));
-        Measure scaledSeconds = MathUtil.C(Measure.D(ConstLookup.csv(69010)), Measure.C(Measure.F(playedSeconds, Measure.D(ConstLookup.csv(69014))), Measure.D(ConstLookup.C(69018))));
-        Measure offerCount = MathUtil.E(Measure.D(MathUtil.E(scaledSeconds, Measure.D(ConstLookup.csv(69022))), Measure.D(ConstLookup.csv(69026))),
+        Measure scaledSeconds = MathUtil.Max(Measure.D(ConstLookup.csv(69010)), Measure.C(Measure.F(playedSeconds, Measure.D(ConstLookup.csv(69014))), Measure.D(ConstLookup.C(69018))));
+        Measure offerCount = MathUtil.Clamp(Measure.D(MathUtil.Pow(scaledSeconds, Measure.D(ConstLookup.csv(69022))), Measure.D(ConstLookup.csv(69026))),
             Measure.D(ConstLookup.csv(69030)),
             Measure.D(ConstLookup.csv(69034)));
 
@@ -181,7 +181,7 @@ public partial class EndGame : Stage
         Game.MusicPlayer.clip = m_music;
         Game.MusicPlayer.Play();
 
-        Game.MainServerCommunications.N();
+        Game.MainServerCommunications.ReportClientStarted();
 
         //end game logic
         SharedState.TotalSecondsMainMenu = Measure.D(ConstLookup.csv(69038));
@@ -193,8 +193,8 @@ public partial class EndGame : Stage
             ? Measure.D(ConstLookup.C(69050))
             : Measure.D(Measure.D(SharedState.TotalFramesRendered), SharedState.TotalSecondsPlayed);
 
-        Measure clampedSeconds = MathUtil.E(SharedState.TotalSecondsPlayed, Measure.D(ConstLookup.C(69062)), Measure.D(ConstLookup.C(69066)));
-        Measure currentElapsedSeconds = MathUtil.F(Measure.D(ConstLookup.C(69054)), Measure.D(ConstLookup.csv(69058)), Measure.D(clampedSeconds, Measure.D(ConstLookup.C(69070))));
+        Measure clampedSeconds = MathUtil.Clamp(SharedState.TotalSecondsPlayed, Measure.D(ConstLookup.C(69062)), Measure.D(ConstLookup.C(69066)));
+        Measure currentElapsedSeconds = MathUtil.Lerp(Measure.D(ConstLookup.C(69054)), Measure.D(ConstLookup.csv(69058)), Measure.D(clampedSeconds, Measure.D(ConstLookup.C(69070))));
         // This is a weighted running average. A session's weight is its clamped time relative to
         // the weight already accumulated, so the more time AverageFPSWeight already counts, the
         // less one session moves the average.
@@ -212,7 +212,7 @@ public partial class EndGame : Stage
         // Dictionary while enumerating its Keys throws InvalidOperationException.
         foreach (EMarketplaceItem spellItem in SharedState.SelectedSpellsWithCostsInGold.Keys)
         {
-            ItemEntry spell = (ItemEntry)SharedState.ItemManager.C(spellItem);
+            ItemEntry spell = (ItemEntry)SharedState.ItemManager.GetItemData(spellItem);
 
             spell.E = DateTime.Now;
         }
@@ -287,7 +287,7 @@ public partial class EndGame : Stage
 
             Game.GlobalScoreTracker.C(deviceCountry, deviceCity, ConstLookup.C(69190));
 
-            Game.PlayersScoreTracker.C(deviceCountry, deviceCity, ConstLookup.C(69194));
+            Game.PlayersScoreTracker.AddScoreToCountryAndCity(deviceCountry, deviceCity, ConstLookup.C(69194));
         }
 
         shopHint = ClickHintFactory.C(this, SharedState, m_texTapHere, CommonElements.FontSmall, ConstLookup.C(69198));
@@ -430,7 +430,7 @@ public partial class EndGame : Stage
 
         SharedPanels.CurrencyBoxes.C = ConstLookup.C(69330) != 0;
 
-        SharedState.GoldSpentOnPowerups.D(ConstLookup.C(69334));
+        SharedState.GoldSpentOnPowerups.SetUnsafeValue(ConstLookup.C(69334));
         SharedState.BattleStartType = (EBattleStartType)ConstLookup.C(69338);
 
         ReportMarketplaceUsage();
@@ -561,8 +561,8 @@ public partial class EndGame : Stage
 
         PanelPosition v = element.D;
 
-        PanelPosition distance = new PanelPosition(MathUtil.I(Measure.F(v.x, Measure.D(Game.Stylus.PosX))),
-            MathUtil.I(Measure.F(element.D.y, Measure.D(Game.Stylus.PosY))));
+        PanelPosition distance = new PanelPosition(MathUtil.Abs(Measure.F(v.x, Measure.D(Game.Stylus.PosX))),
+            MathUtil.Abs(Measure.F(element.D.y, Measure.D(Game.Stylus.PosY))));
 
         // This is a box test around the element's position, sized from the element's size and the
         // CurrencyBox sensitivity multipliers.
@@ -725,7 +725,7 @@ public partial class EndGame : Stage
             }
             else
             {
-                Game.MainServerCommunications.D();
+                Game.MainServerCommunications.ResetServerInfoTimer();
 
                 panelStack.C(SharedPanels.PowerupsPanelForMultiplayer);
             }
@@ -767,7 +767,7 @@ public partial class EndGame : Stage
             switch ((int)SharedState.MultiplayerGameType - ConstLookup.C(69542))
             {
                 case 1:
-                    int secondsPlayed = MathUtil.E(SharedState.TotalSecondsPlayed);
+                    int secondsPlayed = MathUtil.RoundToInt(SharedState.TotalSecondsPlayed);
                     // quickGame compares the play time with the lookup limit. Its sense depends on
                     // the looked-up flag that comparison is matched against.
                     bool quickGame = (secondsPlayed > ConstLookup.C(69546)) == (ConstLookup.C(69550) != 0);
@@ -803,8 +803,8 @@ public partial class EndGame : Stage
     {
         // From here on, RewardGold and RewardDiamonds hold what is still owed. GiveGold and
         // GiveDiamond draw them down.
-        SharedState.RewardGold.D(goldReward);
-        SharedState.RewardDiamonds.D(diamondReward);
+        SharedState.RewardGold.SetUnsafeValue(goldReward);
+        SharedState.RewardDiamonds.SetUnsafeValue(diamondReward);
 
         Game.MainServerCommunications.C(ResourceText.ReadString(269211), ResourceText.ReadString(7517), ResourceText.ReadString(269377),
             ResourceText.ReadString(3431), goldReward, ResourceText.ReadString(7541));
@@ -1089,9 +1089,9 @@ public partial class EndGame : Stage
         loginPanel.ConnectedToFacebook = ConstLookup.C(69850) != 0;
 
         loginPanel.CloseAfterDelay();
-        loginPanel.G();
+        loginPanel.RefreshConnectionState();
 
-        Game.MainServerCommunications.Q();
+        Game.MainServerCommunications.RequestFacebookProfile();
 
         base.G.HB();
 
@@ -1130,7 +1130,7 @@ public partial class EndGame : Stage
         loginPanel.ConnectedToTwitter = ConstLookup.C(69870) != 0;
 
         loginPanel.CloseAfterDelay();
-        loginPanel.G();
+        loginPanel.RefreshConnectionState();
 
         base.G.IB();
 
@@ -1148,7 +1148,7 @@ public partial class EndGame : Stage
         // callback.
         if (!Game.MainServerCommunications.HasPublishPermission())
         {
-            Game.MainServerCommunications.C(new Action(OnFacebookConnected));
+            Game.MainServerCommunications.LoginToFacebook(new Action(OnFacebookConnected));
         }
     }
 
@@ -1192,7 +1192,7 @@ public partial class EndGame : Stage
         // The server call is made only if something was actually paid here.
         if (goldReward > ConstLookup.C(69898) || diamondsGiven > ConstLookup.C(69902))
         {
-            Game.MainServerCommunications.K();
+            Game.MainServerCommunications.ReportClientEnded();
         }
     }
 
@@ -1295,7 +1295,7 @@ public partial class EndGame : Stage
     /// </summary>
     protected bool AdvanceAnimation(Measure a, Measure b, RewardPhase g)
     {
-        animationTimer.E(a, b);
+        animationTimer.Increment(a, b);
 
         if (animationTimer.D())
         {
@@ -1442,30 +1442,30 @@ public partial class EndGame : Stage
         for (int i = ConstLookup.C(70270); i < Global.Consts.Campaign.MaxPowerups; i += ConstLookup.C(70286))
         {
             EMarketplaceItem marketItemId = powerupItems[i];
-            ItemEntry item = (ItemEntry)SharedState.ItemManager.C(marketItemId);
+            ItemEntry item = (ItemEntry)SharedState.ItemManager.GetItemData(marketItemId);
 
             int cost = item.G;
 
             if (SharedState.PlayerStars.GetSaferInt() >= cost)
             {
-                SharedState.ItemManager.C(marketItemId).Available = ConstLookup.C(70274) != 0;
+                SharedState.ItemManager.GetItemData(marketItemId).Available = ConstLookup.C(70274) != 0;
 
                 SharedPanels.PowerupsPanelForCampaign.Powerups[i].E();
             }
 
             // An item still locked shows its cost, the same value compared against PlayerStars.
             // Unlocked ones take the lookup value.
-            SharedPanels.PowerupsPanelForCampaign.Powerups[i].CostDiamonds = !SharedState.ItemManager.C(marketItemId).Available ? cost : ConstLookup.C(70278);
+            SharedPanels.PowerupsPanelForCampaign.Powerups[i].CostDiamonds = !SharedState.ItemManager.GetItemData(marketItemId).Available ? cost : ConstLookup.C(70278);
 
             marketItemId = upgradeItems[i];
-            item = (ItemEntry)SharedState.ItemManager.C(marketItemId);
+            item = (ItemEntry)SharedState.ItemManager.GetItemData(marketItemId);
 
             cost = item.G;
 
             // Upgrades unlock on the same star test, but they have no panel entry to refresh.
             if (SharedState.PlayerStars.GetSaferInt() >= cost)
             {
-                SharedState.ItemManager.C(marketItemId).Available = ConstLookup.C(70282) != 0;
+                SharedState.ItemManager.GetItemData(marketItemId).Available = ConstLookup.C(70282) != 0;
             }
         }
     }

@@ -75,14 +75,11 @@ public struct FixedVector2
     public static FixedVector2 K(FixedVector2 a, FixedVector2 b) { return a - b; }
     public static FixedVector2 K(FixedVector2 a, FixedPoint s) { return a / s; }
     public static FixedVector2 J(FixedVector2 a, FixedPoint s) { return a * s; }
-    public static FixedVector2 C(FixedVector2 a, FixedVector2 b, FixedPoint t) { return Lerp(a, b, t); }
     public static bool C(FixedVector2 a, FixedVector2 b) { return a != b; }
     public static Conv C(FixedVector2 a) { return new Conv(a); }
     public static FixedVector2 D(Vector2 v) { return (FixedVector2)v; }
     public static FixedVector2 D(FixedVector3 v) { return (FixedVector2)v; }
     public static FixedVector2 D(FixedVector2 a) { return -a; }
-    public static FixedPoint F(FixedVector2 a, FixedVector2 b) { return Dot(a, b); }
-    public FixedPoint H() { return SqrMagnitude(); }
     public Vector2 C() { return new Vector2(x.ToFloat(), y.ToFloat()); }
 
     /// <summary>

@@ -91,18 +91,15 @@ public struct FixedVector3
     public static FixedVector3 get_K() { return zero; }
 
     public FixedVector3 G { get { return Normalized; } }
-    public FixedPoint H() { return SqrMagnitude(); }
     public Vector3 C() { return (Vector3)this; }
     public void dfw() { this = Normalized; }
 
     public static FixedVector3 C(Vector3 v) { return (FixedVector3)v; }
     public static Vector3 D(FixedVector3 v) { return (Vector3)v; }
-    public static FixedVector3 C(FixedVector3 a, FixedVector3 b, FixedPoint t) { return Lerp(a, b, t); }
     public static bool C(FixedVector3 a, FixedVector3 b) { return a != b; }
     public static FixedVector3 T(FixedVector3 a, FixedVector3 b) { return a - b; }
     public static FixedVector3 U(FixedVector3 a, FixedVector3 b) { return a + b; }
     public static FixedVector3 J(FixedVector3 a, FixedPoint s) { return a * s; }
-    public static FixedVector3 L(FixedVector3 a, FixedVector3 b) { return Cross(a, b); }
 
     #endregion
 }

@@ -2197,66 +2197,32 @@ public class ItemDataManager
 
 	#region Other names
 	// The same lookups under the names the other versions of the code call them by.
-	public ItemData C(EMarketplaceItem eMarketItem) { return GetItemData(eMarketItem); }
 	public ItemData GetItem(EMarketplaceItem eMarketItem) { return GetItemData(eMarketItem); }
 	public EMarketplaceItem[] GetOrderItems() { return GetValidOrderItemArray(); }
 	public EMarketplaceItem[] GetChaosItems() { return GetValidChaosItemArray(); }
 	public void Load(string strDatasString) { SetItemsData(strDatasString); }
 	public FixedPoint GetSpeed(EWarrior eWarrior) { return GetWarriorSpeed(eWarrior); }
 	public FixedPoint GetScale(EWarrior eWarrior) { return GetWarriorScale(eWarrior); }
-	public FixedPoint C(ELevelObj eLevelObj) { return GetLevelObjHealth(eLevelObj); }
 	public FixedPoint GetHealth(ELevelObj eLevelObj) { return GetLevelObjHealth(eLevelObj); }
 	public FixedPoint D(ELevelObj eLevelObj) { return (FixedPoint)GetBuildingProductionQuantity(eLevelObj).GetUnsafeInt(); }
-	public FixedPoint E(ELevelObj eLevelObj) { return GetBuildingProductionSpeed(eLevelObj); }
 	public int GetPrice(ELevelObj eLevelObj) { return GetBuildingCost(eLevelObj).GetUnsafeInt(); }
-	public FixedPoint F(ELevelObj eLevelObj) { return GetBuildingReloadTime(eLevelObj); }
-	public FixedPoint G(ELevelObj eLevelObj) { return GetBuildingDamageMin(eLevelObj); }
-	public FixedPoint H(ELevelObj eLevelObj) { return GetBuildingDamageMax(eLevelObj); }
-	public FixedPoint I(ELevelObj eLevelObj) { return GetBuildingFiringRange(eLevelObj); }
 	public FixedPoint GetAttackRange(ELevelObj eLevelObj) { return GetBuildingFiringRange(eLevelObj); }
-	public FixedPoint J(ELevelObj eLevelObj) { return GetConstructionTime(eLevelObj); }
 	public int C(ELevelObj eLevelObj, int nLevel) { return GetLevelObjFaithOnDestruction(eLevelObj, nLevel).GetUnsafeInt(); }
 	public int D(ELevelObj eLevelObj, int nLevel) { return GetLevelObjChaosFoodOnDestruction(eLevelObj, nLevel).GetUnsafeInt(); }
-	public static FixedPoint C(EWarrior eWarrior) { return GetWarriorResurrectTime(eWarrior); }
-	public FixedPoint C(EWarrior eWarrior, int nLevel) { return GetWarriorHealth(eWarrior, nLevel); }
-	public FixedPoint D(EWarrior eWarrior) { return GetWarriorDamageMin(eWarrior); }
-	public FixedPoint E(EWarrior eWarrior) { return GetWarriorDamageMax(eWarrior); }
-	public FixedPoint F(EWarrior eWarrior) { return GetWarriorSpeed(eWarrior); }
-	public FixedPoint G(EWarrior eWarrior) { return GetWarriorDefaultHeight(eWarrior); }
-	public FixedPoint C(EWarrior eWarrior, EAttackType eAttackType) { return GetWarriorNormalAttackDuration(eWarrior, eAttackType); }
-	public FixedPoint I(EWarrior eWarrior) { return GetWarriorRareAttackDuration(eWarrior); }
-	public FixedPoint D(EWarrior eWarrior, EAttackType eAttackType) { return GetWarriorNormalHitAtPhase(eWarrior, eAttackType); }
-	public FixedPoint E(EWarrior eWarrior, EAttackType eAttackType) { return GetWarriorSecondHitAtPhase(eWarrior, eAttackType); }
-	public FixedPoint J(EWarrior eWarrior) { return GetWarriorRareHitAtPhase(eWarrior); }
 	public int cwx(EWarrior eWarrior) { return GetWarriorChaosFoodOnKill(eWarrior).GetUnsafeInt(); }
 	public int cxa(EWarrior eWarrior) { return GetWarriorFaithOnKill(eWarrior).GetUnsafeInt(); }
 	public int D(EWarrior eWarrior, int nLevel) { return GetWarriorOrderFoodOnKill(eWarrior, nLevel).GetUnsafeInt(); }
-	public WarriorInBuilding C(EWarrior eWarrior, LevelObjModel home) { return GetWarriorData(eWarrior, home); }
-	public WarriorInBuilding C(EWarrior eWarrior, LevelObjModel home, int nLevel) { return GetWarriorData(eWarrior, home, nLevel); }
-	public WarriorInBuilding C(EWarrior eWarrior, LevelObjModel home, int nLevel, bool bAlmostLeveled) { return GetWarriorData(eWarrior, home, nLevel, bAlmostLeveled); }
-	public WarriorInBuilding C(WarriorModel warrior) { return GetWarriorData(warrior); }
-	public FixedPoint C(EEnchantment eEnchantment) { return GetEnchantmentDuration(eEnchantment); }
-	public FixedPoint D(EEnchantment eEnchantment) { return GetEnchantmentArea(eEnchantment); }
 	public FixedPoint GetEnchantmentRadius(EEnchantment eEnchantment) { return GetEnchantmentArea(eEnchantment); }
-	public FixedPoint C(EEnchantment eEnchantment, FixedPoint fBaseEffect) { return GetEnchantmentEffect(eEnchantment, fBaseEffect); }
 	public FixedPoint GetEnchantmentValue(EEnchantment eEnchantment, FixedPoint fBaseEffect) { return GetEnchantmentEffect(eEnchantment, fBaseEffect); }
-	public FixedPoint D(ESpell eSpell) { return GetSpellArea(eSpell); }
 	public FixedPoint GetSpellRadius(ESpell eSpell) { return GetSpellArea(eSpell); }
-	public static FixedPoint H(EWarrior eWarrior) { return GetWarriorMass(eWarrior); }
 	public static FixedPoint GetMass(EWarrior eWarrior) { return GetWarriorMass(eWarrior); }
-	public static FixedPoint K(EWarrior eWarrior) { return GetWarriorDefaultRadius(eWarrior); }
-	public static FixedPoint L(EWarrior eWarrior) { return GetWarriorScale(eWarrior); }
-	public static FixedPoint L(ELevelObj eLevelObj) { return GetProjectileSpeed(eLevelObj); }
 	public static ESide GetSide(EWarrior eWarrior) { return GetWarriorSide(eWarrior); }
 	public static ESide SideOf(EWarrior eWarrior) { return GetWarriorSide(eWarrior); }
 	public static ESide SideOf(EEnchantment eEnchantment) { return GetEnchantmentSide(eEnchantment); }
 	public static ESide SideOf(ELevelObj eLevelObj) { return GetLevelObjSide(eLevelObj); }
 	public static ESide SideOf(ESpell eSpell) { return GetSpellSide(eSpell); }
-	public static ESide C(ESide eSide) { return GetEnemySide(eSide); }
 	public static ESide Opposite(ESide eSide) { return GetEnemySide(eSide); }
 	public static ELevelObjType JSonLevelObjSide(ELevelObj eLevelObj) { return GetLevelObjType(eLevelObj); }
 	public static FixedPoint GetPlacementRadius(ELevelObj eLevelObj, ESide eSide, FixedPoint fRadius) { return GetBoundingRadius(eLevelObj, eSide, fRadius); }
-	public static int D(int nLevel) { return GetWarriorEffectiveLevel(nLevel); }
-	public static FixedPoint C(int nLevel) { return GetWarriorDeathRewardMult(nLevel); }
 	#endregion
 }

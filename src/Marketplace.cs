@@ -648,15 +648,6 @@ public class Marketplace
     public static ELevelObj GetLevelObj(EMarketplaceItem eItem) { return GetLevelObjType(eItem); }
     public static EMarketplaceItem ItemFor(ELevelObj eLevelObj) { return GetMarketplaceItem(eLevelObj); }
     public static ESide SideOf(EMarketplaceItem eItem) { return GetMarketplaceItemSide(eItem); }
-    public static EMarketplaceItem C(ELevelObj eLevelObj) { return GetMarketplaceItem(eLevelObj); }
-    public static EMarketplaceItem C(EWarrior eWarrior) { return GetMarketplaceItem(eWarrior); }
-    public static EMarketplaceItem C(EEnchantment eEnchantment) { return GetMarketplaceItem(eEnchantment); }
-    public static EMarketplaceItem C(ESpell eSpell) { return GetMarketplaceItem(eSpell); }
-    public static ESide C(EMarketplaceItem eItem) { return GetMarketplaceItemSide(eItem); }
-    public static ESpell D(EMarketplaceItem eItem) { return GetSpellType(eItem); }
-    public void C(int nX, int nY) { DragTo(nX, nY); }
-    public void D(int nX, int nY) { DragTo(nX, nY); }
-    public void E(float fMovePx) { Scroll(fMovePx); }
     public MarketplaceItem get_C() { return SelectedItem; }
 
     #endregion

@@ -125,6 +125,4 @@ public class MissionTracker
         }
     }
 
-    public int C() { return Count(); }
-    public Mission C(int nIndex) { return Get(nIndex); }
 }

@@ -100,7 +100,6 @@ public class Phase
     public void Advance(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }
     public void AdvanceClamped(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }
     public void Update(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }
-    public void E(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }
     public bool AdvanceLooped(FixedPoint dt, FixedPoint period) { return IncrementCycled(dt, period); }
     public bool TickEvery(FixedPoint dt, FixedPoint period) { return IncrementCycled(dt, period); }
     /// <summary>Cycles once a second.</summary>

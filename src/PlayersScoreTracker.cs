@@ -34,7 +34,4 @@ public class PlayersScoreTracker : ScoreTracker {
      }
 
      // The obfuscated names of the three members above (A.DP).
-     public void C(string strCountry, string strCity, int nScore) { AddScoreToCountryAndCity(strCountry, strCity, nScore); }
-     public int C(string strCountry) { return GetCountryScore(strCountry); }
-     public int C(string strCountry, string strCity) { return GetCountryCityScore(strCountry, strCity); }
 }

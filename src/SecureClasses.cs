@@ -275,7 +275,6 @@ public class SafeInt
 
 	// The obfuscated code names these reads and writes ToInt (read), D (set), E (add), F (subtract).
 	public int ToInt() { return GetSaferInt(); }
-	public void D(int nValue) { SetUnsafeValue(nValue); }
 	public void E(int nAdd) { Add(ConstructTemporarySafeInt(nAdd)); }
 	public void F(int nSub) { Sub(ConstructTemporarySafeInt(nSub)); }
 	}

@@ -40,6 +40,4 @@ public partial class SharedStateManager
     public void SaveLocalPrefs() { SaveSharedState(); }
     public void LoadLocalPrefs() { LoadSharedState(); }
     public void Load(string strSharedStateData) { LoadSharedStateFromServer(strSharedStateData); }
-    public string C() { return GetSharedStateDataForSending(); }
-    public void C(string strSharedStateData) { LoadSharedStateFromServer(strSharedStateData); }
 }

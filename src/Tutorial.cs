@@ -420,7 +420,7 @@ public partial class Tutorial
   {
     for (Int32 a = ConstLookup.C(46772); a < ConstLookup.C(46816); a += ConstLookup.C(46812))
     {
-      Position3 b = Position3.C(new Position3(Measure.D(ConstLookup.C(46776)), Measure.D(ConstLookup.C(46780)), Measure.D(ConstLookup.C(46784))), new Position3(Measure.D(ConstLookup.C(46788)), Measure.D(ConstLookup.C(46792)), Measure.D(ConstLookup.C(46796))), Measure.D(UnityEngine.Random.value));
+      Position3 b = Position3.Lerp(new Position3(Measure.D(ConstLookup.C(46776)), Measure.D(ConstLookup.C(46780)), Measure.D(ConstLookup.C(46784))), new Position3(Measure.D(ConstLookup.C(46788)), Measure.D(ConstLookup.C(46792)), Measure.D(ConstLookup.C(46796))), Measure.D(UnityEngine.Random.value));
       Measure t = b.z;
       b.z = b.y;
       b.y = t;
@@ -493,7 +493,7 @@ public partial class Tutorial
   /// </summary>
   public void UpdateStep(Measure a)
   {
-    this.C(a);
+    this.UpdateDrag(a);
 
     if (this.Battle.StoryManager.Visible == false)
     {
@@ -540,7 +540,7 @@ public partial class Tutorial
             // advances, so all goblins exist before the intro narration.
             if (!this.GoblinTimer.D())
             {
-              this.GoblinTimer.E(a, Measure.D(ConstLookup.csv(46976)));
+              this.GoblinTimer.Increment(a, Measure.D(ConstLookup.csv(46976)));
               this.SpawnGoblins();
             }
             else
@@ -618,7 +618,7 @@ public partial class Tutorial
             this.Narrator.Skippable = ConstLookup.C(47108) != 0;
             this.Battle.GUI.AttackEnabled = ConstLookup.C(47112) != 0;
             this.Highlight.D = ConstLookup.C(47116) != 0;
-            this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47120)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47124))), this.Texts.C(ResourceText.ReadString(34162)));
+            this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47120)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47124))), this.Texts.C(ResourceText.ReadString(34162)));
             this.ArrowPositions[ConstLookup.C(47128)] = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47132)), Stage.FixX), Measure.C(Measure.D(ConstLookup.C(47136)), Stage.FixY));
             this.Arrows[ConstLookup.C(47140)].C = Measure.D(ConstLookup.csv(47144));
             this.Arrows[ConstLookup.C(47148)].J = Measure.D(ConstLookup.csv(47152));
@@ -632,7 +632,7 @@ public partial class Tutorial
             // to it does not last during the wait.
             if (this.Battle.SpawnOrderWarriors)
             {
-              this.Popup.D();
+              this.Popup.Hide();
               this.Battle.GUI.AttackEnabled = ConstLookup.C(47168) != 0;
               this.Battle.StoryManager.ClickAttack = ConstLookup.C(47172) != 0;
               this.Arrows[ConstLookup.C(47176)].C = Measure.D(ConstLookup.C(47180));
@@ -681,7 +681,7 @@ public partial class Tutorial
             // previous step does not count.
             if (!this.Stylus.IsDown)
             {
-              this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47284)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(47288)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(34280)));
+              this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47284)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(47288)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(34280)));
               this.ArrowPositions[ConstLookup.C(47292)] = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47296)), Stage.FixX), Measure.C(Measure.D(ConstLookup.C(47300)), Stage.FixY));
               this.Arrows[ConstLookup.C(47304)].C = Measure.D(ConstLookup.csv(47308));
               this.Arrows[ConstLookup.C(47312)].J = Measure.D(ConstLookup.csv(47316));
@@ -700,7 +700,7 @@ public partial class Tutorial
           case TutorialStep.WaitForTargeting:
             if (this.Battle.TargetingManager.C((ESide)ConstLookup.C(47352)) > ConstLookup.C(47356))
             {
-              this.Popup.D();
+              this.Popup.Hide();
               this.Battle.ExitPauseState();
 
               this.Highlight.C = ConstLookup.C(47360) != 0;
@@ -812,7 +812,7 @@ public partial class Tutorial
             this.Battle.GUI.AttackEnabled = ConstLookup.C(47588) != 0;
             this.Battle.StoryManager.C = ConstLookup.C(47592) != 0;
             this.Battle.StoryManager.ClickDefend = ConstLookup.C(47596) != 0;
-            this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47600)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47604))), this.Texts.C(ResourceText.ReadString(34549)));
+            this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47600)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47604))), this.Texts.C(ResourceText.ReadString(34549)));
             this.Battle.Overlay.C((OverlayManager.OverlayKind)ConstLookup.C(47608));
             this.Battle.Game.C(ConstLookup.C(47612), ResourceText.ReadString(34598));
             this.Step += ConstLookup.C(47616);
@@ -825,7 +825,7 @@ public partial class Tutorial
               this.HideGuiPanels();
               this.Narrator.Skippable = ConstLookup.C(47620) != 0;
               this.Highlight.C = ConstLookup.C(47624) != 0;
-              this.Popup.D();
+              this.Popup.Hide();
               this.Battle.Overlay.D();
               this.Battle.GUI.AttackEnabled = ConstLookup.C(47628) != 0;
               this.Arrows[ConstLookup.C(47632)].C = Measure.D(ConstLookup.C(47636));
@@ -912,7 +912,7 @@ public partial class Tutorial
             // The same template is used in WaitForTowerCamera with a different inserted text, so
             // the placeholder must stay in both.
             h = this.Texts.C(ResourceText.ReadString(34690)).Replace(ResourceText.ReadString(6342), ResourceText.ReadString(34733));
-            this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47784)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47788))), h);
+            this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47784)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47788))), h);
             this.Battle.Overlay.C((OverlayManager.OverlayKind)ConstLookup.C(47792));
 
             this.Battle.EnterPauseState();
@@ -930,7 +930,7 @@ public partial class Tutorial
             if (this.Battle.BattleStatistics.IB != 0)
             {
               this.Battle.Overlay.D();
-              this.Popup.D();
+              this.Popup.Hide();
               this.PointerSprite.C = Measure.D(ConstLookup.C(47828));
 
               this.Narrator.PurchaseTower = ConstLookup.C(47832) != 0;
@@ -964,7 +964,7 @@ public partial class Tutorial
               this.Stylus.Enabled = ConstLookup.C(47864) != 0;
 
               h = this.Texts.C(ResourceText.ReadString(34690)).Replace(ResourceText.ReadString(6342), ResourceText.ReadString(34757));
-              this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47868)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47872))), h);
+              this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47868)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47872))), h);
               this.Battle.Overlay.C((OverlayManager.OverlayKind)ConstLookup.C(47876));
 
               this.Narrator.C = ConstLookup.C(47880) != 0;
@@ -981,7 +981,7 @@ public partial class Tutorial
             if (this.Battle.BattleStatistics.IB != ConstLookup.C(47908))
             {
               this.Battle.Overlay.D();
-              this.Popup.D();
+              this.Popup.Hide();
               this.PointerSprite.C = Measure.D(ConstLookup.C(47912));
 
               this.Narrator.PurchaseTower = ConstLookup.C(47916) != 0;
@@ -1016,7 +1016,7 @@ public partial class Tutorial
 
               this.Narrator.Skippable = ConstLookup.C(47952) != 0;
               h = this.Texts.C(ResourceText.ReadString(34760)).Replace(ResourceText.ReadString(6342), ResourceText.ReadString(34777));
-              this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47956)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47960))), h);
+              this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(47956)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(47960))), h);
               this.Battle.Overlay.C((OverlayManager.OverlayKind)ConstLookup.C(47964));
 
               this.Narrator.C = ConstLookup.C(47968) != 0;
@@ -1032,7 +1032,7 @@ public partial class Tutorial
             if (this.Battle.BattleStatistics.IB != ConstLookup.C(47992))
             {
               this.Battle.Overlay.D();
-              this.Popup.D();
+              this.Popup.Hide();
               this.PointerSprite.C = Measure.D(ConstLookup.C(47996));
 
               this.Narrator.PurchaseTower = ConstLookup.C(48000) != 0;
@@ -1105,7 +1105,7 @@ public partial class Tutorial
             }
             else
             {
-              this.StepTimer.E(a, Measure.D(ConstLookup.csv(48172)));
+              this.StepTimer.Increment(a, Measure.D(ConstLookup.csv(48172)));
             }
 
             unit = this.World.Warriors.C(PanelPosition.D(((WorldObject)this.World.LevelObjs.C((ELevelObj)ConstLookup.C(48176)).First.Value).N), (EWarrior)ConstLookup.C(48180));
@@ -1142,7 +1142,7 @@ public partial class Tutorial
           case TutorialStep.WaitForTargetingClick:
             if (this.Battle.TargetingManager.C((ESide)ConstLookup.C(48260)) > ConstLookup.C(48264))
             {
-              this.Popup.D();
+              this.Popup.Hide();
               this.Battle.ExitPauseState();
               this.Battle.StoryManager.ClickTarget = ConstLookup.C(48268) != 0;
               this.Battle.SelectingThisWarriorPos = PanelPosition.C(PanelPosition.G);
@@ -1157,7 +1157,7 @@ public partial class Tutorial
               // below are reapplied on every frame the stylus is up.
               if (!this.Popup.Visible)
               {
-                this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48288)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(48292)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(34876)));
+                this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48288)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(48292)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(34876)));
                 this.Battle.CameraSoul.E(ConstLookup.csv(48296), Measure.D(ConstLookup.csv(48300)), ConstLookup.csv(48304), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48308)), (float)(Stage.ScreenHeight / ConstLookup.C(48312)))));
               }
               this.ArrowPositions[ConstLookup.C(48316)] = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48320)), Stage.FixX), Measure.C(Measure.D(ConstLookup.C(48324)), Stage.FixY));
@@ -1215,14 +1215,14 @@ public partial class Tutorial
             if (this.StepTimer.IsAtMin())
             {
               this.Battle.ExitPauseState();
-              this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48456)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(48460)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(34893)));
+              this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48456)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(48460)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(34893)));
               this.Battle.CameraSoul.E(ConstLookup.csv(48464), Measure.D(ConstLookup.csv(48468)), ConstLookup.csv(48472), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48476)), (float)(Stage.ScreenHeight / ConstLookup.C(48480)))));
               this.Highlight.D = ConstLookup.C(48484) != 0;
               this.Battle.SetDebugTimeScale(Measure.D(ConstLookup.C(48488)));
             }
             if (!this.StepTimer.D())
             {
-              this.StepTimer.E(a, Measure.D(ConstLookup.csv(48492)));
+              this.StepTimer.Increment(a, Measure.D(ConstLookup.csv(48492)));
             }
             else
             {
@@ -1240,7 +1240,7 @@ public partial class Tutorial
             break;
 
           case TutorialStep.NarrateDeadWarriors:
-            this.Popup.D();
+            this.Popup.Hide();
             this.Narrator.Skippable = ConstLookup.C(48532) != 0;
             this.Battle.EnterPauseState();
             this.Narrator.C = (ETutorialNarrator)ConstLookup.C(48536);
@@ -1295,7 +1295,7 @@ public partial class Tutorial
           case TutorialStep.NarrateFinalPurchase:
             this.Battle.EnterPauseState();
             h = this.Texts.C(ResourceText.ReadString(34992)).Replace(ResourceText.ReadString(6342), ResourceText.ReadString(34777));
-            this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48628)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(48632))), h);
+            this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48628)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(48632))), h);
             this.Battle.Overlay.C((OverlayManager.OverlayKind)ConstLookup.C(48636));
 
             this.Narrator.C = ConstLookup.C(48640) != 0;
@@ -1311,7 +1311,7 @@ public partial class Tutorial
           case TutorialStep.WaitForFinalKills:
             if (this.Battle.BattleStatistics.Z > ConstLookup.C(48672))
             {
-              this.Popup.D();
+              this.Popup.Hide();
               this.PointerSprite.C = Measure.D(ConstLookup.C(48676));
 
               this.Narrator.PurchasePaladins = ConstLookup.C(48680) != 0;
@@ -1365,7 +1365,7 @@ public partial class Tutorial
           case TutorialStep.HighlightEnd:
             this.Narrator.Skippable = ConstLookup.C(48768) != 0;
             this.Battle.GUI.AttackEnabled = ConstLookup.C(48772) != 0;
-            this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48776)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(48780))), this.Texts.C(ResourceText.ReadString(35160)));
+            this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48776)), Stage.FixNoStretch), Measure.D(Stage.ScreenHeight / ConstLookup.C(48780))), this.Texts.C(ResourceText.ReadString(35160)));
             this.ArrowPositions[ConstLookup.C(48784)] = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48788)), Stage.FixX), Measure.C(Measure.D(ConstLookup.C(48792)), Stage.FixY));
             this.Arrows[ConstLookup.C(48796)].C = Measure.D(ConstLookup.csv(48800));
             this.Arrows[ConstLookup.C(48804)].J = Measure.D(ConstLookup.csv(48808));
@@ -1383,7 +1383,7 @@ public partial class Tutorial
           case TutorialStep.WaitForEndSpawn:
             if (this.Battle.SpawnOrderWarriors)
             {
-              this.Popup.D();
+              this.Popup.Hide();
               this.Battle.GUI.AttackEnabled = ConstLookup.C(48836) != 0;
               this.Battle.StoryManager.ClickAttack = ConstLookup.C(48840) != 0;
               this.Arrows[ConstLookup.C(48844)].C = Measure.D(ConstLookup.C(48848));
@@ -1432,7 +1432,7 @@ public partial class Tutorial
             {
               if (!this.Popup.Visible)
               {
-                this.Popup.C(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48936)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(48940)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(35294)));
+                this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48936)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(48940)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(35294)));
               }
               this.ArrowPositions[ConstLookup.C(48944)] = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48948)), Stage.FixX), Measure.C(Measure.D(ConstLookup.C(48952)), Stage.FixY));
               this.Arrows[ConstLookup.C(48956)].C = Measure.D(ConstLookup.csv(48960));
@@ -1451,7 +1451,7 @@ public partial class Tutorial
           case TutorialStep.WaitForEndTargeting:
             if (this.Battle.TargetingManager.C((ESide)ConstLookup.C(49004)) > ConstLookup.C(49008))
             {
-              this.Popup.D();
+              this.Popup.Hide();
               this.Battle.Overlay.D();
               this.Battle.ExitPauseState();
               this.Battle.StoryManager.ClickTarget = ConstLookup.C(49012) != 0;
@@ -1526,7 +1526,7 @@ public partial class Tutorial
 
     if (this.PressTimer.IsAtMin() && !this.ReleaseTimer.D())
     {
-      this.ReleaseTimer.E(a, Global.Consts.Tutorial.Demo.PickDuration);
+      this.ReleaseTimer.Increment(a, Global.Consts.Tutorial.Demo.PickDuration);
       this.DragFrom = this.DragStart;
       if (Measure.H(ReleaseTimer.C, Measure.D(ConstLookup.csv(49104))))
       {
@@ -1552,10 +1552,10 @@ public partial class Tutorial
     }
     else if (!this.PressTimer.D())
     {
-      this.PressTimer.E(a, Global.Consts.Tutorial.Demo.NormalDuration);
+      this.PressTimer.Increment(a, Global.Consts.Tutorial.Demo.NormalDuration);
       // The hand's position is interpolated between DragStart and TargetDragPos from PressTimer.
       // TargetDragPos must be set by the current step before this runs.
-      this.DragFrom = PanelPosition.C(DragStart, this.Marketplace.TargetDragPos, MathUtil.E(PressTimer.C, Measure.D(ConstLookup.csv(49128))));
+      this.DragFrom = PanelPosition.Lerp(DragStart, this.Marketplace.TargetDragPos, MathUtil.Pow(PressTimer.C, Measure.D(ConstLookup.csv(49128))));
       UpdateHandSprite(ConstLookup.C(49132) != 0);
     }
     else
@@ -1578,8 +1578,8 @@ public partial class Tutorial
   {
     // The scale is a linear term between LinearMin and LinearMax plus a SinMult-weighted term
     // built from the cube of a times MathUtil.cmq.
-    Measure a1 = MathUtil.F(Global.Consts.Tutorial.Narrator.Scale.LinearMin, Global.Consts.Tutorial.Narrator.Scale.LinearMax, a);
-    Measure adec = Measure.C(MathUtil.G(Measure.C(Measure.C(Measure.C(a, a), a), MathUtil.cmq)), Global.Consts.Tutorial.Narrator.Scale.SinMult);
+    Measure a1 = MathUtil.Lerp(Global.Consts.Tutorial.Narrator.Scale.LinearMin, Global.Consts.Tutorial.Narrator.Scale.LinearMax, a);
+    Measure adec = Measure.C(MathUtil.Sin(Measure.C(Measure.C(Measure.C(a, a), a), MathUtil.cmq)), Global.Consts.Tutorial.Narrator.Scale.SinMult);
     return Measure.E(a1, adec);
   }
 
@@ -1592,7 +1592,7 @@ public partial class Tutorial
   {
     if (this.ShowArrows)
     {
-      this.arrowFadeTimer.E(a, Measure.D(Global.Consts.Tutorial.Arrow.FadeInDuration, Measure.D(ConstLookup.csv(49160))));
+      this.arrowFadeTimer.Increment(a, Measure.D(Global.Consts.Tutorial.Arrow.FadeInDuration, Measure.D(ConstLookup.csv(49160))));
     }
     this.arrowBounceTimer.IncrementCycled(a, Global.Consts.Tutorial.Arrow.AnimationDuration);
 
@@ -1601,8 +1601,8 @@ public partial class Tutorial
     // have at least as many entries as Arrows, which SetupBattleObjects resizes independently.
     for (int i = ConstLookup.C(49164); i < this.Arrows.Length; i += ConstLookup.C(49184))
     {
-      Measure ls = MathUtil.G(this.Arrows[i].J);
-      Measure ln = MathUtil.H(this.Arrows[i].J);
+      Measure ls = MathUtil.Sin(this.Arrows[i].J);
+      Measure ln = MathUtil.Cos(this.Arrows[i].J);
       PanelPosition lnl = PanelPosition.J(new PanelPosition(ln, ln), Global.Consts.Tutorial.Arrow.MovementMultiplier);
       PanelPosition l1 = PanelPosition.L(this.arrowPositions[i], lnl);
       PanelPosition l2 = PanelPosition.K(this.arrowPositions[i], lnl);
@@ -1801,7 +1801,6 @@ public partial class Tutorial
 
   public void UpdateTutorial(Measure a) { Tick(a); }
 
-  public void C(Measure a) { UpdateDrag(a); }
 
   public ChoiceDialog get_C() { return this.ChoiceDialog; }
 

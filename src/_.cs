@@ -218,7 +218,7 @@ public sealed class PurchaseEntity
 		lblSpecialOfferValue.Setup();
 		ZP maxWidth = 150.FixNoStretch();
 		// Setup() must run first so that Width reflects the new text.
-		lblSpecialOfferValue.Width = EQ.D(lblSpecialOfferValue.Width, maxWidth);
+		lblSpecialOfferValue.Width = EQ.Min(lblSpecialOfferValue.Width, maxWidth);
 		// The final width is 90% of what EQ.D returns.
 		lblSpecialOfferValue.Width = lblSpecialOfferValue.Width * 0.9f.ToZP();
 	}

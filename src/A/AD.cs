@@ -36,7 +36,7 @@ namespace A
                 XQ.C(5704) :
                 XQ.C(5700));
 
-            ZP d = EQ.F(ZP.D(XQ.csv(5708)), ZP.D(XQ.csv(5712)), c);
+            ZP d = EQ.Lerp(ZP.D(XQ.csv(5708)), ZP.D(XQ.csv(5712)), c);
 
             this.frequency = d;
         }

@@ -273,7 +273,7 @@ namespace A
             if (!CameraCenterTransition.D())
             {
                 var before = CenterOffsetAt(CameraCenterTransition);
-                CameraCenterTransition.E(t, CameraCenterSpeed);
+                CameraCenterTransition.Increment(t, CameraCenterSpeed);
                 var after = CenterOffsetAt(CameraCenterTransition);
                 var offset = CQ.T(after, before);
                 BattleCamera.P(offset);
@@ -294,7 +294,7 @@ namespace A
                 return;
             // The transition advances even when the ground test below returns early. A frame with
             // no ground hit still uses up zoom time.
-            CameraZoomTransition.E(t, CameraZoomSpeed);
+            CameraZoomTransition.Increment(t, CameraZoomSpeed);
             var groundVector = BattleCamera.cte(CameraZoomScreenPoint);
             var groundPoint = groundVector.HasValue ? new CQ?(CQ.C(groundVector.Value)) : default(CQ?);
             if ((groundPoint.HasValue ? 1 : 0) == XQ.C(49764))
@@ -317,7 +317,7 @@ namespace A
         {
             if (CameraZoomTransition.D())
                 return;
-            CameraZoomTransition.E(t, CameraZoomSpeed);
+            CameraZoomTransition.Increment(t, CameraZoomSpeed);
             var groundVector = BattleCamera.cte(CameraZoomScreenPoint);
             var groundPoint = groundVector.HasValue ? new CQ?(CQ.C(groundVector.Value)) : default(CQ?);
             if ((groundPoint.HasValue ? 1 : 0) == XQ.C(49776))
@@ -337,9 +337,9 @@ namespace A
         {
             if (CameraRotationTransition.D())
                 return;
-            var before = EQ.F(ZP.D(XQ.C(49788)), ZP.D(CameraRotationTarget), CameraRotationTransition.get_C());
-            CameraRotationTransition.E(t, CameraRotationSpeed);
-            CameraInclination = ZP.F(EQ.F(ZP.D(XQ.C(49792)), ZP.D(CameraRotationTarget), CameraRotationTransition.get_C()), before);
+            var before = EQ.Lerp(ZP.D(XQ.C(49788)), ZP.D(CameraRotationTarget), CameraRotationTransition.get_C());
+            CameraRotationTransition.Increment(t, CameraRotationSpeed);
+            CameraInclination = ZP.F(EQ.Lerp(ZP.D(XQ.C(49792)), ZP.D(CameraRotationTarget), CameraRotationTransition.get_C()), before);
         }
 
         protected void UpdateEasedRotation(ZP t)
@@ -351,11 +351,11 @@ namespace A
             }
             // Easing is applied to both the before and the after sample. Easing only one of them
             // would make the per-frame deltas fail to add up to the target.
-            var eased = EQ.E(CameraRotationTransition.get_C(), ZP.D(CameraRotationEasing));
-            var before = EQ.F(ZP.D(XQ.C(49800)), ZP.D(CameraRotationTarget), eased);
-            CameraRotationTransition.E(t, CameraRotationSpeed);
-            eased = EQ.E(CameraRotationTransition.get_C(), ZP.D(CameraRotationEasing));
-            CameraInclination = ZP.F(EQ.F(ZP.D(XQ.C(49804)), ZP.D(CameraRotationTarget), eased), before);
+            var eased = EQ.Pow(CameraRotationTransition.get_C(), ZP.D(CameraRotationEasing));
+            var before = EQ.Lerp(ZP.D(XQ.C(49800)), ZP.D(CameraRotationTarget), eased);
+            CameraRotationTransition.Increment(t, CameraRotationSpeed);
+            eased = EQ.Pow(CameraRotationTransition.get_C(), ZP.D(CameraRotationEasing));
+            CameraInclination = ZP.F(EQ.Lerp(ZP.D(XQ.C(49804)), ZP.D(CameraRotationTarget), eased), before);
         }
 
         /// <summary>
@@ -404,8 +404,8 @@ namespace A
         public void E(BQ screenPoint)
         {
             float cdzd = CQ.T(((L)BattleCamera).get_N(), BattleCamera.get_O()).C().magnitude;
-            var first = EQ.I(ZP.D(cdzd - Global.Consts.Battle.Camera.ZoomDistance1));
-            var last = EQ.I(ZP.D(cdzd - Global.Consts.Battle.Camera.ZoomDistance2));
+            var first = EQ.Abs(ZP.D(cdzd - Global.Consts.Battle.Camera.ZoomDistance1));
+            var last = EQ.Abs(ZP.D(cdzd - Global.Consts.Battle.Camera.ZoomDistance2));
             float targetZoomDistance = !ZP.G(first, last) ? Global.Consts.Battle.Camera.ZoomDistance1 : Global.Consts.Battle.Camera.ZoomDistance2;
             var zoomTime = ZP.D(!ZP.G(first, last) ? Global.Consts.Battle.Camera.SlowZoomInTime : Global.Consts.Battle.Camera.SlowZoomOutTime);
             float RSpeed = cdzd / targetZoomDistance;
@@ -419,7 +419,7 @@ namespace A
             // on the curve, and the next frame uses the offset path.
             if (CameraCenterTransition.D())
                 CameraIsLerping = XQ.C(49840) != 0;
-            CameraCenterTransition.E(t, CameraCenterSpeed);
+            CameraCenterTransition.Increment(t, CameraCenterSpeed);
             var point = CQ.get_K();
             // X and Y each follow a cubic spline. The inner control points are the endpoints
             // shifted by their tangents. Height comes from CQ.get_K() rather than from the
@@ -478,7 +478,7 @@ namespace A
             cameraPlaneVector.dfw();
             // The forward direction for the arrow keys is derived from the camera plane vector.
             // Up, down, left and right therefore follow the camera's yaw.
-            var rotatedUpArrow = CQ.L(cameraPlaneVector, BattleCamera.get_N());
+            var rotatedUpArrow = CQ.Cross(cameraPlaneVector, BattleCamera.get_N());
             if (CameraIsUpPressed)
                 movingVector = CQ.T(movingVector, rotatedUpArrow);
             if (CameraIsDownPressed)
@@ -490,7 +490,7 @@ namespace A
             // This compares the length of the move vector against a limit, so the move is
             // normalised only when it has real length. Pressing opposite keys cancels out, and the
             // vector is not normalised.
-            if (ZP.H(movingVector.H(), ZP.D(XQ.C(49884))))
+            if (ZP.H(movingVector.SqrMagnitude(), ZP.D(XQ.C(49884))))
             {
                 movingVector.dfw();
                 movingVector = CQ.J(movingVector, ZP.C(movingSpeed, t));
@@ -556,13 +556,13 @@ namespace A
                     // The blend factor comes from the camera-to-focus length within the configured
                     // min and max look-at distances. It selects a point between the two border
                     // sets.
-                    var mixerOf = EQ.J(ZP.D(Global.Consts.Battle.Camera.DistanceToLookAtMin), ZP.D(Global.Consts.Battle.Camera.DistanceToLookAtMax), maxHeight);
-                    var intervalminX = EQ.F(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.xMin), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.xMin), mixerOf);
-                    var intervalmaxX = EQ.F(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.xMax), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.xMax), mixerOf);
-                    var intervalminY = EQ.F(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.yMin), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.yMin), mixerOf);
-                    var intervalmaxY = EQ.F(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.yMax), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.yMax), mixerOf);
-                    var clampedX = EQ.E(vms.x, intervalminX, intervalmaxX);
-                    var clampedY = EQ.E(vms.y, intervalminY, intervalmaxY);
+                    var mixerOf = EQ.InverseLerp(ZP.D(Global.Consts.Battle.Camera.DistanceToLookAtMin), ZP.D(Global.Consts.Battle.Camera.DistanceToLookAtMax), maxHeight);
+                    var intervalminX = EQ.Lerp(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.xMin), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.xMin), mixerOf);
+                    var intervalmaxX = EQ.Lerp(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.xMax), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.xMax), mixerOf);
+                    var intervalminY = EQ.Lerp(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.yMin), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.yMin), mixerOf);
+                    var intervalmaxY = EQ.Lerp(ZP.D(Global.Consts.Battle.Camera.CameraBordersLowZoom.yMax), ZP.D(Global.Consts.Battle.Camera.CameraBordersHighZoom.yMax), mixerOf);
+                    var clampedX = EQ.Clamp(vms.x, intervalminX, intervalmaxX);
+                    var clampedY = EQ.Clamp(vms.y, intervalminY, intervalmaxY);
                     var clampedPos = new CQ(clampedX, clampedY, vms.z);
                     var offsetToGo = CQ.T(clampedPos, vms);
                     BattleCamera.P(offsetToGo);

@@ -157,7 +157,7 @@ namespace A
             // to the screen width minus the margins, and the background is widened to fit it.
             if (ZP.H(ZP.E(this.reasonText.get_H(), this.textMargin), base.SpritePanelBackground.get_H()))
             {
-                this.reasonText.set_H(EQ.D(this.reasonText.get_H(), ZP.F(ZP.F(ZP.D(Stage.ScreenWidth), this.screenMargin), this.textMargin)));
+                this.reasonText.set_H(EQ.Min(this.reasonText.get_H(), ZP.F(ZP.F(ZP.D(Stage.ScreenWidth), this.screenMargin), this.textMargin)));
                 base.SpritePanelBackground.set_H(ZP.E(this.reasonText.get_H(), this.textMargin));
             }
         }

@@ -161,21 +161,21 @@ namespace A
 			}
 			// Destination rows and columns are clamped to the output texture, so bounds that run
 			// off screen are cropped rather than written out of range.
-			int top = EQ.D(EQ.C(ZP.D(XQ.C(44248)), currBounds.get_E()));
-			int bottom = EQ.FloorToInt(EQ.D(ZP.D(result.height - XQ.C(44252)), currBounds.get_F()));
-			int left = EQ.D(EQ.C(ZP.D(XQ.C(44256)), currBounds.get_C()));
-			int right = EQ.FloorToInt(EQ.D(ZP.D(result.width - XQ.C(44260)), currBounds.get_D()));
+			int top = EQ.CeilToInt(EQ.Max(ZP.D(XQ.C(44248)), currBounds.get_E()));
+			int bottom = EQ.FloorToInt(EQ.Min(ZP.D(result.height - XQ.C(44252)), currBounds.get_F()));
+			int left = EQ.CeilToInt(EQ.Max(ZP.D(XQ.C(44256)), currBounds.get_C()));
+			int right = EQ.FloorToInt(EQ.Min(ZP.D(result.width - XQ.C(44260)), currBounds.get_D()));
 			int width = right - left;
 			int height = bottom - top;
 			int stride = result.width;
 			int lastRow = result.height - XQ.C(44264);
 			// Source rows are mapped from the clamped destination rows and clamped to the source
 			// height, so cropping on screen also crops the source sample.
-			int srcTop = EQ.E(EQ.E(ZP.C(ZP.D(ZP.F(currBounds.F, ZP.F(ZP.D(top), currBounds.get_E())), currBounds.F), ZP.D(source.height)), ZP.D(XQ.C(44268)), ZP.D(source.height - XQ.C(44272))));
-			int srcBottom = EQ.E(EQ.E(ZP.C(ZP.D(ZP.F(currBounds.F, ZP.F(ZP.D(bottom), currBounds.get_E())), currBounds.F), ZP.D(source.height)), ZP.D(XQ.C(44276)), ZP.D(source.height - XQ.C(44280))));
+			int srcTop = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(currBounds.F, ZP.F(ZP.D(top), currBounds.get_E())), currBounds.F), ZP.D(source.height)), ZP.D(XQ.C(44268)), ZP.D(source.height - XQ.C(44272))));
+			int srcBottom = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(currBounds.F, ZP.F(ZP.D(bottom), currBounds.get_E())), currBounds.F), ZP.D(source.height)), ZP.D(XQ.C(44276)), ZP.D(source.height - XQ.C(44280))));
 			int srcHeight = srcBottom - srcTop;
-			int srcLeft = EQ.E(EQ.E(ZP.C(ZP.D(ZP.F(ZP.D(left), currBounds.get_C()), currBounds.E), ZP.D(source.width)), ZP.D(XQ.C(44284)), ZP.D(source.width - XQ.C(44288))));
-			int srcRight = EQ.E(EQ.E(ZP.C(ZP.D(ZP.F(ZP.D(right), currBounds.get_C()), currBounds.E), ZP.D(source.width)), ZP.D(XQ.C(44292)), ZP.D(source.width - XQ.C(44296))));
+			int srcLeft = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(ZP.D(left), currBounds.get_C()), currBounds.E), ZP.D(source.width)), ZP.D(XQ.C(44284)), ZP.D(source.width - XQ.C(44288))));
+			int srcRight = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(ZP.D(right), currBounds.get_C()), currBounds.E), ZP.D(source.width)), ZP.D(XQ.C(44292)), ZP.D(source.width - XQ.C(44296))));
 			// The bounds must span at least one pixel each way, because height and width are
 			// integer divisors below.
 			for (int y = top; y <= bottom; y += XQ.C(44312))
@@ -316,7 +316,7 @@ namespace A
 		/// </summary>
 		protected ZP cye()
 		{
-			ZP pulse = ZP.F(ZP.D(XQ.C(44508)), EQ.E(m_pulse.get_D(), ZP.D(XQ.csv(44512))));
+			ZP pulse = ZP.F(ZP.D(XQ.C(44508)), EQ.Pow(m_pulse.get_D(), ZP.D(XQ.csv(44512))));
 			ZP alpha = ZP.C(ZP.C(E(), pulse), AlphaScale);
 			return alpha;
 		}

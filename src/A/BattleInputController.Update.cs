@@ -171,7 +171,7 @@ namespace A
 					{
 						DragMarketItem(pos);
 						itemDragPos = pos;
-						highlight.E(dt, Global.Consts.UI.Marketplace.ItemFadeOutTime);
+						highlight.Increment(dt, Global.Consts.UI.Marketplace.ItemFadeOutTime);
 					}
 					else
 					{
@@ -283,7 +283,7 @@ namespace A
 				{
 					case EMarketplaceItemType.Spell:
 					{
-						ESpell spell = Marketplace.D(item.Item);
+						ESpell spell = Marketplace.GetSpellType(item.Item);
 						if (HasSpellTarget(item, ground) && battle.CastSpellOnWarriors(ground, spell))
 						{
 							OnSpellCast(spell);

@@ -359,7 +359,7 @@ namespace A
 			{
 				for (int j = XQ.C(26020); j < smoothedTouches.Count; j += XQ.C(26028))
 				{
-					touches[j] = BQ.C(smoothedTouches[j], touches[j], ZP.D(XQ.csv(26024)));
+					touches[j] = BQ.Lerp(smoothedTouches[j], touches[j], ZP.D(XQ.csv(26024)));
 					smoothedTouches[j] = touches[j];
 				}
 				return;
@@ -479,12 +479,12 @@ namespace A
 			{
 				BQ targetDragPos = market.TargetDragPos;
 				int posX = ZP.C(targetDragPos.x);
-				int posY = ZP.C(EQ.E(ZP.D(ZP.C(a.y)), market.TargetDragPos.y, ZP.D(ZP.C(market.GetSelectedSlotPos().y))));
-				((Marketplace)market).D(posX, posY);
+				int posY = ZP.C(EQ.Clamp(ZP.D(ZP.C(a.y)), market.TargetDragPos.y, ZP.D(ZP.C(market.GetSelectedSlotPos().y))));
+				((Marketplace)market).DragTo(posX, posY);
 			}
 			else
 			{
-				((Marketplace)market).C(ZP.C(a.x), ZP.C(a.y));
+				((Marketplace)market).DragTo(ZP.C(a.x), ZP.C(a.y));
 			}
 		}
 
@@ -495,9 +495,9 @@ namespace A
 		protected bool HasSpellTarget(TJ a, CQ b)
 		{
 			bool result = XQ.C(27028) != 0;
-			ESpell spell = Marketplace.D(a.Item);
+			ESpell spell = Marketplace.GetSpellType(a.Item);
 			ESide targetSide = FJ.GetSpellSide(spell);
-			ZP radius = battle.ItemManager.D(spell);
+			ZP radius = battle.ItemManager.GetSpellArea(spell);
 			switch ((int)spell - XQ.C(27032))
 			{
 			case 0:
@@ -523,7 +523,7 @@ namespace A
 						CQ delta = CQ.T(((L)warrior).get_N(), b);
 						// Squared distances are compared so that no square root is needed; the
 						// reach is squared above to match.
-						if (ZP.E(delta.H(), reachSquared))
+						if (ZP.E(delta.SqrMagnitude(), reachSquared))
 						{
 							result = XQ.C(27036) != 0;
 							break;
@@ -552,7 +552,7 @@ namespace A
 							continue;
 						}
 						CQ delta = CQ.T(((L)warrior).get_N(), b);
-						if (ZP.E(delta.H(), reachSquared))
+						if (ZP.E(delta.SqrMagnitude(), reachSquared))
 						{
 							result = XQ.C(27040) != 0;
 							break;
@@ -581,7 +581,7 @@ namespace A
 						if (warrior.Soul.czx())
 						{
 							CQ delta = CQ.T(((L)warrior).get_N(), b);
-							if (ZP.E(delta.H(), reachSquared))
+							if (ZP.E(delta.SqrMagnitude(), reachSquared))
 							{
 								result = XQ.C(27044) != 0;
 								break;
@@ -601,7 +601,7 @@ namespace A
 
 		protected void OnSpellCast(ESpell a)
 		{
-			EMarketplaceItem item = Marketplace.C(a);
+			EMarketplaceItem item = Marketplace.GetMarketplaceItem(a);
 			battle.BattleStatistics.OB += XQ.C(27048);
 			battle.Game.SharedState.LastBattleMarketItemUses[(int)item] += XQ.C(27052);
 			battle.Game.SoundPlayer.PlayOneShot(battle.m_sndBoughtEnchantment);
@@ -642,7 +642,7 @@ namespace A
 		{
 			bool result = XQ.C(27108) != 0;
 			ESide targetSide = FJ.GetEnchantmentSide(a);
-			ZP radius = battle.ItemManager.D(a);
+			ZP radius = battle.ItemManager.GetEnchantmentArea(a);
 			System.Collections.Generic.LinkedList<V>.Enumerator enumerator = battle.Game.World.LevelObjs.C(targetSide).GetEnumerator();
 			try
 			{
@@ -670,7 +670,7 @@ namespace A
 
 		protected void OnEnchantmentUsed(EEnchantment a)
 		{
-			EMarketplaceItem item = Marketplace.C(a);
+			EMarketplaceItem item = Marketplace.GetMarketplaceItem(a);
 			battle.Game.SharedState.LastBattleMarketItemUses[(int)item] += XQ.C(27116);
 			battle.BattleStatistics.PB += XQ.C(27120);
 			int soundIndex = (int)side != XQ.C(27124) ? (int)Marketplace.GetOrderPowerup(item) : (int)Marketplace.GetChaosPowerup(item);
@@ -704,7 +704,7 @@ namespace A
 		protected void OnWarriorBought(EWarrior a)
 		{
 			ESide warriorSide = FJ.GetWarriorSide(a);
-			EMarketplaceItem item = Marketplace.C(a);
+			EMarketplaceItem item = Marketplace.GetMarketplaceItem(a);
 			// Market usage is recorded only for warriors of the player's own side.
 			if (warriorSide == battle.Game.SharedState.Side)
 			{
@@ -865,7 +865,7 @@ namespace A
 				}
 				// The all-maxed achievement is checked only in multiplayer and only while it is
 				// still not complete, so the list is not walked again once it has been earned.
-				if (battle.Multiplayer && !battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27328)).E() && AllBuildingsMaxed())
+				if (battle.Multiplayer && !battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27328)).IsCompleted() && AllBuildingsMaxed())
 				{
 					Achievement achievement = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27332));
 					achievement.set_D(achievement.get_D() + XQ.C(27336));
@@ -946,7 +946,7 @@ namespace A
 					marketScrollSpeed = speed;
 					autoScrollTimer = ZP.F(autoScrollTimer, step);
 				}
-				((Marketplace)market).E(marketScrollSpeed * a.ToFloat());
+				((Marketplace)market).Scroll(marketScrollSpeed * a.ToFloat());
 			}
 		}
 	}

@@ -33,13 +33,13 @@ namespace A
 
 		private void LoadMissionStates()
 		{
-			m_missionCount = m_battle.MissionStatus.C();
+			m_missionCount = m_battle.MissionStatus.Count();
 			// The tracked flags are read once here. Later status changes only update icons of
 			// missions flagged at this point.
 			m_trackedMissions = new List<bool>(m_missionCount);
 			for (int i = XQ.C(44560); i < m_missionCount; i += XQ.C(44568))
 			{
-				VJ missionStatus = m_battle.MissionStatus.C(i);
+				VJ missionStatus = m_battle.MissionStatus.Get(i);
 				bool tracked = (missionStatus.get_C() ? 1 : 0) == XQ.C(44564);
 				m_trackedMissions.Add(tracked);
 			}

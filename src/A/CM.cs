@@ -45,13 +45,13 @@ namespace A
 					if (ZP.F( rate, ZP.D( 1.0f ) ))
 					{
 						t = ZP.F( ZP.D( 1.0f ), t ); 
-						t = ZP.F( ZP.D( 1.0f ), EQ.E( t, ZP.E( ZP.D( 1.0f ), rate ) ) ); 
-						result = EQ.F( result, segment.Right, t ); 
+						t = ZP.F( ZP.D( 1.0f ), EQ.Pow( t, ZP.E( ZP.D( 1.0f ), rate ) ) ); 
+						result = EQ.Lerp( result, segment.Right, t ); 
 					}
 					else
 					{
-						t = EQ.E( t, ZP.F( ZP.D( 1.0f ), rate ) ); 
-						result = EQ.F( result, segment.Right, t ); 
+						t = EQ.Pow( t, ZP.F( ZP.D( 1.0f ), rate ) ); 
+						result = EQ.Lerp( result, segment.Right, t ); 
 					}
 					break;
 				}

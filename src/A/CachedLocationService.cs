@@ -88,7 +88,7 @@ namespace A
 
 					// Remaining time decreases by one poll interval each step and is clamped by
 					// EQ.C, so it does not go past the bound.
-					remaining = EQ.C(ZP.D(XQ.C(72030)), ZP.F(remaining, RL.pollInterval));
+					remaining = EQ.Max(ZP.D(XQ.C(72030)), ZP.F(remaining, RL.pollInterval));
 
 					EM.C(progress, remaining);
 				}
@@ -301,7 +301,7 @@ namespace A
 			while (!www.isDone && ZP.H(remaining, ZP.D(XQ.C(72086))))
 			{
 				yield return new WaitForSeconds(YL.pollInterval.ToFloat());
-				remaining = EQ.C(ZP.D(XQ.C(72082)), ZP.F(remaining, YL.pollInterval));
+				remaining = EQ.Max(ZP.D(XQ.C(72082)), ZP.F(remaining, YL.pollInterval));
 				EM.C(progress, remaining);
 			}
 			if (ZP.C(remaining, ZP.D(XQ.C(72090))))
@@ -400,8 +400,8 @@ namespace A
 			ZP zP4 = ZP.C(EQ.cms, to.D);
 			ZP zP5 = ZP.F(zP4, zP3);
 			ZP zP6 = ZP.F(zP2, zP);
-			ZP zP7 = ZP.E(ZP.C(EQ.G(ZP.D(zP6, ZP.D(XQ.C(52888)))), EQ.G(ZP.D(zP6, ZP.D(XQ.C(52892))))), ZP.C(ZP.C(ZP.C(EQ.H(zP), EQ.H(zP2)), EQ.G(ZP.D(zP5, ZP.D(XQ.C(52896))))), EQ.G(ZP.D(zP5, ZP.D(XQ.C(52900))))));
-			ZP zP8 = ZP.C(ZP.D(XQ.C(52904)), EQ.G(EQ.C(zP7), EQ.C(ZP.F(ZP.D(XQ.C(52908)), zP7))));
+			ZP zP7 = ZP.E(ZP.C(EQ.Sin(ZP.D(zP6, ZP.D(XQ.C(52888)))), EQ.Sin(ZP.D(zP6, ZP.D(XQ.C(52892))))), ZP.C(ZP.C(ZP.C(EQ.Cos(zP), EQ.Cos(zP2)), EQ.Sin(ZP.D(zP5, ZP.D(XQ.C(52896))))), EQ.Sin(ZP.D(zP5, ZP.D(XQ.C(52900))))));
+			ZP zP8 = ZP.C(ZP.D(XQ.C(52904)), EQ.Atan2(EQ.Sqrt(zP7), EQ.Sqrt(ZP.F(ZP.D(XQ.C(52908)), zP7))));
 			ZP distance = ZP.C(earthRadius, zP8);
 			return distance;
 		}

@@ -97,8 +97,8 @@ namespace A
 		{
 			ZP varCoordY = ZP.E (ZP.D (Stage.ScreenHeight), ZP.C (ZP.D (XQ.C (10928)), Stage.FixNoStretch));
 			ZP varYEnd = ZP.F (ZP.D (Stage.ScreenHeight), ZP.C (ZP.D (XQ.C (10932)), Stage.FixNoStretch));
-			ZP varOpeningPercentage = ZP.F (ZP.D (XQ.csv (10936)), EQ.E (openingTween.get_D (), ZP.D (XQ.csv (10940))));
-			ZP varCustomValue = EQ.F (varCoordY, varYEnd, varOpeningPercentage);
+			ZP varOpeningPercentage = ZP.F (ZP.D (XQ.csv (10936)), EQ.Pow (openingTween.get_D (), ZP.D (XQ.csv (10940))));
+			ZP varCustomValue = EQ.Lerp (varCoordY, varYEnd, varOpeningPercentage);
 			// Each button keeps its current X. Only Y is driven by the opening tween, which moves
 			// the buttons between two heights measured from the bottom of the screen.
 			foreach (ZD button in RelatedButtons.get_C ()) {
@@ -340,7 +340,7 @@ namespace A
 		protected void HandleOnProcess (object argSender, EventArgs argE)
 		{
 			if (IsOn) {
-				this.battle.GUI.K ();
+				this.battle.GUI.TogglePauseButton ();
 			}
 			this.battle.RelatedButtons.C ();
 		}
@@ -416,7 +416,7 @@ namespace A
 					this.ApplyTimeScale ();
 				}
 				if (!this.stripTween.D ()) {
-					this.stripTween.E (argTimeDelta, Global.Consts.Tutorial.CinematicStrips.ShowDuration);
+					this.stripTween.Increment (argTimeDelta, Global.Consts.Tutorial.CinematicStrips.ShowDuration);
 				}
 			} else if (!this.stripTween.IsAtMin ()) {
 				this.stripTween.Decrement (argTimeDelta, Global.Consts.Tutorial.CinematicStrips.HideDuration);
@@ -426,11 +426,11 @@ namespace A
 			// position off-screen and its resting position at the top or bottom edge.
 			ZP varHeight = ZP.D (ZP.D (this.topStrip.get_I ()), ZP.D (XQ.C (11200)));
 			ZP varBarY = ZP.D (this.topStrip.get_I (), ZP.D (XQ.C (11204)));
-			this.topStrip.set_D (new BQ (ZP.D (Stage.ScreenWidth / XQ.C (11208)), EQ.F (varHeight, varBarY, this.stripTween.get_C ())));
+			this.topStrip.set_D (new BQ (ZP.D (Stage.ScreenWidth / XQ.C (11208)), EQ.Lerp (varHeight, varBarY, this.stripTween.get_C ())));
 			
 			ZP varTopStart = ZP.E (ZP.D (Stage.ScreenHeight), ZP.D (this.bottomStrip.get_I (), ZP.D (XQ.C (11212))));
 			ZP varBottomStart = ZP.F (ZP.D (Stage.ScreenHeight), ZP.D (this.bottomStrip.get_I (), ZP.D (XQ.C (11216))));
-			this.bottomStrip.set_D (new BQ (ZP.D (Stage.ScreenWidth / XQ.C (11220)), EQ.F (varTopStart, varBottomStart, this.stripTween.get_C ())));
+			this.bottomStrip.set_D (new BQ (ZP.D (Stage.ScreenWidth / XQ.C (11220)), EQ.Lerp (varTopStart, varBottomStart, this.stripTween.get_C ())));
 			
 			// The skip button and progress bar are positioned relative to the top strip. This must
 			// run after the strip's position is set, or they lag one frame behind it.
@@ -552,7 +552,6 @@ namespace A
 			varTempSprite.set_I (ZP.C (varTempSprite.get_I (), ZP.D (XQ.csv (11348))));
 		}
 
-		public void C (ZP argTimeDelta, BQ argPosition, ZP argLargestButtonHeight) { this.Update (argTimeDelta, argPosition, argLargestButtonHeight); }
 
 		public void Update (ZP argTimeDelta, BQ argPosition, ZP argLargestButtonHeight)
 		{
@@ -564,11 +563,11 @@ namespace A
 			// The sprite is shown only while the shine value is inside the window. Outside it the
 			// sprite stays in place and only its alpha changes.
 			if (ZP.H (varSkippedPart, ZP.D (XQ.csv (11324))) && ZP.G (varSkippedPart, ZP.D (XQ.csv (11328)))) {
-				ZP varOffsetX = EQ.H (ZP.C (ZP.E (ZP.D (XQ.C (11332)), varSkippedPart), EQ.cmq));
-				this.CurrentScale = EQ.H (ZP.C (ZP.C (varOffsetX, EQ.cmq), ZP.D (XQ.csv (11336))));
+				ZP varOffsetX = EQ.Cos (ZP.C (ZP.E (ZP.D (XQ.C (11332)), varSkippedPart), EQ.cmq));
+				this.CurrentScale = EQ.Cos (ZP.C (ZP.C (varOffsetX, EQ.cmq), ZP.D (XQ.csv (11336))));
 				// The sprite moves along a line set by angle. The distance along that line grows
 				// with the button height, the offset and radiusMult.
-				this.sprite.set_D (BQ.L (argPosition, BQ.J (BQ.J (BQ.J (new BQ (EQ.G (this.angle), ZP.D (EQ.H (this.angle))), argLargestButtonHeight), varOffsetX), this.radiusMult)));
+				this.sprite.set_D (BQ.L (argPosition, BQ.J (BQ.J (BQ.J (new BQ (EQ.Sin (this.angle), ZP.D (EQ.Cos (this.angle))), argLargestButtonHeight), varOffsetX), this.radiusMult)));
 				this.sprite.set_J (this.angle);
 				this.sprite.set_G (this.CurrentScale);
 				this.sprite.set_C (ZP.D (XQ.csv (11340)));

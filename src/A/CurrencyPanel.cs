@@ -253,8 +253,8 @@ namespace A
 			animator.IncrementCycled(elapsed, animDuration);
 			if (this.RelatedButtons.D && this.MonoEnabled)
 			{
-				ZP b = EQ.E(EQ.G(ZP.C(animator.C, EQ.cmq)), ZP.D(XQ.C(11380)));
-				btn.C((ZD.EStableState)XQ.C(11384)).E = EQ.F(ZP.D(XQ.C(11388)), maximumScale, b);
+				ZP b = EQ.Pow(EQ.Sin(ZP.C(animator.C, EQ.cmq)), ZP.D(XQ.C(11380)));
+				btn.C((ZD.EStableState)XQ.C(11384)).E = EQ.Lerp(ZP.D(XQ.C(11388)), maximumScale, b);
 			}
 		}
 
@@ -324,11 +324,11 @@ namespace A
 			this.AnimateButton(this.BtnDiamondPlus, elapsed, this.diamondPlusAnimator, ZP.D(XQ.csv(11440)), Global.Consts.Campaign.CurrencyBox.Buttons.MaxScale.Default);
 			// The scale applied on this frame comes from the scaler's current state. The retarget
 			// on the last line of this method only takes effect on the next Update.
-			this.upgradesScaler.C(elapsed, BQ.D(Vector2.zero), ZP.D(XQ.csv(11444)));
-			this.BtnUpgrades.C((ZD.EStableState)XQ.C(11448)).E = EQ.F(ZP.D(XQ.csv(11452)), Global.Consts.Campaign.CurrencyBox.Buttons.MaxScale.Upgrades, this.upgradesScaler.CurrentScale);
+			this.upgradesScaler.Update(elapsed, BQ.D(Vector2.zero), ZP.D(XQ.csv(11444)));
+			this.BtnUpgrades.C((ZD.EStableState)XQ.C(11448)).E = EQ.Lerp(ZP.D(XQ.csv(11452)), Global.Consts.Campaign.CurrencyBox.Buttons.MaxScale.Upgrades, this.upgradesScaler.CurrentScale);
 			// The scaler is retargeted to the upgrades button's own position and size, so it
 			// follows the button if it moves.
-			this.upgradesScaler.C(ZP.D(XQ.csv(11456)), this.BtnUpgrades.Entity.D, ZP.D(ZP.C(this.BtnUpgrades.Entity.H, this.BtnUpgrades.Entity.G), ZP.D(XQ.C(11460))));
+			this.upgradesScaler.Update(ZP.D(XQ.csv(11456)), this.BtnUpgrades.Entity.D, ZP.D(ZP.C(this.BtnUpgrades.Entity.H, this.BtnUpgrades.Entity.G), ZP.D(XQ.C(11460))));
 		}
 
 		public sealed class CurrencyElement
@@ -405,7 +405,7 @@ namespace A
 				}
 				// Equal from and to values count as a decrease and use the down duration.
 				ZP duration = (this.toValue <= this.fromValue) ? Global.Consts.Campaign.CurrencyBox.ValueChangeDownAnimationDuration : Global.Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration;
-				this.animator.E(elapsed, duration);
+				this.animator.Increment(elapsed, duration);
 			}
 
 			/// <summary>Update under its letter (EndGame passes a whole animation's time to show the value at once).</summary>

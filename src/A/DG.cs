@@ -116,14 +116,14 @@ namespace A
                 EMarketplaceItem emarketItem = numArray[index];
                 // The item comes from ItemManager with a cast to PK. An item without state in that
                 // form would throw here, while the panel is being built.
-                PK itemWithState = (PK) (object) base.get_F().ItemManager.C(emarketItem);
+                PK itemWithState = (PK) (object) base.get_F().ItemManager.GetItemData(emarketItem);
                 int primaryValue = itemWithState.get_F();
                 int secondaryValue = itemWithState.get_E();
                 int state1 = itemWithState.get_G();
                 int state2 = state1;
                 // An available item replaces the stored state with two constants. Only unavailable
                 // items show the state read from the manager.
-                if (base.get_F().ItemManager.C(emarketItem).Available)
+                if (base.get_F().ItemManager.GetItemData(emarketItem).Available)
                 {
                     state1 = XQ.C(17740);
                     state2 = XQ.C(17744);
@@ -211,7 +211,7 @@ namespace A
                 if (this.Powerups[index].StarsRequired == 0)
                 {
                     bool buttonBought = this.F(this.Powerups[index].EMarketItem);
-                    PK emarketItemWithState = (PK) (object) base.get_F().ItemManager.C(this.Powerups[index].EMarketItem);
+                    PK emarketItemWithState = (PK) (object) base.get_F().ItemManager.GetItemData(this.Powerups[index].EMarketItem);
                     // When F reports the item as allowed, both counts are replaced by constants
                     // and the stored counts are not used.
                     int primaryValue = !buttonBought ? emarketItemWithState.get_F() : XQ.C(17552);
@@ -253,7 +253,7 @@ namespace A
         {
             foreach (DK powerup in this.Powerups)
             {
-                if (base.get_F().ItemManager.C(powerup.EMarketItem).Available)
+                if (base.get_F().ItemManager.GetItemData(powerup.EMarketItem).Available)
                     powerup.F();
             }
         }

@@ -212,7 +212,7 @@ namespace A
 			// The discounted price stays fractional here. CostGold keeps the rounded integer, and
 			// the counter starts from the leftover part so the first tick accounts for what
 			// rounding dropped.
-			ZP cost = (steps <= 0) ? ZP.D(0) : ZP.C(ZP.D(costGold), ZP.F(ZP.D(XQ.C(44936)), ZP.D(EQ.D(discount, ZP.D(steps)), ZP.D(steps))));
+			ZP cost = (steps <= 0) ? ZP.D(0) : ZP.C(ZP.D(costGold), ZP.F(ZP.D(XQ.C(44936)), ZP.D(EQ.Min(discount, ZP.D(steps)), ZP.D(steps))));
 			CostGold = EQ.FloorToInt(cost);
 			m_costCounter.set_C(ZP.F(ZP.D(XQ.csv(44940)), ZP.F(cost, ZP.D(CostGold))));
 			// One gold comes off per interval, so the full price runs out in about steps units.
@@ -221,7 +221,7 @@ namespace A
 			// Assigns the field rather than IsUnlocked, because the setter calls UpdateSpellText
 			// and m_spellText is not created yet.
 			m_unlocked = (starsRequired == XQ.C(44944));
-			m_side = Marketplace.C(item);
+			m_side = Marketplace.GetMarketplaceItemSide(item);
 			m_icon = m_world.Sprites.C<TB>();
 			m_icon.set_N(panel.TexPowerupPics[powerupNum]);
 			m_icon.P();
@@ -304,7 +304,7 @@ namespace A
 		public string C()
 		{
 			EMarketplaceItemType itemType = Marketplace.GetMarketplaceItemType(EMarketItem);
-			string result = ((int)itemType != XQ.C(44620)) ? Marketplace.GetEnchantmentType(EMarketItem).ToString() : Marketplace.D(EMarketItem).ToString();
+			string result = ((int)itemType != XQ.C(44620)) ? Marketplace.GetEnchantmentType(EMarketItem).ToString() : Marketplace.GetSpellType(EMarketItem).ToString();
 			return result;
 		}
 
@@ -317,7 +317,7 @@ namespace A
 			m_spellText.S();
 			// The width is capped at SpellTextMaxWidth, scaled by FixX, so long localized text
 			// cannot spill past the slot.
-			m_spellText.set_H(EQ.D(m_spellText.get_H(), ZP.C(Global.Consts.Campaign.PowerupsPanel.SpellTextMaxWidth, Stage.FixX)));
+			m_spellText.set_H(EQ.Min(m_spellText.get_H(), ZP.C(Global.Consts.Campaign.PowerupsPanel.SpellTextMaxWidth, Stage.FixX)));
 		}
 
 		public void C(int costGold, int steps, ZP discount)
@@ -325,7 +325,7 @@ namespace A
 			m_stepCount = steps;
 			// Steps at or below the threshold give a fixed cost, which also avoids dividing by
 			// steps.
-			ZP cost = (steps <= XQ.C(44624)) ? ZP.D(XQ.C(44628)) : ZP.C(ZP.D(costGold), ZP.D(ZP.F(ZP.D(steps), EQ.D(discount, ZP.D(steps))), ZP.D(steps)));
+			ZP cost = (steps <= XQ.C(44624)) ? ZP.D(XQ.C(44628)) : ZP.C(ZP.D(costGold), ZP.D(ZP.F(ZP.D(steps), EQ.Min(discount, ZP.D(steps))), ZP.D(steps)));
 			CostGold = EQ.FloorToInt(cost);
 			m_costCounter.set_C(ZP.F(ZP.D(XQ.csv(44632)), ZP.F(cost, ZP.D(CostGold))));
 			// A costGold at or below the threshold gets ZP.MaxValue, which avoids dividing by zero.
@@ -405,7 +405,7 @@ namespace A
 			m_glow.set_J(ZP.E(angle, ZP.D(XQ.csv(44856))));
 			m_glow.set_G(scale);
 			ZP radius = ZP.D(XQ.csv(44860));
-			BQ direction = new BQ(ZP.C(ZP.D(EQ.G(angle)), Stage.FixNoStretch), ZP.C(EQ.H(angle), Stage.FixNoStretch));
+			BQ direction = new BQ(ZP.C(ZP.D(EQ.Sin(angle)), Stage.FixNoStretch), ZP.C(EQ.Cos(angle), Stage.FixNoStretch));
 			BQ sparklePos = BQ.L(m_icon.get_D(), BQ.J(direction, ZP.C(radius, scale)));
 			m_sparkleLeft.set_D(sparklePos);
 			m_sparkleLeft.set_J(ZP.C(ZP.C(m_costCounter.get_C(), ZP.D(XQ.csv(44864))), ZP.D(XQ.C(44868))));

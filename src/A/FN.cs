@@ -324,7 +324,7 @@ namespace A
 
 			if ( this.channel == null || this.channel.get_State() != SN.QN.C )
 			{
-				this.game.MainServerCommunications.C();
+				this.game.MainServerCommunications.ResetServerInfo();
 				if ( Global.Consts.DetailedLogs )
 				{
 					Global.Log( "[NETWORK] Action-Server connection entering error status." );
@@ -567,7 +567,7 @@ namespace A
 					float sinceLastPing = (float)( DateTime.Now - this.lastPingTime ).TotalSeconds;
 					if ( sinceLastPing > Global.Consts.ActionServer.MaxTimeBetweenPings )
 					{
-						this.game.MainServerCommunications.C();
+						this.game.MainServerCommunications.ResetServerInfo();
 						if ( Global.Consts.DetailedLogs )
 						{
 							Global.Log( "[ActionServer] Entering Idles." );

@@ -55,7 +55,7 @@ namespace A
                 var bottomIndex = 1;
                 var triangleIndex = 0;
                 foreach (var projectile in list) {
-                    var relative = CQ.L (projectile.Balistics.HorizontalVector, CQ.T (projectile.Balistics.Position, origin));
+                    var relative = CQ.Cross (projectile.Balistics.HorizontalVector, CQ.T (projectile.Balistics.Position, origin));
                     var side = relative.G;
                     // Y and Z are swapped here and for each point below, so the ballistics' axes
                     // line up with the mesh's axes.
@@ -85,7 +85,7 @@ namespace A
                         var alpha = alphas[i];
                         // The tail fades out over the time past the flight duration: 1 during
                         // flight, reaching 0 when Time reaches TotalTime.
-                        var fade = ZP.F (ZP.D (1f), ZP.D (ZP.F (EQ.C (projectile.Balistics.Time, projectile.Balistics.ProjectileFlyTime), projectile.Balistics.ProjectileFlyTime), ZP.F (projectile.Balistics.TotalTime, projectile.Balistics.ProjectileFlyTime)));
+                        var fade = ZP.F (ZP.D (1f), ZP.D (ZP.F (EQ.Max (projectile.Balistics.Time, projectile.Balistics.ProjectileFlyTime), projectile.Balistics.ProjectileFlyTime), ZP.F (projectile.Balistics.TotalTime, projectile.Balistics.ProjectileFlyTime)));
                         var color = new UnityEngine.Color (Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.ToFloat (), Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.ToFloat (), Global.Consts.Battle.Particles.ProjectilesTail.MaxAlpha.ToFloat (), ZP.C (alpha, fade).ToFloat ());
                         color *= brightnessFactor.ToFloat ();
                         colors [topIndex] = color;

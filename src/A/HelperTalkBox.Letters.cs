@@ -5,11 +5,8 @@ namespace A
 	/// </summary>
 	public sealed partial class HelperTalkBox
 	{
-		public void C(BQ centerPos, string text) { this.SetInfos(centerPos, text); }
 
-		public void C(BQ centerPos) { this.SetPosition(centerPos); }
 
-		public void D() { this.Hide(); }
 
 	}
 }

@@ -98,14 +98,14 @@ namespace A
 
 		protected ZP IncreaseThenDecrease(ZP value)
 		{
-			ZP zp = EQ.F(Global.Consts.UI.Helper.Scale.LinearMin, Global.Consts.UI.Helper.Scale.LinearMax, value);
-			ZP zp2 = ZP.C(EQ.G(ZP.C(ZP.C(value, value), EQ.cmq)), Global.Consts.UI.Helper.Scale.SinMult);
+			ZP zp = EQ.Lerp(Global.Consts.UI.Helper.Scale.LinearMin, Global.Consts.UI.Helper.Scale.LinearMax, value);
+			ZP zp2 = ZP.C(EQ.Sin(ZP.C(ZP.C(value, value), EQ.cmq)), Global.Consts.UI.Helper.Scale.SinMult);
 			return ZP.E(zp, zp2);
 		}
 
 		protected ZP IncreaseThenInvoke(ZP value)
 		{
-			ZP zp = EQ.F(Global.Consts.UI.Helper.Alpha.LinearMin, Global.Consts.UI.Helper.Alpha.LinearMax, value);
+			ZP zp = EQ.Lerp(Global.Consts.UI.Helper.Alpha.LinearMin, Global.Consts.UI.Helper.Alpha.LinearMax, value);
 			return ZP.C(zp, zp);
 		}
 
@@ -117,7 +117,7 @@ namespace A
 		{
 			if (this.Visible)
 			{
-				this.animator.E(cardGameMillisecondsPassed, Global.Consts.UI.Helper.AnimationDuration);
+				this.animator.Increment(cardGameMillisecondsPassed, Global.Consts.UI.Helper.AnimationDuration);
 			}
 			else
 			{

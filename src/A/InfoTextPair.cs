@@ -44,10 +44,10 @@ namespace A
 			this.clickArea.CenterPos = centerPos;
 			this.textSigned.N = aValue;
 			this.textSigned.S();
-			this.textSigned.H = EQ.D(this.textSigned.H, this.spaceWidth);
+			this.textSigned.H = EQ.Min(this.textSigned.H, this.spaceWidth);
 			this.textUnsigned.N = bValue;
 			this.textUnsigned.S();
-			this.textUnsigned.H = EQ.D(this.textUnsigned.H, this.spaceWidthForString);
+			this.textUnsigned.H = EQ.Min(this.textUnsigned.H, this.spaceWidthForString);
 			// The row's y offset is the text height minus the click-area height.
 			ZP y = ZP.F(this.textSigned.I, this.clickArea.Height);
 			// The first text is placed on the left of centerPos and the second on the right, each

@@ -40,7 +40,7 @@ namespace A
 			AttackingTimer.set_C(QM.MIN);
 			ReloadTimer.set_C(QM.MAX);
 
-			BuildTime = Game.SharedState.ItemManager.J(lo.get_N());
+			BuildTime = Game.SharedState.ItemManager.GetConstructionTime(lo.get_N());
 			DamageStrength = ZP.D(XQ.csv(50932));
 		}
 
@@ -100,7 +100,7 @@ namespace A
 			Level = XQ.C(49984);
 			m_SoulMassOverworkHpPerSec = ProductionTime();
 
-			m_Reload = Game.SharedState.ItemManager.F(Model.get_N());
+			m_Reload = Game.SharedState.ItemManager.GetBuildingReloadTime(Model.get_N());
 
 			SelectedTargetModel = null;
 
@@ -214,7 +214,7 @@ namespace A
 					name = base.get_E().Texts.C(WQ.C(35588));
 				}
 
-				levelText.C(pos, name);
+				levelText.Create(pos, name);
 			}
 		}
 
@@ -354,7 +354,7 @@ namespace A
 			// on the reduced value.
 			if ((int) Enchantment == 0)
 			{
-				dmg = ZP.C(dmg, Game.SharedState.ItemManager.C((EEnchantment) XQ.C(50152), Global.Consts.Battle.Enchantments.Effect.Armour));
+				dmg = ZP.C(dmg, Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50152), Global.Consts.Battle.Enchantments.Effect.Armour));
 			}
 
 			// The damage is rounded to a whole amount at random: its whole part is kept, and its
@@ -363,11 +363,11 @@ namespace A
 			dmg = ZP.D(EQ.FloorToInt(dmg) + (!ZP.H(ZP.F(dmg, ZP.D(EQ.FloorToInt(dmg))), Global.NetRandom.GetValue(WQ.C(35650))) ? XQ.csv(50160) : XQ.csv(50156)));
 			// healthNow is passed in here so the statistics and the productivity penalty below use
 			// the same figure that is taken off health.
-			dmg = EQ.D(dmg, healthNow);
-			healthNow = EQ.C(ZP.D(XQ.csv(50164)), ZP.F(healthNow, dmg));
+			dmg = EQ.Min(dmg, healthNow);
+			healthNow = EQ.Max(ZP.D(XQ.csv(50164)), ZP.F(healthNow, dmg));
 			Model.HealthNow = healthNow;
 
-			var realDmg = EQ.E(dmg);
+			var realDmg = EQ.RoundToInt(dmg);
 			if (realDmg > XQ.C(50168))
 			{
 				Battle.G(realDmg);
@@ -425,7 +425,7 @@ namespace A
 					{
 						M flyingGoldFunds = Game.World.FlyingResourcesTexts.Allocate();
 						CQ position = ((L) Model).get_N();
-						flyingGoldFunds.C(position, (EBattleResource) XQ.C(50208), goldCost);
+						flyingGoldFunds.Create(position, (EBattleResource) XQ.C(50208), goldCost);
 					}
 				}
 
@@ -437,7 +437,7 @@ namespace A
 					{
 						M flyingMetalFunds = Game.World.FlyingResourcesTexts.Allocate();
 						CQ position = ((L) Model).get_N();
-						flyingMetalFunds.C(position, (EBattleResource) XQ.C(50220), refundMetalCost);
+						flyingMetalFunds.Create(position, (EBattleResource) XQ.C(50220), refundMetalCost);
 					}
 				}
 
@@ -505,13 +505,13 @@ namespace A
 			// building levels up.
 			ZP reviveTimeMult = ZP.D(XQ.csv(50240)/(XQ.csv(50244) + XQ.csv(50248)*levelObj.Soul.Level));
 
-			ZP unitHpRecoverTime = FJ.C(prisoner.Warrior);
-			int levelsGained = FJ.D(prisoner.Level);
+			ZP unitHpRecoverTime = FJ.GetWarriorResurrectTime(prisoner.Warrior);
+			int levelsGained = FJ.GetWarriorEffectiveLevel(prisoner.Level);
 
 			// revive = unit HP recover time * ResurrectTimeMult^(levelsGained - offset) *
 			// reviveTimeMult. Each level gained multiplies the time once more.
 			ZP reviveTime =
-				ZP.C(ZP.C(unitHpRecoverTime, EQ.E(Global.Consts.Battle.Warriors.LevelUp.ResurrectTimeMult, ZP.D(levelsGained - XQ.C(50252)))), reviveTimeMult);
+				ZP.C(ZP.C(unitHpRecoverTime, EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.ResurrectTimeMult, ZP.D(levelsGained - XQ.C(50252)))), reviveTimeMult);
 
 			return reviveTime;
 		}
@@ -529,34 +529,34 @@ namespace A
 				case 0:
 				case 5:
 					answer = !m_SlavesSuckingMassSoulMachine
-						? Game.SharedState.ItemManager.E(Model.get_N())
+						? Game.SharedState.ItemManager.GetBuildingProductionSpeed(Model.get_N())
 						: E(Model, Game.World.DeadWarriorSoulsManager.csy(Model));
 					break;
 				case 1:
 				case 2:
 				case 6:
 				case 7:
-					answer = Game.SharedState.ItemManager.E(Model.get_N());
+					answer = Game.SharedState.ItemManager.GetBuildingProductionSpeed(Model.get_N());
 					break;
 			}
 			
 			// The HealthMax test guards the HealthNow/HealthMax ratio. A damaged building
 			// interpolates toward DamageSlowDownMax, and an intact one gets no slowdown.
 			damageSlowDown = !ZP.C(Model.HealthMax, ZP.D(XQ.csv(50264)))
-				? EQ.F(Global.Consts.Battle.LevelObjs.Production.DamageSlowDownMax, ZP.D(XQ.csv(50272)), ZP.D(Model.HealthNow, Model.HealthMax))
+				? EQ.Lerp(Global.Consts.Battle.LevelObjs.Production.DamageSlowDownMax, ZP.D(XQ.csv(50272)), ZP.D(Model.HealthNow, Model.HealthMax))
 				: ZP.D(XQ.csv(50268));
 			enchantmentSpeedup = ZP.D(XQ.csv(50276));
 			EEnchantment ench = Model.Soul.Enchantment;
 			if ((int) ench == XQ.C(50280))
 			{
 				enchantmentSpeedup =
-					Game.SharedState.ItemManager.C(
+					Game.SharedState.ItemManager.GetEnchantmentEffect(
 						(EEnchantment) XQ.C(50288), Global.Consts.Battle.Enchantments.Effect.DoubleEffortTimeMult);
 			}
 			else if ((int) ench == XQ.C(50284))
 			{
 				enchantmentSpeedup =
-					Game.SharedState.ItemManager.C(
+					Game.SharedState.ItemManager.GetEnchantmentEffect(
 						(EEnchantment) XQ.C(50292), Global.Consts.Battle.Enchantments.Effect.OverworkEffortTimeMult);
 			}
 
@@ -568,8 +568,8 @@ namespace A
 
 		protected ZP TowerDamage(ZP factor)
 		{
-			ZP minDamage = Battle.ItemManager.G(Model.get_N());
-			ZP maxDamage = Battle.ItemManager.H(Model.get_N());
+			ZP minDamage = Battle.ItemManager.GetBuildingDamageMin(Model.get_N());
+			ZP maxDamage = Battle.ItemManager.GetBuildingDamageMax(Model.get_N());
 
 			// min + (max - min) * factor. For example, min 10, max 30 and factor 0.5 give 20.
 			ZP answer = ZP.E(minDamage, ZP.C(ZP.F(maxDamage, minDamage), factor));
@@ -582,10 +582,10 @@ namespace A
 			// This picks the side to shoot at. Only the two branch values are possible.
 			var oppositeSide = (ESide) ((int) side != XQ.C(50296) ? XQ.C(50304) : XQ.C(50300));
 
-			var radius = Battle.ItemManager.I(Model.get_N());
+			var radius = Battle.ItemManager.GetBuildingFiringRange(Model.get_N());
 			if ((int) Enchantment == XQ.C(50308))
 			{
-				radius = ZP.C(radius, Game.SharedState.ItemManager.C((EEnchantment) XQ.C(50312), Global.Consts.Battle.Enchantments.Effect.ExplosivesRadiusMult));
+				radius = ZP.C(radius, Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50312), Global.Consts.Battle.Enchantments.Effect.ExplosivesRadiusMult));
 			}
 
 			// TargetingManager may replace target through ref. A building result takes priority
@@ -637,7 +637,7 @@ namespace A
 				ZP damage = ZP.C(TowerDamage(basicDamage), targetMult);
 				if ((int) Enchantment == XQ.C(50316))
 				{
-					damage = ZP.C(damage, Game.SharedState.ItemManager.C((EEnchantment) XQ.C(50320), Global.Consts.Battle.Enchantments.Effect.ExplosivesDamageMult));
+					damage = ZP.C(damage, Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50320), Global.Consts.Battle.Enchantments.Effect.ExplosivesDamageMult));
 				}
 
 				ZP poisonDamageProjectile = ZP.D(XQ.csv(50324));
@@ -647,7 +647,7 @@ namespace A
 					{
 						// Only the matching tower type adds poison, and it grows by DamageMult for
 						// each level above the base.
-						poisonDamageProjectile = ZP.C(Global.Consts.Battle.Warriors.PoisonPerDartDamage, EQ.E(Global.Consts.Battle.LevelObjs.LevelUp.DamageMult, ZP.D(Level - XQ.C(50332))));
+						poisonDamageProjectile = ZP.C(Global.Consts.Battle.Warriors.PoisonPerDartDamage, EQ.Pow(Global.Consts.Battle.LevelObjs.LevelUp.DamageMult, ZP.D(Level - XQ.C(50332))));
 					}
 
 					target = soldier;
@@ -697,7 +697,7 @@ namespace A
 				var soulLevel = producer.Soul.Level;
 				// Each producer's output is (base + souls) * (1 + (level - offset) *
 				// ProductionAdd), truncated, and is counted if it reaches the threshold.
-				var production = EQ.E(ZP.C(linearProductionAdd, ZP.E(ZP.D(XQ.csv(50352)), ZP.C(ZP.D(soulLevel - XQ.C(50356)), Global.Consts.Battle.LevelObjs.LevelUp.ProductionAdd))));
+				var production = EQ.RoundToInt(ZP.C(linearProductionAdd, ZP.E(ZP.D(XQ.csv(50352)), ZP.C(ZP.D(soulLevel - XQ.C(50356)), Global.Consts.Battle.LevelObjs.LevelUp.ProductionAdd))));
 				if (production >= XQ.C(50360))
 				{
 					answer += XQ.C(50364);
@@ -709,10 +709,10 @@ namespace A
 
 		protected int GiveProduction(EBattleResource restype, ZP productionAtLevel1WithoutBonuses, int bonusBuildingLevel)
 		{
-			var production = EQ.E(ZP.C(productionAtLevel1WithoutBonuses, ZP.E(ZP.D(XQ.csv(50368)), ZP.C(ZP.D(bonusBuildingLevel - XQ.C(50372)), Global.Consts.Battle.LevelObjs.LevelUp.ProductionAdd))));
+			var production = EQ.RoundToInt(ZP.C(productionAtLevel1WithoutBonuses, ZP.E(ZP.D(XQ.csv(50368)), ZP.C(ZP.D(bonusBuildingLevel - XQ.C(50372)), Global.Consts.Battle.LevelObjs.LevelUp.ProductionAdd))));
 			// realProduction is the amount cvv reports as added, which can differ from the amount
 			// asked for. Statistics, the achievement and the floating text all use it.
-			var realProduction = EQ.E(ZP.D(Battle.GameResourcesCurrent.cvv(restype, production)));
+			var realProduction = EQ.RoundToInt(ZP.D(Battle.GameResourcesCurrent.cvv(restype, production)));
 
 			if ((int) restype == XQ.C(50376))
 			{
@@ -733,7 +733,7 @@ namespace A
 			{
 				M flyText = Battle.Game.World.FlyingResourcesTexts.Allocate();
 				CQ dir = CQ.U(((L) Model).get_N(), new CQ(ZP.D(XQ.C(50396)), ZP.D(XQ.C(50400)), ZP.C(Model.Height, Global.Consts.UI.FlyingResourcesText.InitialLevelObjHeightMult)));
-				flyText.C(dir, restype, realProduction);
+				flyText.Create(dir, restype, realProduction);
 			}
 
 			return realProduction;
@@ -749,7 +749,7 @@ namespace A
 		{
 			foreach (var prisoner in SlavesCage.get_C())
 			{
-				prisoner.ExperienceNow += EQ.E(experience);
+				prisoner.ExperienceNow += EQ.RoundToInt(experience);
 
 				// Excess experience carries over into the next level, and the next ExperienceMax
 				// is derived from the new level.
@@ -832,7 +832,7 @@ namespace A
 		{
 			// health += step * regen * HealthMax, capped at HealthMax. So regen is a fraction of
 			// max health per unit of step.
-			Model.HealthNow = EQ.D(ZP.E(Model.HealthNow, ZP.C(ZP.C(step, regen), Model.HealthMax)), Model.HealthMax);
+			Model.HealthNow = EQ.Min(ZP.E(Model.HealthNow, ZP.C(ZP.C(step, regen), Model.HealthMax)), Model.HealthMax);
 		}
 
 		public void F(ZP value)
@@ -856,11 +856,11 @@ namespace A
 			ZP torturingDelay = Global.Consts.Battle.LevelObjs.Weapons.SlavesCageTortureDelay;
 			if ((int) Enchantment == XQ.C(50460))
 			{
-				torturingDelay = ZP.C(torturingDelay, Game.SharedState.ItemManager.C((EEnchantment) XQ.C(50464), Global.Consts.Battle.Enchantments.Effect.OverworkReloadMult));
+				torturingDelay = ZP.C(torturingDelay, Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50464), Global.Consts.Battle.Enchantments.Effect.OverworkReloadMult));
 			}
 
 			var firstPrisoner = SlavesCage.C();
-			var damageFactor = EQ.F(Global.Consts.Battle.LevelObjs.Weapons.Damage.SlavesCageMin, Global.Consts.Battle.LevelObjs.Weapons.Damage.SlavesCageMax, Global.NetRandom.GetValue(WQ.C(35709)));
+			var damageFactor = EQ.Lerp(Global.Consts.Battle.LevelObjs.Weapons.Damage.SlavesCageMin, Global.Consts.Battle.LevelObjs.Weapons.Damage.SlavesCageMax, Global.NetRandom.GetValue(WQ.C(35709)));
 			// Torture damage is proportional to the prisoner's HealthMax and to the delay.
 			// Overwork scales the delay and with it the damage per tick.
 			var attackTimed = ZP.C(ZP.C(damageFactor, firstPrisoner.HealthMax), torturingDelay);
@@ -870,18 +870,18 @@ namespace A
 
 			var hpDamage = ZP.E(attackTimed, poisonTimed);
 			hpDamage = ZP.D(EQ.FloorToInt(hpDamage) + (!ZP.H(ZP.F(hpDamage, ZP.D(EQ.FloorToInt(hpDamage))), Global.NetRandom.GetValue(WQ.C(35772))) ? XQ.csv(50472) : XQ.csv(50468)));
-			hpDamage = EQ.D(hpDamage, firstPrisoner.HealthNow);
+			hpDamage = EQ.Min(hpDamage, firstPrisoner.HealthNow);
 			firstPrisoner.HealthNow = ZP.F(firstPrisoner.HealthNow, hpDamage);
 			
 			// Summoned prisoners take extra damage on top, based on the prisoner's HealthMax.
 			if (firstPrisoner.Summoned)
 			{
-				var summonedLoss = EQ.D(ZP.C(ZP.C(Global.Consts.Battle.Spells.Effect.DuplicateHeathLoss, firstPrisoner.HealthMax), torturingDelay), firstPrisoner.HealthNow);
+				var summonedLoss = EQ.Min(ZP.C(ZP.C(Global.Consts.Battle.Spells.Effect.DuplicateHeathLoss, firstPrisoner.HealthMax), torturingDelay), firstPrisoner.HealthNow);
 				firstPrisoner.HealthNow = ZP.F(firstPrisoner.HealthNow, summonedLoss);
 				hpDamage = ZP.E(hpDamage, summonedLoss);
 			}
 
-			var realDmg = EQ.E(hpDamage);
+			var realDmg = EQ.RoundToInt(hpDamage);
 			if (realDmg > XQ.C(50476))
 			{
 				if (((W) Model).get_N() == Game.SharedState.Side)
@@ -919,7 +919,7 @@ namespace A
 				firstPrisoner.PoisonDamage = ZP.D(XQ.C(50508));
 				if (!firstPrisoner.Summoned)
 				{
-					var droppedGold = EQ.E(ZP.C(ZP.D(Battle.ItemManager.cwx(firstPrisoner.Warrior)), FJ.C(firstPrisoner.Level)));
+					var droppedGold = EQ.RoundToInt(ZP.C(ZP.D(Battle.ItemManager.cwx(firstPrisoner.Warrior)), FJ.GetWarriorDeathRewardMult(firstPrisoner.Level)));
 					if (droppedGold != 0)
 					{
 						Battle.GameResourcesCurrent.cvv((EBattleResource) XQ.C(50512), droppedGold);
@@ -927,7 +927,7 @@ namespace A
 						{
 							M flyText = Game.World.FlyingResourcesTexts.Allocate();
 							CQ dir = ((L) Model).get_N();
-							flyText.C(dir, (EBattleResource) XQ.C(50520), droppedGold);
+							flyText.Create(dir, (EBattleResource) XQ.C(50520), droppedGold);
 						}
 					}
 				}
@@ -970,7 +970,7 @@ namespace A
 		{
 			if ((int) Enchantment != XQ.C(50532))
 			{
-				ZP duration = Game.SharedState.ItemManager.C(Enchantment);
+				ZP duration = Game.SharedState.ItemManager.GetEnchantmentDuration(Enchantment);
 				// The enchantment times out after ItemManager.C(Enchantment). During the final
 				// FadeOutTime its icon alpha goes from 1 to 0.
 				EnchantmentFadingOutTimer.Decrement(step, duration);
@@ -1000,21 +1000,21 @@ namespace A
 					// Construction progress is mapped onto the span starting at
 					// JumpToTime/BuildTime, so the phases before the jump add no health.
 					ZP jumpStart = ZP.F(ZP.D(XQ.csv(50540)), ZP.D(Global.Consts.Battle.LevelObjs.Spawning.JumpToTime, BuildTime));
-					ZP progressBefore = EQ.J(ZP.D(XQ.C(50544)), jumpStart, BuildingTimer.get_C());
+					ZP progressBefore = EQ.InverseLerp(ZP.D(XQ.C(50544)), jumpStart, BuildingTimer.get_C());
 					ZP progress = ZP.D(step, BuildTime);
 					if ((int) Enchantment == XQ.C(50548))
 					{
-						progress = ZP.C(progress, Game.SharedState.ItemManager.C((EEnchantment) XQ.C(50552), Global.Consts.Battle.Enchantments.Effect.DoubleEffortConstructionSpeedMult));
+						progress = ZP.C(progress, Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50552), Global.Consts.Battle.Enchantments.Effect.DoubleEffortConstructionSpeedMult));
 					}
 					if ((int) Enchantment == XQ.C(50556))
 					{
-						progress = ZP.C(progress, Game.SharedState.ItemManager.C((EEnchantment) XQ.C(50560), Global.Consts.Battle.Enchantments.Effect.OverworkConstructionSpeedMult));
+						progress = ZP.C(progress, Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50560), Global.Consts.Battle.Enchantments.Effect.OverworkConstructionSpeedMult));
 						OverworkDamage(step);
 					}
 					BuildingTimer.C(progress);
-					ZP progressAfter = EQ.J(ZP.D(XQ.C(50564)), jumpStart, BuildingTimer.get_C());
+					ZP progressAfter = EQ.InverseLerp(ZP.D(XQ.C(50564)), jumpStart, BuildingTimer.get_C());
 					G(Model);
-					ZP healthMax = Game.SharedState.ItemManager.C(Model.get_N());
+					ZP healthMax = Game.SharedState.ItemManager.GetLevelObjHealth(Model.get_N());
 					// Health grows from SpawnHealthMult * max to the full max over the mapped
 					// progress.
 					progressBefore = ZP.C(ZP.C(healthMax, ZP.F(ZP.D(XQ.csv(50568)), Global.Consts.Battle.LevelObjs.SpawnHealthMult)), progressBefore);
@@ -1088,8 +1088,8 @@ namespace A
 					}
 					else
 					{
-						((L) Model).set_N(EQ.F(ZP.D(XQ.csv(50596)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, ZP.F(ZP.D(XQ.csv(50600)), BuildingTimer.get_C())));
-						((L) Model).set_O(EQ.F(ZP.D(XQ.csv(50604)), Global.Consts.Battle.LevelObjs.CollapsedScaleSides, ZP.F(ZP.D(XQ.csv(50608)), BuildingTimer.get_C())));
+						((L) Model).set_N(EQ.Lerp(ZP.D(XQ.csv(50596)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, ZP.F(ZP.D(XQ.csv(50600)), BuildingTimer.get_C())));
+						((L) Model).set_O(EQ.Lerp(ZP.D(XQ.csv(50604)), Global.Consts.Battle.LevelObjs.CollapsedScaleSides, ZP.F(ZP.D(XQ.csv(50608)), BuildingTimer.get_C())));
 					}
 					break;
 				}
@@ -1128,8 +1128,8 @@ namespace A
 			{
 				// The shake strength decays linearly over SingleShakeDuration and never goes below
 				// the lower bound.
-				DamageStrength = EQ.C(ZP.D(XQ.csv(50636)), ZP.F(DamageStrength, ZP.D(step, Global.Consts.Battle.LevelObjs.Damage.SingleShakeDuration.Default)));
-				Model.set_P(EQ.D(DamageStrength, ZP.D(XQ.csv(50640))));
+				DamageStrength = EQ.Max(ZP.D(XQ.csv(50636)), ZP.F(DamageStrength, ZP.D(step, Global.Consts.Battle.LevelObjs.Damage.SingleShakeDuration.Default)));
+				Model.set_P(EQ.Min(DamageStrength, ZP.D(XQ.csv(50640))));
 			}
 			else
 			{
@@ -1144,7 +1144,7 @@ namespace A
 				var askedHealthRegen = ((int) Model.get_N() != XQ.C(50652))
 					? Global.Consts.Battle.Enchantments.Effect.RepairNormal
 					: Global.Consts.Battle.Enchantments.Effect.RepairCastle;
-				var lossRegen = Game.SharedState.ItemManager.C((EEnchantment) XQ.C(50656), askedHealthRegen);
+				var lossRegen = Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50656), askedHealthRegen);
 				OnProduce(lossRegen, step);
 			}
 
@@ -1153,7 +1153,7 @@ namespace A
 				var askedHealthRegen = ((int) Model.get_N() != XQ.C(50664))
 					? Global.Consts.Battle.Enchantments.Effect.PatchUpNormal
 					: Global.Consts.Battle.Enchantments.Effect.PatchUpMainCamp;
-				var regen = Game.SharedState.ItemManager.C((EEnchantment) XQ.C(50668), askedHealthRegen);
+				var regen = Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50668), askedHealthRegen);
 				OnProduce(regen, step);
 			}
 			
@@ -1166,7 +1166,7 @@ namespace A
 		protected ZP ReloadTime()
 		{
 			ZP damageSlowDown = !ZP.C(Model.HealthMax, ZP.D(XQ.csv(50688)))
-				? EQ.F(Global.Consts.Battle.LevelObjs.Weapons.DamageSlowDownReloadMax, ZP.D(XQ.csv(50696)), ZP.D(Model.HealthNow, Model.HealthMax))
+				? EQ.Lerp(Global.Consts.Battle.LevelObjs.Weapons.DamageSlowDownReloadMax, ZP.D(XQ.csv(50696)), ZP.D(Model.HealthNow, Model.HealthMax))
 				: ZP.D(XQ.csv(50692));
 			var reloadTimeRow = ZP.C(m_Reload, damageSlowDown);
 			if ((int) Enchantment == XQ.C(50700))
@@ -1176,7 +1176,7 @@ namespace A
 
 			if ((int) Enchantment == XQ.C(50704))
 			{
-				reloadTimeRow = ZP.C(reloadTimeRow, Game.SharedState.ItemManager.C((EEnchantment) XQ.C(50708), Global.Consts.Battle.Enchantments.Effect.DoubleEffortReloadMult));
+				reloadTimeRow = ZP.C(reloadTimeRow, Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50708), Global.Consts.Battle.Enchantments.Effect.DoubleEffortReloadMult));
 			}
 			return reloadTimeRow;
 		}
@@ -1187,7 +1187,7 @@ namespace A
 			if (ZP.H(m_Reload, ZP.D(XQ.csv(50712))) && (int) State != XQ.C(50716))
 			{
 				var reloadTimeRow = ReloadTime();
-				ReloadTimer.E(step, reloadTimeRow);
+				ReloadTimer.Increment(step, reloadTimeRow);
 				if (ReloadTimer.D())
 				{
 					// Once reloaded, the building waits up to AimingTimeMax before searching
@@ -1216,14 +1216,14 @@ namespace A
 
 								m_Reload = m_SoulCounterRapid != 0
 									? Global.Consts.Battle.LevelObjs.Weapons.ReloadTime.RapidReload
-									: Game.SharedState.ItemManager.F(Model.get_N());
+									: Game.SharedState.ItemManager.GetBuildingReloadTime(Model.get_N());
 							}
 						}
 						else
 						{
 							// With no target found the burst resets, so the next contact starts a
 							// fresh burst.
-							m_Reload = Game.SharedState.ItemManager.F(Model.get_N());
+							m_Reload = Game.SharedState.ItemManager.GetBuildingReloadTime(Model.get_N());
 							m_SoulCounterRapid = XQ.C(50740);
 						}
 					}
@@ -1303,7 +1303,7 @@ namespace A
 			// it completes.
 			if (!m_SellTimer.D())
 			{
-				m_SellTimer.E(step, Global.Consts.Battle.LevelObjs.NoSellAfterHitTime);
+				m_SellTimer.Increment(step, Global.Consts.Battle.LevelObjs.NoSellAfterHitTime);
 				if (m_SellTimer.D())
 				{
 					UnlockSelling();
@@ -1348,7 +1348,7 @@ namespace A
 			ELevelObj levelObjType = levelObj.get_N();
 			ESide side = ((W) levelObj).get_N();
 			ZP noHealth = ZP.D(XQ.csv(50832));
-			ZP healthMax = Game.SharedState.ItemManager.C(levelObjType);
+			ZP healthMax = Game.SharedState.ItemManager.GetLevelObjHealth(levelObjType);
 			if ((int) side != 0 && (int) levelObjType != 0)
 			{
 				if (ZP.C(healthMax, noHealth))
@@ -1357,8 +1357,8 @@ namespace A
 				}
 
 				// HealthMax and DamageMult grow geometrically with the level above the base.
-				levelObj.HealthMax = ZP.C(healthMax, EQ.E(Global.Consts.Battle.LevelObjs.LevelUp.HealthMaxMult, ZP.D(levelObj.Soul.Level - XQ.C(50836))));
-				levelObj.DamageMult = EQ.E(Global.Consts.Battle.LevelObjs.LevelUp.DamageMult, ZP.D(levelObj.Soul.Level - XQ.C(50840)));
+				levelObj.HealthMax = ZP.C(healthMax, EQ.Pow(Global.Consts.Battle.LevelObjs.LevelUp.HealthMaxMult, ZP.D(levelObj.Soul.Level - XQ.C(50836))));
+				levelObj.DamageMult = EQ.Pow(Global.Consts.Battle.LevelObjs.LevelUp.DamageMult, ZP.D(levelObj.Soul.Level - XQ.C(50840)));
 			}
 
 			if ((int) levelObjType == 0)
@@ -1384,7 +1384,7 @@ namespace A
 				else if (ZP.H(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))
 				{
 					var jumping = new QM(ZP.F(ZP.D(XQ.csv(50860)), ZP.D(ZP.F(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime), ZP.F(Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))));
-					height = ZP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, EQ.G(ZP.C(jumping.get_C(), EQ.cmq)));
+					height = ZP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, EQ.Sin(ZP.C(jumping.get_C(), EQ.cmq)));
 					((L) levelObj).set_N(jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, ZP.D(XQ.csv(50864))));
 					((L) levelObj).set_O(jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, ZP.D(XQ.csv(50868))));
 				}
@@ -1394,14 +1394,14 @@ namespace A
 					ZP bounceSq = ZP.C(bouncing.get_D(), bouncing.get_D());
 					var bounceWave = new QM(ZP.F(ZP.F(ZP.D(XQ.csv(50876)), ZP.C(bounceSq, ZP.D(XQ.csv(50880)))), ZP.C(bouncing.get_D(), ZP.D(XQ.csv(50884)))));
 					var bounceDamping = new QM(ZP.E(ZP.C(bounceSq, ZP.D(XQ.csv(50888))), ZP.C(ZP.C(bounceSq, bouncing.get_D()), ZP.D(XQ.csv(50892)))));
-					ZP wave = EQ.G(ZP.C(EQ.cmq, ZP.E(ZP.D(XQ.C(50900)), ZP.C(bounceWave.get_C(), ZP.D(XQ.C(50904))))));
+					ZP wave = EQ.Sin(ZP.C(EQ.cmq, ZP.E(ZP.D(XQ.C(50900)), ZP.C(bounceWave.get_C(), ZP.D(XQ.C(50904))))));
 					((L) levelObj).set_N(ZP.E(ZP.D(XQ.csv(50896)), ZP.C(ZP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, wave), bounceDamping.get_C())));
 					((L) levelObj).set_O(ZP.D(XQ.csv(50908)));
 				}
 
 				// The level scale multiplies the phase scale, and the height is applied last on
 				// the z axis.
-				ZP levelScale = EQ.E(Global.Consts.Battle.LevelObjs.LevelUp.ScaleMult, ZP.D(soul.Level - XQ.C(50912)));
+				ZP levelScale = EQ.Pow(Global.Consts.Battle.LevelObjs.LevelUp.ScaleMult, ZP.D(soul.Level - XQ.C(50912)));
 				((L) levelObj).set_N(ZP.C(levelObj.ScaleZ, levelScale));
 				((L) levelObj).set_O(ZP.C(((L) levelObj).get_O(), levelScale));
 				((L) levelObj).set_N(new CQ(((L) levelObj).get_N().x, ((L) levelObj).get_N().y, height));

@@ -35,7 +35,7 @@ namespace A
 					this.StepDying(delay);
 					break;
 				case EWarriorState.Dead:
-					this.GettingColderPhase.E(delay, Global.Consts.Battle.Warriors.DyingDuration);
+					this.GettingColderPhase.Increment(delay, Global.Consts.Battle.Warriors.DyingDuration);
 					break;
 			}
 		}
@@ -81,7 +81,7 @@ namespace A
 			}
 			this.ComputeDesiredPosition(move, true, true);
 			this.UpdateHeading(move, ZP.One);
-			ZP remaining = EQ.C(ZP.Zero, (goal - (BQ)((L)this.Warrior).get_N()).G() - this.Waypoint.ReachDistance);
+			ZP remaining = EQ.Max(ZP.Zero, (goal - (BQ)((L)this.Warrior).get_N()).G() - this.Waypoint.ReachDistance);
 			this.m_waypointProgress = this.m_waypointLength > ZP.Zero ? ZP.One - remaining / this.m_waypointLength : ZP.One;
 			if (remaining == ZP.Zero)
 			{
@@ -107,7 +107,7 @@ namespace A
 				this.StartAttack();
 				this.MakeHit();
 			}
-			this.AttackPhase.E(delay, this.m_hitDamageMax);
+			this.AttackPhase.Increment(delay, this.m_hitDamageMax);
 			ZP elapsed = this.AttackPhase.C * this.m_hitDamageMax;
 			if (this.HitCount == 0 && elapsed >= this.m_hitDamageStandard)
 			{
@@ -146,8 +146,8 @@ namespace A
 		private void StepDying(ZP delay)
 		{
 			this.ApplyPush(delay);
-			this.DyingPhase.E(delay, Global.Consts.Battle.Warriors.DyingDuration);
-			this.GettingColderPhase.E(delay, Global.Consts.Battle.Warriors.DyingDuration);
+			this.DyingPhase.Increment(delay, Global.Consts.Battle.Warriors.DyingDuration);
+			this.GettingColderPhase.Increment(delay, Global.Consts.Battle.Warriors.DyingDuration);
 			if (this.CanDescendToGrave)
 			{
 				ZP left = this.DyingPhase.D * Global.Consts.Battle.Warriors.DyingDuration;
@@ -184,7 +184,7 @@ namespace A
 			ZP ratio = this.Battle.deo(((W)this.Warrior).get_N(), this.Warrior.Summoned);
 			damage = damage * this.GetTakeDamageTimeMult(ratio);
 			damage = (ZP)EQ.RoundToInt(damage);
-			damage = EQ.D(damage, health);
+			damage = EQ.Min(damage, health);
 			health = health - damage;
 			this.Warrior.HealthNow = health;
 			int shown = EQ.RoundToInt(damage);
@@ -222,13 +222,13 @@ namespace A
 			EWarrior kind = this.Warrior.get_N();
 			if (this.Home != null)
 			{
-				CL data = this.Battle.ItemManager.C(this.Warrior);
+				CL data = this.Battle.ItemManager.GetWarriorData(this.Warrior);
 				this.Game.World.DeadWarriorSoulsManager.C(((L)this.Warrior).get_N(), data, this);
 				this.God.cwo(kind);
 			}
 			if (!this.Warrior.Summoned)
 			{
-				ZP rewardMult = FJ.C(this.Level);
+				ZP rewardMult = FJ.GetWarriorDeathRewardMult(this.Level);
 				if (side == ESide.Chaos)
 				{
 					this.Battle.GameResourcesCurrent.Change(EBattleResource.OrderFood, EQ.RoundToInt((ZP)this.Battle.ItemManager.D(kind, this.Level) * rewardMult));

@@ -283,7 +283,7 @@ namespace A
 		/// </summary>
 		protected void SetLastUpdateDelay(ZP delay)
 		{
-			this.m_lastUpdateDelay = EQ.D(this.m_lastUpdateDelay, delay);
+			this.m_lastUpdateDelay = EQ.Min(this.m_lastUpdateDelay, delay);
 			this.m_updateTimer.set_C(QM.MIN);
 		}
 		
@@ -308,7 +308,7 @@ namespace A
 		public void StartDying()
 		{
 			this.CanDescendToGrave = XQ.C(50968) != 0;
-			this.DyingPhase.set_C(EQ.C(this.DyingPhase.get_C(), (ZP)XQ.csv(50972) - (ZP)Global.Consts.Battle.Warriors.DescentToGraveDuration / (ZP)Global.Consts.Battle.Warriors.DyingDuration));
+			this.DyingPhase.set_C(EQ.Max(this.DyingPhase.get_C(), (ZP)XQ.csv(50972) - (ZP)Global.Consts.Battle.Warriors.DescentToGraveDuration / (ZP)Global.Consts.Battle.Warriors.DyingDuration));
 			this.Battle.GUI.get_C().RefreshInfo();
 		}
 		
@@ -419,7 +419,7 @@ namespace A
 						// Segment length is the straight distance minus the reach distance,
 						// floored by a constant, so reaching the edge of the target counts as
 						// arrival.
-						this.m_waypointLength = EQ.C((ZP)XQ.csv(51004), path.G() - this.Waypoint.ReachDistance);
+						this.m_waypointLength = EQ.Max((ZP)XQ.csv(51004), path.G() - this.Waypoint.ReachDistance);
 					}
 					else {
 						this.m_waypointProgress = (ZP)XQ.csv(51008);
@@ -434,7 +434,7 @@ namespace A
 					this.m_previousWaypoint = new LD((BQ)((L)this.Warrior).get_N(), (ZP)XQ.csv(51020));
 					this.Waypoint = waypoint;
 					path = this.m_previousWaypoint.Position - this.Waypoint.Position;
-					this.m_waypointLength = EQ.C((ZP)XQ.csv(51024), path.G() - this.Waypoint.ReachDistance);
+					this.m_waypointLength = EQ.Max((ZP)XQ.csv(51024), path.G() - this.Waypoint.ReachDistance);
 					break;
 			}
 			// The attack target always follows the new waypoint. A plain waypoint clears it, which
@@ -460,12 +460,12 @@ namespace A
 		{
 			ZP radius = this.Model.Radius;
 			ZP dst = radius + target.Radius;
-			ZP deltaX = EQ.I(position.x - ((L)target).get_N().x);
+			ZP deltaX = EQ.Abs(position.x - ((L)target).get_N().x);
 			if (deltaX > dst) {
 				return XQ.C(51028) != 0;
 			}
 			
-			ZP deltaY = EQ.I(position.y - ((L)target).get_N().y);
+			ZP deltaY = EQ.Abs(position.y - ((L)target).get_N().y);
 			if (deltaY > dst) {
 				return XQ.C(51032) != 0;
 			}
@@ -477,7 +477,7 @@ namespace A
 				return XQ.C(51036) != 0;
 			}
 			BQ delta = position - barrier;
-			ZP barrierDistanceSqr = delta.H();
+			ZP barrierDistanceSqr = delta.SqrMagnitude();
 			// At exact overlap the direction is undefined, so the warrior is put one contact
 			// distance off along the second axis.
 			if (barrierDistanceSqr == (ZP)XQ.csv(51040)) {
@@ -485,7 +485,7 @@ namespace A
 				return XQ.C(51044) != 0;
 			}
 			if (barrierDistanceSqr < dst * dst) {
-				ZP barrierDistance = EQ.C(barrierDistanceSqr);
+				ZP barrierDistance = EQ.Sqrt(barrierDistanceSqr);
 				BQ newPosition = barrier + delta * (dst / barrierDistance);
 				BC targetWarrior = target as BC;
 				if (targetWarrior != null) {
@@ -496,8 +496,8 @@ namespace A
 					// masses 3 and 1 give 0.75, so a heavier target moves this warrior more toward
 					// the resolved spot.
 					ZP massRatio = targetMass / (ownMass + targetMass);
-					ZP blend = EQ.F((ZP)XQ.csv(51048), (ZP)XQ.csv(51052), massRatio);
-					position = BQ.C(position, newPosition, blend);
+					ZP blend = EQ.Lerp((ZP)XQ.csv(51048), (ZP)XQ.csv(51052), massRatio);
+					position = BQ.Lerp(position, newPosition, blend);
 					
 					//Warriors may push each other.
 					if ((int)targetSoul.State == XQ.C(51056) || (int)targetSoul.State == XQ.C(51060) || (int)targetSoul.State == XQ.C(51064)) {
@@ -520,7 +520,7 @@ namespace A
 		protected void ReachTarget(ref BQ position, BQ barrier, BQ desired, BQ waypointPosition, ZP radius, BQ targetPosition, ZP targetRadius)
 		{
 			BQ waypointFromTarget = waypointPosition - targetPosition;
-			if (waypointFromTarget.H() >= (waypointPosition - barrier).H()) {
+			if (waypointFromTarget.SqrMagnitude() >= (waypointPosition - barrier).SqrMagnitude()) {
 				position = barrier;
 				return;
 			}
@@ -531,7 +531,7 @@ namespace A
 			ZP lostLength = desiredLength - pushedLength;
 			BQ toTarget = targetPosition - position;
 			var side = new BQ(toTarget.y, -toTarget.x);
-			ZP dot = BQ.F(desired, side);
+			ZP dot = BQ.Dot(desired, side);
 			bool clockwise = dot >= (ZP)XQ.csv(51084);
 			ZP step = range * (ZP)XQ.csv(51088);
 			// The angle is proportional to lost length over a step of the combined range; its sign
@@ -685,21 +685,21 @@ namespace A
 			}
 			// The speed multiplier falls as health drops, from best at full health to worst near
 			// zero.
-			ZP attackSpeedMultByHealth = EQ.F(Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthWorst, Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthBest, this.Warrior.HealthNow / this.Warrior.HealthMax);
+			ZP attackSpeedMultByHealth = EQ.Lerp(Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthWorst, Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthBest, this.Warrior.HealthNow / this.Warrior.HealthMax);
 			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).get_N(), this.Warrior.Summoned);
-			ZP attackSpeedMultByWarriorsCount = EQ.F(Global.Consts.Battle.Warriors.AttackSpeedWorstTimeMult, Global.Consts.Battle.Warriors.AttackSpeedBestTimeMult, warriorsCountRatio);
+			ZP attackSpeedMultByWarriorsCount = EQ.Lerp(Global.Consts.Battle.Warriors.AttackSpeedWorstTimeMult, Global.Consts.Battle.Warriors.AttackSpeedBestTimeMult, warriorsCountRatio);
 			this.AttackSpeedMultEffective = attackSpeedMultByHealth * attackSpeedMultByWarriorsCount * this.AttackSpeedMult;
 			this.m_hitDivisor = this.Battle.ItemManager.GetWarriorAttackCount(this.Warrior.get_N(), this.m_attackType);
-			this.m_damagePerSec = this.Battle.ItemManager.E(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
+			this.m_damagePerSec = this.Battle.ItemManager.GetWarriorSecondHitAtPhase(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
 			string animAttack;
 			if (this.m_isRareHit) {
-				this.m_hitDamageMax = this.Battle.ItemManager.I(this.Warrior.get_N()) / this.AttackSpeedMultEffective;
-				this.m_hitDamageStandard = this.Battle.ItemManager.J(this.Warrior.get_N()) / this.AttackSpeedMultEffective;
+				this.m_hitDamageMax = this.Battle.ItemManager.GetWarriorRareAttackDuration(this.Warrior.get_N()) / this.AttackSpeedMultEffective;
+				this.m_hitDamageStandard = this.Battle.ItemManager.GetWarriorRareHitAtPhase(this.Warrior.get_N()) / this.AttackSpeedMultEffective;
 				animAttack = WQ.C(30464);
 			}
 			else {
-				this.m_hitDamageMax = this.Battle.ItemManager.C(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
-				this.m_hitDamageStandard = this.Battle.ItemManager.D(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
+				this.m_hitDamageMax = this.Battle.ItemManager.GetWarriorNormalAttackDuration(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
+				this.m_hitDamageStandard = this.Battle.ItemManager.GetWarriorNormalHitAtPhase(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
 				animAttack = this.m_attackType != default(EAttackType) ? WQ.C(30437) : WQ.C(30410);
 			}
 
@@ -756,15 +756,15 @@ namespace A
 		/// </summary>
 		public void ApplyRunSpeed()
 		{
-			ZP runSpeedMultByHealth = EQ.F(Global.Consts.Battle.Warriors.WoundedRunSpeedSlowest, (ZP)XQ.csv(51228), this.Warrior.HealthNow / this.Warrior.HealthMax);
+			ZP runSpeedMultByHealth = EQ.Lerp(Global.Consts.Battle.Warriors.WoundedRunSpeedSlowest, (ZP)XQ.csv(51228), this.Warrior.HealthNow / this.Warrior.HealthMax);
 			ZP runSpeedAddBySpell = this.SpellsManager.C((ESpell)XQ.C(51232));
 			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).get_N(), this.Warrior.Summoned);
-			ZP runSpeedMult = EQ.F(Global.Consts.Battle.Warriors.RunSpeedWorstTimeMult, Global.Consts.Battle.Warriors.RunSpeedBestTimeMult, warriorsCountRatio);
-			ZP runSpeedMultPerLevel = EQ.E(Global.Consts.Battle.Warriors.LevelUp.RunSpeedMult, (ZP)(this.Level - XQ.C(51236)));
+			ZP runSpeedMult = EQ.Lerp(Global.Consts.Battle.Warriors.RunSpeedWorstTimeMult, Global.Consts.Battle.Warriors.RunSpeedBestTimeMult, warriorsCountRatio);
+			ZP runSpeedMultPerLevel = EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.RunSpeedMult, (ZP)(this.Level - XQ.C(51236)));
 			
 			//Throwing darts slows army.
-			ZP slowdownStrength = EQ.E(EQ.Clamp01(this.PoisonDamage / Global.Consts.Battle.Warriors.PoisonPerDartDamage), Global.Consts.Battle.Warriors.PoisonSlowDownStrengthPow);
-			ZP slowdownRatio = EQ.F((ZP)XQ.csv(51240), Global.Consts.Battle.Warriors.PoisonRunSpeedMult, slowdownStrength);
+			ZP slowdownStrength = EQ.Pow(EQ.Clamp01(this.PoisonDamage / Global.Consts.Battle.Warriors.PoisonPerDartDamage), Global.Consts.Battle.Warriors.PoisonSlowDownStrengthPow);
+			ZP slowdownRatio = EQ.Lerp((ZP)XQ.csv(51240), Global.Consts.Battle.Warriors.PoisonRunSpeedMult, slowdownStrength);
 
 			ZP spellRunSpeedMult = (ZP)XQ.csv(51244);
 			if (this.SpellsManager.C((ESpell)XQ.C(51248)) > (ZP)XQ.C(51252)) {
@@ -778,7 +778,7 @@ namespace A
 				spellRunSpeedMult = Global.Consts.Battle.Spells.Effect.StoneSkinRunSpeedMult;
 			}
 			
-			this.RunSpeed = this.Battle.ItemManager.F(this.Warrior.get_N()) * runSpeedMultByHealth * slowdownRatio * runSpeedMultPerLevel * runSpeedMult * spellRunSpeedMult + runSpeedAddBySpell;
+			this.RunSpeed = this.Battle.ItemManager.GetWarriorSpeed(this.Warrior.get_N()) * runSpeedMultByHealth * slowdownRatio * runSpeedMultPerLevel * runSpeedMult * spellRunSpeedMult + runSpeedAddBySpell;
 		}
 		
 		/// <summary>
@@ -787,11 +787,11 @@ namespace A
 		/// </summary>
 		public void ApplyWarriorScale()
 		{
-			int level = FJ.D(this.Level);
+			int level = FJ.GetWarriorEffectiveLevel(this.Level);
 			ZP scaleMult = (ZP)XQ.csv(51272);
 			ZP massMult = (ZP)XQ.csv(51276);
 			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).get_N(), this.Warrior.Summoned);
-			ZP sizeMultByFactionWarriorsCount = EQ.F(Global.Consts.Battle.Warriors.ScaleWorstTimeMult, Global.Consts.Battle.Warriors.ScaleBestTimeMult, EQ.E(warriorsCountRatio, Global.Consts.Battle.Warriors.ScaleLeftPow)) * this.CustomScaleMult;
+			ZP sizeMultByFactionWarriorsCount = EQ.Lerp(Global.Consts.Battle.Warriors.ScaleWorstTimeMult, Global.Consts.Battle.Warriors.ScaleBestTimeMult, EQ.Pow(warriorsCountRatio, Global.Consts.Battle.Warriors.ScaleLeftPow)) * this.CustomScaleMult;
 			if (this.SpellsManager.C((ESpell)XQ.C(51280)) > (ZP)XQ.C(51284)) {
 				scaleMult = Global.Consts.Battle.Spells.Effect.MightScaleMult;
 				massMult = Global.Consts.Battle.Spells.Effect.MightMassMult;
@@ -801,9 +801,9 @@ namespace A
 				massMult = Global.Consts.Battle.Spells.Effect.StoneSkinMassMult;
 			}
 
-			this.Warrior.set_G(FJ.L(this.Warrior.get_N()) * EQ.E(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, (ZP)(level - XQ.C(51296))) * scaleMult * sizeMultByFactionWarriorsCount);
-			this.Warrior.Mass = FJ.H(this.Warrior.get_N()) * this.Warrior.get_G() * massMult;
-			this.Warrior.Radius = FJ.K(this.Warrior.get_N()) * this.Warrior.get_G();
+			this.Warrior.set_G(FJ.GetWarriorScale(this.Warrior.get_N()) * EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, (ZP)(level - XQ.C(51296))) * scaleMult * sizeMultByFactionWarriorsCount);
+			this.Warrior.Mass = FJ.GetWarriorMass(this.Warrior.get_N()) * this.Warrior.get_G() * massMult;
+			this.Warrior.Radius = FJ.GetWarriorDefaultRadius(this.Warrior.get_N()) * this.Warrior.get_G();
 			// Reach distance depends on the radius, so it is recomputed for the current attack or
 			// home waypoint after a resize.
 			if (this.Waypoint != null) {
@@ -828,7 +828,7 @@ namespace A
 		/// </summary>
 		public void ApplyLevelStats()
 		{
-			int level = FJ.D(this.Level);
+			int level = FJ.GetWarriorEffectiveLevel(this.Level);
 			ZP damageMult = (ZP)XQ.csv(51300);
 			ZP attackSpeedMult = (ZP)XQ.csv(51304);
 			if (this.SpellsManager.C((ESpell)XQ.C(51308)) > (ZP)XQ.C(51312)) {
@@ -846,9 +846,9 @@ namespace A
 			}
 			
 			this.ExperienceMax = FJ.GetWarriorLevelUpExperience(this.Warrior.get_N(), level - XQ.C(51332));
-			this.Warrior.HealthMax = this.Game.SharedState.ItemManager.C(this.Warrior.get_N(), level - XQ.C(51336)) * this.CustomHealthMult;
-			this.Warrior.DamageMult = EQ.E(Global.Consts.Battle.Warriors.LevelUp.DamageMult, (ZP)(level - XQ.C(51340))) * damageMult * this.CustomDamageMult;
-			this.AttackSpeedMult = EQ.E(Global.Consts.Battle.Warriors.LevelUp.AttackSpeedMult, (ZP)(level - XQ.C(51344))) * attackSpeedMult;
+			this.Warrior.HealthMax = this.Game.SharedState.ItemManager.GetWarriorHealth(this.Warrior.get_N(), level - XQ.C(51336)) * this.CustomHealthMult;
+			this.Warrior.DamageMult = EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.DamageMult, (ZP)(level - XQ.C(51340))) * damageMult * this.CustomDamageMult;
+			this.AttackSpeedMult = EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.AttackSpeedMult, (ZP)(level - XQ.C(51344))) * attackSpeedMult;
 			
 			this.ApplyRunSpeed();
 			this.ApplyWarriorScale();
@@ -942,7 +942,7 @@ namespace A
 			this.Level += XQ.C(51568);
 			ZP healthBefore = this.Warrior.HealthNow;
 			this.ApplyLevelStats();
-			ZP warriorStrengthUpgrade = this.Game.SharedState.ItemManager.C(this.Warrior.get_N(), this.Level - XQ.C(51572)) - this.Game.SharedState.ItemManager.C(this.Warrior.get_N(), this.Level - XQ.C(51576));
+			ZP warriorStrengthUpgrade = this.Game.SharedState.ItemManager.GetWarriorHealth(this.Warrior.get_N(), this.Level - XQ.C(51572)) - this.Game.SharedState.ItemManager.GetWarriorHealth(this.Warrior.get_N(), this.Level - XQ.C(51576));
 			BC warrior = this.Warrior;
 			warrior.HealthNow = warrior.HealthNow + warriorStrengthUpgrade;
 			ZP healthGain = this.Warrior.HealthNow - healthBefore;
@@ -990,7 +990,7 @@ namespace A
 		{
 			M floatingTextInstance = this.Game.World.FlyingResourcesTexts.Allocate();
 			CQ pos = ((L)this.Warrior).get_N() + new CQ((ZP)XQ.C(51628), this.Warrior.Height, (ZP)XQ.C(51632));
-			floatingTextInstance.C(pos, msg);
+			floatingTextInstance.Create(pos, msg);
 		}
 		
 		/// <summary>
@@ -1050,7 +1050,7 @@ namespace A
 			foreach (BC targetWarrior in this.Game.World.Warriors.C((ESide)XQ.C(51688)))
 			{
 				if(((W)targetWarrior).get_P() && targetWarrior.Soul != excluded) {
-					if((((L)targetWarrior).get_N() - ((L)this.Warrior).get_N()).H() < (dist + targetWarrior.Radius) * (dist + targetWarrior.Radius)) {
+					if((((L)targetWarrior).get_N() - ((L)this.Warrior).get_N()).SqrMagnitude() < (dist + targetWarrior.Radius) * (dist + targetWarrior.Radius)) {
 						targetWarrior.Soul.D(((L)this.Warrior).get_N(), damage);
 						targetWarrior.Soul.LastAttacker = this.Warrior;
 						targetWarrior.Soul.HitOnlyByWeaklings = XQ.C(51692) != 0;
@@ -1084,7 +1084,7 @@ namespace A
 			if (this.m_firstUpdate) {
 				this.m_fromPosition = ((L)this.Warrior).get_N();
 				this.m_toPosition = ((L)this.Warrior).get_N();
-				this.m_fromHeading = EQ.F(this.Warrior.get_J(), (ZP)XQ.C(51700));
+				this.m_fromHeading = EQ.Repeat(this.Warrior.get_J(), (ZP)XQ.C(51700));
 				this.m_toHeading = this.m_fromHeading;
 				this.m_updateTimer.set_C(QM.MAX);
 				this.m_firstUpdate = XQ.C(51704) != 0;
@@ -1106,14 +1106,14 @@ namespace A
 				this.H(this.m_updateDelay);
 				this.m_toPosition = ((L)this.Warrior).get_N();
 				timesLeft = timesLeft - timeToNextUpdate;
-				this.m_toHeading = EQ.F(this.Warrior.get_J(), (ZP)XQ.C(51712));
+				this.m_toHeading = EQ.Repeat(this.Warrior.get_J(), (ZP)XQ.C(51712));
 				timeToNextUpdate = this.m_updateTimer.get_D() * this.m_updateDelay;
 				((L)this.Warrior).set_N((this.m_toPosition + this.m_fromPosition) * (ZP)XQ.csv(51716));
 				this.Game.World.Warriors.get_C().C(this.Warrior);
 				updated = XQ.C(51720) != 0;
 			}
 			//Advance
-			this.m_updateTimer.E(timesLeft, this.m_updateDelay);
+			this.m_updateTimer.Increment(timesLeft, this.m_updateDelay);
 			// A shortened delay, such as the attack delay, falls back to the default once the
 			// back-to-default timer elapses. It only does so while the delay is below the default.
 			if (this.m_lastUpdateDelay < Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default && this.m_backToDefaultTimer.IncrementCycled(dt, Global.Consts.Battle.Warriors.Souls.UpdateDelay.BackToDefault)) {
@@ -1121,11 +1121,11 @@ namespace A
 				this.m_backToDefaultTimer.set_C(QM.MIN);
 			}
 			//Lerp
-			((L)this.Warrior).set_N(CQ.C(this.m_fromPosition, this.m_toPosition, this.m_updateTimer.get_C()));
+			((L)this.Warrior).set_N(CQ.Lerp(this.m_fromPosition, this.m_toPosition, this.m_updateTimer.get_C()));
 			// Heading is interpolated in every state but one; in that state the heading stays as
 			// the step left it.
 			if ((int)this.State != XQ.C(51724)) {
-				this.Warrior.set_J(EQ.K(this.m_fromHeading, this.m_toHeading, this.m_updateTimer.get_C()));
+				this.Warrior.set_J(EQ.LerpAngle(this.m_fromHeading, this.m_toHeading, this.m_updateTimer.get_C()));
 			}
 			// Per-step side effects run once per frame at most, and only if at least one step ran.
 			if (updated) {
@@ -1165,7 +1165,7 @@ namespace A
 				}
 			}
 			else {
-				ESide enemySide = FJ.C(((W)this.Warrior).get_N());
+				ESide enemySide = FJ.GetEnemySide(((W)this.Warrior).get_N());
 				BC nearest = this.Game.World.Warriors.C((BQ)((L)this.Warrior).get_N(), enemySide);
 				if (nearest != null && this.IsInHitRange(nearest)) {
 					this.HitWarrior(nearest.Soul);
@@ -1180,7 +1180,7 @@ namespace A
 		/// </summary>
 		private void ApplyPush(ZP dt)
 		{
-			ZP damping = EQ.D((ZP)XQ.csv(51936), Global.Consts.Battle.Warriors.PushForceEffectMult * dt);
+			ZP damping = EQ.Min((ZP)XQ.csv(51936), Global.Consts.Battle.Warriors.PushForceEffectMult * dt);
 			BQ push = this.PushForce * damping;
 			this.PushForce = this.PushForce - push;
 			this.ComputeDesiredPosition(push, XQ.C(51940) != 0, XQ.C(51944) != 0);
@@ -1210,12 +1210,12 @@ namespace A
 			ZP damageDealt = damage;
 			EEnchantment enchantment = building.Enchantment;
 			if (enchantment == default(EEnchantment)) {
-				damageDealt = damageDealt * this.Game.SharedState.ItemManager.C((EEnchantment)XQ.C(51976), Global.Consts.Battle.Enchantments.Effect.Armour);
+				damageDealt = damageDealt * this.Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment)XQ.C(51976), Global.Consts.Battle.Enchantments.Effect.Armour);
 			}
 			else if ((int)enchantment == XQ.C(51972)) {
 				// Spikes hurt this warrior and mark it for weak attackers; its death here counts
 				// toward an achievement.
-				ZP spikesDamage = damageDealt * this.Game.SharedState.ItemManager.C((EEnchantment)XQ.C(51980), Global.Consts.Battle.Enchantments.Effect.SpikesDamageToWarriorsMult);
+				ZP spikesDamage = damageDealt * this.Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment)XQ.C(51980), Global.Consts.Battle.Enchantments.Effect.SpikesDamageToWarriorsMult);
 				this.HitOnlyByWeaklings = XQ.C(51984) != 0;
 				this.D(((L)this.m_attackTarget).get_N(), spikesDamage);
 				if (((W)this.Warrior).get_Q()) {
@@ -1237,7 +1237,7 @@ namespace A
 			}
 			// Experience is based on damage before the custom multiplier, so that multiplier does
 			// not speed up levelling.
-			this.AddExperience(EQ.E((damageDealt + splashDamage) / this.CustomDamageMult));
+			this.AddExperience(EQ.RoundToInt((damageDealt + splashDamage) / this.CustomDamageMult));
 			this.ConsumeHitSpell();
 			
 			// This branch takes the warrior off the field: it drops its target, clears spells and
@@ -1297,7 +1297,7 @@ namespace A
 					damage = damage + this.DealSplashDamage(target, splash);
 				}
 			}
-			this.AddExperience(EQ.E(damage / this.CustomDamageMult));
+			this.AddExperience(EQ.RoundToInt(damage / this.CustomDamageMult));
 			this.ConsumeHitSpell();
 		}
 
@@ -1310,7 +1310,7 @@ namespace A
 			this.Warrior.set_P(EQ.Clamp01(this.PoisonDamage));
 			if (this.Warrior.get_P() > (ZP)XQ.csv(52060)) {
 				this.m_poisonBlinkTimer.IncrementCycled(dt, Global.Consts.Battle.Warriors.PoisonedBlinkingDuration);
-				this.Warrior.set_O(EQ.G(this.m_poisonBlinkTimer.get_C() * EQ.cmq));
+				this.Warrior.set_O(EQ.Sin(this.m_poisonBlinkTimer.get_C() * EQ.cmq));
 			}
 			switch ((int)this.State - XQ.C(52064)) {
 				case 0:
@@ -1354,8 +1354,8 @@ namespace A
 		public void RetargetNearestEnemy()
 		{
 			BQ position = (BQ)((L)this.Warrior).get_N();
-			ESide enemySide = FJ.C(((W)this.Warrior).get_N());
-			ZP sightRange = EQ.D(this.GetCurrentWarriorsAimDistance(this.m_attackTarget) + Global.Consts.Battle.Warriors.EnemyWarriorSightRangeAdd, Global.Consts.Battle.Warriors.EnemyWarriorSightRangeNormal);
+			ESide enemySide = FJ.GetEnemySide(((W)this.Warrior).get_N());
+			ZP sightRange = EQ.Min(this.GetCurrentWarriorsAimDistance(this.m_attackTarget) + Global.Consts.Battle.Warriors.EnemyWarriorSightRangeAdd, Global.Consts.Battle.Warriors.EnemyWarriorSightRangeNormal);
 			bool spellActive = this.SpellsManager.C((ESpell)XQ.C(52080)) > (ZP)XQ.csv(52084);
 			if (this.m_attackTarget != null) {
 				if ((!spellActive && this.m_attackTarget.IsTargeted) || this.m_attackTarget == this.LastAttacker) {
@@ -1378,7 +1378,7 @@ namespace A
 					if (enemyWaypoint != null) {
 						bool approaching = XQ.C(52100) != 0;
 						if ((int)enemyWaypoint.Type == XQ.C(52104)) {
-							ZP distanceSqr = (((L)enemy).get_N() - ((L)this.Warrior).get_N()).H();
+							ZP distanceSqr = (((L)enemy).get_N() - ((L)this.Warrior).get_N()).SqrMagnitude();
 							if (distanceSqr < sightRangeSqr) {
 								approaching = XQ.C(52108) != 0;
 							}
@@ -1386,8 +1386,8 @@ namespace A
 						else {
 							// An enemy counts as approaching when it is farther from its own
 							// waypoint than this warrior is.
-							ZP enemyToWaypoint = ((BQ)((L)enemy).get_N() - enemyWaypoint.Position).H();
-							ZP selfToWaypoint = (position - enemyWaypoint.Position).H();
+							ZP enemyToWaypoint = ((BQ)((L)enemy).get_N() - enemyWaypoint.Position).SqrMagnitude();
+							ZP selfToWaypoint = (position - enemyWaypoint.Position).SqrMagnitude();
 							if (enemyToWaypoint > selfToWaypoint) {
 								approaching = XQ.C(52112) != 0;
 							}
@@ -1466,8 +1466,8 @@ namespace A
 		protected ZP GetBaseDamage()
 		{
 			ZP damageFactor = this.Battle.der(((W)this.Warrior).get_N());
-			ZP damageMin = this.Game.SharedState.ItemManager.D(this.Warrior.get_N());
-			ZP damageMax = this.Game.SharedState.ItemManager.E(this.Warrior.get_N());
+			ZP damageMin = this.Game.SharedState.ItemManager.GetWarriorDamageMin(this.Warrior.get_N());
+			ZP damageMax = this.Game.SharedState.ItemManager.GetWarriorDamageMax(this.Warrior.get_N());
 			ZP damage = (damageMin + (damageMax - damageMin) * damageFactor) * this.Warrior.DamageMult;
 			return damage;
 		}
@@ -1500,14 +1500,14 @@ namespace A
 			ZP impulse = !onDeath ? (ZP)Global.Consts.Battle.Warriors.NormalPushImpulseMult : (ZP)Global.Consts.Battle.Warriors.OnDeathPushImpulseMult;
 			impulse = impulse * (force / this.Warrior.Mass);
 			if (impulse > (ZP)XQ.csv(52180)) {
-				impulse = EQ.C(impulse);
+				impulse = EQ.Sqrt(impulse);
 			}
 			return impulse;
 		}
 
 		protected ZP GetTakeDamageTimeMult(ZP ratio)
 		{
-			ZP timeMult = EQ.F(Global.Consts.Battle.Warriors.TakeDamageWorstTimeMult, Global.Consts.Battle.Warriors.TakeDamageBestTimeMult, ratio);
+			ZP timeMult = EQ.Lerp(Global.Consts.Battle.Warriors.TakeDamageWorstTimeMult, Global.Consts.Battle.Warriors.TakeDamageBestTimeMult, ratio);
 			return timeMult;
 		}
 

@@ -68,7 +68,7 @@ namespace A
                 return price;
             }
             var factor = ZP.D (1f - PercentDiscount / 100f);
-            return Math.Max (EQ.E (ZP.C (ZP.D (price), factor)), 1);
+            return Math.Max (EQ.RoundToInt (ZP.C (ZP.D (price), factor)), 1);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace A
                 return price;
             }
             var factor = ZP.D (1f - PercentDiscount / 100f);
-            return Math.Max (EQ.E (ZP.C (ZP.D (price), factor)), 1);
+            return Math.Max (EQ.RoundToInt (ZP.C (ZP.D (price), factor)), 1);
         }
     }
 }

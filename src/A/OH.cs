@@ -289,7 +289,7 @@ namespace A
 					{
 						int position = num;
 						num += XQ.C( 25836 );
-						current.C( values[ position ] );
+						current.SetProgressClamped( values[ position ] );
 					}
 				}
 			}
@@ -301,7 +301,7 @@ namespace A
 					{
 						int position = num;
 						num += XQ.C( 25840 );
-						current2.C( values[ position ] );
+						current2.SetProgressClamped( values[ position ] );
 					}
 				}
 			}

@@ -405,7 +405,7 @@ namespace A
 					float num = (float)(DateTime.Now - lastPingTime).TotalSeconds;
 					if(num > Global.Consts.ActionServer.MaxTimeBetweenPings)
 					{
-						game.MainServerCommunications.C();
+						game.MainServerCommunications.ResetServerInfo();
 						hasError = XQ.C(72698) != 0;
 					}
 

@@ -87,7 +87,7 @@ namespace A
 		{
 			while(H())
 				H(0);
-			if(!base.H())
+			if(!base.IsNextMessageComplete())
 				H(timeout);
 
 			return base.D(0);

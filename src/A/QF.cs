@@ -105,8 +105,8 @@ namespace A
             // tracker, each looked up by the same country and city.
             int countryRecord = globalScoreTracker.ddn(countryName);
             int cityRecord = globalScoreTracker.C(countryName, cityName);
-            int countryScore = countryCityScoreTracker.C(countryName);
-            int cityScore = countryCityScoreTracker.C(countryName, cityName);
+            int countryScore = countryCityScoreTracker.GetCountryScore(countryName);
+            int cityScore = countryCityScoreTracker.GetCountryCityScore(countryName, cityName);
             // Each number is grouped with separators before being formatted.
             string scoreCountry = WM.C(WQ.C(9129), Global.Helper.GetSeparatedNumbers(countryRecord.ToString()));
             string scoreCity = WM.C(WQ.C(9129), Global.Helper.GetSeparatedNumbers(cityRecord.ToString()));

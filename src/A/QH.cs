@@ -72,7 +72,7 @@ namespace A {
                         else {
                             if ((int)this.state == XQ.C(25860)) {
                                 this.panel.Navigation.C(BQ.D(pointerPos));
-                                var selectedIndex = Achievement.C(this.panel.SelectedGroup);
+                                var selectedIndex = Achievement.GetGroupValue(this.panel.SelectedGroup);
                                 // Moves at most one group per frame, and only when panel.F.D()
                                 // holds. Repeated frames walk the selection toward the navigation
                                 // index one step at a time.
@@ -118,7 +118,7 @@ namespace A {
                 this.state = (State)XQ.C(25896);
             }
             else if ((int)this.state == XQ.C(25900)) {
-                var targetIndex = Achievement.C(this.panel.SelectedGroup);
+                var targetIndex = Achievement.GetGroupValue(this.panel.SelectedGroup);
                 if (targetIndex != this.panel.Navigation.D) {
                     if (this.panel.get_F().D()) {
                         var isFar = (Math.Abs(targetIndex - this.panel.Navigation.D) < XQ.C(25904) ? 1 : 0) == XQ.C(25908);
@@ -132,7 +132,7 @@ namespace A {
                     }
                     // When the selection reaches the target, the duration is reset to normal.
                     // Without this, a later single move would keep the fast speed.
-                    if (Achievement.C(this.panel.SelectedGroup) == this.panel.Navigation.D) {
+                    if (Achievement.GetGroupValue(this.panel.SelectedGroup) == this.panel.Navigation.D) {
                         this.state = (State)XQ.C(25912);
                         this.panel.set_G(Global.Consts.Campaign.Panel.ShowDurationNormal);
                     }
@@ -160,7 +160,7 @@ namespace A {
         /// choice is saved per side, and any side other than Order writes the Chaos slot.
         /// </summary>
         private void SelectGroup(EAchievmentGroup group) {
-            this.previousPanel.G(Achievement.D(group));
+            this.previousPanel.G(Achievement.GetLinkedGroup(group));
             this.panel.G(group);
             this.nextPanel.G(Achievement.GetPairedGroup(group));
             var sharedState = this.game.SharedState;
@@ -176,7 +176,7 @@ namespace A {
         /// Selects the previous group and animates from the previous panel's position.
         /// </summary>
         private void ShowPrevious() {
-            this.SelectGroup(Achievement.D(this.panel.SelectedGroup));
+            this.SelectGroup(Achievement.GetLinkedGroup(this.panel.SelectedGroup));
             this.panel.set_F(BG.AG.J);
             this.panel.CustomPanelPos = this.previousPanel.get_F();
             this.panel.get_F().C = QM.MIN;

@@ -300,7 +300,7 @@ namespace A
 			while (i < texts.Length)
 			{
 				WB text = texts[i];
-				max = EQ.C(max, text.get_H());
+				max = EQ.Max(max, text.get_H());
 				i += XQ.C(1768);
 			}
 			return max;
@@ -314,7 +314,7 @@ namespace A
 			while (i < texts.Length)
 			{
 				WB text = texts[i];
-				max = EQ.C(max, ZP.C(text.get_H(), text.get_G()));
+				max = EQ.Max(max, ZP.C(text.get_H(), text.get_G()));
 				i += XQ.C(1780);
 			}
 			return max;

@@ -85,7 +85,7 @@ namespace A
 				// The duration is picked after the update, so it matches the direction of the
 				// newest change.
 				ZP duration = ((toValue <= fromValue) ? Global.Consts.Campaign.CurrencyBox.ValueChangeDownAnimationDuration : Global.Consts.Campaign.CurrencyBox.ValueChangeUpAnimationDuration);
-				changeAnimation.E(elapsed, duration);
+				changeAnimation.Increment(elapsed, duration);
 			}
 
 			/*
@@ -387,8 +387,8 @@ namespace A
 			pulse.IncrementCycled(elapsed, period);
 			if (this.buttons.get_D() && this.get_D())
 			{
-				ZP wave = EQ.E(EQ.G(ZP.C(pulse.get_C(), EQ.cmq)), ZP.D(XQ.C(11968)));
-				button.C((ZD.EStableState)XQ.C(11972)).set_E(EQ.F(ZP.D(XQ.C(11976)), maxScale, wave)); // pulse the button scale
+				ZP wave = EQ.Pow(EQ.Sin(ZP.C(pulse.get_C(), EQ.cmq)), ZP.D(XQ.C(11968)));
+				button.C((ZD.EStableState)XQ.C(11972)).set_E(EQ.Lerp(ZP.D(XQ.C(11976)), maxScale, wave)); // pulse the button scale
 			}
 		}
 
@@ -448,10 +448,10 @@ namespace A
 			this.showAnimation.C(this.shown, elapsed, this.showDuration, this.hideDuration);
 			// Slide amount is derived from the show animation, so the panel moves between the two
 			// positions as it shows and hides.
-			ZP slide = ZP.F(ZP.D(XQ.csv(12020)), EQ.E(this.showAnimation.get_D(), ZP.D(XQ.csv(12024))));
+			ZP slide = ZP.F(ZP.D(XQ.csv(12020)), EQ.Pow(this.showAnimation.get_D(), ZP.D(XQ.csv(12024))));
 			BQ firstPos = new BQ(ZP.C(ZP.D(XQ.C(12028)), Stage.FixX), ZP.C(ZP.D(XQ.C(12032)), Stage.FixNoStretch));
 			BQ secondPos = new BQ(ZP.C(ZP.D(XQ.C(12036)), Stage.FixX), ZP.C(ZP.D(XQ.C(12040)), Stage.FixNoStretch));
-			this.panelPosition = BQ.C(firstPos, secondPos, slide);
+			this.panelPosition = BQ.Lerp(firstPos, secondPos, slide);
 			this.barBackground.set_D(BQ.L(this.panelPosition, new BQ(ZP.D(XQ.C(12044)), ZP.C(ZP.D(XQ.C(12048)), Stage.FixNoStretch))));
 			this.goldPackage.set_D(BQ.L(this.panelPosition, new BQ(ZP.C(ZP.D(XQ.C(12052)), Stage.FixX), ZP.C(ZP.D(XQ.C(12056)), Stage.FixNoStretch))));
 			// Icon x is computed from the icon's and package's scaled widths, keeping it at the

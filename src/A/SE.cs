@@ -23,7 +23,7 @@ namespace A
 				{
 					EJ current = enumerator.Current;
 					BL item = current as BL;
-					if (item != null && item.E() != 0)
+					if (item != null && item.GetTotalLevel() != 0)
 					{
 						return XQ.C(12376) != 0;
 					}

@@ -60,8 +60,8 @@ namespace A {
         /// </summary>
         private BQ ClampPos(BQ a, BQ b) {
             var sum = BQ.L(a, b);
-            var x = EQ.E(sum.x, this.C, this.D);
-            var y = EQ.E(sum.y, this.E, this.F);
+            var x = EQ.Clamp(sum.x, this.C, this.D);
+            var y = EQ.Clamp(sum.y, this.E, this.F);
             return new BQ(x, y);
         }
 

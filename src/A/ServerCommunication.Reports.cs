@@ -174,14 +174,8 @@ namespace A
 		// Other versions' names for the members of the first part.
 		public bool CanPublishOnFacebook() { return HasPublishPermission(); }
 		public void ConnectToFacebook(Action callback) { LoginToFacebook(callback); }
-		public void C(Action callback) { LoginToFacebook(callback); }
 		public ServerInfo GetActionServerInfo() { return GetServerInfo(); }
 		public void ForceResetActionServerInfo() { ResetServerInfo(); }
-		public void C() { ResetServerInfo(); }
-		public void D() { ResetServerInfoTimer(); }
-		public void N() { ReportClientStarted(); }
-		public void Q() { RequestFacebookProfile(); }
 		public void SendProgressUpdate() { ReportClientEnded(); }
-		public void K() { ReportClientEnded(); }
 	}
 }

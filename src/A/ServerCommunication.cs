@@ -492,7 +492,7 @@ namespace A
 					}
 					else
 					{
-						this.openGraphTimer.E(ZP.D(XQ.csv(72910)), Global.Consts.MainServerCommunications.OpenGraphDeliveryTimeOut);
+						this.openGraphTimer.Increment(ZP.D(XQ.csv(72910)), Global.Consts.MainServerCommunications.OpenGraphDeliveryTimeOut);
 					}
 				}
 				yield return new WaitForSeconds(Global.Consts.MainServerCommunications.DelayBetweenOpenGraphChecks.ToFloat());
@@ -750,7 +750,7 @@ namespace A
 			RemoveClientEndedMessages();
 			Dictionary<string, string> dictionary = this.CreateMessage("ClientEnded");
 			int num = game.SharedState.WonOrderMaps + game.SharedState.WonChaosMaps;
-			dictionary.Add("SavedGamesCount", game.SharedStateManager.C());
+			dictionary.Add("SavedGamesCount", game.SharedStateManager.GetSharedStateDataForSending());
 			dictionary.Add("GoldVolume", game.SharedState.PlayerGold.GetSaferInt().ToString());
 			dictionary.Add("DiamondVolume", game.SharedState.PlayerDiamonds.GetSaferInt().ToString());
 			dictionary.Add("StarsVolume", game.SharedState.PlayerStars.GetSaferInt().ToString());
@@ -874,7 +874,7 @@ namespace A
 			dictionary.Add("ResolutionHor", Screen.width.ToString());
 			dictionary.Add("ResolutionVer", Screen.height.ToString());
 			dictionary.Add("DPI", Screen.dpi.ToString());
-			dictionary.Add("FPS", EQ.E(game.SharedState.AverageFramesPerSecond).ToString());
+			dictionary.Add("FPS", EQ.RoundToInt(game.SharedState.AverageFramesPerSecond).ToString());
 			return SerializeMessage(dictionary);
 		}
 
@@ -1065,7 +1065,7 @@ namespace A
 					string checksumError;
 					if (text2.Length > XQ.C(62490) && !Global.Helper.FailedChecksumCheck(text2, out checksumError))
 					{
-						game.SharedStateManager.C(text2);
+						game.SharedStateManager.LoadSharedStateFromServer(text2);
 						Wrappers.QB(game.SharedState.Texts.C("SaveGameServerCodeAvailable"));
 						int wins = game.SharedState.WonChaosMaps + game.SharedState.WonOrderMaps;
 						Wrappers.TB(wins);

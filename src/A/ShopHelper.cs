@@ -107,7 +107,7 @@ namespace A
 
                 // The text has to be set before the background width is read on the next line,
                 // because that width is measured from the popup's sprite.
-                popup.C(position, helperText.Text);
+                popup.SetInfos(position, helperText.Text);
 
                 // The popup's background width plus a 5-unit margin is kept clear on both screen
                 // edges.
@@ -138,9 +138,9 @@ namespace A
                 // Each axis goes through EQ.E together with the matching pair of shopRect edges: C
                 // and D for x, E and F for y. The result is what the popup is moved to, not the
                 // raw position.
-                ZP relativeX = EQ.E(position.x, shopRect.C, shopRect.D), relativeY = EQ.E(position.y, shopRect.E, shopRect.F);
+                ZP relativeX = EQ.Clamp(position.x, shopRect.C, shopRect.D), relativeY = EQ.Clamp(position.y, shopRect.E, shopRect.F);
                 BQ relative = new BQ(relativeX, relativeY);
-                popup.C(relative);
+                popup.SetPosition(relative);
             }
 
             // The popup is ticked with zero time even when nothing changed, so that it updates
@@ -159,7 +159,7 @@ namespace A
             if (visible)
             {
                 visible = false;
-                popup.D();
+                popup.Hide();
             }
 
             Tick(0.Z());

@@ -78,22 +78,22 @@ namespace A
 		{
 			if (this.fadingOut)
 			{
-				fadeOut.E(elapsed, Global.Consts.Story.Letters.FadeOutDelay.Default);
+				fadeOut.Increment(elapsed, Global.Consts.Story.Letters.FadeOutDelay.Default);
 				// Fade-out starts from the alpha the letter had when it was told to fade, so a
 				// half-faded letter does not flash.
 				Sprite.set_C(ZP.C(ZP.C(alphaAtFadeOut, ZP.F(ZP.D(XQ.csv(12464)), fadeOut.get_C())), this.maxAlpha));
 			}
 			else
 			{
-				fadeIn.E(elapsed, Global.Consts.Story.Letters.FadeInDelay.Default);
-				jump.E(elapsed, Global.Consts.Story.Letters.JumpDelay.Default);
+				fadeIn.Increment(elapsed, Global.Consts.Story.Letters.FadeInDelay.Default);
+				jump.Increment(elapsed, Global.Consts.Story.Letters.JumpDelay.Default);
 				Sprite.set_C(ZP.C(fadeIn.get_C(), this.maxAlpha));
 				// Jump uses squared time, so the bounce starts slow and speeds up.
 				ZP jumpTime = ZP.C(jump.get_C(), jump.get_C());
 				ZP bottomMult = Global.Consts.Story.Letters.BottomJumpMult.Default;
 				ZP topMult = Global.Consts.Story.Letters.TopJumpMult.Default;
-				ZP bottom = ZP.F(baseY, ZP.C(ZP.C(ZP.C(height, bottomMult), EQ.I(EQ.G(ZP.C(ZP.C(jumpTime, ZP.D(XQ.C(12468))), EQ.cmq)))), ZP.F(ZP.D(XQ.csv(12472)), jumpTime)));
-				ZP top = ZP.E(ZP.F(baseY, height), ZP.C(ZP.C(ZP.C(topMult, height), EQ.H(ZP.C(ZP.C(jumpTime, ZP.D(XQ.C(12476))), EQ.cmq))), ZP.F(ZP.D(XQ.csv(12480)), jumpTime)));
+				ZP bottom = ZP.F(baseY, ZP.C(ZP.C(ZP.C(height, bottomMult), EQ.Abs(EQ.Sin(ZP.C(ZP.C(jumpTime, ZP.D(XQ.C(12468))), EQ.cmq)))), ZP.F(ZP.D(XQ.csv(12472)), jumpTime)));
+				ZP top = ZP.E(ZP.F(baseY, height), ZP.C(ZP.C(ZP.C(topMult, height), EQ.Cos(ZP.C(ZP.C(jumpTime, ZP.D(XQ.C(12476))), EQ.cmq))), ZP.F(ZP.D(XQ.csv(12480)), jumpTime)));
 				Sprite.set_I(ZP.F(bottom, top));
 				// Height and centre are set from the bottom and top edges, stretching the glyph
 				// during the bounce.

@@ -53,7 +53,7 @@ namespace A
 
             // The decision interval is interpolated from the difficulty-like value b, then scaled
             // by a random factor so that opponents do not act in lockstep.
-            ZP c = ZP.C(EQ.F(ZP.D(XQ.csv(4988)), ZP.D(XQ.csv(4992)), b),
+            ZP c = ZP.C(EQ.Lerp(ZP.D(XQ.csv(4988)), ZP.D(XQ.csv(4992)), b),
                 ZP.D(UnityEngine.Random.Range(XQ.csv(4996), XQ.csv(5000))));
 
             this.D(a, b, c);
@@ -138,7 +138,7 @@ namespace A
                 // have the same length, or the indexing throws.
                 for (Int32 i = 0; i < scorers.Length; i += 1) {
                     ZP weighted = ZP.C(scorers[i](building), weights[i]);
-                    score = EQ.C(score, weighted);
+                    score = EQ.Max(score, weighted);
                 }
 
                 if (ZP.H(score, ZP.D(XQ.csv(5072)))) {
@@ -155,7 +155,7 @@ namespace A
         protected ZP ScoreHealthAndAttackersA(V a)
         {
             ZP b = ZP.D(a.HealthNow, a.HealthMax);
-            ZP c = EQ.J(ZP.D(XQ.csv(5076)), ZP.D(XQ.csv(5080)), b);
+            ZP c = EQ.InverseLerp(ZP.D(XQ.csv(5076)), ZP.D(XQ.csv(5080)), b);
             Int32 attackers = a.WarriorsAttackingCount;
             // The attacker count is divided and clamped to the range 0 to 1, so extra attackers
             // beyond the divisor no longer raise the score.
@@ -170,7 +170,7 @@ namespace A
         protected ZP ScoreHealthAndAttackersB(V a)
         {
             ZP b = ZP.D(a.HealthNow, a.HealthMax);
-            ZP c = EQ.J(ZP.D(XQ.csv(5088)), ZP.D(XQ.csv(5092)), b);
+            ZP c = EQ.InverseLerp(ZP.D(XQ.csv(5088)), ZP.D(XQ.csv(5092)), b);
             Int32 attackers = a.WarriorsAttackingCount;
             ZP d = ZP.D(Mathf.Clamp01(attackers / XQ.csv(5096)));
             ZP e = ZP.C(c, d);
@@ -181,7 +181,7 @@ namespace A
         protected ZP ScoreHealthA(V a)
         {
             ZP b = ZP.D(a.HealthNow, a.HealthMax);
-            ZP c = EQ.J(ZP.D(XQ.csv(5100)), ZP.D(XQ.csv(5104)), b);
+            ZP c = EQ.InverseLerp(ZP.D(XQ.csv(5100)), ZP.D(XQ.csv(5104)), b);
             ZP d = ZP.C(c, c);
             return d;
         }
@@ -189,7 +189,7 @@ namespace A
         protected ZP ScoreHealthAndAttackersC(V a)
         {
             ZP b = ZP.D(a.HealthNow, a.HealthMax);
-            ZP c = EQ.J(ZP.D(XQ.csv(5108)), ZP.D(XQ.csv(5112)), b);
+            ZP c = EQ.InverseLerp(ZP.D(XQ.csv(5108)), ZP.D(XQ.csv(5112)), b);
             Int32 attackers = a.WarriorsAttackingCount;
             ZP d = ZP.D(Mathf.Clamp01(attackers / XQ.csv(5116)));
             ZP e = ZP.C(c, d);
@@ -204,7 +204,7 @@ namespace A
 
                 if (a.WarriorsAttackingCount > XQ.C(5132)) {
                     ZP c = ZP.D(a.HealthNow, a.HealthMax);
-                    ZP d = EQ.J(ZP.D(XQ.csv(5136)), ZP.D(XQ.csv(5140)), c);
+                    ZP d = EQ.InverseLerp(ZP.D(XQ.csv(5136)), ZP.D(XQ.csv(5140)), c);
 
                     // Cubing the health-based factor favours badly damaged buildings far more
                     // strongly than lightly damaged ones.
@@ -221,7 +221,7 @@ namespace A
             if ((int)a.N == XQ.C(5148) || (int)a.N == XQ.C(5152)) {
 
                 ZP c = ZP.D(a.HealthNow, a.HealthMax);
-                ZP d = EQ.J(ZP.D(XQ.csv(5156)), ZP.D(XQ.csv(5160)), c);
+                ZP d = EQ.InverseLerp(ZP.D(XQ.csv(5156)), ZP.D(XQ.csv(5160)), c);
 
                 b = ZP.C(ZP.C(d, d), d);
             }
@@ -232,14 +232,14 @@ namespace A
         protected ZP ScoreHealthB(V a)
         {
             ZP b = ZP.D(a.HealthNow, a.HealthMax);
-            ZP c = EQ.J(ZP.D(XQ.csv(5164)), ZP.D(XQ.csv(5168)), b);
+            ZP c = EQ.InverseLerp(ZP.D(XQ.csv(5164)), ZP.D(XQ.csv(5168)), b);
             ZP d = ZP.C(c, c);
             return d;
         }
 
         protected List<VC.TC> CollectCandidates(EEnchantment a, ref ZP s)
         {
-            ESide b = FJ.C(this.improvingSide);
+            ESide b = FJ.GetEnemySide(this.improvingSide);
             // Flags whether the opposing side has warriors. Most combat enchantments are
             // considered only while that is true.
             Boolean d = this.lm.Game.World.Warriors.ctm(b);
@@ -349,7 +349,7 @@ namespace A
             ZP a = ZP.D(UnityEngine.Random.Range(XQ.csv(5600), this.totalPriority.ToFloat()));
             foreach (VC.EnchantmentStrategy b in this.strategies) {
 
-                this.lh = Marketplace.C(b.Enchantment);
+                this.lh = Marketplace.GetMarketplaceItem(b.Enchantment);
                 this.ln = b.Building;
                 // Weighted selection across strategies. If the loop never breaks, the last
                 // strategy is the one chosen.

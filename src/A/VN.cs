@@ -39,7 +39,6 @@ namespace A
         // PN's names for the client, its lock, and whether the next message is here.
         protected UdpClient bza { get { return udpClient; } }
         protected object bzc { get { return clientLock; } }
-        protected new bool H() { return IsNextMessageComplete(); }
         public override string F()
         {
             return WQ.C(264272) + ((SN)this).get_H() + WQ.C(263752);

@@ -17,7 +17,7 @@ namespace A
 
             // The interval shrinks as b rises, through the interpolated expression, and then gets
             // a random factor.
-            ZP c = ZP.C(EQ.F(ZP.D(XQ.csv(5612)), ZP.D(XQ.csv(5616)),
+            ZP c = ZP.C(EQ.Lerp(ZP.D(XQ.csv(5612)), ZP.D(XQ.csv(5616)),
                     ZP.F(ZP.D(XQ.csv(5620)), ZP.C(ZP.F(ZP.D(XQ.csv(5624)), b), ZP.F(ZP.D(XQ.csv(5628)), b)))),
                 ZP.D(UnityEngine.Random.Range(XQ.csv(5632), XQ.csv(5636))));
 

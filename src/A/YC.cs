@@ -20,7 +20,7 @@ namespace A
             this.lm = a;
             this.marketplace = a.GUI.C;
 
-            ZP c = ZP.C(EQ.F(ZP.D(XQ.csv(5644)), ZP.D(XQ.csv(5648)), b),
+            ZP c = ZP.C(EQ.Lerp(ZP.D(XQ.csv(5644)), ZP.D(XQ.csv(5648)), b),
                 ZP.D(UnityEngine.Random.Range(XQ.csv(5652), XQ.csv(5656))));
 
             this.D(a, b, c);

@@ -80,7 +80,7 @@ namespace ChaosCB
         public ZP DistFromPanelEdge()
         {
             // Rounded so elements land on whole pixels.
-            return ZP.D(EQ.E(ZP.C(Global.Consts.UI.ModelGUI.PixelsBetweenElements, Stage.FixNoStretch)));
+            return ZP.D(EQ.RoundToInt(ZP.C(Global.Consts.UI.ModelGUI.PixelsBetweenElements, Stage.FixNoStretch)));
         }
         #endregion
 
@@ -104,9 +104,9 @@ namespace ChaosCB
                 m_absolutePos = CQ.C(CQ.D(worldPos.Value));
 
                 // Pixel correction
-                m_absolutePos.x = ZP.D(EQ.E(m_absolutePos.x));
+                m_absolutePos.x = ZP.D(EQ.RoundToInt(m_absolutePos.x));
                 // Both screen coordinates are rounded to whole pixels to avoid blurry text.
-                m_absolutePos.y = ZP.D(EQ.E(m_absolutePos.y));
+                m_absolutePos.y = ZP.D(EQ.RoundToInt(m_absolutePos.y));
             }
         }
     }

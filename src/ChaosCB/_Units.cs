@@ -119,8 +119,8 @@ namespace ChaosCB
         {
             ZP startX = ZP.C(ZP.D(XQ.C(13568)), Stage.FixNoStretch);
             ZP endX = ZP.C(ZP.D(XQ.C(13572)), Stage.FixX);
-            ZP progress = ZP.F(ZP.D(XQ.csv(13576)), EQ.E(m_fade.get_D(), ZP.D(XQ.csv(13580))));
-            ZP posX = EQ.F(startX, endX, progress);
+            ZP progress = ZP.F(ZP.D(XQ.csv(13576)), EQ.Pow(m_fade.get_D(), ZP.D(XQ.csv(13580))));
+            ZP posX = EQ.Lerp(startX, endX, progress);
             Button.C(new BQ(posX, Button.Entity.get_D().y));
         }
     }

@@ -350,7 +350,7 @@ namespace App.Battle2
 			ESide side = SideHelper.GetWarriorSide(warrior);
 			Deity.SideTotals totals = this.GetTotals(side);
 			totals.Damage = Measure.E(totals.Damage, amount);
-			int blood = MathUtil.E(amount);
+			int blood = MathUtil.RoundToInt(amount);
 			battle.AddBloodDamage(blood);
 		}
 
@@ -379,10 +379,10 @@ namespace App.Battle2
 
 		public void UpdateAnimationSpeeds(WarriorView warrior)
 		{
-			Measure baseSpeed = itemManager.F(warrior.Warrior);
-			Measure firstAttackSpeed = itemManager.C(warrior.Warrior, (EAttackType)ConstLookup.C(31024));
-			Measure secondAttackSpeed = itemManager.C(warrior.Warrior, (EAttackType)ConstLookup.C(31028));
-			Measure specialSpeed = itemManager.I(warrior.Warrior);
+			Measure baseSpeed = itemManager.GetWarriorSpeed(warrior.Warrior);
+			Measure firstAttackSpeed = itemManager.GetWarriorNormalAttackDuration(warrior.Warrior, (EAttackType)ConstLookup.C(31024));
+			Measure secondAttackSpeed = itemManager.GetWarriorNormalAttackDuration(warrior.Warrior, (EAttackType)ConstLookup.C(31028));
+			Measure specialSpeed = itemManager.GetWarriorRareAttackDuration(warrior.Warrior);
 			// Without a Soul, fixed multipliers are used in place of the soul's values.
 			Measure attackMult = warrior.Soul == null ? Measure.D(ConstLookup.csv(31032)) : warrior.Soul.AttackSpeedMultEffective;
 			Measure moveMult = warrior.Soul == null ? Measure.D(ConstLookup.csv(31036)) : Measure.D(warrior.Soul.MoveSpeedMult, baseSpeed);
@@ -516,35 +516,35 @@ namespace App.Battle2
 
 		public WarriorState AddWarrior(LevelObject levelObj, EWarrior warrior, bool queued)
 		{
-			WarriorState state = itemManager.C(warrior, levelObj);
+			WarriorState state = itemManager.GetWarriorData(warrior, levelObj);
 			this.AddToRoster(levelObj, state, queued);
 			return state;
 		}
 
 		public WarriorState AddWarrior(LevelObject levelObj, EWarrior warrior, int level)
 		{
-			WarriorState state = itemManager.C(warrior, levelObj, level);
+			WarriorState state = itemManager.GetWarriorData(warrior, levelObj, level);
 			this.AddToRoster(levelObj, state, ConstLookup.C(31176) != 0);
 			return state;
 		}
 
 		public WarriorState AddWarrior(LevelObject levelObj, EWarrior warrior, bool flag, int level)
 		{
-			WarriorState state = itemManager.C(warrior, levelObj, level, flag);
+			WarriorState state = itemManager.GetWarriorData(warrior, levelObj, level, flag);
 			this.AddToRoster(levelObj, state, ConstLookup.C(31180) != 0);
 			return state;
 		}
 
 		public WarriorState AddWarriorTo(LevelObject levelObj, EWarrior warrior, int level, bool queued)
 		{
-			WarriorState state = itemManager.C(warrior, levelObj, level);
+			WarriorState state = itemManager.GetWarriorData(warrior, levelObj, level);
 			this.AddToRoster(levelObj, state, queued);
 			return state;
 		}
 
 		protected WarriorState ReturnWarrior(LevelObject levelObj, WarriorView warrior)
 		{
-			WarriorState state = itemManager.C(warrior);
+			WarriorState state = itemManager.GetWarriorData(warrior);
 			this.AddToRoster(levelObj, state, ConstLookup.C(31184) != 0);
 			return state;
 		}
@@ -553,7 +553,7 @@ namespace App.Battle2
 		{
 			// The state goes straight into Garrison without AddToRoster, so spawnedCounts is not
 			// raised. Slot usage is registered instead.
-			WarriorState state = itemManager.C(warrior);
+			WarriorState state = itemManager.GetWarriorData(warrior);
 			levelObj.Soul.Garrison.Add(state);
 			battle.RemoveWarriorReferences(warrior);
 			this.RegisterUsage(warrior.Warrior, warrior.Side);
@@ -595,15 +595,15 @@ namespace App.Battle2
 				{
 					case EWarrior.Mercenary:
 					case EWarrior.Goblin:
-						gui.E.F();
+						gui.E.Bump();
 						break;
 					case EWarrior.Knight:
 					case EWarrior.Orc:
-						gui.F.F();
+						gui.F.Bump();
 						break;
 					case EWarrior.Paladin:
 					case EWarrior.Mutant:
-						gui.G.F();
+						gui.G.Bump();
 						break;
 				}
 			}
@@ -705,7 +705,7 @@ namespace App.Battle2
 					// A warrior without a Home goes back to no roster.
 					if (soul.Home != null)
 					{
-						WarriorState state = itemManager.C(warrior);
+						WarriorState state = itemManager.GetWarriorData(warrior);
 						this.AddToRoster(soul.Home, state, queued);
 						battle.OnWarriorDied(warrior);
 					}
@@ -732,8 +732,8 @@ namespace App.Battle2
 			WarriorView warrior = World.Warriors.cto(state.Warrior);
 			warrior.HealthMax = state.HealthMax;
 			warrior.HealthNow = state.HealthNow;
-			warrior.Radius = SideHelper.K(state.Warrior);
-			warrior.Height = itemManager.G(state.Warrior);
+			warrior.Radius = SideHelper.GetWarriorDefaultRadius(state.Warrior);
+			warrior.Height = itemManager.GetWarriorDefaultHeight(state.Warrior);
 			warrior.Summoned = state.Summoned;
 			warrior.ShieldReady = Measure.C(state.HealthNow, state.HealthMax);
 			this.UpdateAnimationSpeeds(warrior);
@@ -796,8 +796,8 @@ namespace App.Battle2
 			if ((int)levelObj.LevelObjType == ConstLookup.C(31336))
 			{
 				angle = Measure.C(Measure.C(Global.NetRandom.GetValue(ResourceText.ReadString(30565)), MathUtil.cmq), Measure.D(ConstLookup.C(31340)));
-				distance = Measure.E(levelObj.Radius, SideHelper.K(state.Warrior));
-				spawnPosition = Position3.U(levelObj.Position, Position3.J(new Position3(MathUtil.G(angle), MathUtil.H(angle), Measure.D(ConstLookup.csv(31344))), distance));
+				distance = Measure.E(levelObj.Radius, SideHelper.GetWarriorDefaultRadius(state.Warrior));
+				spawnPosition = Position3.U(levelObj.Position, Position3.J(new Position3(MathUtil.Sin(angle), MathUtil.Cos(angle), Measure.D(ConstLookup.csv(31344))), distance));
 				warrior = this.CreateWarriorView(state, spawnPosition, levelObj.Position);
 
 				if (state.Summoned)
@@ -861,12 +861,12 @@ namespace App.Battle2
 					angle = Measure.C(Measure.C(Global.NetRandom.GetValue(ResourceText.ReadString(30654)), MathUtil.cmq), Measure.D(ConstLookup.C(31396)));
 				}
 
-				Position3 direction = new Position3(MathUtil.G(angle), MathUtil.H(angle), Measure.D(ConstLookup.csv(31400)));
-				distance = Measure.E(levelObj.Radius, SideHelper.K(state.Warrior));
+				Position3 direction = new Position3(MathUtil.Sin(angle), MathUtil.Cos(angle), Measure.D(ConstLookup.csv(31400)));
+				distance = Measure.E(levelObj.Radius, SideHelper.GetWarriorDefaultRadius(state.Warrior));
 				spawnPosition = Position3.U(levelObj.Position, Position3.J(direction, distance));
 				warrior = this.CreateWarriorView(state, spawnPosition, target.Position);
 				soul = warrior.Soul;
-				warrior.HealthNow = MathUtil.D(Measure.E(warrior.HealthNow, Measure.C(warrior.HealthMax, Global.Consts.Battle.Warriors.HealOnSpawn)), warrior.HealthMax);
+				warrior.HealthNow = MathUtil.Min(Measure.E(warrior.HealthNow, Measure.C(warrior.HealthMax, Global.Consts.Battle.Warriors.HealOnSpawn)), warrior.HealthMax);
 
 				if (Measure.C(warrior.HealthNow, warrior.HealthMax))
 				{
@@ -917,7 +917,7 @@ namespace App.Battle2
 		{
 			ESide side = SideHelper.GetWarriorSide(warrior);
 			LevelObject home = (int)side != ConstLookup.C(31416) ? game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(31424)) : game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(31420));
-			WarriorState state = itemManager.C(warrior, home);
+			WarriorState state = itemManager.GetWarriorData(warrior, home);
 			Unit target = battle.TargetingManager.C(position, side, (LevelObject)null, (state.Home == null ? 1 : 0) == ConstLookup.C(31428));
 			WarriorView view;
 

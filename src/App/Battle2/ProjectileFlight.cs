@@ -203,7 +203,7 @@ namespace App.Battle2
                 // A separate timer, so stepping the look-ahead leaves the real timer untouched;
                 // the direction to that next point gives the rotation.
                 AnimationTimer lookAhead = new AnimationTimer(this.timer.C);
-                lookAhead.E(Measure.D(ConstLookup.csv(49660)), this.ProjectileFlyTime);
+                lookAhead.Increment(Measure.D(ConstLookup.csv(49660)), this.ProjectileFlyTime);
                 Position3 nextPosition = this.ComputePosition(lookAhead.C);
                 this.Rotation = new Position3(Measure.D(ConstLookup.C(49664)), Global.Math.FindRotationAroundZ(this.Position, nextPosition) + Measure.D(ConstLookup.C(49668)), Global.Math.FindRotationVertical(this.Position, nextPosition));
             }

@@ -39,7 +39,7 @@ namespace App.Battle2 {
         }
         
         public void FireProjectile(LevelObject tower, Target target, FixedNumber impactDamage, FixedNumber poisonDamage) {
-            FixedNumber speed = SideHelper.L(tower.N);
+            FixedNumber speed = SideHelper.GetProjectileSpeed(tower.N);
             Projectile projectile = new Projectile(this.battle.m_prfbTowerProjectiles, tower, target, speed, impactDamage, poisonDamage);
             this.projectiles[projectile.Type].Add(projectile);
         }
@@ -70,7 +70,7 @@ namespace App.Battle2 {
         /// raw distance.
         /// </summary>
         protected bool IsInSplashRange(WarriorView warrior, FixedNumber distanceSq, FixedNumber extraRadius) {
-            FixedNumber hitRadius = FixedMath.E(FixedNumber.E(warrior.Radius, extraRadius), FixedNumber.D(ConstantTable.C(45288)));
+            FixedNumber hitRadius = FixedMath.Pow(FixedNumber.E(warrior.Radius, extraRadius), FixedNumber.D(ConstantTable.C(45288)));
             bool inRange = FixedNumber.G(distanceSq, hitRadius);
             return inRange;
         }
@@ -106,7 +106,7 @@ namespace App.Battle2 {
             foreach (WarriorView warrior in this.battle.Game.World.Warriors.C(side)) {
                 if (((Target)warrior).P && warrior != excluded) {
                     FixedNumber reach = FixedNumber.E(distance, warrior.Radius);
-                    if (FixedNumber.G(FixedVector.T(((WorldObject)warrior).N, center).H(), FixedNumber.C(reach, reach))) {
+                    if (FixedNumber.G(FixedVector.T(((WorldObject)warrior).N, center).SqrMagnitude(), FixedNumber.C(reach, reach))) {
                         warrior.Soul.D(center, damage);
                         total = FixedNumber.E(total, damage);
                     }
@@ -127,7 +127,7 @@ namespace App.Battle2 {
             // is a table value.
             FixedVector impactPos = new FixedVector(targetPos.x, projectile.Balistics.TargetPos.y, FixedNumber.D(ConstantTable.C(45296)));
             if ((projectile.TargetModel != null)) {
-                FixedNumber targetDistance = FixedVector.T(((WorldObject)projectile.TargetModel).N, impactPos).H();
+                FixedNumber targetDistance = FixedVector.T(((WorldObject)projectile.TargetModel).N, impactPos).SqrMagnitude();
                 WarriorView targetWarrior = projectile.TargetModel as WarriorView;
                 if ((targetWarrior != null)) {
                     if (this.IsInSplashRange(targetWarrior, targetDistance, Global.Consts.Battle.Physics.WarriorHitRadiusAdd.Targeted)) {
@@ -143,11 +143,11 @@ namespace App.Battle2 {
                     return;
                 }
             }
-            ESide enemySide = SideHelper.C(projectile.Side);
+            ESide enemySide = SideHelper.GetEnemySide(projectile.Side);
             WarriorView nearest = null;
             FixedNumber nearestDistance = FixedNumber.MaxValue;
             foreach (WarriorView warrior in this.battle.Game.World.Warriors.C(enemySide)) {
-                FixedNumber distance = FixedVector.T(((WorldObject)warrior).N, impactPos).H();
+                FixedNumber distance = FixedVector.T(((WorldObject)warrior).N, impactPos).SqrMagnitude();
                 if (FixedNumber.G(distance, nearestDistance)) {
                     nearestDistance = distance;
                     nearest = warrior;
@@ -159,7 +159,7 @@ namespace App.Battle2 {
                 return;
             }
             foreach (LevelObject building in this.battle.Game.World.LevelObjs.C(enemySide)) {
-                FixedNumber distance = FixedVector.T(((WorldObject)building).N, impactPos).H();
+                FixedNumber distance = FixedVector.T(((WorldObject)building).N, impactPos).SqrMagnitude();
                 if (this.IsInRange(building, distance)) {
                     this.ApplyImpact(building, projectile);
                     return;

@@ -24,7 +24,7 @@ namespace App.Battle2
             Measure heightFactor = Measure.D(ConstLookup.csv(49676));
             PanelPosition center = this.Center;
             Position3 top = new Position3(center.x, this.Center.y, this.Height * heightFactor);
-            Measure distance = Position3.L(top - pos, top - posOther).G() / radiusOther;
+            Measure distance = Position3.Cross(top - pos, top - posOther).G() / radiusOther;
             Measure limit = this.Radius + Global.Consts.UI.Map.SphereSensitiveAreaAdd;
             return (distance <= limit);
         }

@@ -325,7 +325,7 @@ namespace App.Battle2
             foreach (var marker in markers)
             {
                 marker.SizePhase.IncrementCycled(deltaTime, Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationDuration);
-                var sizeFactor = Measure.D(1f) + MathUtil.G(marker.SizePhase.C * MathUtil.cmq * Measure.D(1)) * Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationScale;
+                var sizeFactor = Measure.D(1f) + MathUtil.Sin(marker.SizePhase.C * MathUtil.cmq * Measure.D(1)) * Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationScale;
                 // Position and scale are recomputed every frame so markers follow moving and
                 // resized targets.
                 marker.MarkerModel.Pos = new Position3(marker.TargetModel.Pos.x, marker.TargetModel.Pos.y, Global.Consts.Battle.OtherObjects.TargetingMarker.PosZ);
@@ -356,7 +356,7 @@ namespace App.Battle2
         public void ReassignBuildingAttackers(LevelObject building)
         {
             // Without a side on the building, the shared-state side picks which warriors to scan.
-            var side = building.Side != ESide.Unknown ? SideHelper.C(building.Side) : battle.SharedState.Side;
+            var side = building.Side != ESide.Unknown ? SideHelper.GetEnemySide(building.Side) : battle.SharedState.Side;
             var soul = building.Soul;
             if (soul == null)
             {
@@ -409,7 +409,7 @@ namespace App.Battle2
 
         public void ReassignWarriorAttackers(WarriorView target)
         {
-            var side = target.Side != ESide.Unknown ? SideHelper.C(target.Side) : battle.SharedState.Side;
+            var side = target.Side != ESide.Unknown ? SideHelper.GetEnemySide(target.Side) : battle.SharedState.Side;
             var soul = target.Soul;
             if (soul == null)
             {
@@ -453,7 +453,7 @@ namespace App.Battle2
         /// </summary>
         public Unit FindTargetFor(Position3 pos, ESide side, LevelObject badBuilding, bool followTargets)
         {
-            var enemySide = SideHelper.C(side);
+            var enemySide = SideHelper.GetEnemySide(side);
             Unit result = null;
             if (followTargets)
             {
@@ -488,7 +488,7 @@ namespace App.Battle2
                 if (C(target, side, badBuilding, preferredType, allowAuto))
                 {
                     var distance = (pos - target.Pos).G();
-                    var proximity = MathUtil.C(Measure.D(1f), distance);
+                    var proximity = MathUtil.Max(Measure.D(1f), distance);
                     var weight = Measure.D(target.Score, proximity);
                     weights.AddWeight(target.EffectiveTargetType, weight);
                     if (PickByWeight(weights, preferredType, weight))
@@ -584,8 +584,8 @@ namespace App.Battle2
         /// </summary>
         private void DispatchAttackers(Unit target)
         {
-            var side = target.Side != ESide.Unknown ? SideHelper.C(target.Side) : battle.SharedState.Side;
-            var enemySide = SideHelper.C(side);
+            var side = target.Side != ESide.Unknown ? SideHelper.GetEnemySide(target.Side) : battle.SharedState.Side;
+            var enemySide = SideHelper.GetEnemySide(side);
             SendBestWarrior(target, side, enemySide);
             SendFreeWarriors(target, side, enemySide);
         }
@@ -719,7 +719,7 @@ namespace App.Battle2
         public Measure GetDistanceWeight(Unit target, Unit other)
         {
             var distance = (other.Pos - target.Pos).G();
-            var proximity = MathUtil.C(Measure.D(1f), distance);
+            var proximity = MathUtil.Max(Measure.D(1f), distance);
             var weight = Measure.D(target.Score, proximity);
             return weight;
         }
@@ -837,7 +837,7 @@ namespace App.Battle2
             foreach (var target in GetTargetList(side))
             {
                 // range is squared for this comparison.
-                var inRange = (target.Pos - origin.Pos).H() < range * range;
+                var inRange = (target.Pos - origin.Pos).SqrMagnitude() < range * range;
                 if (inRange && target.Side != excludedSide)
                 {
                     var weight = GetDistanceWeight(target, origin);

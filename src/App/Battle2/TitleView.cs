@@ -45,12 +45,12 @@ namespace App.Battle2
             {
                 return;
             }
-            showPhase.E(deltaTime, animationTime);
+            showPhase.Increment(deltaTime, animationTime);
             var progress = Measure.F(Measure.D(0.5f), Measure.C(Measure.F(Measure.D(2f), showPhase.C), Measure.F(Measure.D(-1.5f), showPhase.C)));
             var from = Measure.F(Measure.D(Measure.D(titleSprite.I), Measure.D(ConstLookup.C(46648))), Measure.C(Measure.D(-8f), Stage.FixY));
             var to = Measure.D(titleSprite.I, Measure.D(128));
             // y is interpolated between from and to by the eased progress on every frame.
-            var y = MathUtil.F(from, to, progress);
+            var y = MathUtil.Lerp(from, to, progress);
             titleSprite.D = new PanelPosition(Measure.D(Stage.ScreenWidth / 2), y);
         }
     }

@@ -175,7 +175,7 @@ namespace App.Battle2
 			return;
 			ESide side = SideHelper.GetLevelObjSide(type);
 			int level = ((battle_.Game.World.LevelObjs.C(type)).First.Value.Soul.Level) ;
-			Measure speedMult = MathUtil.E ( Global.Consts.Battle.Warriors.Souls.MainBuildingLevelUpSpeedMult, Measure.D ( level - ConstLookup.C(452) ));
+			Measure speedMult = MathUtil.Pow ( Global.Consts.Battle.Warriors.Souls.MainBuildingLevelUpSpeedMult, Measure.D ( level - ConstLookup.C(452) ));
 			speedMult = Measure.C ( speedMult, side != (ESide) ConstLookup.C(456) ? Global.Consts.Battle.Warriors.Souls.ChaosSoulSpeedMult : Global.Consts.Battle.Warriors.Souls.OrderSoulSpeedMult );
 			warriorSpeedMults_ [ side ] = speedMult ;
 			foreach ( F warriorObject in warriors_ )
@@ -405,7 +405,7 @@ namespace App.Battle2
         /// </summary>
         protected new int BuildMatrix ()
         {
-            return System.Math.Max ( ConstLookup.C(684), MathUtil.E(Measure.E(Measure.F(pivot.y, Measure.C(sprite.Height2, Measure.D(ConstLookup.csv(688)))), Measure.C(body.Height2, Measure.D(ConstLookup.csv(692))))));
+            return System.Math.Max ( ConstLookup.C(684), MathUtil.RoundToInt(Measure.E(Measure.F(pivot.y, Measure.C(sprite.Height2, Measure.D(ConstLookup.csv(688)))), Measure.C(body.Height2, Measure.D(ConstLookup.csv(692))))));
         }
 
         public override Measure Height2
@@ -795,13 +795,13 @@ namespace App.Battle2
 			if ( Measure.C ( this.Rotation, Measure.D(ConstLookup.csv(796)) ) )
 			{
 				
-				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginLeft, this.position.x ) ), Measure.E ( this.marginLeft, this.halfWidth ) ) )
+				if ( Measure.H ( MathUtil.Abs( Measure.F ( this.marginLeft, this.position.x ) ), Measure.E ( this.marginLeft, this.halfWidth ) ) )
 				{
 					this.IsVisible = ConstLookup.C(800) != 0;
 					return;
 				}
 				
-				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginTop, this.position.y ) ), Measure.E ( this.marginTop, this.halfHeight ) ) )
+				if ( Measure.H ( MathUtil.Abs( Measure.F ( this.marginTop, this.position.y ) ), Measure.E ( this.marginTop, this.halfHeight ) ) )
 				{
 					this.IsVisible = ConstLookup.C(804) != 0;
 					return;
@@ -810,16 +810,16 @@ namespace App.Battle2
 			}
 			else
 			{
-				Measure extent = MathUtil.C ( this.halfWidth, this.halfHeight );
+				Measure extent = MathUtil.Max ( this.halfWidth, this.halfHeight );
 				Measure scaledExtent = Measure.C ( extent, Measure.D ( ConstLookup.csv(808) ) );
 				
-				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginLeft, this.position.x ) ), Measure.E ( this.marginLeft, scaledExtent ) ) )
+				if ( Measure.H ( MathUtil.Abs( Measure.F ( this.marginLeft, this.position.x ) ), Measure.E ( this.marginLeft, scaledExtent ) ) )
 				{
 					this.IsVisible = ConstLookup.C(812) != 0;
 					return;
 				}
 				
-				if ( Measure.H ( MathUtil.I( Measure.F ( this.marginTop, this.position.y ) ), Measure.E ( this.marginTop, scaledExtent ) ) )
+				if ( Measure.H ( MathUtil.Abs( Measure.F ( this.marginTop, this.position.y ) ), Measure.E ( this.marginTop, scaledExtent ) ) )
 				{
 					this.IsVisible = ConstLookup.C(816) != 0;
 					return;

@@ -141,8 +141,6 @@ namespace Assets.Scripts.BattleHUD
 		}
 
 		public void Show( WorldPoint from, EBattleResource resource, int value ) { Create( from, resource, value ); }
-		public void C( WorldPoint from, EBattleResource resource, int value ) { Create( from, resource, value ); }
-		public void C( WorldPoint from, string text ) { Create( from, text ); }
 
 		public void Free()
 		{

@@ -39,7 +39,7 @@ namespace Com.Game.Module.Campaign
 			TextText.set_N(get_F().Texts.C(WQ.C(7517)));
 			TextText.S();
 			ZP vector = ZP.C(ZP.D(XQ.C(14688)), Stage.FixNoStretch);
-			TextText.set_H(EQ.D(TextText.get_H(), vector));
+			TextText.set_H(EQ.Min(TextText.get_H(), vector));
 			TextText.set_G(Global.Consts.Campaign.MissionsPanel.RewardFontScale);
 			TextText.set_F(Global.Consts.UI.FontColour.OrderGoldCurrency);
 			GoldReward = new TE(get_F(), elements.m_texCurrency[XQ.C(14692)], elements.FontSmall, XQ.C(14696), Global.Consts.UI.FontColour.OrderGoldCurrency, Global.Consts.Campaign.MissionsPanel.RewardFontScale, layer + XQ.C(14700));

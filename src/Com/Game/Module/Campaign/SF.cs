@@ -265,10 +265,10 @@ namespace Com.Game.Module.Campaign
 		{
 			TextWarning.set_N(normalScore + WQ.C(7916));
 			TextWarning.S();
-			TextWarning.set_H(EQ.D(TextWarning.get_H(), ZP.C(ZP.D(XQ.C(14776)), Stage.FixNoStretch)));
+			TextWarning.set_H(EQ.Min(TextWarning.get_H(), ZP.C(ZP.D(XQ.C(14776)), Stage.FixNoStretch)));
 			TextInvalid.set_N(additionalScore + WQ.C(7916));
 			TextInvalid.S();
-			TextInvalid.set_H(EQ.D(TextInvalid.get_H(), ZP.C(ZP.D(XQ.C(14780)), Stage.FixNoStretch)));
+			TextInvalid.set_H(EQ.Min(TextInvalid.get_H(), ZP.C(ZP.D(XQ.C(14780)), Stage.FixNoStretch)));
 			TextAndValueHolder.D();
 			LocationVerifierLoading.set_H(ZP.E(TextAndValueHolder.get_E(), ZP.C(ZP.D(XQ.C(14784)), Stage.FixNoStretch)));
 		}
