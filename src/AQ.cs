@@ -31,10 +31,6 @@ public class AQ
         return new AQ(x, y, width, height);
     }
 
-    public FixedPoint get_C() { return C; }
-    public FixedPoint get_D() { return D; }
-    public FixedPoint get_E() { return E; }
-    public FixedPoint get_F() { return F; }
 }
 
 public static class AQExtensions

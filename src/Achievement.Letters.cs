@@ -19,6 +19,4 @@ public partial class Achievement
 
 public static class AchievementLetters
 {
-    public static int get_D(this Achievement achievement) { return achievement.Progress; }
-    public static void set_D(this Achievement achievement, int progress) { achievement.Progress = progress; }
 }

@@ -91,7 +91,7 @@ public class AchievementsPanel : BG
         BQ absPos = new BQ(
             ZP.E(ZP.C(x11, ZP.F(achievementImageOffsetX, ZP.D(XQ.csv(14040)))), ZP.C(columnSpan, ZP.D(XQ.csv(14044)))),
             ZP.E(ZP.C(y11, ZP.F(achievementImageOffsetY, ZP.D(XQ.csv(14048)))), ZP.C(rowSpan, ZP.D(XQ.csv(14052)))));
-        int initialLayerDepth = SpritePanelBackground.get_E() + XQ.C(14056);
+        int initialLayerDepth = SpritePanelBackground.Depth + XQ.C(14056);
         for (int y = XQ.C(14060); y < XQ.C(14084); y += XQ.C(14080))
         {
             for (int x = XQ.C(14064); x <= XQ.C(14076); x += XQ.C(14072))
@@ -123,7 +123,7 @@ public class AchievementsPanel : BG
     public void F(Stage stage, AchievementsPanel nextAchievementsPanel, AchievementsPanel lastAchievementsPanel, FastTexture[] textures)
     {
         panel_ = new QH(stage.Game, this, nextAchievementsPanel, lastAchievementsPanel, stage.Game.Stylus);
-        int downArrowsLayerDepth = SpritePanelBackground.get_E();
+        int downArrowsLayerDepth = SpritePanelBackground.Depth;
         Navigation = new OD(stage.Game.World, stage.Game.SharedState.Side, textures, downArrowsLayerDepth);
     }
 

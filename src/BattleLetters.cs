@@ -66,9 +66,6 @@ public static class BattleLetters
 
 public static class MarketItemLetters
 {
-	public static Marketplace get_C(this BattleGUI gui) { return gui.C; }
-	public static EMarketplaceItem get_C(this MarketplaceItem item) { return item.Item; }
-	public static void set_C(this MarketplaceItem item, bool semiTransparent) { item.IsSemiTransparent = semiTransparent; }
 	public static void D(this MarketplaceItem item, FixedVector2 screenPos) { item.PayAndConsumeAtScreenPos(screenPos); }
 	public static void cxx(this MarketplaceItem item) { item.UpdateItemAvailability(); }
 }
@@ -92,7 +89,6 @@ public static class MissionLetters
 
 public static class MissionMethodLetters
 {
-	public static bool get_C(this A.VJ mission) { return mission.Completed; }
 }
 
 /// <summary>

@@ -70,7 +70,6 @@ public struct FixedVector2
 
     #region Obfuscated members (BQ, PanelPosition, Point)
 
-    public static FixedVector2 get_G() { return zero; }
     public static FixedVector2 L(FixedVector2 a, FixedVector2 b) { return a + b; }
     public static FixedVector2 K(FixedVector2 a, FixedVector2 b) { return a - b; }
     public static FixedVector2 K(FixedVector2 a, FixedPoint s) { return a / s; }

@@ -88,7 +88,6 @@ public struct FixedVector3
     /// </summary>
     public static readonly KFn K = (v, s) => v / s;
     public static implicit operator FixedVector3(KFn k) { return zero; }
-    public static FixedVector3 get_K() { return zero; }
 
     public FixedVector3 G { get { return Normalized; } }
     public Vector3 C() { return (Vector3)this; }

@@ -648,7 +648,6 @@ public class Marketplace
     public static ELevelObj GetLevelObj(EMarketplaceItem eItem) { return GetLevelObjType(eItem); }
     public static EMarketplaceItem ItemFor(ELevelObj eLevelObj) { return GetMarketplaceItem(eLevelObj); }
     public static ESide SideOf(EMarketplaceItem eItem) { return GetMarketplaceItemSide(eItem); }
-    public MarketplaceItem get_C() { return SelectedItem; }
 
     #endregion
 }

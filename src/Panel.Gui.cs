@@ -282,8 +282,4 @@ public abstract class BG : Panel
 	public void set_F(string title) { Title = title; }
 	public void set_F(FixedVector2 centre) { SetCenterPos(centre); }
 	public void set_F(AG state) { OffscreenState = (EOffscreenState)(int)state; }
-	public FixedPoint get_G() { return ShowPanelDuration; }
-	public void set_G(FixedPoint duration) { ShowPanelDuration = duration; }
-	public FixedPoint get_H() { return HidePanelDuration; }
-	public void set_H(FixedPoint duration) { HidePanelDuration = duration; }
 }

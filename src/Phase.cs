@@ -93,8 +93,6 @@ public class Phase
     public FixedPoint Remaining { get { return InvValue; } }
     public FixedPoint Time { get { return InvValue; } }
     public FixedPoint D { get { return InvValue; } }
-    public FixedPoint get_C() { return C; }
-    public void set_C(FixedPoint value) { C = value; }
 
     public bool IsFinished() { return IsAtMax(); }
     public void Advance(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }
@@ -114,7 +112,6 @@ public class Phase
 public static class PhaseExtensions
 {
     public static bool D(this Phase phase) { return phase.IsAtMax(); }
-    public static FixedPoint get_D(this Phase phase) { return phase.InvValue; }
 
     /// <summary>Adds a step that is already a fraction of the whole, stopping at MAX.</summary>
     public static void C(this Phase phase, FixedPoint step)

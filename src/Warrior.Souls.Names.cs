@@ -35,8 +35,4 @@ public sealed partial class Souls
         Update(timeDelta, aAddInCamp);
     }
 
-    public FixedVector get_C()
-    {
-        return CurrentPosition;
-    }
 }

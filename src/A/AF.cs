@@ -19,8 +19,8 @@ namespace A
             this.HiddenPanelPos = new BQ(ZP.D(Stage.ScreenWidth * XQ.csv(12972)), ZP.D(Stage.ScreenHeight * XQ.csv(12976)));
             this.VisiblePanelPos = new BQ(ZP.D(Stage.ScreenWidth * XQ.csv(12980)), ZP.D(Stage.ScreenHeight * XQ.csv(12984)));
             this.playerNameLabel = a.Game.World.Texts.C();
-            this.playerNameLabel.set_N(b.FontSmall);
-            this.playerNameLabel.set_N(a.Game.SharedState.Texts.C(WQ.C(7975)) + WQ.C(7916));
+            this.playerNameLabel.Font = b.FontSmall;
+            this.playerNameLabel.Text = a.Game.SharedState.Texts.C(WQ.C(7975)) + WQ.C(7916);
             this.playerNameLabel.S();
             this.playerNameLabel.set_E(g + XQ.C(12988));
             this.playerNameLabel.set_F(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
@@ -93,8 +93,8 @@ namespace A
         private void UpdateConfirmButton()
         {
             bool flag = this.cun();
-            ((TB) this.BtnConfirm.Entity).set_N(!flag ? this.commonElements.m_texBtnEmptyDisabled[XQ.C(12932)] : this.commonElements.m_texBtnEmpty[XQ.C(12928)]);
-            this.BtnConfirm.set_C(flag);
+            ((TB) this.BtnConfirm.Entity).Texture = !flag ? this.commonElements.m_texBtnEmptyDisabled[XQ.C(12932)] : this.commonElements.m_texBtnEmpty[XQ.C(12928)];
+            this.BtnConfirm.Active = flag;
         }
 
         public override void C(ZP a)
@@ -103,7 +103,7 @@ namespace A
             this.UpdatePlayerNameRect();
             this.UpdateConfirmButton();
             R message = base.Message;
-            message.set_I(BQ.L(message.get_I(), new BQ(ZP.D(XQ.C(12936)), ZP.C(ZP.D(XQ.C(12940)), Stage.FixNoStretch))));
+            message.Position = BQ.L(message.Position, new BQ(ZP.D(XQ.C(12936)), ZP.C(ZP.D(XQ.C(12940)), Stage.FixNoStretch)));
         }
 
         /// <summary>

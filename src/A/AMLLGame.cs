@@ -14,7 +14,7 @@ namespace A
             CameraRotationSpeed = ZP.D(XQ.C(49960));
             CameraRotationTransition = new QM(QM.MAX);
             CameraWatchPoint = CQ.C(UnityEngine.Vector3.zero);
-            CameraCenterOffset = CQ.get_K();
+            CameraCenterOffset = CQ.zero;
             CameraSplineStart = CQ.C(UnityEngine.Vector3.zero);
             CameraSplineEnd = CQ.C(UnityEngine.Vector3.zero);
             CameraSplineStartTangent = UnityEngine.Vector2.zero;
@@ -97,7 +97,7 @@ namespace A
         /// </summary>
         public CQ E(CQ point)
         {
-            var returnArg = CQ.get_K();
+            var returnArg = CQ.zero;
             var centerScreen = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(49684)), ZP.D(Stage.ScreenHeight * XQ.csv(49688)));
             var groundVector = BattleCamera.cte(centerScreen);
             var groundPoint = groundVector.HasValue ? new CQ?(CQ.C(groundVector.Value)) : default(CQ?);
@@ -128,11 +128,11 @@ namespace A
                     CameraSplineStart = groundPoint.Value;
                 // The end point is read once here. If the leader moves later, the spline does not
                 // follow it.
-                CameraSplineEnd = leader.get_N();
+                CameraSplineEnd = leader.Position;
                 CameraCenterSpeed = speed;
                 // Restarting the transition here, together with the lerping flag, makes C choose
                 // UpdateSplineCenter over the offset-based path.
-                CameraCenterTransition.set_C(QM.MIN);
+                CameraCenterTransition.C = QM.MIN;
                 CameraIsLerping = XQ.C(49704) != 0;
                 CameraSplineStartTangent = startTangent;
                 CameraSplineEndTangent = endTangent;
@@ -150,8 +150,8 @@ namespace A
             else
             {
                 CameraCenterSpeed = speed;
-                CameraCenterOffset = E(leader.get_N());
-                CameraCenterTransition.set_C(QM.MIN);
+                CameraCenterOffset = E(leader.Position);
+                CameraCenterTransition.C = QM.MIN;
             }
         }
 
@@ -161,7 +161,7 @@ namespace A
         /// </summary>
         public void E(L leader)
         {
-            var footOffset = E(leader.get_N());
+            var footOffset = E(leader.Position);
             BattleCamera.P(footOffset);
             CameraWatchPoint = CQ.U(CameraWatchPoint, footOffset);
         }
@@ -179,7 +179,7 @@ namespace A
                     CameraSplineStart = groundPoint.Value;
                 CameraSplineEnd = point;
                 CameraCenterSpeed = speed;
-                CameraCenterTransition.set_C(QM.MIN);
+                CameraCenterTransition.C = QM.MIN;
                 CameraIsLerping = XQ.C(49724) != 0;
                 CameraSplineStartTangent = startTangent;
                 CameraSplineEndTangent = endTangent;
@@ -194,7 +194,7 @@ namespace A
             {
                 CameraCenterSpeed = speed;
                 CameraCenterOffset = E(point);
-                CameraCenterTransition.set_C(QM.MIN);
+                CameraCenterTransition.C = QM.MIN;
             }
         }
 
@@ -239,7 +239,7 @@ namespace A
                 CameraRotationSpeed = speed;
                 CameraWatchPoint = watchPoint;
                 CameraRotationTarget = angle.ToFloat();
-                CameraRotationTransition.set_C(QM.MIN);
+                CameraRotationTransition.C = QM.MIN;
             }
         }
 
@@ -257,9 +257,9 @@ namespace A
         /// </summary>
         protected CQ CenterOffsetAt(QM transition)
         {
-            var eased = ZP.F(ZP.D(XQ.csv(49744)), ZP.C(ZP.F(ZP.D(XQ.csv(49748)), transition.get_C()), ZP.F(ZP.D(XQ.csv(49752)), transition.get_C())));
+            var eased = ZP.F(ZP.D(XQ.csv(49744)), ZP.C(ZP.F(ZP.D(XQ.csv(49748)), transition.C), ZP.F(ZP.D(XQ.csv(49752)), transition.C)));
             var weight = ZP.D(XQ.csv(49756));
-            var factor = ZP.E(ZP.C(transition.get_C(), ZP.F(ZP.D(XQ.csv(49760)), weight)), ZP.C(eased, weight));
+            var factor = ZP.E(ZP.C(transition.C, ZP.F(ZP.D(XQ.csv(49760)), weight)), ZP.C(eased, weight));
             return CQ.J(CameraCenterOffset, factor);
         }
 
@@ -301,7 +301,7 @@ namespace A
                 return;
             // The exponent shapes the progress curve. The transition's own progress value is
             // raised to this power before the subtraction.
-            float progress = XQ.csv(49768) - UnityEngine.Mathf.Pow(CameraZoomTransition.get_D().ToFloat(), CameraZoomExponent);
+            float progress = XQ.csv(49768) - UnityEngine.Mathf.Pow(CameraZoomTransition.InvValue.ToFloat(), CameraZoomExponent);
             float zoom = UnityEngine.Mathf.Lerp(XQ.csv(49772), CameraTargetZoom, progress);
             var factor = ZP.D(zoom / CameraCurrentZoom);
             BattleCamera.N(factor, CQ.C(CQ.D(groundPoint.Value)));
@@ -322,7 +322,7 @@ namespace A
             var groundPoint = groundVector.HasValue ? new CQ?(CQ.C(groundVector.Value)) : default(CQ?);
             if ((groundPoint.HasValue ? 1 : 0) == XQ.C(49776))
                 return;
-            float zoom = Global.Math.GetSpline(XQ.csv(49780), XQ.csv(49784) + CameraZoomSplineOffset.x, CameraTargetZoom + CameraZoomSplineOffset.y, CameraTargetZoom, CameraZoomTransition.get_C().ToFloat());
+            float zoom = Global.Math.GetSpline(XQ.csv(49780), XQ.csv(49784) + CameraZoomSplineOffset.x, CameraTargetZoom + CameraZoomSplineOffset.y, CameraTargetZoom, CameraZoomTransition.C.ToFloat());
             var factor = ZP.D(zoom / CameraCurrentZoom);
             BattleCamera.N(factor, CQ.C(CQ.D(groundPoint.Value)));
             CameraCurrentZoom = zoom;
@@ -337,9 +337,9 @@ namespace A
         {
             if (CameraRotationTransition.D())
                 return;
-            var before = EQ.Lerp(ZP.D(XQ.C(49788)), ZP.D(CameraRotationTarget), CameraRotationTransition.get_C());
+            var before = EQ.Lerp(ZP.D(XQ.C(49788)), ZP.D(CameraRotationTarget), CameraRotationTransition.C);
             CameraRotationTransition.Increment(t, CameraRotationSpeed);
-            CameraInclination = ZP.F(EQ.Lerp(ZP.D(XQ.C(49792)), ZP.D(CameraRotationTarget), CameraRotationTransition.get_C()), before);
+            CameraInclination = ZP.F(EQ.Lerp(ZP.D(XQ.C(49792)), ZP.D(CameraRotationTarget), CameraRotationTransition.C), before);
         }
 
         protected void UpdateEasedRotation(ZP t)
@@ -351,10 +351,10 @@ namespace A
             }
             // Easing is applied to both the before and the after sample. Easing only one of them
             // would make the per-frame deltas fail to add up to the target.
-            var eased = EQ.Pow(CameraRotationTransition.get_C(), ZP.D(CameraRotationEasing));
+            var eased = EQ.Pow(CameraRotationTransition.C, ZP.D(CameraRotationEasing));
             var before = EQ.Lerp(ZP.D(XQ.C(49800)), ZP.D(CameraRotationTarget), eased);
             CameraRotationTransition.Increment(t, CameraRotationSpeed);
-            eased = EQ.Pow(CameraRotationTransition.get_C(), ZP.D(CameraRotationEasing));
+            eased = EQ.Pow(CameraRotationTransition.C, ZP.D(CameraRotationEasing));
             CameraInclination = ZP.F(EQ.Lerp(ZP.D(XQ.C(49804)), ZP.D(CameraRotationTarget), eased), before);
         }
 
@@ -364,7 +364,7 @@ namespace A
         /// </summary>
         public void E(float targetZoom, BQ screenPoint)
         {
-            CameraZoomTransition.set_C(QM.MIN);
+            CameraZoomTransition.C = QM.MIN;
             CameraCurrentZoom = XQ.csv(49808);
             CameraTargetZoom = targetZoom;
             CameraZoomSpeed = ZP.D(XQ.C(49812));
@@ -375,7 +375,7 @@ namespace A
 
         public void E(float targetZoom, ZP speed, float exponent, BQ screenPoint)
         {
-            CameraZoomTransition.set_C(QM.MIN);
+            CameraZoomTransition.C = QM.MIN;
             CameraCurrentZoom = XQ.csv(49824);
             CameraTargetZoom = targetZoom;
             CameraZoomSpeed = speed;
@@ -386,7 +386,7 @@ namespace A
 
         public void E(float targetZoom, ZP speed, BQ screenPoint, UnityEngine.Vector2 splineOffset)
         {
-            CameraZoomTransition.set_C(QM.MIN);
+            CameraZoomTransition.C = QM.MIN;
             CameraCurrentZoom = XQ.csv(49832);
             CameraTargetZoom = targetZoom;
             CameraZoomSpeed = speed;
@@ -403,7 +403,7 @@ namespace A
         /// </summary>
         public void E(BQ screenPoint)
         {
-            float cdzd = CQ.T(((L)BattleCamera).get_N(), BattleCamera.get_O()).C().magnitude;
+            float cdzd = CQ.T(((L)BattleCamera).Position, BattleCamera.get_O()).C().magnitude;
             var first = EQ.Abs(ZP.D(cdzd - Global.Consts.Battle.Camera.ZoomDistance1));
             var last = EQ.Abs(ZP.D(cdzd - Global.Consts.Battle.Camera.ZoomDistance2));
             float targetZoomDistance = !ZP.G(first, last) ? Global.Consts.Battle.Camera.ZoomDistance1 : Global.Consts.Battle.Camera.ZoomDistance2;
@@ -420,12 +420,12 @@ namespace A
             if (CameraCenterTransition.D())
                 CameraIsLerping = XQ.C(49840) != 0;
             CameraCenterTransition.Increment(t, CameraCenterSpeed);
-            var point = CQ.get_K();
+            var point = CQ.zero;
             // X and Y each follow a cubic spline. The inner control points are the endpoints
             // shifted by their tangents. Height comes from CQ.get_K() rather than from the
             // endpoints.
-            point.x = Global.Math.GetSpline(CameraSplineStart.x, ZP.E(CameraSplineStart.x, ZP.D(CameraSplineStartTangent.x)), ZP.E(CameraSplineEnd.x, ZP.D(CameraSplineEndTangent.x)), CameraSplineEnd.x, CameraCenterTransition.get_C());
-            point.y = Global.Math.GetSpline(CameraSplineStart.y, ZP.E(CameraSplineStart.y, ZP.D(CameraSplineStartTangent.y)), ZP.E(CameraSplineEnd.y, ZP.D(CameraSplineEndTangent.y)), CameraSplineEnd.y, CameraCenterTransition.get_C());
+            point.x = Global.Math.GetSpline(CameraSplineStart.x, ZP.E(CameraSplineStart.x, ZP.D(CameraSplineStartTangent.x)), ZP.E(CameraSplineEnd.x, ZP.D(CameraSplineEndTangent.x)), CameraSplineEnd.x, CameraCenterTransition.C);
+            point.y = Global.Math.GetSpline(CameraSplineStart.y, ZP.E(CameraSplineStart.y, ZP.D(CameraSplineStartTangent.y)), ZP.E(CameraSplineEnd.y, ZP.D(CameraSplineEndTangent.y)), CameraSplineEnd.y, CameraCenterTransition.C);
             czg(point);
         }
 
@@ -469,8 +469,8 @@ namespace A
             }
             KeyboardController(t);
             var movingSpeed = ZP.D(XQ.csv(49876));
-            var movingVector = CQ.get_K();
-            var cameraPlaneVector = CQ.T(BattleCamera.get_O(), ((L)BattleCamera).get_N());
+            var movingVector = CQ.zero;
+            var cameraPlaneVector = CQ.T(BattleCamera.get_O(), ((L)BattleCamera).Position);
             // When the view is not centred, one component of the plane vector is overwritten
             // before normalising. Panning then stays on the ground plane.
             if (!_CameraCentered)
@@ -494,7 +494,7 @@ namespace A
             {
                 movingVector.dfw();
                 movingVector = CQ.J(movingVector, ZP.C(movingSpeed, t));
-                ((L)BattleCamera).set_N(CQ.U(((L)BattleCamera).get_N(), movingVector));
+                ((L)BattleCamera).Position = CQ.U(((L)BattleCamera).Position, movingVector);
                 BattleCamera.set_O(CQ.U(BattleCamera.get_O(), movingVector));
             }
             // Rotation runs when there is a pending inclination delta, when exactly one rotate
@@ -503,9 +503,9 @@ namespace A
             if (ZP.D(CameraInclination, ZP.D(XQ.C(49888))) || CameraIsRotatingLeft ^ CameraIsRotatingRight || _CameraCentered && (CameraMouseOffsetX != XQ.csv(49892) || CameraMouseOffsetY != XQ.csv(49896)))
             {
                 var zoomSpeedZ = ZP.D(XQ.csv(49900));
-                var currentMouseOffset = CQ.T(BattleCamera.get_O(), ((L)BattleCamera).get_N());
+                var currentMouseOffset = CQ.T(BattleCamera.get_O(), ((L)BattleCamera).Position);
                 var directionToFocus = CQ.T(BattleCamera.get_O(), CameraWatchPoint);
-                var directionToLeader = CQ.T(((L)BattleCamera).get_N(), CameraWatchPoint);
+                var directionToLeader = CQ.T(((L)BattleCamera).Position, CameraWatchPoint);
                 var cameraSpeedX = ZP.D(XQ.csv(49904));
                 var cameraSpeedY = ZP.D(XQ.csv(49908));
                 if (CameraIsRotatingLeft)
@@ -531,13 +531,13 @@ namespace A
                 {
                     directionToFocus = CQ.C(rotationQuaternionMatrix.MultiplyVector(directionToFocus.C()));
                     directionToLeader = CQ.C(rotationQuaternionMatrix.MultiplyVector(directionToLeader.C()));
-                    ((L)BattleCamera).set_N(CQ.U(CameraWatchPoint, directionToLeader));
+                    ((L)BattleCamera).Position = CQ.U(CameraWatchPoint, directionToLeader);
                     BattleCamera.set_O(CQ.U(CameraWatchPoint, directionToFocus));
                 }
                 else if (_CameraCentered)
-                    BattleCamera.set_O(CQ.U(((L)BattleCamera).get_N(), currentMouseOffset));
+                    BattleCamera.set_O(CQ.U(((L)BattleCamera).Position, currentMouseOffset));
                 else
-                    ((L)BattleCamera).set_N(CQ.T(BattleCamera.get_O(), currentMouseOffset));
+                    ((L)BattleCamera).Position = CQ.T(BattleCamera.get_O(), currentMouseOffset);
                 // The inclination is consumed here. Transitions must write it again every frame to
                 // keep rotating.
                 CameraInclination = ZP.D(XQ.C(49944));
@@ -552,7 +552,7 @@ namespace A
                 if (groundPoint.HasValue)
                 {
                     var vms = groundPoint.Value;
-                    var maxHeight = CQ.T(((L)BattleCamera).get_N(), BattleCamera.get_O()).G();
+                    var maxHeight = CQ.T(((L)BattleCamera).Position, BattleCamera.get_O()).G();
                     // The blend factor comes from the camera-to-focus length within the configured
                     // min and max look-at distances. It selects a point between the two border
                     // sets.

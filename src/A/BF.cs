@@ -31,26 +31,26 @@ namespace A
             FastTexture[] array = new FastTexture[XQ.C(13108)];
             array[XQ.C(13112)] = this.commonElements.m_texBtnEmpty[XQ.C(13116)];
             I button = new I(world, tgreat, array, b.FontMain, a.Game.SharedState.Side);
-            button.set_N(a.Game.SharedState.Texts.C(WQ.C(8113)));
-            button.set_N(ZP.D(XQ.csv(13120)));
+            button.Text = a.Game.SharedState.Texts.C(WQ.C(8113));
+            button.FontScale = ZP.D(XQ.csv(13120));
             button.set_E(g + XQ.C(13124));
             this.BtnConfirm = AE.C(button);
             this.RelatedButtons.C(this.BtnConfirm);
             this.currencySprite = a.Game.World.Sprites.C();
-            this.currencySprite.set_N(b.m_texCurrency[XQ.C(13128)]);
+            this.currencySprite.Texture = b.m_texCurrency[XQ.C(13128)];
             this.currencySprite.P();
             this.currencySprite.set_E(g + XQ.C(13132));
             this.currencySprite.set_G(ZP.D(XQ.csv(13136)));
             this.rewardLabel = a.Game.World.Texts.C();
-            this.rewardLabel.set_N(b.FontSmall);
+            this.rewardLabel.Font = b.FontSmall;
             this.rewardLabel.set_E(g + XQ.C(13140));
             this.rewardLabel.set_F(Global.Consts.UI.FontColour.OrderMoney);
             this.reasonText = a.Game.World.Texts.C();
-            this.reasonText.set_N(b.FontSmall);
+            this.reasonText.Font = b.FontSmall;
             this.reasonText.set_E(g + XQ.C(13144));
             this.reasonText.set_F(Global.Consts.UI.FontColour.OrderMoney);
             this.amountText = a.Game.World.Texts.C();
-            this.amountText.set_N(b.FontSmall);
+            this.amountText.Font = b.FontSmall;
             this.amountText.set_E(g + XQ.C(13148));
             this.amountText.set_F(Global.Consts.UI.FontColour.OrderMoney);
             this.BtnClose.E(ZP.D(XQ.C(13152)));
@@ -130,26 +130,26 @@ namespace A
             this.Currency = a.bcj;
             // One currency value picks its own icon, and every other value falls back to a single
             // shared icon.
-            this.currencySprite.set_N(this.commonElements.m_texCurrency[((int) this.Currency) != XQ.C(13016) ? XQ.C(13024) : XQ.C(13020)]);
+            this.currencySprite.Texture = this.commonElements.m_texCurrency[((int) this.Currency) != XQ.C(13016) ? XQ.C(13024) : XQ.C(13020)];
             base.set_F(this.texts.C(a.C.ToString()));
-            this.rewardLabel.set_N(this.texts.C(WQ.C(7996)));
+            this.rewardLabel.Text = this.texts.C(WQ.C(7996));
             this.rewardLabel.S();
-            this.amountText.set_N(a.bci.ToString());
+            this.amountText.Text = a.bci.ToString();
             this.amountText.S();
             // A gift shows the sender text supplied with the reward. A reason outside the three
             // cases keeps the text from the previous call.
             switch (a.C)
             {
                 case DJ.EReason.Gift:
-                    this.reasonText.set_N(a.bck);
+                    this.reasonText.Text = a.bck;
                     break;
 
                 case DJ.EReason.Purchase:
-                    this.reasonText.set_N(this.texts.C(WQ.C(8027)));
+                    this.reasonText.Text = this.texts.C(WQ.C(8027));
                     break;
 
                 case DJ.EReason.SpecialOffer:
-                    this.reasonText.set_N(this.texts.C(WQ.C(8066)));
+                    this.reasonText.Text = this.texts.C(WQ.C(8066));
                     break;
             }
             this.reasonText.S();
@@ -170,9 +170,9 @@ namespace A
         public override void C(ZP a)
         {
             base.C(a);
-            this.rewardLabel.set_D(BQ.L(base.get_F(), new BQ(ZP.F(ZP.F(ZP.C(ZP.D(XQ.C(13028)), Stage.FixNoStretch), ZP.D(ZP.C(this.currencySprite.get_H(), this.currencySprite.get_G()), ZP.D(XQ.C(13032)))), ZP.D(ZP.C(this.amountText.get_H(), this.amountText.get_G()), ZP.D(XQ.C(13036)))), ZP.C(ZP.D(XQ.C(13040)), Stage.FixNoStretch))));
-            this.currencySprite.set_D(BQ.L(this.rewardLabel.get_D(), new BQ(ZP.E(ZP.C(ZP.D(XQ.C(13044)), Stage.FixNoStretch), ZP.D(ZP.C(this.rewardLabel.get_H(), this.rewardLabel.get_G()), ZP.D(XQ.C(13048)))), ZP.C(ZP.D(XQ.C(13052)), Stage.FixNoStretch))));
-            this.amountText.set_D(BQ.L(this.currencySprite.get_D(), new BQ(ZP.E(ZP.C(ZP.D(XQ.C(13056)), Stage.FixNoStretch), ZP.D(ZP.C(this.amountText.get_H(), this.amountText.get_G()), ZP.D(XQ.C(13060)))), ZP.C(ZP.D(XQ.C(13064)), Stage.FixNoStretch))));
+            this.rewardLabel.set_D(BQ.L(base.get_F(), new BQ(ZP.F(ZP.F(ZP.C(ZP.D(XQ.C(13028)), Stage.FixNoStretch), ZP.D(ZP.C(this.currencySprite.get_H(), this.currencySprite.Scale), ZP.D(XQ.C(13032)))), ZP.D(ZP.C(this.amountText.get_H(), this.amountText.Scale), ZP.D(XQ.C(13036)))), ZP.C(ZP.D(XQ.C(13040)), Stage.FixNoStretch))));
+            this.currencySprite.set_D(BQ.L(this.rewardLabel.get_D(), new BQ(ZP.E(ZP.C(ZP.D(XQ.C(13044)), Stage.FixNoStretch), ZP.D(ZP.C(this.rewardLabel.get_H(), this.rewardLabel.Scale), ZP.D(XQ.C(13048)))), ZP.C(ZP.D(XQ.C(13052)), Stage.FixNoStretch))));
+            this.amountText.set_D(BQ.L(this.currencySprite.get_D(), new BQ(ZP.E(ZP.C(ZP.D(XQ.C(13056)), Stage.FixNoStretch), ZP.D(ZP.C(this.amountText.get_H(), this.amountText.Scale), ZP.D(XQ.C(13060)))), ZP.C(ZP.D(XQ.C(13064)), Stage.FixNoStretch))));
             this.reasonText.set_D(BQ.L(base.get_F(), new BQ(ZP.C(ZP.D(XQ.C(13068)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(13072)), Stage.FixNoStretch))));
             // The button is anchored to the bottom of the background using both heights, so a
             // taller background moves it down.

@@ -161,21 +161,21 @@ namespace A
 			}
 			// Destination rows and columns are clamped to the output texture, so bounds that run
 			// off screen are cropped rather than written out of range.
-			int top = EQ.CeilToInt(EQ.Max(ZP.D(XQ.C(44248)), currBounds.get_E()));
-			int bottom = EQ.FloorToInt(EQ.Min(ZP.D(result.height - XQ.C(44252)), currBounds.get_F()));
-			int left = EQ.CeilToInt(EQ.Max(ZP.D(XQ.C(44256)), currBounds.get_C()));
-			int right = EQ.FloorToInt(EQ.Min(ZP.D(result.width - XQ.C(44260)), currBounds.get_D()));
+			int top = EQ.CeilToInt(EQ.Max(ZP.D(XQ.C(44248)), currBounds.E));
+			int bottom = EQ.FloorToInt(EQ.Min(ZP.D(result.height - XQ.C(44252)), currBounds.F));
+			int left = EQ.CeilToInt(EQ.Max(ZP.D(XQ.C(44256)), currBounds.C));
+			int right = EQ.FloorToInt(EQ.Min(ZP.D(result.width - XQ.C(44260)), currBounds.D));
 			int width = right - left;
 			int height = bottom - top;
 			int stride = result.width;
 			int lastRow = result.height - XQ.C(44264);
 			// Source rows are mapped from the clamped destination rows and clamped to the source
 			// height, so cropping on screen also crops the source sample.
-			int srcTop = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(currBounds.F, ZP.F(ZP.D(top), currBounds.get_E())), currBounds.F), ZP.D(source.height)), ZP.D(XQ.C(44268)), ZP.D(source.height - XQ.C(44272))));
-			int srcBottom = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(currBounds.F, ZP.F(ZP.D(bottom), currBounds.get_E())), currBounds.F), ZP.D(source.height)), ZP.D(XQ.C(44276)), ZP.D(source.height - XQ.C(44280))));
+			int srcTop = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(currBounds.F, ZP.F(ZP.D(top), currBounds.E)), currBounds.F), ZP.D(source.height)), ZP.D(XQ.C(44268)), ZP.D(source.height - XQ.C(44272))));
+			int srcBottom = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(currBounds.F, ZP.F(ZP.D(bottom), currBounds.E)), currBounds.F), ZP.D(source.height)), ZP.D(XQ.C(44276)), ZP.D(source.height - XQ.C(44280))));
 			int srcHeight = srcBottom - srcTop;
-			int srcLeft = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(ZP.D(left), currBounds.get_C()), currBounds.E), ZP.D(source.width)), ZP.D(XQ.C(44284)), ZP.D(source.width - XQ.C(44288))));
-			int srcRight = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(ZP.D(right), currBounds.get_C()), currBounds.E), ZP.D(source.width)), ZP.D(XQ.C(44292)), ZP.D(source.width - XQ.C(44296))));
+			int srcLeft = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(ZP.D(left), currBounds.C), currBounds.E), ZP.D(source.width)), ZP.D(XQ.C(44284)), ZP.D(source.width - XQ.C(44288))));
+			int srcRight = EQ.RoundToInt(EQ.Clamp(ZP.C(ZP.D(ZP.F(ZP.D(right), currBounds.C), currBounds.E), ZP.D(source.width)), ZP.D(XQ.C(44292)), ZP.D(source.width - XQ.C(44296))));
 			// The bounds must span at least one pixel each way, because height and width are
 			// integer divisors below.
 			for (int y = top; y <= bottom; y += XQ.C(44312))
@@ -280,7 +280,7 @@ namespace A
 			if (withOverlay)
 			{
 				m_overlaySprite = world.Sprites.C<TB>();
-				m_overlaySprite.set_N(m_overlayTextures[XQ.C(44484)]);
+				m_overlaySprite.Texture = m_overlayTextures[XQ.C(44484)];
 				m_overlaySprite.T();
 				m_overlaySprite.set_D(new BQ(ZP.D(Stage.ScreenWidth / XQ.C(44488)), ZP.D(Stage.ScreenHeight / XQ.C(44492))));
 				m_overlaySprite.set_E(layer);
@@ -298,7 +298,7 @@ namespace A
 			int index = (int)overlay;
 			// Indices under the threshold give the sprite no texture instead of reading the array.
 			FastTexture texture = (index < XQ.C(44500)) ? null : m_overlayTextures[index];
-			m_overlaySprite.set_N(texture);
+			m_overlaySprite.Texture = texture;
 			C();
 			cyf();
 		}
@@ -306,7 +306,7 @@ namespace A
 		public void D()
 		{
 			m_overlay = (AK)XQ.C(44504);
-			m_overlaySprite.set_N(null);
+			m_overlaySprite.Texture = null;
 			C();
 		}
 
@@ -316,14 +316,14 @@ namespace A
 		/// </summary>
 		protected ZP cye()
 		{
-			ZP pulse = ZP.F(ZP.D(XQ.C(44508)), EQ.Pow(m_pulse.get_D(), ZP.D(XQ.csv(44512))));
+			ZP pulse = ZP.F(ZP.D(XQ.C(44508)), EQ.Pow(m_pulse.InvValue, ZP.D(XQ.csv(44512))));
 			ZP alpha = ZP.C(ZP.C(E(), pulse), AlphaScale);
 			return alpha;
 		}
 
 		protected ZP E()
 		{
-			ZP alpha = m_fadeSource.get_C();
+			ZP alpha = m_fadeSource.C;
 			return ZP.D(ZP.E(Global.Consts.Tutorial.BasicOverlayAlpha, alpha), ZP.D(XQ.csv(44516)));
 		}
 	}

@@ -13,7 +13,7 @@ namespace A
 		{
 			protected List<BQ> touches = new List<BQ>(XQ.C(27456));
 
-			protected CQ midpoint = CQ.get_K();
+			protected CQ midpoint = CQ.zero;
 
 			protected ZP distance = ZP.D(XQ.csv(27460));
 
@@ -57,8 +57,8 @@ namespace A
 			/// </summary>
 			public PinchState()
 			{
-				touches.Add(BQ.get_G());
-				touches.Add(BQ.get_G());
+				touches.Add(BQ.zero);
+				touches.Add(BQ.zero);
 			}
 		}
 
@@ -249,15 +249,15 @@ namespace A
 		{
 			enabled = XQ.C(27408) != 0;
 			autoScrollEnabled = XQ.C(27412) != 0;
-			touchStartPos = BQ.get_G();
-			touchLastPos = BQ.get_G();
-			touchPos = BQ.get_G();
-			dragStartPos = BQ.get_G();
-			dragPos = BQ.get_G();
+			touchStartPos = BQ.zero;
+			touchLastPos = BQ.zero;
+			touchPos = BQ.zero;
+			dragStartPos = BQ.zero;
+			dragPos = BQ.zero;
 			touchTime = ZP.D(XQ.csv(27416));
-			tapPos = BQ.get_G();
+			tapPos = BQ.zero;
 			tapTime = ZP.D(XQ.csv(27420));
-			itemDragPos = BQ.get_G();
+			itemDragPos = BQ.zero;
 			touchHandled = XQ.C(27424) != 0;
 			gameState = (EGameState)XQ.C(27428);
 			autoScrollTimer = ZP.D(XQ.csv(27432));
@@ -304,7 +304,7 @@ namespace A
 				return;
 			}
 			CQ target = CQ.C(CQ.D(worldPos.Value));
-			CQ ray = CQ.T(target, ((L)activeCamera).get_N());
+			CQ ray = CQ.T(target, ((L)activeCamera).Position);
 			ZP rayLength = ray.G();
 			System.Collections.Generic.LinkedList<W>.Enumerator enumerator = view.AllSelectables.GetEnumerator();
 			try
@@ -312,11 +312,11 @@ namespace A
 				while (enumerator.MoveNext())
 				{
 					W candidate = enumerator.Current;
-					if (!candidate.BoundingShape.C(((L)activeCamera).get_N(), target, rayLength))
+					if (!candidate.BoundingShape.C(((L)activeCamera).Position, target, rayLength))
 					{
 						continue;
 					}
-					ZP distance = CQ.T(((L)candidate).get_N(), target).G();
+					ZP distance = CQ.T(((L)candidate).Position, target).G();
 					if (ZP.G(distance, bestDistance))
 					{
 						selected = candidate;
@@ -461,7 +461,7 @@ namespace A
 			activeCamera.P(CQ.C(cameraVelocity * a.ToFloat()));
 			cameraPivot += cameraVelocity * a.ToFloat();
 			activeCamera.O(ZP.C(ZP.D(0f - rotationVelocity), a), CQ.C(cameraPivot));
-			ZP distance = CQ.T(((L)activeCamera).get_N(), CQ.C(cameraPivot)).G();
+			ZP distance = CQ.T(((L)activeCamera).Position, CQ.C(cameraPivot)).G();
 			// Zoom is given as a ratio of the new distance to the current one, so a zoom velocity
 			// of zero gives a ratio of one and leaves the camera in place.
 			ZP newDistance = ZP.E(distance, ZP.C(ZP.D(zoomVelocity), a));
@@ -516,11 +516,11 @@ namespace A
 						BC warrior = enumerator.Current;
 						ZP reach = ZP.E(radius, warrior.Radius);
 						ZP reachSquared = ZP.C(reach, reach);
-						if (!((W)warrior).get_P() || warrior.get_Q())
+						if (!((W)warrior).IsAlive || warrior.IsDead)
 						{
 							continue;
 						}
-						CQ delta = CQ.T(((L)warrior).get_N(), b);
+						CQ delta = CQ.T(((L)warrior).Position, b);
 						// Squared distances are compared so that no square root is needed; the
 						// reach is squared above to match.
 						if (ZP.E(delta.SqrMagnitude(), reachSquared))
@@ -547,11 +547,11 @@ namespace A
 						BC warrior = enumerator.Current;
 						ZP reach = ZP.E(radius, warrior.Radius);
 						ZP reachSquared = ZP.C(reach, reach);
-						if (!((W)warrior).get_P() || warrior.get_Q())
+						if (!((W)warrior).IsAlive || warrior.IsDead)
 						{
 							continue;
 						}
-						CQ delta = CQ.T(((L)warrior).get_N(), b);
+						CQ delta = CQ.T(((L)warrior).Position, b);
 						if (ZP.E(delta.SqrMagnitude(), reachSquared))
 						{
 							result = XQ.C(27040) != 0;
@@ -580,7 +580,7 @@ namespace A
 						ZP reachSquared = ZP.C(reach, reach);
 						if (warrior.Soul.czx())
 						{
-							CQ delta = CQ.T(((L)warrior).get_N(), b);
+							CQ delta = CQ.T(((L)warrior).Position, b);
 							if (ZP.E(delta.SqrMagnitude(), reachSquared))
 							{
 								result = XQ.C(27044) != 0;
@@ -619,7 +619,7 @@ namespace A
 					if (mercenaries && knights && paladins)
 					{
 						Achievement achievement = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27084));
-						achievement.set_D(achievement.get_D() + XQ.C(27088));
+						achievement.Progress = achievement.Progress + XQ.C(27088);
 					}
 				}
 			}
@@ -629,7 +629,7 @@ namespace A
 				if (battle.BattleStatistics.VB >= XQ.C(27096))
 				{
 					Achievement achievement = battle.Game.SharedState.Achievements.C((EChaosAchievementType)XQ.C(27100));
-					achievement.set_D(achievement.get_D() + XQ.C(27104));
+					achievement.Progress = achievement.Progress + XQ.C(27104);
 				}
 			}
 		}
@@ -652,7 +652,7 @@ namespace A
 					KL soul = current.Soul;
 					if (soul.E(a))
 					{
-						CQ delta = CQ.T(((L)current).get_N(), b);
+						CQ delta = CQ.T(((L)current).Position, b);
 						if (ZP.E(delta.G(), ZP.E(radius, current.Radius)))
 						{
 							result = XQ.C(27112) != 0;
@@ -678,7 +678,7 @@ namespace A
 			if (!battle.HasBattleIntro)
 			{
 				Achievement achievement = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27128));
-				achievement.set_D(achievement.get_D() + XQ.C(27132));
+				achievement.Progress = achievement.Progress + XQ.C(27132);
 			}
 			EEnchantment enchantment = a;
 			if ((int)enchantment == XQ.C(27136))
@@ -687,7 +687,7 @@ namespace A
 				if (battle.BattleStatistics.WB >= XQ.C(27148))
 				{
 					Achievement achievement = battle.Game.SharedState.Achievements.C((EChaosAchievementType)XQ.C(27152));
-					achievement.set_D(achievement.get_D() + XQ.C(27156));
+					achievement.Progress = achievement.Progress + XQ.C(27156);
 				}
 			}
 			else if ((int)enchantment == XQ.C(27140))
@@ -696,7 +696,7 @@ namespace A
 				if (battle.BattleStatistics.ZB >= XQ.C(27164))
 				{
 					Achievement achievement = battle.Game.SharedState.Achievements.C((EChaosAchievementType)XQ.C(27168));
-					achievement.set_D(achievement.get_D() + XQ.C(27172));
+					achievement.Progress = achievement.Progress + XQ.C(27172);
 				}
 			}
 		}
@@ -718,11 +718,11 @@ namespace A
 				if (!battle.G())
 				{
 					Achievement achievement1 = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27192));
-					achievement1.set_D(achievement1.get_D() + XQ.C(27196));
+					achievement1.Progress = achievement1.Progress + XQ.C(27196);
 					Achievement achievement2 = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27200));
-					achievement2.set_D(achievement2.get_D() + XQ.C(27204));
+					achievement2.Progress = achievement2.Progress + XQ.C(27204);
 					Achievement achievement3 = battle.Game.SharedState.Achievements.C((EChaosAchievementType)XQ.C(27208));
-					achievement3.set_D(achievement3.get_D() + XQ.C(27212));
+					achievement3.Progress = achievement3.Progress + XQ.C(27212);
 				}
 				V levelObj = battle.Game.World.LevelObjs.ctk((ELevelObj)XQ.C(27216));
 				if (levelObj != null)
@@ -731,7 +731,7 @@ namespace A
 					if (count >= XQ.C(27220))
 					{
 						Achievement achievement = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27224));
-						achievement.set_D(achievement.get_D() + XQ.C(27228));
+						achievement.Progress = achievement.Progress + XQ.C(27228);
 					}
 				}
 			}
@@ -776,7 +776,7 @@ namespace A
 				// height is forced to a fixed value before projection.
 				if ((int)a.ItemType != XQ.C(27260) && (int)a.ItemType != XQ.C(27264) && selected != null)
 				{
-					CQ selectedPos = ((L)selected).get_N();
+					CQ selectedPos = ((L)selected).Position;
 					selectedPos.z = ZP.D(XQ.C(27268));
 					CQ? screenPos = view.ActiveCamera.N(selectedPos);
 					if (screenPos.HasValue)
@@ -792,14 +792,14 @@ namespace A
 			{
 				battle.Game.SoundPlayer.PlayOneShot(battle.m_sndItemSnap);
 			}
-			if (((Marketplace)market).get_C() != null)
+			if (((Marketplace)market).SelectedItem != null)
 			{
-				((Marketplace)market).get_C().IsSemiTransparent = XQ.C(27272) != 0;
+				((Marketplace)market).SelectedItem.IsSemiTransparent = XQ.C(27272) != 0;
 			}
 			market.EndDrag();
 			state = (InputState)XQ.C(27276);
 			selected = null;
-			highlight.set_C(QM.MIN);
+			highlight.C = QM.MIN;
 			marketHints.I();
 		}
 
@@ -823,7 +823,7 @@ namespace A
 				while (enumerator.MoveNext())
 				{
 					V current = enumerator.Current;
-					if ((int)current.get_N() == 0 || current.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
+					if ((int)current.LevelObjType == 0 || current.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
 					{
 						return XQ.C(27284) != 0;
 					}
@@ -842,18 +842,18 @@ namespace A
 			// flag is true when the bought item matches the object's current type, which this
 			// method treats as an upgrade and not a new building; several statistics below count
 			// only new buildings.
-			bool flag = b.get_N() == a;
+			bool flag = b.LevelObjType == a;
 			if (!flag)
 			{
 				battle.BattleStatistics.NB += XQ.C(27292);
 				if (!battle.G())
 				{
 					Achievement achievement1 = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27296));
-					achievement1.set_D(achievement1.get_D() + XQ.C(27300));
+					achievement1.Progress = achievement1.Progress + XQ.C(27300);
 					Achievement achievement2 = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27304));
-					achievement2.set_D(achievement2.get_D() + XQ.C(27308));
+					achievement2.Progress = achievement2.Progress + XQ.C(27308);
 					Achievement achievement3 = battle.Game.SharedState.Achievements.C((EChaosAchievementType)XQ.C(27312));
-					achievement3.set_D(achievement3.get_D() + XQ.C(27316));
+					achievement3.Progress = achievement3.Progress + XQ.C(27316);
 				}
 			}
 			else
@@ -861,14 +861,14 @@ namespace A
 				if (!battle.HasBattleIntro)
 				{
 					Achievement achievement = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27320));
-					achievement.set_D(achievement.get_D() + XQ.C(27324));
+					achievement.Progress = achievement.Progress + XQ.C(27324);
 				}
 				// The all-maxed achievement is checked only in multiplayer and only while it is
 				// still not complete, so the list is not walked again once it has been earned.
 				if (battle.Multiplayer && !battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27328)).IsCompleted() && AllBuildingsMaxed())
 				{
 					Achievement achievement = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27332));
-					achievement.set_D(achievement.get_D() + XQ.C(27336));
+					achievement.Progress = achievement.Progress + XQ.C(27336);
 				}
 			}
 			switch ((int)a - XQ.C(27340))
@@ -904,7 +904,7 @@ namespace A
 					if (battle.BattleStatistics.JB >= XQ.C(27368))
 					{
 						Achievement achievement = battle.Game.SharedState.Achievements.C((EOrderAchievementType)XQ.C(27372));
-						achievement.set_D(achievement.get_D() + XQ.C(27376));
+						achievement.Progress = achievement.Progress + XQ.C(27376);
 					}
 				}
 				break;

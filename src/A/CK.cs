@@ -24,8 +24,8 @@ namespace A
 			BtnRight = this.F((EMissionsPanelPic)XQ.C(44600), WQ.C(33116));
 			VisiblePanelPos = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(44604)), ZP.C(ZP.D(XQ.C(44608)), Stage.FixY));
 			HiddenPanelPos = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(44612)), ZP.C(ZP.D(XQ.C(44616)), Stage.FixY));
-			set_G(Global.Consts.Battle.Pause.PanelShowDuration);
-			set_H(Global.Consts.Battle.Pause.PanelHideDuration);
+			ShowPanelDuration = Global.Consts.Battle.Pause.PanelShowDuration;
+			HidePanelDuration = Global.Consts.Battle.Pause.PanelHideDuration;
 			cut();
 			// Runs last, after the base panel and its mission bars exist.
 			LoadMissionStates();
@@ -40,7 +40,7 @@ namespace A
 			for (int i = XQ.C(44560); i < m_missionCount; i += XQ.C(44568))
 			{
 				VJ missionStatus = m_battle.MissionStatus.Get(i);
-				bool tracked = (missionStatus.get_C() ? 1 : 0) == XQ.C(44564);
+				bool tracked = (missionStatus.Completed ? 1 : 0) == XQ.C(44564);
 				m_trackedMissions.Add(tracked);
 			}
 		}
@@ -63,7 +63,7 @@ namespace A
 				if (m_trackedMissions[i])
 				{
 					ZJ.MissionState missionResult = m_battle.MissionStatus.GetState(i);
-					MissionBars.get_C()[i].set_N(GetProgressTexture(missionResult));
+					MissionBars.get_C()[i].Texture = GetProgressTexture(missionResult);
 					MissionBars.get_C()[i].P();
 				}
 			}

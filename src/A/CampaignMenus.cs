@@ -23,10 +23,10 @@ namespace A
 			var spriteBtnChangeSide = new I (argGPWorld, argFastTextureChange, argCommonElements.m_texBtnEmpty, argCommonElements.FontMain, argStage.Game.SharedState.Side);
 			spriteBtnChangeSide.set_E (argDepth);
 			string varTempLeftTeam = (int)argStage.Game.SharedState.Side != XQ.C (10956) ? WQ.C (7732) : WQ.C (7721);
-			spriteBtnChangeSide.set_N (argStage.Game.SharedState.Texts.C (varTempLeftTeam));
+			spriteBtnChangeSide.Text = argStage.Game.SharedState.Texts.C (varTempLeftTeam);
 			// set_N is overloaded by argument type. This call passes a number, so it does not
 			// overwrite the label text set just above.
-			spriteBtnChangeSide.set_N (ZP.D (XQ.csv (10960)));
+			spriteBtnChangeSide.FontScale = ZP.D (XQ.csv (10960));
 			
 			// The vertical position is measured from the bottom of the screen. UpdateLayout later
 			// replaces Y each frame, so only X from here lasts.
@@ -43,14 +43,14 @@ namespace A
 			
 			var spriteBtnMultiplayer = new I (argGPWorld, argFastTextureMultiplayer, multiplayerTextures, argCommonElements.FontMain, argStage.Game.SharedState.Side);
 			spriteBtnMultiplayer.set_E (argDepth);
-			spriteBtnMultiplayer.set_N (argStage.Game.SharedState.Texts.C (WQ.C (7743)));
-			spriteBtnMultiplayer.set_N (ZP.D (XQ.csv (11016)));
+			spriteBtnMultiplayer.Text = argStage.Game.SharedState.Texts.C (WQ.C (7743));
+			spriteBtnMultiplayer.FontScale = ZP.D (XQ.csv (11016));
 			spriteBtnMultiplayer.set_D (new BQ (ZP.D (Stage.ScreenWidth * XQ.csv (11020)), ZP.F (ZP.D (Stage.ScreenHeight), ZP.C (spriteBtnMultiplayer.get_I (), ZP.D (XQ.csv (11024))))));
 			BtnMultiplayer = AE.C ((K)spriteBtnMultiplayer);
 			RelatedButtons.C (BtnMultiplayer);
 			
 			TB spriteBtnAchievements = argGPWorld.Sprites.C ();
-			spriteBtnAchievements.set_N (argFastTextureAchievements);
+			spriteBtnAchievements.Texture = argFastTextureAchievements;
 			spriteBtnAchievements.P ();
 			spriteBtnAchievements.set_E (argDepth);
 			spriteBtnAchievements.set_D (new BQ (ZP.C (ZP.D (XQ.C (11028)), Stage.FixX), ZP.C (ZP.D (XQ.C (11032)), Stage.FixY)));
@@ -58,7 +58,7 @@ namespace A
 			RelatedButtons.C (BtnAchievements);
 			
 			TB spriteBtnOptions = argGPWorld.Sprites.C ();
-			spriteBtnOptions.set_N (argFastTextureOptions);
+			spriteBtnOptions.Texture = argFastTextureOptions;
 			spriteBtnOptions.P ();
 			spriteBtnOptions.set_E (argDepth);
 			spriteBtnOptions.set_D (new BQ (ZP.C (ZP.D (XQ.C (11036)), Stage.FixX), ZP.C (ZP.D (XQ.C (11040)), Stage.FixY)));
@@ -82,7 +82,7 @@ namespace A
 			}
 			set {
 				this.isOn = value;
-				this.RelatedButtons.set_D (value);
+				this.RelatedButtons.Active = value;
 			}
 		}
 
@@ -97,11 +97,11 @@ namespace A
 		{
 			ZP varCoordY = ZP.E (ZP.D (Stage.ScreenHeight), ZP.C (ZP.D (XQ.C (10928)), Stage.FixNoStretch));
 			ZP varYEnd = ZP.F (ZP.D (Stage.ScreenHeight), ZP.C (ZP.D (XQ.C (10932)), Stage.FixNoStretch));
-			ZP varOpeningPercentage = ZP.F (ZP.D (XQ.csv (10936)), EQ.Pow (openingTween.get_D (), ZP.D (XQ.csv (10940))));
+			ZP varOpeningPercentage = ZP.F (ZP.D (XQ.csv (10936)), EQ.Pow (openingTween.InvValue, ZP.D (XQ.csv (10940))));
 			ZP varCustomValue = EQ.Lerp (varCoordY, varYEnd, varOpeningPercentage);
 			// Each button keeps its current X. Only Y is driven by the opening tween, which moves
 			// the buttons between two heights measured from the bottom of the screen.
-			foreach (ZD button in RelatedButtons.get_C ()) {
+			foreach (ZD button in RelatedButtons.Buttons) {
 				var customValue = varCustomValue;
 				if (button == BtnChangeSide) {
 					customValue = ZP.F (customValue, ZP.C (ZP.D (XQ.csv (10944)), Stage.FixNoStretch));
@@ -158,7 +158,7 @@ namespace A
 			infoText.set_J (ZP.D (XQ.csv (11096)));
 			
 			spriteBtnChoice1 = get_F ().Sprites.C ();
-			spriteBtnChoice1.set_N (argFastTextureChoice);
+			spriteBtnChoice1.Texture = argFastTextureChoice;
 			spriteBtnChoice1.P ();
 			spriteBtnChoice1.set_E (argDepth + XQ.C (11100));
 			spriteBtnChoice1.set_C (ZP.D (XQ.csv (11104)));
@@ -166,17 +166,17 @@ namespace A
 			RelatedButtons.C (BtnChoice1);
 			
 			spriteLabelChoice1 = get_F ().Texts.C ();
-			spriteLabelChoice1.set_N (argCommonElements.FontMain);
+			spriteLabelChoice1.Font = argCommonElements.FontMain;
 			spriteLabelChoice1.set_E (argDepth + XQ.C (11108));
 			spriteLabelChoice1.set_G (ZP.D (XQ.csv (11112)));
 			spriteLabelChoice1.set_F ((int)argStage.Game.SharedState.Side != XQ.C (11116) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
-			spriteLabelChoice1.set_N (argChoice1);
+			spriteLabelChoice1.Text = argChoice1;
 			spriteLabelChoice1.S ();
 			spriteLabelChoice1.set_D (BQ.L (BtnChoice1.Entity.get_D (), new BQ (ZP.D (XQ.C (11120)), ZP.C (ZP.D (XQ.C (11124)), Stage.FixNoStretch))));
 			spriteLabelChoice1.set_C (ZP.D (XQ.C (11128)));
 			
 			spriteBtnChoice2 = get_F ().Sprites.C ();
-			spriteBtnChoice2.set_N (argFastTextureChoice);
+			spriteBtnChoice2.Texture = argFastTextureChoice;
 			spriteBtnChoice2.P ();
 			spriteBtnChoice2.set_E (argDepth + XQ.C (11132));
 			spriteBtnChoice2.set_C (ZP.D (XQ.csv (11136)));
@@ -184,11 +184,11 @@ namespace A
 			RelatedButtons.C (BtnChoice2);
 			
 			spriteLabelChoice2 = get_F ().Texts.C ();
-			spriteLabelChoice2.set_N (argCommonElements.FontMain);
+			spriteLabelChoice2.Font = argCommonElements.FontMain;
 			spriteLabelChoice2.set_E (argDepth + XQ.C (11140));
 			spriteLabelChoice2.set_G (ZP.D (XQ.csv (11144)));
 			spriteLabelChoice2.set_F ((int)argStage.Game.SharedState.Side != XQ.C (11148) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
-			spriteLabelChoice2.set_N (argChoice2);
+			spriteLabelChoice2.Text = argChoice2;
 			spriteLabelChoice2.S ();
 			spriteLabelChoice2.set_D (BQ.L (BtnChoice2.Entity.get_D (), new BQ (ZP.D (XQ.C (11152)), ZP.C (ZP.D (XQ.C (11156)), Stage.FixNoStretch))));
 			spriteLabelChoice2.set_C (ZP.D (XQ.C (11160)));
@@ -222,7 +222,7 @@ namespace A
 		/// </summary>
 		private void UpdateChoiceButtons ()
 		{
-			infoText.set_I (get_F ());
+			infoText.Position = get_F ();
 			BtnChoice1.C (BQ.L (get_F (), new BQ (ZP.E (ZP.D (ZP.D (SpritePanelBackground.get_H ()), ZP.D (XQ.C (11044))), choiceOffset.x), ZP.E (ZP.D (SpritePanelBackground.get_I (), ZP.D (XQ.C (11048))), choiceOffset.y))));
 			BtnChoice1.D ();
 			BtnChoice2.C (BQ.L (get_F (), new BQ (ZP.F (ZP.D (SpritePanelBackground.get_H (), ZP.D (XQ.C (11052))), choiceOffset.x), ZP.E (ZP.D (SpritePanelBackground.get_I (), ZP.D (XQ.C (11056))), choiceOffset.y))));
@@ -290,7 +290,7 @@ namespace A
 			this.bottomStrip.set_E (argDepth);
 			
 			TB varSpriteBtnSkip = argGPWorld.Sprites.C ();
-			varSpriteBtnSkip.set_N (argTutorialElements.m_texSkip);
+			varSpriteBtnSkip.Texture = argTutorialElements.m_texSkip;
 			varSpriteBtnSkip.P ();
 			varSpriteBtnSkip.set_E (argDepth + XQ.C (11256));
 			varSpriteBtnSkip.set_C (this.BarAlpha);
@@ -426,11 +426,11 @@ namespace A
 			// position off-screen and its resting position at the top or bottom edge.
 			ZP varHeight = ZP.D (ZP.D (this.topStrip.get_I ()), ZP.D (XQ.C (11200)));
 			ZP varBarY = ZP.D (this.topStrip.get_I (), ZP.D (XQ.C (11204)));
-			this.topStrip.set_D (new BQ (ZP.D (Stage.ScreenWidth / XQ.C (11208)), EQ.Lerp (varHeight, varBarY, this.stripTween.get_C ())));
+			this.topStrip.set_D (new BQ (ZP.D (Stage.ScreenWidth / XQ.C (11208)), EQ.Lerp (varHeight, varBarY, this.stripTween.C)));
 			
 			ZP varTopStart = ZP.E (ZP.D (Stage.ScreenHeight), ZP.D (this.bottomStrip.get_I (), ZP.D (XQ.C (11212))));
 			ZP varBottomStart = ZP.F (ZP.D (Stage.ScreenHeight), ZP.D (this.bottomStrip.get_I (), ZP.D (XQ.C (11216))));
-			this.bottomStrip.set_D (new BQ (ZP.D (Stage.ScreenWidth / XQ.C (11220)), EQ.Lerp (varTopStart, varBottomStart, this.stripTween.get_C ())));
+			this.bottomStrip.set_D (new BQ (ZP.D (Stage.ScreenWidth / XQ.C (11220)), EQ.Lerp (varTopStart, varBottomStart, this.stripTween.C)));
 			
 			// The skip button and progress bar are positioned relative to the top strip. This must
 			// run after the strip's position is set, or they lag one frame behind it.
@@ -458,11 +458,11 @@ namespace A
 			{
 				this.barSize = Global.Consts.Tutorial.CinematicStrips.ProgressBarBorderSize;
 				this.spriteLabel = argWorld.Texts.C ();
-				this.spriteLabel.set_N (argFont);
+				this.spriteLabel.Font = argFont;
 				this.spriteLabel.set_F (UnityEngine.Color.white);
 				this.spriteLabel.set_E (argDepth + XQ.C (11292));
 				this.spriteLabel.set_G (ZP.D (XQ.csv (11296)));
-				this.spriteLabel.set_N (argTexts.C (WQ.C (7766)));
+				this.spriteLabel.Text = argTexts.C (WQ.C (7766));
 				this.spriteLabel.R ();
 				
 				this.spriteBarBorder = argWorld.Rectangles.C ();
@@ -510,8 +510,8 @@ namespace A
 			{
 				this.spriteLabel.set_D (BQ.L (argPos, new BQ (ZP.D (XQ.C (11264)), ZP.D (ZP.D (this.spriteBarBorder.get_I ()), ZP.D (XQ.C (11268))))));
 				this.spriteBarBorder.set_D (BQ.L (argPos, new BQ (ZP.D (XQ.C (11272)), ZP.D (this.spriteBarBorder.get_I (), ZP.D (XQ.C (11276))))));
-				ZP varBorderWidth = ZP.C (this.spriteBarBorder.get_H (), this.spriteBarBorder.get_G ());
-				ZP varBackgroundWidth = ZP.C (this.spriteBarBG.get_H (), this.spriteBarBG.get_G ());
+				ZP varBorderWidth = ZP.C (this.spriteBarBorder.get_H (), this.spriteBarBorder.Scale);
+				ZP varBackgroundWidth = ZP.C (this.spriteBarBG.get_H (), this.spriteBarBG.Scale);
 				// The background is aligned to the inside of the border. Its offset comes from
 				// both widths multiplied by their scale factors, so scaled sprites stay aligned.
 				this.spriteBarBG.set_D (BQ.L (this.spriteBarBorder.get_D (), new BQ (ZP.F (ZP.F (ZP.D (varBorderWidth, ZP.D (XQ.C (11280))), this.barSize), ZP.D (varBackgroundWidth, ZP.D (XQ.C (11284)))), ZP.D (XQ.C (11288)))));
@@ -543,9 +543,9 @@ namespace A
 		public FlashyButton (DC argStage, FastTexture argFastTexture, int argDepth)
 		{
 			// The phase starts at a random value, so several flashy buttons do not shine in sync.
-			this.phase.set_C (ZP.D (UnityEngine.Random.value));
+			this.phase.C = ZP.D (UnityEngine.Random.value);
 			this.sprite = argStage.Sprites.C ();
-			this.sprite.set_N (argFastTexture);
+			this.sprite.Texture = argFastTexture;
 			this.sprite.set_E (argDepth);
 			this.sprite.P ();
 			TB varTempSprite = this.sprite;
@@ -558,8 +558,8 @@ namespace A
 			// The phase advances over totalAnimationTime. The shine value below maps it onto a
 			// window of shiningTime.
 			this.phase.IncrementCycled (argTimeDelta, this.totalAnimationTime);
-			this.shine.set_C (ZP.D (ZP.C (this.phase.get_C (), this.totalAnimationTime), this.shiningTime));
-			ZP varSkippedPart = this.shine.get_C ();
+			this.shine.C = ZP.D (ZP.C (this.phase.C, this.totalAnimationTime), this.shiningTime);
+			ZP varSkippedPart = this.shine.C;
 			// The sprite is shown only while the shine value is inside the window. Outside it the
 			// sprite stays in place and only its alpha changes.
 			if (ZP.H (varSkippedPart, ZP.D (XQ.csv (11324))) && ZP.G (varSkippedPart, ZP.D (XQ.csv (11328)))) {
@@ -568,7 +568,7 @@ namespace A
 				// The sprite moves along a line set by angle. The distance along that line grows
 				// with the button height, the offset and radiusMult.
 				this.sprite.set_D (BQ.L (argPosition, BQ.J (BQ.J (BQ.J (new BQ (EQ.Sin (this.angle), ZP.D (EQ.Cos (this.angle))), argLargestButtonHeight), varOffsetX), this.radiusMult)));
-				this.sprite.set_J (this.angle);
+				this.sprite.Rotation = this.angle;
 				this.sprite.set_G (this.CurrentScale);
 				this.sprite.set_C (ZP.D (XQ.csv (11340)));
 			} else {

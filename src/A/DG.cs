@@ -143,7 +143,7 @@ namespace A
 
         public void F()
         {
-            this.StartGameplayButtons.set_D(base.get_F());
+            this.StartGameplayButtons.Active = base.get_F();
         }
 
         /// <summary>The G names SharedPanels calls (F(), F(item), G(), I()).</summary>
@@ -197,7 +197,7 @@ namespace A
             // least MaxPowerups entries, which the constructor ensures.
             for (int index = XQ.C(17532); index < Global.Consts.Campaign.MaxPowerups; index += XQ.C(17544))
             {
-                this.Powerups[index].set_C(XQ.C(17536) != 0);
+                this.Powerups[index].IsSelected = XQ.C(17536) != 0;
                 this.Powerups[index].Sold = XQ.C(17540) != 0;
             }
         }
@@ -216,12 +216,12 @@ namespace A
                     // and the stored counts are not used.
                     int primaryValue = !buttonBought ? emarketItemWithState.get_F() : XQ.C(17552);
                     int secondaryValue = !buttonBought ? emarketItemWithState.get_E() : XQ.C(17556);
-                    if (this.Powerups[index].get_C())
+                    if (this.Powerups[index].IsSelected)
                     {
                         // A selected slot that is not sold and still has a nonzero count has its
                         // flag set again from a constant.
                         if (!this.Powerups[index].Sold && (primaryValue != 0 || secondaryValue != 0))
-                            this.Powerups[index].set_C(XQ.C(17560) != 0);
+                            this.Powerups[index].IsSelected = XQ.C(17560) != 0;
                     }
                     TimeSpan timeSpan = DateTime.Now - emarketItemWithState.get_E();
                     ZP timePassed = !(timeSpan.TotalSeconds > ZP.MaxValue.ToDouble()) ? ZP.D(timeSpan.TotalSeconds) : ZP.MaxValue;
@@ -244,7 +244,7 @@ namespace A
         {
             // The powerup buttons get their target before F sets the start buttons, and available
             // items refresh last.
-            this.PowerupButtons.set_D(base.get_F());
+            this.PowerupButtons.Active = base.get_F();
             this.F();
             this.RefreshAvailablePowerups();
         }
@@ -266,7 +266,7 @@ namespace A
         {
             foreach (DK powerup in this.Powerups)
             {
-                if ((int) powerup.EMarketItem == XQ.C(17568) && powerup.get_C())
+                if ((int) powerup.EMarketItem == XQ.C(17568) && powerup.IsSelected)
                     return XQ.C(17572) != 0;
             }
             return XQ.C(17576) != 0;

@@ -126,16 +126,6 @@ namespace A
 			E();
 		}
 
-		/// <summary>IsSelected under its letter (get_C/set_C), as DG calls it.</summary>
-		public bool get_C()
-		{
-			return IsSelected;
-		}
-
-		public void set_C(bool value)
-		{
-			IsSelected = value;
-		}
 
 		public int PowerupNum
 		{
@@ -214,7 +204,7 @@ namespace A
 			// rounding dropped.
 			ZP cost = (steps <= 0) ? ZP.D(0) : ZP.C(ZP.D(costGold), ZP.F(ZP.D(XQ.C(44936)), ZP.D(EQ.Min(discount, ZP.D(steps)), ZP.D(steps))));
 			CostGold = EQ.FloorToInt(cost);
-			m_costCounter.set_C(ZP.F(ZP.D(XQ.csv(44940)), ZP.F(cost, ZP.D(CostGold))));
+			m_costCounter.C = ZP.F(ZP.D(XQ.csv(44940)), ZP.F(cost, ZP.D(CostGold)));
 			// One gold comes off per interval, so the full price runs out in about steps units.
 			// For example, steps 10 and costGold 50 give 0.2 per gold.
 			m_costTickInterval = ((costGold == 0) ? ZP.MaxValue : ZP.D(ZP.D(steps), ZP.D(costGold)));
@@ -223,63 +213,63 @@ namespace A
 			m_unlocked = (starsRequired == XQ.C(44944));
 			m_side = Marketplace.GetMarketplaceItemSide(item);
 			m_icon = m_world.Sprites.C<TB>();
-			m_icon.set_N(panel.TexPowerupPics[powerupNum]);
+			m_icon.Texture = panel.TexPowerupPics[powerupNum];
 			m_icon.P();
 			m_icon.set_G(ZP.D(XQ.csv(44948)));
 			m_icon.set_E(layer + XQ.C(44952));
 			m_background = m_world.Sprites.C<TB>();
-			m_background.set_N(panel.TexPowerupsPanelPics[XQ.C(44956)]);
+			m_background.Texture = panel.TexPowerupsPanelPics[XQ.C(44956)];
 			m_background.P();
 			m_background.set_E(layer + XQ.C(44960));
 			m_starsBadge = m_world.Sprites.C<TB>();
-			m_starsBadge.set_N(panel.TexPowerupsPanelPics[XQ.C(44964)]);
+			m_starsBadge.Texture = panel.TexPowerupsPanelPics[XQ.C(44964)];
 			m_starsBadge.P();
 			m_starsBadge.set_E(layer + XQ.C(44968));
 			m_starsText = m_world.Texts.C<WB>();
-			m_starsText.set_N(common.FontSmall);
-			m_starsText.set_N(StarsRequired.ToString());
+			m_starsText.Font = common.FontSmall;
+			m_starsText.Text = StarsRequired.ToString();
 			m_starsText.set_G(Global.Consts.Campaign.PowerupsPanel.StarsRequiredTextScale);
 			m_starsText.set_F(Global.Consts.UI.FontColour.OrderStarsRequired);
 			m_starsText.S();
 			m_starsText.set_E(layer + XQ.C(44972));
 			m_frame = m_world.Sprites.C<TB>();
-			m_frame.set_N(panel.TexPowerupsPanelPics[XQ.C(44976)]);
+			m_frame.Texture = panel.TexPowerupsPanelPics[XQ.C(44976)];
 			m_frame.P();
 			m_frame.set_E(layer);
 			m_glow = m_world.Sprites.C<TB>();
-			m_glow.set_N(panel.TexPowerupsPanelPics[XQ.C(44980)]);
+			m_glow.Texture = panel.TexPowerupsPanelPics[XQ.C(44980)];
 			m_glow.P();
 			m_glow.set_E(layer + XQ.C(44984));
 			m_sparkleLeft = m_world.Sprites.C<TB>();
-			m_sparkleLeft.set_N(panel.TexPowerupsPanelPics[XQ.C(44988)]);
+			m_sparkleLeft.Texture = panel.TexPowerupsPanelPics[XQ.C(44988)];
 			m_sparkleLeft.P();
 			m_sparkleLeft.set_E(layer + XQ.C(44992));
 			m_sparkleRight = m_world.Sprites.C<TB>();
-			m_sparkleRight.set_N(panel.TexPowerupsPanelPics[XQ.C(44996)]);
+			m_sparkleRight.Texture = panel.TexPowerupsPanelPics[XQ.C(44996)];
 			m_sparkleRight.P();
 			m_sparkleRight.set_E(layer + XQ.C(45000));
 			m_priceTag = m_world.Sprites.C<TB>();
-			m_priceTag.set_N(panel.TexPowerupsPanelPics[XQ.C(45004)]);
+			m_priceTag.Texture = panel.TexPowerupsPanelPics[XQ.C(45004)];
 			m_priceTag.P();
 			m_priceTag.set_E(layer + XQ.C(45008));
 			m_selection = m_world.Sprites.C<TB>();
-			m_selection.set_N(panel.TexPowerupsPanelPics[XQ.C(45012)]);
+			m_selection.Texture = panel.TexPowerupsPanelPics[XQ.C(45012)];
 			m_selection.P();
 			m_selection.set_E(layer + XQ.C(45016));
 			m_goldIcon = m_world.Sprites.C<TB>();
-			m_goldIcon.set_N(common.m_texCurrency[XQ.C(45020)]);
+			m_goldIcon.Texture = common.m_texCurrency[XQ.C(45020)];
 			m_goldIcon.P();
 			m_goldIcon.set_G(Global.Consts.Campaign.PowerupsPanel.GoldIconScale);
 			m_goldIcon.set_E(layer + XQ.C(45024));
 			m_goldText = m_world.Texts.C<WB>();
-			m_goldText.set_N(common.FontSmall);
-			m_goldText.set_N(costGold.ToString());
+			m_goldText.Font = common.FontSmall;
+			m_goldText.Text = costGold.ToString();
 			m_goldText.set_G(Global.Consts.Campaign.PowerupsPanel.GoldTextScale);
 			m_goldText.set_F(Global.Consts.UI.FontColour.OrderGoldCurrency);
 			m_goldText.S();
 			m_goldText.set_E(layer + XQ.C(45028));
 			m_spellText = m_world.Texts.C<WB>();
-			m_spellText.set_N(common.FontSmall);
+			m_spellText.Font = common.FontSmall;
 			m_spellText.set_G(Global.Consts.Campaign.PowerupsPanel.SpellTextScale);
 			m_spellText.set_E(layer + XQ.C(45032));
 			// Called only after m_spellText exists, and before the attachments are recorded.
@@ -313,7 +303,7 @@ namespace A
 			// Locked slots show one text in the diamonds colour. Unlocked slots show selected or
 			// unselected text in the gold colour.
 			m_spellText.set_F((!m_unlocked) ? Global.Consts.UI.FontColour.OrderDiamondsCurrency : Global.Consts.UI.FontColour.OrderGoldCurrency);
-			m_spellText.set_N((!m_unlocked) ? m_texts.C(WQ.C(7604)) : ((!m_selected) ? m_texts.C(WQ.C(10171)) : m_texts.C(WQ.C(33129))));
+			m_spellText.Text = (!m_unlocked) ? m_texts.C(WQ.C(7604)) : ((!m_selected) ? m_texts.C(WQ.C(10171)) : m_texts.C(WQ.C(33129)));
 			m_spellText.S();
 			// The width is capped at SpellTextMaxWidth, scaled by FixX, so long localized text
 			// cannot spill past the slot.
@@ -327,7 +317,7 @@ namespace A
 			// steps.
 			ZP cost = (steps <= XQ.C(44624)) ? ZP.D(XQ.C(44628)) : ZP.C(ZP.D(costGold), ZP.D(ZP.F(ZP.D(steps), EQ.Min(discount, ZP.D(steps))), ZP.D(steps)));
 			CostGold = EQ.FloorToInt(cost);
-			m_costCounter.set_C(ZP.F(ZP.D(XQ.csv(44632)), ZP.F(cost, ZP.D(CostGold))));
+			m_costCounter.C = ZP.F(ZP.D(XQ.csv(44632)), ZP.F(cost, ZP.D(CostGold)));
 			// A costGold at or below the threshold gets ZP.MaxValue, which avoids dividing by zero.
 			m_costTickInterval = ((costGold <= XQ.C(44636)) ? ZP.MaxValue : ZP.D(ZP.D(m_stepCount), ZP.D(costGold)));
 		}
@@ -385,9 +375,9 @@ namespace A
 			// The gold icon and text are centred as one group on the price tag. The icon's offset
 			// is its width minus the total, and the text's is the total minus its width, each
 			// divided by the same factor.
-			ZP iconWidth = ZP.C(m_goldIcon.get_H(), m_goldIcon.get_G());
+			ZP iconWidth = ZP.C(m_goldIcon.get_H(), m_goldIcon.Scale);
 			ZP spacing = ZP.D(XQ.csv(44816));
-			ZP textWidth = ZP.C(m_goldText.get_H(), m_goldText.get_G());
+			ZP textWidth = ZP.C(m_goldText.get_H(), m_goldText.Scale);
 			ZP totalWidth = ZP.E(ZP.E(iconWidth, spacing), textWidth);
 			m_goldIcon.set_D(BQ.L(m_priceTag.get_D(), new BQ(ZP.F(ZP.D(ZP.F(iconWidth, totalWidth), ZP.D(XQ.C(44820))), ZP.C(ZP.D(XQ.C(44824)), Stage.FixNoStretch)), ZP.C(ZP.D(XQ.C(44828)), Stage.FixNoStretch))));
 			m_goldText.set_D(BQ.L(m_priceTag.get_D(), new BQ(ZP.E(ZP.D(ZP.F(totalWidth, textWidth), ZP.D(XQ.C(44832))), ZP.C(ZP.D(XQ.C(44836)), Stage.FixNoStretch)), ZP.C(ZP.D(XQ.C(44840)), Stage.FixNoStretch))));
@@ -399,19 +389,19 @@ namespace A
 		/// </summary>
 		private void UpdateGlow()
 		{
-			ZP scale = ZP.C(m_icon.get_G(), ZP.D(XQ.csv(44844)));
-			ZP angle = ZP.C(ZP.C(m_costCounter.get_C(), ZP.D(XQ.csv(44848))), ZP.D(XQ.C(44852)));
+			ZP scale = ZP.C(m_icon.Scale, ZP.D(XQ.csv(44844)));
+			ZP angle = ZP.C(ZP.C(m_costCounter.C, ZP.D(XQ.csv(44848))), ZP.D(XQ.C(44852)));
 			m_glow.set_D(m_icon.get_D());
-			m_glow.set_J(ZP.E(angle, ZP.D(XQ.csv(44856))));
+			m_glow.Rotation = ZP.E(angle, ZP.D(XQ.csv(44856)));
 			m_glow.set_G(scale);
 			ZP radius = ZP.D(XQ.csv(44860));
 			BQ direction = new BQ(ZP.C(ZP.D(EQ.Sin(angle)), Stage.FixNoStretch), ZP.C(EQ.Cos(angle), Stage.FixNoStretch));
 			BQ sparklePos = BQ.L(m_icon.get_D(), BQ.J(direction, ZP.C(radius, scale)));
 			m_sparkleLeft.set_D(sparklePos);
-			m_sparkleLeft.set_J(ZP.C(ZP.C(m_costCounter.get_C(), ZP.D(XQ.csv(44864))), ZP.D(XQ.C(44868))));
+			m_sparkleLeft.set_J(ZP.C(ZP.C(m_costCounter.C, ZP.D(XQ.csv(44864))), ZP.D(XQ.C(44868))));
 			m_sparkleLeft.set_G(scale);
 			m_sparkleRight.set_D(sparklePos);
-			m_sparkleRight.set_J(ZP.C(ZP.C(ZP.D(m_costCounter.get_C()), ZP.D(XQ.csv(44872))), ZP.D(XQ.C(44876))));
+			m_sparkleRight.set_J(ZP.C(ZP.C(ZP.D(m_costCounter.C), ZP.D(XQ.csv(44872))), ZP.D(XQ.C(44876))));
 			m_sparkleRight.set_G(scale);
 		}
 
@@ -470,7 +460,7 @@ namespace A
 			if (m_costCounter.IncrementCycled(deltaTime, m_costTickInterval) && HasGoldCost())
 			{
 				CostGold -= XQ.C(44928);
-				m_goldText.set_N(CostGold.ToString());
+				m_goldText.Text = CostGold.ToString();
 				m_goldText.S();
 				RefreshGoldCost();
 			}

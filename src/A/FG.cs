@@ -30,10 +30,9 @@ namespace A {
                 .C();
             // The initial texture and clickable state both come from get_F(). This keeps a freshly
             // built button consistent until the first C(time) call overwrites both.
-            privateButtonSprite
-                .set_N(!get_F() ?
+            privateButtonSprite.Texture = !get_F() ?
                     common.m_texBtnEmpty[XQ.C(18232)] :
-                    ahv.m_texBtnEmptyDisabled[XQ.C(18228)]);
+                    ahv.m_texBtnEmptyDisabled[XQ.C(18228)];
             privateButtonSprite.P();
             TB privateSprite = privateButtonSprite;
             privateSprite.set_I(ZP.C(privateSprite.get_I(), ZP.D(XQ.csv(18236))));
@@ -44,17 +43,16 @@ namespace A {
             // SetStartButtonsEnabled act on the same object the wrapper drives.
             BtnPrivateStart =
                 AE.C((K) privateButtonSprite);
-        BtnPrivateStart.set_C((get_F() ? 1 : 0) == XQ.C(18244));
+        BtnPrivateStart.Active = (get_F() ? 1 : 0) == XQ.C(18244);
             StartGameplayButtons.C(BtnPrivateStart);
             publicButtonSprite =
                 ((BG) this)
                 .get_F()
                 .Sprites
                 .C();
-            publicButtonSprite
-                .set_N(!get_F() ?
+            publicButtonSprite.Texture = !get_F() ?
                     common.m_texBtnEmpty[XQ.C(18252)] :
-                    ahv.m_texBtnEmptyDisabled[XQ.C(18248)]);
+                    ahv.m_texBtnEmptyDisabled[XQ.C(18248)];
             publicButtonSprite.P();
             TB publicSprite = publicButtonSprite;
             publicSprite.set_I(ZP.C(publicSprite.get_I(), ZP.D(XQ.csv(18256))));
@@ -63,17 +61,16 @@ namespace A {
                     XQ.C(18260));
             BtnPublicStart =
                 AE.C((K) publicButtonSprite);
-        BtnPublicStart.set_C((get_F() ? 1 : 0) == XQ.C(18264));
+        BtnPublicStart.Active = (get_F() ? 1 : 0) == XQ.C(18264);
             StartGameplayButtons.C(BtnPublicStart);
             globalButtonSprite =
                 ((BG) this)
                 .get_F()
                 .Sprites
                 .C();
-            globalButtonSprite
-                .set_N(!get_F() ?
+            globalButtonSprite.Texture = !get_F() ?
                     common.m_texBtnEmpty[XQ.C(18272)] :
-                    ahv.m_texBtnEmptyDisabled[XQ.C(18268)]);
+                    ahv.m_texBtnEmptyDisabled[XQ.C(18268)];
             globalButtonSprite.P();
             TB globalSprite = globalButtonSprite;
             globalSprite.set_I(ZP.C(globalSprite.get_I(), ZP.D(XQ.csv(18276))));
@@ -82,19 +79,18 @@ namespace A {
                     XQ.C(18280));
             BtnGlobalStart =
                 AE.C((K) globalButtonSprite);
-        BtnGlobalStart.set_C((get_F() ? 1 : 0) == XQ.C(18284));
+        BtnGlobalStart.Active = (get_F() ? 1 : 0) == XQ.C(18284);
             StartGameplayButtons.C(BtnGlobalStart);
             privateLabel =
                 ((BG) this)
                 .get_F()
                 .Texts
                 .C();
-            privateLabel.set_N(common.FontSmall);
-            privateLabel
-                .set_N(((BG) this)
+            privateLabel.Font = common.FontSmall;
+            privateLabel.Text = ((BG) this)
                     .get_F()
                     .Texts
-                    .C(WQ.C(12053)));
+                    .C(WQ.C(12053));
             privateLabel
                 .set_E(depth + XQ.C(18288));
             // The colour is picked from Side on each label. A side that does not match the
@@ -113,12 +109,11 @@ namespace A {
                 .get_F()
                 .Texts
                 .C();
-            publicLabel.set_N(common.FontSmall);
-            publicLabel
-                .set_N(((BG) this)
+            publicLabel.Font = common.FontSmall;
+            publicLabel.Text = ((BG) this)
                     .get_F()
                     .Texts
-                    .C(WQ.C(12078)));
+                    .C(WQ.C(12078));
             publicLabel
                 .set_E(depth + XQ.C(18300));
             publicLabel
@@ -135,12 +130,11 @@ namespace A {
                 .get_F()
                 .Texts
                 .C();
-            globalLabel.set_N(common.FontSmall);
-            globalLabel
-                .set_N(((BG) this)
+            globalLabel.Font = common.FontSmall;
+            globalLabel.Text = ((BG) this)
                     .get_F()
                     .Texts
-                    .C(WQ.C(12097)));
+                    .C(WQ.C(12097));
             globalLabel
                 .set_E(depth + XQ.C(18312));
             globalLabel
@@ -157,12 +151,11 @@ namespace A {
                 .get_F()
                 .Texts
                 .C();
-            serverStatusText.set_N(common.FontSmall);
-            serverStatusText
-                .set_N(((BG) this)
+            serverStatusText.Font = common.FontSmall;
+            serverStatusText.Text = ((BG) this)
                     .get_F()
                     .Texts
-                    .C(WQ.C(12118)));
+                    .C(WQ.C(12118));
             serverStatusText
                 .set_E(depth + XQ.C(18324));
             serverStatusText
@@ -182,8 +175,7 @@ namespace A {
                 .C();
             // Unlike the other texts, no initial string is set here. The text is filled only by
             // ShowWaitTime and starts from a value set by set_C below.
-            waitTimeText
-                .set_N(common.FontSmall);
+            waitTimeText.Font = common.FontSmall;
             waitTimeText
                 .set_E(depth + XQ.C(18340));
             waitTimeText
@@ -244,7 +236,7 @@ namespace A {
                 .C(WQ.C(12016));
             // The format string comes from the text table. It must use placeholder 0 for minutes
             // and 1 for seconds.
-            waitTimeText.set_N(string.Format(format, (object) minutes, (object) seconds));
+            waitTimeText.Text = string.Format(format, (object) minutes, (object) seconds);
             waitTimeText.S();
         }
         /// <summary>
@@ -252,21 +244,18 @@ namespace A {
         /// enabled while it ignores clicks.
         /// </summary>
         private void SetStartButtonsEnabled(bool enabled) {
-            privateButtonSprite
-                .set_N(!enabled ?
+            privateButtonSprite.Texture = !enabled ?
                     ahv.m_texBtnEmptyDisabled[XQ.C(18136)] :
-                    ahv.m_texBtnEmpty[XQ.C(18132)]);
-        BtnPrivateStart.set_C(enabled);
-            publicButtonSprite
-                .set_N(!enabled ?
+                    ahv.m_texBtnEmpty[XQ.C(18132)];
+        BtnPrivateStart.Active = enabled;
+            publicButtonSprite.Texture = !enabled ?
                     ahv.m_texBtnEmptyDisabled[XQ.C(18144)] :
-                    ahv.m_texBtnEmpty[XQ.C(18140)]);
-            BtnPublicStart.set_C(enabled);
-            globalButtonSprite
-                .set_N(!enabled ?
+                    ahv.m_texBtnEmpty[XQ.C(18140)];
+            BtnPublicStart.Active = enabled;
+            globalButtonSprite.Texture = !enabled ?
                     ahv.m_texBtnEmptyDisabled[XQ.C(18152)] :
-                    ahv.m_texBtnEmpty[XQ.C(18148)]);
-            BtnGlobalStart.set_C(enabled);
+                    ahv.m_texBtnEmpty[XQ.C(18148)];
+            BtnGlobalStart.Active = enabled;
         }
         /// <summary>
         /// Per-frame update. The server state, status and wait time are refreshed only while

@@ -12,7 +12,7 @@ namespace A
         public FH(Battle battle, DC world, W warrior) : base(battle, world, warrior, ZP.C(Global.Consts.UI.HealthBar.LevelObjGUIBarWidthMax, Stage.FixNoStretch))
         {
             this.HealthBar = new OE(this);
-            this.HealthBar.set_J(ZP.C(Global.Consts.UI.HealthBar.MinimumPixelsIfAlive, Stage.FixNoStretch));
+            this.HealthBar.MinimumPixels = ZP.C(Global.Consts.UI.HealthBar.MinimumPixelsIfAlive, Stage.FixNoStretch);
             this.ExperienceBar = new EK(this);
         }
 

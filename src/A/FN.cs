@@ -71,29 +71,9 @@ namespace A
 			return FN.startRequested;
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public bool get_D()
-		{
-			return this.receiving;
-		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public void set_D( bool value )
-		{
-			this.receiving = value;
-		}
 		
-		[System.Runtime.CompilerServices.SpecialName]
-		public bool get_E()
-		{
-			return this.hasError;
-		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public void set_E( bool value )
-		{
-			this.hasError = value;
-		}
 		
 		public static bool F()
 		{
@@ -101,7 +81,7 @@ namespace A
 		}
 
 		// The names the other versions call the action server by.
-		public bool Playing { get { return get_D(); } set { set_D( value ); } }
+		public bool Playing { get { return receiving; } set { receiving = value; } }
 		public string GetReceivedData() { return dbe(); }
 		public void SendData( string request ) { C( request ); }
 		public bool IsConnected() { return H(); }
@@ -525,7 +505,7 @@ namespace A
 				IEnumerator connect = this.dbh();
 				do
 				{
-					if ( this.get_E() )
+					if ( this.hasError )
 					{
 						// After a failed connect the state is set to E rather than back to D, so
 						// F() stays false.
@@ -543,7 +523,7 @@ namespace A
 				IEnumerator login = this.E();
 				do
 				{
-					if ( this.get_E() )
+					if ( this.hasError )
 					{
 						this.channel.E();
 						this.channel = null;
@@ -575,7 +555,7 @@ namespace A
 						}
 						this.hasError = true;
 					}
-					if ( this.get_E() )
+					if ( this.hasError )
 					{
 						this.channel.E();
 						this.channel = null;
@@ -593,7 +573,7 @@ namespace A
 				IEnumerator receive = this.dbd();
 				do
 				{
-					if ( this.get_E() )
+					if ( this.hasError )
 					{
 						this.channel.E();
 						this.channel = null;

@@ -32,8 +32,6 @@ namespace A
 	/// <summary>The option letters the settings tab calls (get_C() = C, get_E() = GF.E).</summary>
 	public static class HFLetters
 	{
-		public static ZP get_C(this HF option) { return option.C; }
 
-		public static bool get_E(this GF option) { return option.E; }
 	}
 }

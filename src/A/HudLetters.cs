@@ -6,12 +6,6 @@ namespace A
 	public static class HudLetters
 	{
 		// EK (ProgressBar) and OE (HealthBar)
-		public static void set_E(this ProgressBar bar, UnityEngine.Color colour) { bar.Colour = colour; }
-		public static void set_F(this ProgressBar bar, ZP alphaMult) { bar.AlphaMult = alphaMult; }
-		public static void set_G(this ProgressBar bar, ZP backAlpha) { bar.BackAlpha = backAlpha; }
-		public static void set_H(this ProgressBar bar, ZP frontAlpha) { bar.FrontAlpha = frontAlpha; }
-		public static void set_I(this ProgressBar bar, ZP progress) { bar.Progress = progress; }
-		public static void set_J(this ProgressBar bar, ZP minimumPixels) { bar.MinimumPixels = minimumPixels; }
 		public static void cyi(this ProgressBar bar) { bar.Show(); }
 		public static void F(this ProgressBar bar) { bar.Hide(); }
 		public static void D(this ProgressBar bar, ZP deltaTime) { bar.Update(deltaTime); }
@@ -27,11 +21,9 @@ namespace A
 		public static void D(this LevelObjSlave slave) { slave.Hide(); }
 		public static void D(this LevelObjSlave slave, ZP alpha) { slave.SetTransparency(alpha); }
 		public static void E(this LevelObjSlave slave, ZP deltaTime) { slave.Update(deltaTime); }
-		public static void set_C(this LevelObjSlave slave, ZP health) { slave.Health = health; }
 
 		// VG (SellButton)
 		public static void C(this SellButton button) { button.Hide(); }
 		public static void C(this SellButton button, ZP deltaTime) { button.Update(deltaTime); }
-		public static void set_C(this SellButton button, bool enabled) { button.Enabled = enabled; }
 	}
 }

@@ -33,5 +33,4 @@ namespace A
 /// <summary>IB.get_D(): the children list D, called as a method (A/OF.cs).</summary>
 public static class IBLetters
 {
-    public static System.Collections.Generic.List<A.JB> get_D(this A.IB area) { return area.D; }
 }

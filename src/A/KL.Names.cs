@@ -46,13 +46,13 @@ namespace A
 				{
 					if (m_SlavesSuckingMassSoulMachine)
 					{
-						GUI.ProductionBar.set_E(((W) Model).Side != ESide.Order
+						GUI.ProductionBar.Colour = ((W) Model).Side != ESide.Order
 							? Global.Consts.UI.ResourceProductionBar.ChaosResurrectColour
-							: Global.Consts.UI.ResourceProductionBar.OrderResurrectColour);
+							: Global.Consts.UI.ResourceProductionBar.OrderResurrectColour;
 					}
 					else if (czo())
 					{
-						GUI.ProductionBar.set_E(Global.Consts.UI.ResourceProductionBar.DefaultColour);
+						GUI.ProductionBar.Colour = Global.Consts.UI.ResourceProductionBar.DefaultColour;
 					}
 					else
 					{

@@ -35,12 +35,12 @@ namespace A
 			Model = lo;
 			God = lod;
 
-			BuildingTimer.set_C(QM.MIN);
+			BuildingTimer.C = QM.MIN;
 			State = (ELevelObjState) XQ.C(50928);
-			AttackingTimer.set_C(QM.MIN);
-			ReloadTimer.set_C(QM.MAX);
+			AttackingTimer.C = QM.MIN;
+			ReloadTimer.C = QM.MAX;
 
-			BuildTime = Game.SharedState.ItemManager.GetConstructionTime(lo.get_N());
+			BuildTime = Game.SharedState.ItemManager.GetConstructionTime(lo.LevelObjType);
 			DamageStrength = ZP.D(XQ.csv(50932));
 		}
 
@@ -90,24 +90,24 @@ namespace A
 
 		public void E()
 		{
-			BuildingTimer.set_C(QM.MIN);
+			BuildingTimer.C = QM.MIN;
 			State = (ELevelObjState) XQ.C(49976);
 
 			AttackingTimer = new QM(QM.MIN);
-			ProductionTimer.set_C(QM.MIN);
+			ProductionTimer.C = QM.MIN;
 
 			ExperienceNow = XQ.C(49980);
 			Level = XQ.C(49984);
 			m_SoulMassOverworkHpPerSec = ProductionTime();
 
-			m_Reload = Game.SharedState.ItemManager.GetBuildingReloadTime(Model.get_N());
+			m_Reload = Game.SharedState.ItemManager.GetBuildingReloadTime(Model.LevelObjType);
 
 			SelectedTargetModel = null;
 
 			m_SlavesSuckingMassSoulMachine = XQ.C(49988) != 0;
 			PlayedBuildingCompleteSound = XQ.C(49992) != 0;
 
-			Game.World.LevelObjs.get_C().C(Model);
+			Game.World.LevelObjs.Pool.C(Model);
 		}
 
 		public bool E(EEnchantment ench)
@@ -117,7 +117,7 @@ namespace A
 				return XQ.C(50004) != 0;
 			}
 
-			var lmt = Model.get_N();
+			var lmt = Model.LevelObjType;
 			if ((int) lmt == XQ.C(50008) || (int) lmt == 0)
 			{
 				return XQ.C(50012) != 0;
@@ -128,7 +128,7 @@ namespace A
 				case EEnchantment.Armour:
 				case EEnchantment.Repair:
 				case EEnchantment.DoubleEffort:
-					return (int) ((W) Model).get_N() == XQ.C(50016);
+					return (int) ((W) Model).Side == XQ.C(50016);
 
 				case EEnchantment.Explosives:
 					return ((int) lmt == XQ.C(50020) || (int) lmt == XQ.C(50024) ? XQ.C(50032) : ((int) lmt == XQ.C(50028) ? 1 : 0)) != 0;
@@ -137,7 +137,7 @@ namespace A
 				case EEnchantment.Fear:
 				case EEnchantment.Spikes:
 				case EEnchantment.Overwork:
-					return (int) ((W) Model).get_N() == XQ.C(50036);
+					return (int) ((W) Model).Side == XQ.C(50036);
 
 				default:
 					return XQ.C(50040) != 0;
@@ -164,18 +164,18 @@ namespace A
 		{
 			if ((int) ench == XQ.C(50060))
 			{
-				if ((int) Model.get_N() == XQ.C(50064) && CountEnchantedMachines() >= XQ.C(50068))
+				if ((int) Model.LevelObjType == XQ.C(50064) && CountEnchantedMachines() >= XQ.C(50068))
 				{
 					var ach = base.get_E().Achievements.C((EOrderAchievementType) XQ.C(50072));
-					ach.set_D(ach.get_D() + XQ.C(50076));
+					ach.Progress = ach.Progress + XQ.C(50076);
 				}
 				Battle.AB();
 			}
 
-			if ((int) Model.get_N() == XQ.C(50080))
+			if ((int) Model.LevelObjType == XQ.C(50080))
 			{
 				var ach = base.get_E().Achievements.C((EChaosAchievementType) XQ.C(50084));
-				ach.set_D(ach.get_D() + XQ.C(50088));
+				ach.Progress = ach.Progress + XQ.C(50088);
 			}
 		}
 
@@ -199,10 +199,10 @@ namespace A
 
 		public void F()
 		{
-			if (Game.SharedState.Side == ((W) Model).get_N())
+			if (Game.SharedState.Side == ((W) Model).Side)
 			{
 				M levelText = Game.World.FlyingResourcesTexts.Allocate();
-				CQ pos = CQ.U(((L) Model).get_N(), new CQ(ZP.D(XQ.C(50096)), Model.Height, ZP.D(XQ.C(50100))));
+				CQ pos = CQ.U(((L) Model).Position, new CQ(ZP.D(XQ.C(50096)), Model.Height, ZP.D(XQ.C(50100))));
 				string name;
 				int level = Model.Soul.Level;
 				if (level != XQ.C(50104))
@@ -235,7 +235,7 @@ namespace A
 					onNewEnchantmentActivated(Enchantment);
 				}
 
-				EnchantmentFadingOutTimer.set_C(QM.MAX);
+				EnchantmentFadingOutTimer.C = QM.MAX;
 
 				H();
 			}
@@ -254,7 +254,7 @@ namespace A
 			}
 			
 			Enchantment = (EEnchantment) XQ.C(50124);
-			EnchantmentFadingOutTimer.set_C(QM.MAX);
+			EnchantmentFadingOutTimer.C = QM.MAX;
 		}
 
 		public void H()
@@ -286,11 +286,11 @@ namespace A
 
 		protected void ReleaseSlaves()
 		{
-			if (SlavesCage.get_C().Count > XQ.C(50132))
+			if (SlavesCage.Warriors.Count > XQ.C(50132))
 			{
 				R();
 				// Runs after R(), so it loops over all corpses, including the slaves just moved.
-				for (int i = XQ.C(50136); i < CorpsesCage.get_C().Count; i += XQ.C(50140))
+				for (int i = XQ.C(50136); i < CorpsesCage.Warriors.Count; i += XQ.C(50140))
 				{
 					God.G(Model);
 				}
@@ -304,8 +304,8 @@ namespace A
 			G();
 			I();
 
-			Model.set_N((V.EEffectState) XQ.C(50144));
-			BuildingTimer.set_C(QM.MAX);
+			Model.EffectState = (V.EEffectState) XQ.C(50144);
+			BuildingTimer.C = QM.MAX;
 			State = (ELevelObjState) XQ.C(50148);
 			G(Model);
 			Battle.M(Model);
@@ -338,7 +338,7 @@ namespace A
 			// A building that already reports get_Q() ignores further hits, so the refunds and the
 			// collapse in the get_Q() branch below run once, on the hit that caused the
 			// transition.
-			if (Model.get_Q())
+			if (Model.IsDead)
 			{
 				return;
 			}
@@ -373,7 +373,7 @@ namespace A
 				Battle.G(realDmg);
 			}
 
-			if (((W) Model).get_N() == Game.SharedState.Side)
+			if (((W) Model).Side == Game.SharedState.Side)
 			{
 				II statistics = Battle.BattleStatistics;
 				statistics.aym = ZP.E(statistics.aym, dmg);
@@ -399,44 +399,44 @@ namespace A
 				ProductionTimer.Decrement(productivityPenalty, curProductionTime);
 			}
 
-			var isOrder = (int) ((W) Model).get_N() == XQ.C(50184);
+			var isOrder = (int) ((W) Model).Side == XQ.C(50184);
 			// This is checked after HealthNow is written, so it is true only when this hit
 			// destroyed the building.
-			if (Model.get_Q())
+			if (Model.IsDead)
 			{
-				if (((W) Model).get_N() != Game.SharedState.Side)
+				if (((W) Model).Side != Game.SharedState.Side)
 				{
 					var prisonDestroyed = base.get_E().Achievements.C((EChaosAchievementType) XQ.C(50188));
-					prisonDestroyed.set_D(prisonDestroyed.get_D() + XQ.C(50192));
+					prisonDestroyed.Progress = prisonDestroyed.Progress + XQ.C(50192);
 
 					var destroyPrison = base.get_E().Achievements.C((EChaosAchievementType) XQ.C(50196));
-					destroyPrison.set_D(destroyPrison.get_D() + XQ.C(50200));
+					destroyPrison.Progress = destroyPrison.Progress + XQ.C(50200);
 				}
 
 				God.D(Model);
 
 				// The gold and metal refunds use Level before K() changes the model's type and
 				// state.
-				int goldCost = Battle.ItemManager.C(Model.get_N(), Level);
+				int goldCost = Battle.ItemManager.C(Model.LevelObjType, Level);
 				if (goldCost != 0)
 				{
 					God.C(goldCost);
 					if (FI.C((EBattleResource) XQ.C(50204), Game.SharedState.Side))
 					{
 						M flyingGoldFunds = Game.World.FlyingResourcesTexts.Allocate();
-						CQ position = ((L) Model).get_N();
+						CQ position = ((L) Model).Position;
 						flyingGoldFunds.Create(position, (EBattleResource) XQ.C(50208), goldCost);
 					}
 				}
 
-				int refundMetalCost = Game.SharedState.ItemManager.D(Model.get_N(), Level);
+				int refundMetalCost = Game.SharedState.ItemManager.D(Model.LevelObjType, Level);
 				if (refundMetalCost != 0)
 				{
 					Battle.GameResourcesCurrent.cvv((EBattleResource) XQ.C(50212), refundMetalCost);
 					if (FI.C((EBattleResource) XQ.C(50216), Game.SharedState.Side))
 					{
 						M flyingMetalFunds = Game.World.FlyingResourcesTexts.Allocate();
-						CQ position = ((L) Model).get_N();
+						CQ position = ((L) Model).Position;
 						flyingMetalFunds.Create(position, (EBattleResource) XQ.C(50220), refundMetalCost);
 					}
 				}
@@ -447,9 +447,9 @@ namespace A
 					: Battle.m_sndOrderBuildingDestroyed;
 				Game.SoundPlayer.PlayOneShot(snd);
 
-				if ((int) Model.get_N() == XQ.C(50224))
+				if ((int) Model.LevelObjType == XQ.C(50224))
 				{
-					foreach (var cl in SlavesCage.get_C())
+					foreach (var cl in SlavesCage.Warriors)
 					{
 						ESide side = FJ.GetWarriorSide(cl.Warrior);
 						Battle.God.D(cl.Warrior, side);
@@ -492,9 +492,9 @@ namespace A
 
 				Battle.FrequentSoundsManager.C(cdsnd, damageVolume);
 
-				if ((int) Model.get_N() == XQ.C(50236) && !ReloadTimer.D())
+				if ((int) Model.LevelObjType == XQ.C(50236) && !ReloadTimer.D())
 				{
-					ReloadTimer.set_C(QM.MIN);
+					ReloadTimer.C = QM.MIN;
 				}
 			}
 		}
@@ -523,20 +523,20 @@ namespace A
 			ZP damageSlowDown;
 			ZP enchantmentSpeedup;
 
-			ELevelObj lmt = Model.get_N();
+			ELevelObj lmt = Model.LevelObjType;
 			switch ((int) lmt - XQ.C(50260))
 			{
 				case 0:
 				case 5:
 					answer = !m_SlavesSuckingMassSoulMachine
-						? Game.SharedState.ItemManager.GetBuildingProductionSpeed(Model.get_N())
+						? Game.SharedState.ItemManager.GetBuildingProductionSpeed(Model.LevelObjType)
 						: E(Model, Game.World.DeadWarriorSoulsManager.csy(Model));
 					break;
 				case 1:
 				case 2:
 				case 6:
 				case 7:
-					answer = Game.SharedState.ItemManager.GetBuildingProductionSpeed(Model.get_N());
+					answer = Game.SharedState.ItemManager.GetBuildingProductionSpeed(Model.LevelObjType);
 					break;
 			}
 			
@@ -568,8 +568,8 @@ namespace A
 
 		protected ZP TowerDamage(ZP factor)
 		{
-			ZP minDamage = Battle.ItemManager.GetBuildingDamageMin(Model.get_N());
-			ZP maxDamage = Battle.ItemManager.GetBuildingDamageMax(Model.get_N());
+			ZP minDamage = Battle.ItemManager.GetBuildingDamageMin(Model.LevelObjType);
+			ZP maxDamage = Battle.ItemManager.GetBuildingDamageMax(Model.LevelObjType);
 
 			// min + (max - min) * factor. For example, min 10, max 30 and factor 0.5 give 20.
 			ZP answer = ZP.E(minDamage, ZP.C(ZP.F(maxDamage, minDamage), factor));
@@ -578,11 +578,11 @@ namespace A
 
 		protected W DamageOperateTower(W target)
 		{
-			ESide side = ((W) Model).get_N();
+			ESide side = ((W) Model).Side;
 			// This picks the side to shoot at. Only the two branch values are possible.
 			var oppositeSide = (ESide) ((int) side != XQ.C(50296) ? XQ.C(50304) : XQ.C(50300));
 
-			var radius = Battle.ItemManager.GetBuildingFiringRange(Model.get_N());
+			var radius = Battle.ItemManager.GetBuildingFiringRange(Model.LevelObjType);
 			if ((int) Enchantment == XQ.C(50308))
 			{
 				radius = ZP.C(radius, Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50312), Global.Consts.Battle.Enchantments.Effect.ExplosivesRadiusMult));
@@ -597,11 +597,11 @@ namespace A
 			{
 				if (soldier != null)
 				{
-					CQ offset = CQ.T(((L) soldier).get_N(), ((L) Model).get_N());
+					CQ offset = CQ.T(((L) soldier).Position, ((L) Model).Position);
 					ZP distance = offset.G();
 					// A remembered soldier is dropped if it has left the radius or reports
 					// get_Q().
-					if (ZP.H(distance, radius) || ((W) soldier).get_Q())
+					if (ZP.H(distance, radius) || ((W) soldier).IsDead)
 					{
 						soldier = null;
 					}
@@ -610,7 +610,7 @@ namespace A
 				if (soldier == null)
 				{
 					// Fallback: the warrior search centred on the tower, within the same radius.
-					soldier = God.World.Warriors.C(new BQ(((L) Model).get_N().x, ((L) Model).get_N().y), radius, oppositeSide);
+					soldier = God.World.Warriors.C(new BQ(((L) Model).Position.x, ((L) Model).Position.y), radius, oppositeSide);
 				}
 			}
 
@@ -618,11 +618,11 @@ namespace A
 			// range-checked because the lookup is by position alone.
 			if (soldier == null && building == null)
 			{
-				BQ position = BQ.D(((L) Model).get_N());
+				BQ position = BQ.D(((L) Model).Position);
 				building = God.World.LevelObjs.D(position, oppositeSide);
 				if (building != null)
 				{
-					if (ZP.H(CQ.T(((L) building).get_N(), ((L) Model).get_N()).G(), radius))
+					if (ZP.H(CQ.T(((L) building).Position, ((L) Model).Position).G(), radius))
 					{
 						building = null;
 					}
@@ -632,7 +632,7 @@ namespace A
 			if (soldier != null || building != null)
 			{
 				var targetMult = Model.DamageMult;
-				var basicDamage = Battle.der(((W) Model).get_N());
+				var basicDamage = Battle.der(((W) Model).Side);
 
 				ZP damage = ZP.C(TowerDamage(basicDamage), targetMult);
 				if ((int) Enchantment == XQ.C(50316))
@@ -643,7 +643,7 @@ namespace A
 				ZP poisonDamageProjectile = ZP.D(XQ.csv(50324));
 				if (soldier != null)
 				{
-					if ((int) Model.get_N() == XQ.C(50328))
+					if ((int) Model.LevelObjType == XQ.C(50328))
 					{
 						// Only the matching tower type adds poison, and it grows by DamageMult for
 						// each level above the base.
@@ -672,7 +672,7 @@ namespace A
 
 		private AudioClip Shooting()
 		{
-			switch ((int) Model.get_N() - XQ.C(50336))
+			switch ((int) Model.LevelObjType - XQ.C(50336))
 			{
 				case 0:
 				case 3: return Battle.m_sndGuardTowerFire;
@@ -688,7 +688,7 @@ namespace A
 		{
 			var answer = XQ.C(50340);
 
-			int souls = Game.World.DeadWarriorSoulsManager.get_C().Count;
+			int souls = Game.World.DeadWarriorSoulsManager.Warriors.Count;
 			ZP baseProduction = Game.SharedState.ItemManager.D((ELevelObj) XQ.C(50344));
 			ZP linearProductionAdd = ZP.E(baseProduction, ZP.D(souls));
 
@@ -725,14 +725,14 @@ namespace A
 				if (producers >= XQ.C(50384))
 				{
 					var ach = base.get_E().Achievements.C((EChaosAchievementType) XQ.C(50388));
-					ach.set_D(ach.get_D() + XQ.C(50392));
+					ach.Progress = ach.Progress + XQ.C(50392);
 				}
 			}
 
 			if (FI.C(restype, base.get_E().Side))
 			{
 				M flyText = Battle.Game.World.FlyingResourcesTexts.Allocate();
-				CQ dir = CQ.U(((L) Model).get_N(), new CQ(ZP.D(XQ.C(50396)), ZP.D(XQ.C(50400)), ZP.C(Model.Height, Global.Consts.UI.FlyingResourcesText.InitialLevelObjHeightMult)));
+				CQ dir = CQ.U(((L) Model).Position, new CQ(ZP.D(XQ.C(50396)), ZP.D(XQ.C(50400)), ZP.C(Model.Height, Global.Consts.UI.FlyingResourcesText.InitialLevelObjHeightMult)));
 				flyText.Create(dir, restype, realProduction);
 			}
 
@@ -747,7 +747,7 @@ namespace A
 
 		protected void HealPrisonedSlaves(ZP experience)
 		{
-			foreach (var prisoner in SlavesCage.get_C())
+			foreach (var prisoner in SlavesCage.Warriors)
 			{
 				prisoner.ExperienceNow += EQ.RoundToInt(experience);
 
@@ -764,7 +764,7 @@ namespace A
 					if (prisoner.Level == Global.Consts.Battle.Warriors.LevelCap)
 					{
 						CorpsesCage.C(prisoner);
-						SlavesCage.get_C().Remove(prisoner);
+						SlavesCage.Warriors.Remove(prisoner);
 						var home = Battle.Game.World.LevelObjs.ctk((ELevelObj) XQ.C(50416));
 						prisoner.Home = home;
 						break;
@@ -779,7 +779,7 @@ namespace A
 			var objs = Game.World.LevelObjs.C((ESide) XQ.C(50424));
 			foreach (var obj in objs)
 			{
-				if (((W) obj).get_P())
+				if (((W) obj).IsAlive)
 				{
 					count += XQ.C(50428);
 				}
@@ -790,8 +790,8 @@ namespace A
 
 		protected void ProductionMisc()
 		{
-			var productionMult = Game.SharedState.ItemManager.D(Model.get_N());
-			switch ((int) Model.get_N() - XQ.C(50432))
+			var productionMult = Game.SharedState.ItemManager.D(Model.LevelObjType);
+			switch ((int) Model.LevelObjType - XQ.C(50432))
 			{
 				case 5:
 				{
@@ -800,7 +800,7 @@ namespace A
 				}
 				case 6:
 				{
-					var souls = Game.World.DeadWarriorSoulsManager.get_C().Count;
+					var souls = Game.World.DeadWarriorSoulsManager.Warriors.Count;
 					GiveProduction((EBattleResource) XQ.C(50440), ZP.E(productionMult, ZP.D(souls)), Model.Soul.Level);
 					break;
 				}
@@ -884,7 +884,7 @@ namespace A
 			var realDmg = EQ.RoundToInt(hpDamage);
 			if (realDmg > XQ.C(50476))
 			{
-				if (((W) Model).get_N() == Game.SharedState.Side)
+				if (((W) Model).Side == Game.SharedState.Side)
 				{
 					Game.SharedState.DamageDoneByPlayerBuildings += realDmg;
 				}
@@ -897,13 +897,13 @@ namespace A
 			if (firstPrisoner.get_C())
 			{
 				SlavesCage.C(firstPrisoner);
-				GUI.SlaveInCage.set_C(ZP.D(firstPrisoner.HealthNow, firstPrisoner.HealthMax));
+				GUI.SlaveInCage.Health = ZP.D(firstPrisoner.HealthNow, firstPrisoner.HealthMax);
 
 				var extraRespect = ZP.C(Battle.ItemManager.D((ELevelObj) XQ.C(50480)), Global.Consts.Battle.LevelObjs.Production.Rage.SlavesCageWithPrisonerMult);
 				var resp = GiveProduction((EBattleResource) XQ.C(50484), extraRespect, Model.Soul.Level);
 
 				var manaAchievement = base.get_E().Achievements.C((EChaosAchievementType) XQ.C(50488));
-				manaAchievement.set_D(manaAchievement.get_D() + resp);
+				manaAchievement.Progress = manaAchievement.Progress + resp;
 			}
 			else
 			{
@@ -913,7 +913,7 @@ namespace A
 				if ((int) firstPrisoner.Warrior == XQ.C(50496) && firstPrisoner.Level == Global.Consts.Battle.Warriors.LevelCap)
 				{
 					var warriorAchievement = base.get_E().Achievements.C((EChaosAchievementType) XQ.C(50500));
-					warriorAchievement.set_D(warriorAchievement.get_D() + XQ.C(50504));
+					warriorAchievement.Progress = warriorAchievement.Progress + XQ.C(50504);
 				}
 
 				firstPrisoner.PoisonDamage = ZP.D(XQ.C(50508));
@@ -926,7 +926,7 @@ namespace A
 						if (FI.C((EBattleResource) XQ.C(50516), Game.SharedState.Side))
 						{
 							M flyText = Game.World.FlyingResourcesTexts.Allocate();
-							CQ dir = ((L) Model).get_N();
+							CQ dir = ((L) Model).Position;
 							flyText.Create(dir, (EBattleResource) XQ.C(50520), droppedGold);
 						}
 					}
@@ -938,10 +938,10 @@ namespace A
 				}
 
 				GUI.SlaveInCage.D();
-				ReloadTimer.set_C(QM.MIN);
+				ReloadTimer.C = QM.MIN;
 
 				Battle.det(firstPrisoner.Warrior);
-				Game.World.DeadWarriorSoulsManager.C(((L) Model).get_N(), firstPrisoner, (NL) null);
+				Game.World.DeadWarriorSoulsManager.C(((L) Model).Position, firstPrisoner, (NL) null);
 				ESide warriorSide = FJ.GetWarriorSide(firstPrisoner.Warrior);
 				Battle.God.D(firstPrisoner.Warrior, warriorSide);
 				Battle.L(Model);
@@ -950,19 +950,19 @@ namespace A
 
 		protected void LockSelling()
 		{
-			m_SellTimer.set_C(QM.MIN);
+			m_SellTimer.C = QM.MIN;
 			if (GUI != null)
 			{
-				GUI.SellButton.set_C(XQ.C(50524) != 0);
+				GUI.SellButton.Enabled = XQ.C(50524) != 0;
 			}
 		}
 
 		protected void UnlockSelling()
 		{
-			m_SellTimer.set_C(QM.MAX);
+			m_SellTimer.C = QM.MAX;
 			if (GUI != null)
 			{
-				GUI.SellButton.set_C(XQ.C(50528) != 0);
+				GUI.SellButton.Enabled = XQ.C(50528) != 0;
 			}
 		}
 
@@ -980,7 +980,7 @@ namespace A
 				}
 				else
 				{
-					var remaining = ZP.C(duration, EnchantmentFadingOutTimer.get_C());
+					var remaining = ZP.C(duration, EnchantmentFadingOutTimer.C);
 					if (ZP.G(remaining, Global.Consts.UI.Enchantment.FadeOutTime))
 					{
 						// For example, 0.5 remaining with FadeOutTime 2 gives alpha 0.25.
@@ -1000,7 +1000,7 @@ namespace A
 					// Construction progress is mapped onto the span starting at
 					// JumpToTime/BuildTime, so the phases before the jump add no health.
 					ZP jumpStart = ZP.F(ZP.D(XQ.csv(50540)), ZP.D(Global.Consts.Battle.LevelObjs.Spawning.JumpToTime, BuildTime));
-					ZP progressBefore = EQ.InverseLerp(ZP.D(XQ.C(50544)), jumpStart, BuildingTimer.get_C());
+					ZP progressBefore = EQ.InverseLerp(ZP.D(XQ.C(50544)), jumpStart, BuildingTimer.C);
 					ZP progress = ZP.D(step, BuildTime);
 					if ((int) Enchantment == XQ.C(50548))
 					{
@@ -1012,9 +1012,9 @@ namespace A
 						OverworkDamage(step);
 					}
 					BuildingTimer.C(progress);
-					ZP progressAfter = EQ.InverseLerp(ZP.D(XQ.C(50564)), jumpStart, BuildingTimer.get_C());
+					ZP progressAfter = EQ.InverseLerp(ZP.D(XQ.C(50564)), jumpStart, BuildingTimer.C);
 					G(Model);
-					ZP healthMax = Game.SharedState.ItemManager.GetLevelObjHealth(Model.get_N());
+					ZP healthMax = Game.SharedState.ItemManager.GetLevelObjHealth(Model.LevelObjType);
 					// Health grows from SpawnHealthMult * max to the full max over the mapped
 					// progress.
 					progressBefore = ZP.C(ZP.C(healthMax, ZP.F(ZP.D(XQ.csv(50568)), Global.Consts.Battle.LevelObjs.SpawnHealthMult)), progressBefore);
@@ -1049,10 +1049,10 @@ namespace A
 					{
 						// The completion sound plays as soon as RaiseToTime has elapsed, before
 						// construction actually finishes. The flag keeps it to one play.
-						var elapsed = ZP.C(BuildTime, BuildingTimer.get_D());
+						var elapsed = ZP.C(BuildTime, BuildingTimer.InvValue);
 						if (ZP.E(elapsed, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime))
 						{
-							ESide side = base.Model.get_N();
+							ESide side = base.Model.Side;
 							AudioClip sndBuildComplete = ((int) side != XQ.C(50588))
 								? Battle.m_sndChaosBuildingComplete
 								: Battle.m_sndOrderBuildingComplete;
@@ -1088,8 +1088,8 @@ namespace A
 					}
 					else
 					{
-						((L) Model).set_N(EQ.Lerp(ZP.D(XQ.csv(50596)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, ZP.F(ZP.D(XQ.csv(50600)), BuildingTimer.get_C())));
-						((L) Model).set_O(EQ.Lerp(ZP.D(XQ.csv(50604)), Global.Consts.Battle.LevelObjs.CollapsedScaleSides, ZP.F(ZP.D(XQ.csv(50608)), BuildingTimer.get_C())));
+						((L) Model).ScaleZ = EQ.Lerp(ZP.D(XQ.csv(50596)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, ZP.F(ZP.D(XQ.csv(50600)), BuildingTimer.C));
+						((L) Model).ScaleXY = EQ.Lerp(ZP.D(XQ.csv(50604)), Global.Consts.Battle.LevelObjs.CollapsedScaleSides, ZP.F(ZP.D(XQ.csv(50608)), BuildingTimer.C));
 					}
 					break;
 				}
@@ -1104,7 +1104,7 @@ namespace A
 			var warriors = Battle.Game.World.Warriors.C((ESide) XQ.C(50612));
 			foreach (var warrior in warriors)
 			{
-				if (((W) warrior).get_P() && (object) warrior.Soul.Home == (object) Model)
+				if (((W) warrior).IsAlive && (object) warrior.Soul.Home == (object) Model)
 				{
 					return XQ.C(50616) != 0;
 				}
@@ -1118,22 +1118,22 @@ namespace A
 			if ((int) State == XQ.C(50624))
 			{
 				ZP collapseTime = ZP.C(BuildTime, Global.Consts.Battle.LevelObjs.CollapseMult);
-				ZP destroyingTime = ZP.C(BuildingTimer.get_D(), collapseTime);
+				ZP destroyingTime = ZP.C(BuildingTimer.InvValue, collapseTime);
 				// Before the timer reaches collapseTime, the fraction of collapse done is passed
 				// to set_O; after that the fixed value is used.
 				ZP ratio = !ZP.F(destroyingTime, collapseTime) ? ZP.D(destroyingTime, collapseTime) : ZP.D(XQ.csv(50628));
-				Model.set_O(ratio);
+				Model.Collapse = ratio;
 			}
 			else if (ZP.H(DamageStrength, ZP.D(XQ.csv(50632))))
 			{
 				// The shake strength decays linearly over SingleShakeDuration and never goes below
 				// the lower bound.
 				DamageStrength = EQ.Max(ZP.D(XQ.csv(50636)), ZP.F(DamageStrength, ZP.D(step, Global.Consts.Battle.LevelObjs.Damage.SingleShakeDuration.Default)));
-				Model.set_P(EQ.Min(DamageStrength, ZP.D(XQ.csv(50640))));
+				Model.Damage = EQ.Min(DamageStrength, ZP.D(XQ.csv(50640)));
 			}
 			else
 			{
-				Model.set_P(ZP.D(XQ.csv(50644)));
+				Model.Damage = ZP.D(XQ.csv(50644));
 			}
 		}
 
@@ -1141,7 +1141,7 @@ namespace A
 		{
 			if ((int) Enchantment == XQ.C(50648))
 			{
-				var askedHealthRegen = ((int) Model.get_N() != XQ.C(50652))
+				var askedHealthRegen = ((int) Model.LevelObjType != XQ.C(50652))
 					? Global.Consts.Battle.Enchantments.Effect.RepairNormal
 					: Global.Consts.Battle.Enchantments.Effect.RepairCastle;
 				var lossRegen = Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50656), askedHealthRegen);
@@ -1150,7 +1150,7 @@ namespace A
 
 			if ((int) Enchantment == XQ.C(50660))
 			{
-				var askedHealthRegen = ((int) Model.get_N() != XQ.C(50664))
+				var askedHealthRegen = ((int) Model.LevelObjType != XQ.C(50664))
 					? Global.Consts.Battle.Enchantments.Effect.PatchUpNormal
 					: Global.Consts.Battle.Enchantments.Effect.PatchUpMainCamp;
 				var regen = Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50668), askedHealthRegen);
@@ -1196,17 +1196,17 @@ namespace A
 					{
 						if (SelectedTargetModel != null)
 						{
-							ReloadTimer.set_C(ZP.D(XQ.csv(50720)));
-							AttackingTimer.set_C(QM.MAX);
+							ReloadTimer.C = ZP.D(XQ.csv(50720));
+							AttackingTimer.C = QM.MAX;
 						}
 
 						SelectedTargetModel = DamageOperateTower(SelectedTargetModel);
 						if (SelectedTargetModel != null)
 						{
-							ReloadTimer.set_C(ZP.D(XQ.csv(50724)));
-							AttackingTimer.set_C(QM.MAX);
+							ReloadTimer.C = ZP.D(XQ.csv(50724));
+							AttackingTimer.C = QM.MAX;
 							SelectedTargetModel = null;
-							if ((int) Model.get_N() == XQ.C(50728))
+							if ((int) Model.LevelObjType == XQ.C(50728))
 							{
 								var burstLength = Level + XQ.C(50732);
 								// Counts shots in a burst of Level plus a fixed number. Shots
@@ -1216,14 +1216,14 @@ namespace A
 
 								m_Reload = m_SoulCounterRapid != 0
 									? Global.Consts.Battle.LevelObjs.Weapons.ReloadTime.RapidReload
-									: Game.SharedState.ItemManager.GetBuildingReloadTime(Model.get_N());
+									: Game.SharedState.ItemManager.GetBuildingReloadTime(Model.LevelObjType);
 							}
 						}
 						else
 						{
 							// With no target found the burst resets, so the next contact starts a
 							// fresh burst.
-							m_Reload = Game.SharedState.ItemManager.GetBuildingReloadTime(Model.get_N());
+							m_Reload = Game.SharedState.ItemManager.GetBuildingReloadTime(Model.LevelObjType);
 							m_SoulCounterRapid = XQ.C(50740);
 						}
 					}
@@ -1237,21 +1237,21 @@ namespace A
 				if (!ReloadTimer.D() && GUI != null)
 				{
 					// The reload bar fades out over the last FadeOutTime of the remaining reload.
-					var reloadRemaining = ZP.C(ZP.F(ZP.D(XQ.csv(50744)), ReloadTimer.get_C()), m_Reload);
+					var reloadRemaining = ZP.C(ZP.F(ZP.D(XQ.csv(50744)), ReloadTimer.C), m_Reload);
 					ZP guiReloadOpacity = !ZP.G(reloadRemaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime)
 						? ZP.D(XQ.csv(50748))
 						: ZP.D(reloadRemaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime);
 					GUI.ReloadBar.cyi();
-					GUI.ReloadBar.set_H(ZP.C(Global.Consts.UI.ReloadWeaponsBar.FrontAlpha, guiReloadOpacity));
-					GUI.ReloadBar.set_G(ZP.C(Global.Consts.UI.ReloadWeaponsBar.BackAlpha, guiReloadOpacity));
-					GUI.ReloadBar.set_I(ReloadTimer.get_C());
+					GUI.ReloadBar.FrontAlpha = ZP.C(Global.Consts.UI.ReloadWeaponsBar.FrontAlpha, guiReloadOpacity);
+					GUI.ReloadBar.BackAlpha = ZP.C(Global.Consts.UI.ReloadWeaponsBar.BackAlpha, guiReloadOpacity);
+					GUI.ReloadBar.Progress = ReloadTimer.C;
 				}
 			}
 		}
 
 		public bool czo()
 		{
-			var levelObjType = Model.get_N();
+			var levelObjType = Model.LevelObjType;
 
 			if ((int) levelObjType == XQ.C(50752) || (int) levelObjType == XQ.C(50756))
 			{
@@ -1277,7 +1277,7 @@ namespace A
 							Game.World.DeadWarriorSoulsManager.D(Model);
 							E(XQ.C(50796) != 0);
 						}
-						else if ((int) Model.get_N() == XQ.C(50800) && SlavesCage.get_C().Count > XQ.C(50804))
+						else if ((int) Model.LevelObjType == XQ.C(50800) && SlavesCage.Warriors.Count > XQ.C(50804))
 						{
 							PrisonersTorturing();
 						}
@@ -1288,10 +1288,10 @@ namespace A
 						}
 					}
 
-					if (((W) Model).get_N() == Game.SharedState.Side && ZP.H(m_SoulMassOverworkHpPerSec, ZP.D(XQ.csv(50812))) && GUI != null)
+					if (((W) Model).Side == Game.SharedState.Side && ZP.H(m_SoulMassOverworkHpPerSec, ZP.D(XQ.csv(50812))) && GUI != null)
 					{
 						GUI.ProductionBar.cyi();
-						GUI.ProductionBar.set_I(ProductionTimer.get_C());
+						GUI.ProductionBar.Progress = ProductionTimer.C;
 					}
 				}
 			}
@@ -1322,8 +1322,8 @@ namespace A
 				if (ZP.F(dmg, hp))
 				{
 					var overworkAchievement = base.get_E().Achievements.C((EChaosAchievementType) XQ.C(50820));
-					overworkAchievement.set_D(overworkAchievement.get_D() + XQ.C(50824));
-					D(((L) Model).get_N(), dmg);
+					overworkAchievement.Progress = overworkAchievement.Progress + XQ.C(50824);
+					D(((L) Model).Position, dmg);
 				}
 				else
 				{
@@ -1335,7 +1335,7 @@ namespace A
 		public void R()
 		{
 			// Moves every caged slave into CorpsesCage.
-			while (SlavesCage.get_C().Count > XQ.C(50828))
+			while (SlavesCage.Warriors.Count > XQ.C(50828))
 			{
 				var slave = SlavesCage.C();
 				CorpsesCage.C(slave);
@@ -1345,8 +1345,8 @@ namespace A
 		public void G(V levelObj)
 		{
 			QM buildingTimer = levelObj.Soul.BuildingTimer;
-			ELevelObj levelObjType = levelObj.get_N();
-			ESide side = ((W) levelObj).get_N();
+			ELevelObj levelObjType = levelObj.LevelObjType;
+			ESide side = ((W) levelObj).Side;
 			ZP noHealth = ZP.D(XQ.csv(50832));
 			ZP healthMax = Game.SharedState.ItemManager.GetLevelObjHealth(levelObjType);
 			if ((int) side != 0 && (int) levelObjType != 0)
@@ -1363,14 +1363,14 @@ namespace A
 
 			if ((int) levelObjType == 0)
 			{
-				((L) levelObj).set_N(new CQ(((L) levelObj).get_N().x, ((L) levelObj).get_N().y, Global.Consts.Battle.OtherObjects.BuildingPlace.PosZ));
-				levelObj.set_G(Global.Consts.Battle.OtherObjects.BuildingPlace.Scale);
+				((L) levelObj).Position = new CQ(((L) levelObj).Position.x, ((L) levelObj).Position.y, Global.Consts.Battle.OtherObjects.BuildingPlace.PosZ);
+				levelObj.Scale = Global.Consts.Battle.OtherObjects.BuildingPlace.Scale;
 			}
 			else
 			{
 				KL soul = levelObj.Soul;
 				ZP buildTime = soul.BuildTime;
-				ZP elapsed = ZP.C(buildTime, buildingTimer.get_D());
+				ZP elapsed = ZP.C(buildTime, buildingTimer.InvValue);
 				ZP height = ZP.D(XQ.csv(50844));
 				// Animation phases from the end of the timeline: raising after RaiseToTime, a sine
 				// jump between JumpToTime and RaiseToTime, and a damped bounce before that.
@@ -1378,33 +1378,33 @@ namespace A
 				{
 					var raising = new QM(ZP.F(ZP.D(XQ.csv(50848)), ZP.D(ZP.F(elapsed, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime), ZP.F(buildTime, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime))));
 					height = raising.BlendFromTo(ZP.C(ZP.C(levelObj.Height, Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult), ZP.D(XQ.csv(50852))), ZP.D(XQ.csv(50856)));
-					((L) levelObj).set_N(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult);
-					((L) levelObj).set_O(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult);
+					((L) levelObj).ScaleZ = Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult;
+					((L) levelObj).ScaleXY = Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult;
 				}
 				else if (ZP.H(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))
 				{
 					var jumping = new QM(ZP.F(ZP.D(XQ.csv(50860)), ZP.D(ZP.F(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime), ZP.F(Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))));
-					height = ZP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, EQ.Sin(ZP.C(jumping.get_C(), EQ.cmq)));
-					((L) levelObj).set_N(jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, ZP.D(XQ.csv(50864))));
-					((L) levelObj).set_O(jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, ZP.D(XQ.csv(50868))));
+					height = ZP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, EQ.Sin(ZP.C(jumping.C, EQ.cmq)));
+					((L) levelObj).ScaleZ = jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, ZP.D(XQ.csv(50864)));
+					((L) levelObj).ScaleXY = jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, ZP.D(XQ.csv(50868)));
 				}
 				else
 				{
 					var bouncing = new QM(ZP.F(ZP.D(XQ.csv(50872)), ZP.D(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime)));
-					ZP bounceSq = ZP.C(bouncing.get_D(), bouncing.get_D());
-					var bounceWave = new QM(ZP.F(ZP.F(ZP.D(XQ.csv(50876)), ZP.C(bounceSq, ZP.D(XQ.csv(50880)))), ZP.C(bouncing.get_D(), ZP.D(XQ.csv(50884)))));
-					var bounceDamping = new QM(ZP.E(ZP.C(bounceSq, ZP.D(XQ.csv(50888))), ZP.C(ZP.C(bounceSq, bouncing.get_D()), ZP.D(XQ.csv(50892)))));
-					ZP wave = EQ.Sin(ZP.C(EQ.cmq, ZP.E(ZP.D(XQ.C(50900)), ZP.C(bounceWave.get_C(), ZP.D(XQ.C(50904))))));
-					((L) levelObj).set_N(ZP.E(ZP.D(XQ.csv(50896)), ZP.C(ZP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, wave), bounceDamping.get_C())));
-					((L) levelObj).set_O(ZP.D(XQ.csv(50908)));
+					ZP bounceSq = ZP.C(bouncing.InvValue, bouncing.InvValue);
+					var bounceWave = new QM(ZP.F(ZP.F(ZP.D(XQ.csv(50876)), ZP.C(bounceSq, ZP.D(XQ.csv(50880)))), ZP.C(bouncing.InvValue, ZP.D(XQ.csv(50884)))));
+					var bounceDamping = new QM(ZP.E(ZP.C(bounceSq, ZP.D(XQ.csv(50888))), ZP.C(ZP.C(bounceSq, bouncing.InvValue), ZP.D(XQ.csv(50892)))));
+					ZP wave = EQ.Sin(ZP.C(EQ.cmq, ZP.E(ZP.D(XQ.C(50900)), ZP.C(bounceWave.C, ZP.D(XQ.C(50904))))));
+					((L) levelObj).ScaleZ = ZP.E(ZP.D(XQ.csv(50896)), ZP.C(ZP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, wave), bounceDamping.C));
+					((L) levelObj).ScaleXY = ZP.D(XQ.csv(50908));
 				}
 
 				// The level scale multiplies the phase scale, and the height is applied last on
 				// the z axis.
 				ZP levelScale = EQ.Pow(Global.Consts.Battle.LevelObjs.LevelUp.ScaleMult, ZP.D(soul.Level - XQ.C(50912)));
-				((L) levelObj).set_N(ZP.C(levelObj.ScaleZ, levelScale));
-				((L) levelObj).set_O(ZP.C(((L) levelObj).get_O(), levelScale));
-				((L) levelObj).set_N(new CQ(((L) levelObj).get_N().x, ((L) levelObj).get_N().y, height));
+				((L) levelObj).ScaleZ = ZP.C(levelObj.ScaleZ, levelScale);
+				((L) levelObj).ScaleXY = ZP.C(((L) levelObj).ScaleXY, levelScale);
+				((L) levelObj).Position = new CQ(((L) levelObj).Position.x, ((L) levelObj).Position.y, height);
 			}
 		}
 		#endregion

@@ -108,8 +108,4 @@ namespace A
 /// <summary>NB under the letters the leaderboard panel (SF) calls: depth (D), width (E), alpha (E) and position (C).</summary>
 public static class NBLetters
 {
-    public static void set_D(this A.NB row, int depth) { row.SharedE = depth; }
-    public static FixedPoint get_E(this A.NB row) { return row.TotalHeight; }
-    public static void set_E(this A.NB row, FixedPoint alpha) { row.SharedC = alpha; }
-    public static void set_C(this A.NB row, FixedVector2 position) { row.C = position; }
 }

@@ -19,12 +19,12 @@ namespace A
             : base(stage, commonElements, ZP.C(ZP.D(XQ.C(14200)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(14204)), Stage.FixNoStretch), stage.Game.SharedState.Texts.C(WQ.C(7504)), commonElements.m_texBtnX, layerDepth)
         {
             infoText_ = get_F().Texts.C();
-            infoText_.set_N(commonElements.FontSmall);
+            infoText_.Font = commonElements.FontSmall;
             // The side value picks the colour: the chaos colour for any side other than the
             // compared one.
             infoText_.set_F((int)stage.Game.SharedState.Side != XQ.C(14208) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
             infoText_.set_E(layerDepth + XQ.C(14212));
-            infoText_.set_N(get_F().Texts.C(WQ.C(8929)));
+            infoText_.Text = get_F().Texts.C(WQ.C(8929));
             infoText_.S();
             createPartyButton_ = CreateButton(commonElements, XQ.C(14216), WQ.C(8940), ZP.D(XQ.csv(14220)), XQ.C(14224), layerDepth + XQ.C(14228));
             joinPartyButton_ = CreateButton(commonElements, XQ.C(14232), WQ.C(8963), ZP.D(XQ.csv(14236)), XQ.C(14240), layerDepth + XQ.C(14244));
@@ -70,8 +70,8 @@ namespace A
         private UB CreateButton(CommonElements commonElements, int textureIndex, string textKey, ZP smallWidth, int orderSide, int layer)
         {
             UB button = new UB(get_F(), commonElements.m_texBtnEmpty[textureIndex], commonElements.FontMain);
-            button.set_N(get_F().Texts.C(textKey));
-            button.set_N(smallWidth);
+            button.Text = get_F().Texts.C(textKey);
+            button.FontScale = smallWidth;
             button.set_F((int)get_F().Side != orderSide ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
             button.set_E(layer);
             return button;
@@ -119,12 +119,12 @@ namespace A
         private void PlaceButton(ZD button)
         {
             button.E(ZP.D(XQ.C(14116)));
-            button.set_C(XQ.C(14120) != 0);
+            button.Active = XQ.C(14120) != 0;
         }
         private void PlaceButtonAside(ZD button)
         {
             button.E(ZP.D(XQ.C(14124)));
-            button.set_C(XQ.C(14128) != 0);
+            button.Active = XQ.C(14128) != 0;
         }
         /// <summary>
         /// Positions are recomputed every frame after the base update, so children follow the panel
@@ -169,7 +169,7 @@ namespace A
             {
                 text_ = text;
                 index_ = index;
-                BQ relativePanelPos = BQ.get_G();
+                BQ relativePanelPos = BQ.zero;
                 radioButton_ = new NE(game, commonElements, relativePanelPos, ZP.C(ZP.D(XQ.C(14356)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(14360)), Stage.FixNoStretch), ZP.D(XQ.csv(14364)), layerDepth);
             }
             /// <summary>

@@ -284,20 +284,20 @@ namespace A
 		protected void SetLastUpdateDelay(ZP delay)
 		{
 			this.m_lastUpdateDelay = EQ.Min(this.m_lastUpdateDelay, delay);
-			this.m_updateTimer.set_C(QM.MIN);
+			this.m_updateTimer.C = QM.MIN;
 		}
 		
 		protected void CaptureLastValue()
 		{
-			this.m_toPosition = ((L)this.Warrior).get_N();
-			this.m_toHeading = this.Warrior.get_J();
-			this.m_updateTimer.set_C(QM.MAX);
+			this.m_toPosition = ((L)this.Warrior).Position;
+			this.m_toHeading = this.Warrior.Rotation;
+			this.m_updateTimer.C = QM.MAX;
 		}
 		
 		protected void StartAttack()
 		{
-			this.m_attackTimer.set_C(QM.MIN);
-			this.m_attackStartPosition = ((L)this.Warrior).get_N();
+			this.m_attackTimer.C = QM.MIN;
+			this.m_attackStartPosition = ((L)this.Warrior).Position;
 			this.m_hitsSinceTargetCheck = XQ.C(50956);
 		}
 		
@@ -308,8 +308,8 @@ namespace A
 		public void StartDying()
 		{
 			this.CanDescendToGrave = XQ.C(50968) != 0;
-			this.DyingPhase.set_C(EQ.Max(this.DyingPhase.get_C(), (ZP)XQ.csv(50972) - (ZP)Global.Consts.Battle.Warriors.DescentToGraveDuration / (ZP)Global.Consts.Battle.Warriors.DyingDuration));
-			this.Battle.GUI.get_C().RefreshInfo();
+			this.DyingPhase.C = EQ.Max(this.DyingPhase.C, (ZP)XQ.csv(50972) - (ZP)Global.Consts.Battle.Warriors.DescentToGraveDuration / (ZP)Global.Consts.Battle.Warriors.DyingDuration);
+			this.Battle.GUI.C.RefreshInfo();
 		}
 		
 		public void ApplySpell(ESpell spellType)
@@ -389,13 +389,13 @@ namespace A
 		protected void PushEnterAttackWaypoint(V building)
 		{
 			ZP reachDistance = building.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
-			this.PushWaypoint(new PC(building.Soul, (BQ)((L)building).get_N(), reachDistance));
+			this.PushWaypoint(new PC(building.Soul, (BQ)((L)building).Position, reachDistance));
 		}
 		
 		protected void PushEnterAttackWaypoint(BC warrior)
 		{
 			ZP reachDistance = warrior.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
-			this.PushWaypoint(new PC(warrior.Soul, (BQ)((L)warrior).get_N(), reachDistance));
+			this.PushWaypoint(new PC(warrior.Soul, (BQ)((L)warrior).Position, reachDistance));
 		}
 		
 		/// <summary>
@@ -410,10 +410,10 @@ namespace A
 			BQ path;
 			switch(this.State) {
 				case EWarriorState.Home:
-					if(waypoint.Position == (BQ)((L)this.Warrior).get_N()) {
+					if(waypoint.Position == (BQ)((L)this.Warrior).Position) {
 						this.State = (EWarriorState)XQ.C(50992);
 						this.m_waypointProgress = (ZP)XQ.csv(50996);
-						this.m_previousWaypoint = new LD((BQ)((L)this.Warrior).get_N(), (ZP)XQ.csv(51000));
+						this.m_previousWaypoint = new LD((BQ)((L)this.Warrior).Position, (ZP)XQ.csv(51000));
 						this.Waypoint = waypoint;
 						path = this.m_previousWaypoint.Position - this.Waypoint.Position;
 						// Segment length is the straight distance minus the reach distance,
@@ -431,7 +431,7 @@ namespace A
 				case EWarriorState.Attacking:
 					this.State = (EWarriorState)XQ.C(51012);
 					this.m_waypointProgress = (ZP)XQ.csv(51016);
-					this.m_previousWaypoint = new LD((BQ)((L)this.Warrior).get_N(), (ZP)XQ.csv(51020));
+					this.m_previousWaypoint = new LD((BQ)((L)this.Warrior).Position, (ZP)XQ.csv(51020));
 					this.Waypoint = waypoint;
 					path = this.m_previousWaypoint.Position - this.Waypoint.Position;
 					this.m_waypointLength = EQ.Max((ZP)XQ.csv(51024), path.G() - this.Waypoint.ReachDistance);
@@ -440,7 +440,7 @@ namespace A
 			// The attack target always follows the new waypoint. A plain waypoint clears it, which
 			// also releases the attacker count on the old target.
 			this.SwitchDirection(waypoint);
-			if(this.Model.get_P()) {
+			if(this.Model.IsAlive) {
 				this.Model.get_K().animation.CrossFade(WQ.C(30394));
 			}
 		}
@@ -460,20 +460,20 @@ namespace A
 		{
 			ZP radius = this.Model.Radius;
 			ZP dst = radius + target.Radius;
-			ZP deltaX = EQ.Abs(position.x - ((L)target).get_N().x);
+			ZP deltaX = EQ.Abs(position.x - ((L)target).Position.x);
 			if (deltaX > dst) {
 				return XQ.C(51028) != 0;
 			}
 			
-			ZP deltaY = EQ.Abs(position.y - ((L)target).get_N().y);
+			ZP deltaY = EQ.Abs(position.y - ((L)target).Position.y);
 			if (deltaY > dst) {
 				return XQ.C(51032) != 0;
 			}
 			
-			CQ t = ((L)target).get_N();
-			var barrier = new BQ(t.x, ((L)target).get_N().y);
+			CQ t = ((L)target).Position;
+			var barrier = new BQ(t.x, ((L)target).Position.y);
 			// Targets with collisions turned off never block.
-			if (!target.get_O()) {
+			if (!target.CollisionEnabled) {
 				return XQ.C(51036) != 0;
 			}
 			BQ delta = position - barrier;
@@ -551,29 +551,29 @@ namespace A
 		/// </summary>
 		protected void GetAttackTarget<A>(App.Battle2.EntityPool<A> warriors, ref BQ warriorPos, ref int closestOnes, ref W closestWarrior) where A : W
 		{
-			bool b = ((W)this.Warrior).get_O();
-			((W)this.Warrior).set_O(XQ.C(51120) != 0);//No collisions with self.
-			foreach (A warrior in warriors.C(((L)this.Warrior).get_N()))
+			bool b = ((W)this.Warrior).CollisionEnabled;
+			((W)this.Warrior).CollisionEnabled = XQ.C(51120) != 0;//No collisions with self.
+			foreach (A warrior in warriors.C(((L)this.Warrior).Position))
 			{
 				if (this.CanReachTarget(ref warriorPos, warrior)) {
 					closestOnes = closestOnes + XQ.C(51124);
 					closestWarrior = warrior;
 				}
 			}
-			((W)this.Warrior).set_O(b);
+			((W)this.Warrior).CollisionEnabled = b;
 		}
 		
 		protected void ComputeDesiredPosition(BQ offset, bool gettingFromAllWarriors, bool gettingFromAllBuildings)
 		{
 			int closestOnes = XQ.C(51128);
 			W closestWarrior = null;
-			BQ currentPosition = (BQ)((L)this.Warrior).get_N();
+			BQ currentPosition = (BQ)((L)this.Warrior).Position;
 			BQ computedPosition = currentPosition + offset;
 			if (gettingFromAllWarriors) {
-				this.GetAttackTarget<BC>(this.God.World.Warriors.get_C(), ref computedPosition, ref closestOnes, ref closestWarrior);
+				this.GetAttackTarget<BC>(this.God.World.Warriors.Pool, ref computedPosition, ref closestOnes, ref closestWarrior);
 			}
 			if (gettingFromAllBuildings) {
-				this.GetAttackTarget<V>(this.God.World.LevelObjs.get_C(), ref computedPosition, ref closestOnes, ref closestWarrior);
+				this.GetAttackTarget<V>(this.God.World.LevelObjs.Pool, ref computedPosition, ref closestOnes, ref closestWarrior);
 			}
 
 			// Sliding is applied only when the count of blockers equals one set value; other
@@ -581,11 +581,11 @@ namespace A
 			if (closestOnes == XQ.C(51132)) {
 				var barrier = computedPosition;
 				computedPosition = currentPosition;
-				BQ target = (BQ)((L)closestWarrior).get_N();
+				BQ target = (BQ)((L)closestWarrior).Position;
 				ZP targetRadius = closestWarrior.Radius;
 				this.ReachTarget(ref computedPosition, barrier, offset, this.Waypoint.Position, this.Warrior.Radius, target, targetRadius);
 			}
-			((L)this.Warrior).set_N(new CQ(computedPosition.x, computedPosition.y, ((L)this.Warrior).get_N().z));
+			((L)this.Warrior).Position = new CQ(computedPosition.x, computedPosition.y, ((L)this.Warrior).Position.z);
 		}
 		
 		/// <summary>
@@ -596,7 +596,7 @@ namespace A
 		{
 			if (direction.x != (ZP)XQ.C(51136) || direction.y != (ZP)XQ.C(51140)) {
 				ZP heading = (Global.Math.CalcHeading(direction) + (ZP)XQ.csv(51144)) * (ZP)XQ.csv(51148);
-				ZP delta = heading - this.Warrior.get_J();
+				ZP delta = heading - this.Warrior.Rotation;
 				if (delta < (ZP)XQ.csv(51152)) {
 					delta = delta + (ZP)XQ.csv(51156);
 				}
@@ -604,7 +604,7 @@ namespace A
 					delta = delta - (ZP)XQ.csv(51164);
 				}
 				BC warrior = this.Warrior;
-				warrior.set_J(warrior.get_J() + delta * dt);
+				warrior.Rotation = warrior.Rotation + delta * dt;
 			}
 		}
 		
@@ -626,11 +626,11 @@ namespace A
 				this.Home = null;
 				this.ForceAttack = XQ.C(51172) != 0;
 				if (this.m_notifyGodOnHomeLost) {
-					this.God.cwo(this.Warrior.get_N());
+					this.God.cwo(this.Warrior.WarriorType);
 				}
 				// Waypoint may be null here, for example while resting at home.
-				if (this.Waypoint != null && this.Waypoint.Position.x == ((L)building).get_N().x) {
-					if (this.Waypoint.Position.y == ((L)building).get_N().y) {
+				if (this.Waypoint != null && this.Waypoint.Position.x == ((L)building).Position.x) {
+					if (this.Waypoint.Position.y == ((L)building).Position.y) {
 						this.FindNewTarget();
 					}
 				}
@@ -662,7 +662,7 @@ namespace A
 		
 		public void TurnTowards(CQ target, ZP dt)
 		{
-			var direction = new BQ(target.x - ((L)this.Warrior).get_N().x, target.y - ((L)this.Warrior).get_N().y);
+			var direction = new BQ(target.x - ((L)this.Warrior).Position.x, target.y - ((L)this.Warrior).Position.y);
 			this.UpdateHeading(direction, dt);
 		}
 		
@@ -686,20 +686,20 @@ namespace A
 			// The speed multiplier falls as health drops, from best at full health to worst near
 			// zero.
 			ZP attackSpeedMultByHealth = EQ.Lerp(Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthWorst, Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthBest, this.Warrior.HealthNow / this.Warrior.HealthMax);
-			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).get_N(), this.Warrior.Summoned);
+			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).Side, this.Warrior.Summoned);
 			ZP attackSpeedMultByWarriorsCount = EQ.Lerp(Global.Consts.Battle.Warriors.AttackSpeedWorstTimeMult, Global.Consts.Battle.Warriors.AttackSpeedBestTimeMult, warriorsCountRatio);
 			this.AttackSpeedMultEffective = attackSpeedMultByHealth * attackSpeedMultByWarriorsCount * this.AttackSpeedMult;
-			this.m_hitDivisor = this.Battle.ItemManager.GetWarriorAttackCount(this.Warrior.get_N(), this.m_attackType);
-			this.m_damagePerSec = this.Battle.ItemManager.GetWarriorSecondHitAtPhase(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
+			this.m_hitDivisor = this.Battle.ItemManager.GetWarriorAttackCount(this.Warrior.WarriorType, this.m_attackType);
+			this.m_damagePerSec = this.Battle.ItemManager.GetWarriorSecondHitAtPhase(this.Warrior.WarriorType, this.m_attackType) / this.AttackSpeedMultEffective;
 			string animAttack;
 			if (this.m_isRareHit) {
-				this.m_hitDamageMax = this.Battle.ItemManager.GetWarriorRareAttackDuration(this.Warrior.get_N()) / this.AttackSpeedMultEffective;
-				this.m_hitDamageStandard = this.Battle.ItemManager.GetWarriorRareHitAtPhase(this.Warrior.get_N()) / this.AttackSpeedMultEffective;
+				this.m_hitDamageMax = this.Battle.ItemManager.GetWarriorRareAttackDuration(this.Warrior.WarriorType) / this.AttackSpeedMultEffective;
+				this.m_hitDamageStandard = this.Battle.ItemManager.GetWarriorRareHitAtPhase(this.Warrior.WarriorType) / this.AttackSpeedMultEffective;
 				animAttack = WQ.C(30464);
 			}
 			else {
-				this.m_hitDamageMax = this.Battle.ItemManager.GetWarriorNormalAttackDuration(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
-				this.m_hitDamageStandard = this.Battle.ItemManager.GetWarriorNormalHitAtPhase(this.Warrior.get_N(), this.m_attackType) / this.AttackSpeedMultEffective;
+				this.m_hitDamageMax = this.Battle.ItemManager.GetWarriorNormalAttackDuration(this.Warrior.WarriorType, this.m_attackType) / this.AttackSpeedMultEffective;
+				this.m_hitDamageStandard = this.Battle.ItemManager.GetWarriorNormalHitAtPhase(this.Warrior.WarriorType, this.m_attackType) / this.AttackSpeedMultEffective;
 				animAttack = this.m_attackType != default(EAttackType) ? WQ.C(30437) : WQ.C(30410);
 			}
 
@@ -717,7 +717,7 @@ namespace A
 		{
 			ZP retDist = ZP.MaxValue / (ZP)XQ.C(51212);
 			if (target != null) {
-				retDist = ((BQ)((L)target).get_N() - (BQ)((L)this.Warrior).get_N()).G();
+				retDist = ((BQ)((L)target).Position - (BQ)((L)this.Warrior).Position).G();
 			}
 			return retDist;
 		}
@@ -730,7 +730,7 @@ namespace A
 		{
 			ZP retDist = ZP.MaxValue / (ZP)XQ.C(51216);
 			if (this.m_attackTarget != null) {
-				retDist = ((BQ)((L)this.m_attackTarget).get_N() - (BQ)((L)this.Warrior).get_N()).G() - this.Warrior.Radius - this.m_attackTarget.Radius - (ZP)XQ.csv(51220);
+				retDist = ((BQ)((L)this.m_attackTarget).Position - (BQ)((L)this.Warrior).Position).G() - this.Warrior.Radius - this.m_attackTarget.Radius - (ZP)XQ.csv(51220);
 			}
 			return retDist;
 		}
@@ -745,7 +745,7 @@ namespace A
 				return XQ.C(51224) != 0;
 			}
 			ZP health = this.Warrior.HealthNow / this.Warrior.HealthMax;
-			ZP threshold = this.Battle.des(((W)this.Warrior).get_N());
+			ZP threshold = this.Battle.des(((W)this.Warrior).Side);
 			return health <= threshold;
 		}
 		
@@ -758,7 +758,7 @@ namespace A
 		{
 			ZP runSpeedMultByHealth = EQ.Lerp(Global.Consts.Battle.Warriors.WoundedRunSpeedSlowest, (ZP)XQ.csv(51228), this.Warrior.HealthNow / this.Warrior.HealthMax);
 			ZP runSpeedAddBySpell = this.SpellsManager.C((ESpell)XQ.C(51232));
-			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).get_N(), this.Warrior.Summoned);
+			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).Side, this.Warrior.Summoned);
 			ZP runSpeedMult = EQ.Lerp(Global.Consts.Battle.Warriors.RunSpeedWorstTimeMult, Global.Consts.Battle.Warriors.RunSpeedBestTimeMult, warriorsCountRatio);
 			ZP runSpeedMultPerLevel = EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.RunSpeedMult, (ZP)(this.Level - XQ.C(51236)));
 			
@@ -778,7 +778,7 @@ namespace A
 				spellRunSpeedMult = Global.Consts.Battle.Spells.Effect.StoneSkinRunSpeedMult;
 			}
 			
-			this.RunSpeed = this.Battle.ItemManager.GetWarriorSpeed(this.Warrior.get_N()) * runSpeedMultByHealth * slowdownRatio * runSpeedMultPerLevel * runSpeedMult * spellRunSpeedMult + runSpeedAddBySpell;
+			this.RunSpeed = this.Battle.ItemManager.GetWarriorSpeed(this.Warrior.WarriorType) * runSpeedMultByHealth * slowdownRatio * runSpeedMultPerLevel * runSpeedMult * spellRunSpeedMult + runSpeedAddBySpell;
 		}
 		
 		/// <summary>
@@ -790,7 +790,7 @@ namespace A
 			int level = FJ.GetWarriorEffectiveLevel(this.Level);
 			ZP scaleMult = (ZP)XQ.csv(51272);
 			ZP massMult = (ZP)XQ.csv(51276);
-			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).get_N(), this.Warrior.Summoned);
+			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).Side, this.Warrior.Summoned);
 			ZP sizeMultByFactionWarriorsCount = EQ.Lerp(Global.Consts.Battle.Warriors.ScaleWorstTimeMult, Global.Consts.Battle.Warriors.ScaleBestTimeMult, EQ.Pow(warriorsCountRatio, Global.Consts.Battle.Warriors.ScaleLeftPow)) * this.CustomScaleMult;
 			if (this.SpellsManager.C((ESpell)XQ.C(51280)) > (ZP)XQ.C(51284)) {
 				scaleMult = Global.Consts.Battle.Spells.Effect.MightScaleMult;
@@ -801,9 +801,9 @@ namespace A
 				massMult = Global.Consts.Battle.Spells.Effect.StoneSkinMassMult;
 			}
 
-			this.Warrior.set_G(FJ.GetWarriorScale(this.Warrior.get_N()) * EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, (ZP)(level - XQ.C(51296))) * scaleMult * sizeMultByFactionWarriorsCount);
-			this.Warrior.Mass = FJ.GetWarriorMass(this.Warrior.get_N()) * this.Warrior.get_G() * massMult;
-			this.Warrior.Radius = FJ.GetWarriorDefaultRadius(this.Warrior.get_N()) * this.Warrior.get_G();
+			this.Warrior.Scale = FJ.GetWarriorScale(this.Warrior.WarriorType) * EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, (ZP)(level - XQ.C(51296))) * scaleMult * sizeMultByFactionWarriorsCount;
+			this.Warrior.Mass = FJ.GetWarriorMass(this.Warrior.WarriorType) * this.Warrior.Scale * massMult;
+			this.Warrior.Radius = FJ.GetWarriorDefaultRadius(this.Warrior.WarriorType) * this.Warrior.Scale;
 			// Reach distance depends on the radius, so it is recomputed for the current attack or
 			// home waypoint after a resize.
 			if (this.Waypoint != null) {
@@ -812,8 +812,8 @@ namespace A
 				}
 				else if (this.Home != null) {
 					BQ pos = this.Waypoint.Position;
-					if (pos.x == ((L)this.Home).get_N().x) {
-						if (this.Waypoint.Position.y == ((L)this.Home).get_N().y) {
+					if (pos.x == ((L)this.Home).Position.x) {
+						if (this.Waypoint.Position.y == ((L)this.Home).Position.y) {
 							this.Waypoint.ReachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
 						}
 					}
@@ -845,8 +845,8 @@ namespace A
 				attackSpeedMult = attackSpeedMult * Global.Consts.Battle.Spells.Effect.StoneSkinAttackSpeedMult;
 			}
 			
-			this.ExperienceMax = FJ.GetWarriorLevelUpExperience(this.Warrior.get_N(), level - XQ.C(51332));
-			this.Warrior.HealthMax = this.Game.SharedState.ItemManager.GetWarriorHealth(this.Warrior.get_N(), level - XQ.C(51336)) * this.CustomHealthMult;
+			this.ExperienceMax = FJ.GetWarriorLevelUpExperience(this.Warrior.WarriorType, level - XQ.C(51332));
+			this.Warrior.HealthMax = this.Game.SharedState.ItemManager.GetWarriorHealth(this.Warrior.WarriorType, level - XQ.C(51336)) * this.CustomHealthMult;
 			this.Warrior.DamageMult = EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.DamageMult, (ZP)(level - XQ.C(51340))) * damageMult * this.CustomDamageMult;
 			this.AttackSpeedMult = EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.AttackSpeedMult, (ZP)(level - XQ.C(51344))) * attackSpeedMult;
 			
@@ -865,7 +865,7 @@ namespace A
 		{
 			EWarriorTexture texture = (EWarriorTexture)XQ.C(51348);
 			int levelIndex = level - XQ.C(51352);
-			switch (warrior.get_N())
+			switch (warrior.WarriorType)
 			{
 				case EWarrior.Mercenary: {
 					var textures = new EWarriorTexture[XQ.C(51356)];
@@ -942,19 +942,19 @@ namespace A
 			this.Level += XQ.C(51568);
 			ZP healthBefore = this.Warrior.HealthNow;
 			this.ApplyLevelStats();
-			ZP warriorStrengthUpgrade = this.Game.SharedState.ItemManager.GetWarriorHealth(this.Warrior.get_N(), this.Level - XQ.C(51572)) - this.Game.SharedState.ItemManager.GetWarriorHealth(this.Warrior.get_N(), this.Level - XQ.C(51576));
+			ZP warriorStrengthUpgrade = this.Game.SharedState.ItemManager.GetWarriorHealth(this.Warrior.WarriorType, this.Level - XQ.C(51572)) - this.Game.SharedState.ItemManager.GetWarriorHealth(this.Warrior.WarriorType, this.Level - XQ.C(51576));
 			BC warrior = this.Warrior;
 			warrior.HealthNow = warrior.HealthNow + warriorStrengthUpgrade;
 			ZP healthGain = this.Warrior.HealthNow - healthBefore;
 			
-			XI.SideTotals godWarData = this.God.C(((W)this.Warrior).get_N());
+			XI.SideTotals godWarData = this.God.C(((W)this.Warrior).Side);
 			godWarData.D = godWarData.D + healthGain;
 			
-			if (((W)this.Warrior).get_N() == this.Game.SharedState.Side) {
+			if (((W)this.Warrior).Side == this.Game.SharedState.Side) {
 				Achievement orderAchievement = base.get_E().Achievements.C((EOrderAchievementType)XQ.C(51580));
-				orderAchievement.set_D(orderAchievement.get_D() + XQ.C(51584));
+				orderAchievement.Progress = orderAchievement.Progress + XQ.C(51584);
 				Achievement chaosAchievement = base.get_E().Achievements.C((EChaosAchievementType)XQ.C(51588));
-				chaosAchievement.set_D(chaosAchievement.get_D() + XQ.C(51592));
+				chaosAchievement.Progress = chaosAchievement.Progress + XQ.C(51592);
 				
 				// The tutorial hook fires once enough of the player's warriors reach the cap.
 				if (this.Level == Global.Consts.Battle.Warriors.LevelCap) {
@@ -977,9 +977,9 @@ namespace A
 				}
 				else {
 					msg = base.get_E().Texts.C(WQ.C(36128));
-					if ((int)this.Warrior.get_N() == XQ.C(51616)) {
+					if ((int)this.Warrior.WarriorType == XQ.C(51616)) {
 						Achievement maxLevelAchievement = base.get_E().Achievements.C((EChaosAchievementType)XQ.C(51620));
-						maxLevelAchievement.set_D(maxLevelAchievement.get_D() + XQ.C(51624));
+						maxLevelAchievement.Progress = maxLevelAchievement.Progress + XQ.C(51624);
 					}
 				}
 				this.ShowFloatingText(msg);
@@ -989,7 +989,7 @@ namespace A
 		protected void ShowFloatingText(string msg)
 		{
 			M floatingTextInstance = this.Game.World.FlyingResourcesTexts.Allocate();
-			CQ pos = ((L)this.Warrior).get_N() + new CQ((ZP)XQ.C(51628), this.Warrior.Height, (ZP)XQ.C(51632));
+			CQ pos = ((L)this.Warrior).Position + new CQ((ZP)XQ.C(51628), this.Warrior.Height, (ZP)XQ.C(51632));
 			floatingTextInstance.Create(pos, msg);
 		}
 		
@@ -1019,7 +1019,7 @@ namespace A
 		protected string GetTargetText()
 		{
 			if(this.m_attackTarget != null) {
-				CQ pos = ((L)this.m_attackTarget).get_N();
+				CQ pos = ((L)this.m_attackTarget).Position;
 				var parts = new object[XQ.C(51648)];
 				parts[XQ.C(51652)] = WQ.C(36159);
 				parts[XQ.C(51656)] = pos.x;
@@ -1049,12 +1049,12 @@ namespace A
 			ZP dist = this.Warrior.Radius * Global.Consts.Battle.Warriors.MaxSplashDamageDistanceMult;
 			foreach (BC targetWarrior in this.Game.World.Warriors.C((ESide)XQ.C(51688)))
 			{
-				if(((W)targetWarrior).get_P() && targetWarrior.Soul != excluded) {
-					if((((L)targetWarrior).get_N() - ((L)this.Warrior).get_N()).SqrMagnitude() < (dist + targetWarrior.Radius) * (dist + targetWarrior.Radius)) {
-						targetWarrior.Soul.D(((L)this.Warrior).get_N(), damage);
+				if(((W)targetWarrior).IsAlive && targetWarrior.Soul != excluded) {
+					if((((L)targetWarrior).Position - ((L)this.Warrior).Position).SqrMagnitude() < (dist + targetWarrior.Radius) * (dist + targetWarrior.Radius)) {
+						targetWarrior.Soul.D(((L)this.Warrior).Position, damage);
 						targetWarrior.Soul.LastAttacker = this.Warrior;
 						targetWarrior.Soul.HitOnlyByWeaklings = XQ.C(51692) != 0;
-						if(((W)targetWarrior).get_Q()) {
+						if(((W)targetWarrior).IsDead) {
 							this.KillCount += XQ.C(51696);
 						}
 						damageSum = damageSum + damage;
@@ -1066,7 +1066,7 @@ namespace A
 
 		public void PlaceWarrior(UnityEngine.Vector3 position)
 		{
-			((L)this.Warrior).set_N((CQ)position);
+			((L)this.Warrior).Position = (CQ)position;
 			this.m_fromPosition = (CQ)position;
 			this.m_toPosition = (CQ)position;
 		}
@@ -1082,34 +1082,34 @@ namespace A
 			// On the first call, both ends of the interpolation start at the current pose, so the
 			// first lerp does not slide from a default position.
 			if (this.m_firstUpdate) {
-				this.m_fromPosition = ((L)this.Warrior).get_N();
-				this.m_toPosition = ((L)this.Warrior).get_N();
-				this.m_fromHeading = EQ.Repeat(this.Warrior.get_J(), (ZP)XQ.C(51700));
+				this.m_fromPosition = ((L)this.Warrior).Position;
+				this.m_toPosition = ((L)this.Warrior).Position;
+				this.m_fromHeading = EQ.Repeat(this.Warrior.Rotation, (ZP)XQ.C(51700));
 				this.m_toHeading = this.m_fromHeading;
-				this.m_updateTimer.set_C(QM.MAX);
+				this.m_updateTimer.C = QM.MAX;
 				this.m_firstUpdate = XQ.C(51704) != 0;
 			}
 			
-			ZP timeToNextUpdate = this.m_updateTimer.get_D() * this.m_updateDelay;
+			ZP timeToNextUpdate = this.m_updateTimer.InvValue * this.m_updateDelay;
 			bool updated = XQ.C(51708) != 0;
 			ZP timesLeft = dt;
 			// Catch-up loop: each pass consumes one full step from the frame time. For example,
 			// with a step of 0.1 and dt of 0.25, it runs twice and leaves 0.05 for the timer to
 			// advance below.
 			while (timeToNextUpdate <= timesLeft) {
-				this.m_updateTimer.set_C(QM.MIN);
+				this.m_updateTimer.C = QM.MIN;
 				this.m_fromPosition = this.m_toPosition;
 				this.m_fromHeading = this.m_toHeading;
 				// A delay requested through SetLastUpdateDelay only takes effect at a step
 				// boundary, so a step never changes length halfway through.
 				this.m_updateDelay = this.m_lastUpdateDelay;
 				this.H(this.m_updateDelay);
-				this.m_toPosition = ((L)this.Warrior).get_N();
+				this.m_toPosition = ((L)this.Warrior).Position;
 				timesLeft = timesLeft - timeToNextUpdate;
-				this.m_toHeading = EQ.Repeat(this.Warrior.get_J(), (ZP)XQ.C(51712));
-				timeToNextUpdate = this.m_updateTimer.get_D() * this.m_updateDelay;
-				((L)this.Warrior).set_N((this.m_toPosition + this.m_fromPosition) * (ZP)XQ.csv(51716));
-				this.Game.World.Warriors.get_C().C(this.Warrior);
+				this.m_toHeading = EQ.Repeat(this.Warrior.Rotation, (ZP)XQ.C(51712));
+				timeToNextUpdate = this.m_updateTimer.InvValue * this.m_updateDelay;
+				((L)this.Warrior).Position = (this.m_toPosition + this.m_fromPosition) * (ZP)XQ.csv(51716);
+				this.Game.World.Warriors.Pool.C(this.Warrior);
 				updated = XQ.C(51720) != 0;
 			}
 			//Advance
@@ -1118,14 +1118,14 @@ namespace A
 			// back-to-default timer elapses. It only does so while the delay is below the default.
 			if (this.m_lastUpdateDelay < Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default && this.m_backToDefaultTimer.IncrementCycled(dt, Global.Consts.Battle.Warriors.Souls.UpdateDelay.BackToDefault)) {
 				this.m_lastUpdateDelay = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
-				this.m_backToDefaultTimer.set_C(QM.MIN);
+				this.m_backToDefaultTimer.C = QM.MIN;
 			}
 			//Lerp
-			((L)this.Warrior).set_N(CQ.Lerp(this.m_fromPosition, this.m_toPosition, this.m_updateTimer.get_C()));
+			((L)this.Warrior).Position = CQ.Lerp(this.m_fromPosition, this.m_toPosition, this.m_updateTimer.C);
 			// Heading is interpolated in every state but one; in that state the heading stays as
 			// the step left it.
 			if ((int)this.State != XQ.C(51724)) {
-				this.Warrior.set_J(EQ.LerpAngle(this.m_fromHeading, this.m_toHeading, this.m_updateTimer.get_C()));
+				this.Warrior.Rotation = EQ.LerpAngle(this.m_fromHeading, this.m_toHeading, this.m_updateTimer.C);
 			}
 			// Per-step side effects run once per frame at most, and only if at least one step ran.
 			if (updated) {
@@ -1165,8 +1165,8 @@ namespace A
 				}
 			}
 			else {
-				ESide enemySide = FJ.GetEnemySide(((W)this.Warrior).get_N());
-				BC nearest = this.Game.World.Warriors.C((BQ)((L)this.Warrior).get_N(), enemySide);
+				ESide enemySide = FJ.GetEnemySide(((W)this.Warrior).Side);
+				BC nearest = this.Game.World.Warriors.C((BQ)((L)this.Warrior).Position, enemySide);
 				if (nearest != null && this.IsInHitRange(nearest)) {
 					this.HitWarrior(nearest.Soul);
 				}
@@ -1197,15 +1197,15 @@ namespace A
 			if (this.m_isRareHit) {
 				damage = damage * Global.Consts.Battle.Warriors.Weapons.RareHitDamageMult;
 			}
-			if ((int)this.Warrior.get_N() == XQ.C(51948) || (int)this.Warrior.get_N() == XQ.C(51952)) {
+			if ((int)this.Warrior.WarriorType == XQ.C(51948) || (int)this.Warrior.WarriorType == XQ.C(51952)) {
 				damage = damage * Global.Consts.Battle.Warriors.Specials.PaladinsExtraDamageToBuildingsMult;
 			}
-			if ((int)this.Warrior.get_N() == XQ.C(51956) || (int)this.Warrior.get_N() == XQ.C(51960)) {
-				if ((int)building.Model.get_N() == XQ.C(51964) || (int)building.Model.get_N() == XQ.C(51968)) {
+			if ((int)this.Warrior.WarriorType == XQ.C(51956) || (int)this.Warrior.WarriorType == XQ.C(51960)) {
+				if ((int)building.Model.LevelObjType == XQ.C(51964) || (int)building.Model.LevelObjType == XQ.C(51968)) {
 					damage = damage * Global.Consts.Battle.Warriors.Specials.SuperWarriorsAttackMainBuildingDamageMult;
 				}
 			}
-			((PC)this.Waypoint).Target.D(((L)this.Warrior).get_N(), damage);
+			((PC)this.Waypoint).Target.D(((L)this.Warrior).Position, damage);
 			
 			ZP damageDealt = damage;
 			EEnchantment enchantment = building.Enchantment;
@@ -1217,22 +1217,22 @@ namespace A
 				// toward an achievement.
 				ZP spikesDamage = damageDealt * this.Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment)XQ.C(51980), Global.Consts.Battle.Enchantments.Effect.SpikesDamageToWarriorsMult);
 				this.HitOnlyByWeaklings = XQ.C(51984) != 0;
-				this.D(((L)this.m_attackTarget).get_N(), spikesDamage);
-				if (((W)this.Warrior).get_Q()) {
+				this.D(((L)this.m_attackTarget).Position, spikesDamage);
+				if (((W)this.Warrior).IsDead) {
 					Achievement spikesAchievement = base.get_E().Achievements.C((EChaosAchievementType)XQ.C(51988));
-					spikesAchievement.set_D(spikesAchievement.get_D() + XQ.C(51992));
+					spikesAchievement.Progress = spikesAchievement.Progress + XQ.C(51992);
 				}
 				damageDealt = damageDealt * Global.Consts.Battle.Enchantments.Effect.SpikesDamageToBuildingMult;
 			}
 			
 			ZP splashDamage = (ZP)XQ.C(51996);
-			if ((int)this.Warrior.get_N() == XQ.C(52000) || (int)this.Warrior.get_N() == XQ.C(52004)) {
+			if ((int)this.Warrior.WarriorType == XQ.C(52000) || (int)this.Warrior.WarriorType == XQ.C(52004)) {
 				if (this.m_isRareHit) {
 					ZP splash = damage * Global.Consts.Battle.Warriors.Specials.MutantsSplashDamageMult;
 					splashDamage = this.DealSplashDamage(null, splash);
 				}
 			}
-			if (((W)this.Warrior).get_N() == this.Game.SharedState.Side) {
+			if (((W)this.Warrior).Side == this.Game.SharedState.Side) {
 				this.Game.SharedState.DamageDoneByPlayerWarriors += (damageDealt + splashDamage).ToFloat();
 			}
 			// Experience is based on damage before the custom multiplier, so that multiplier does
@@ -1242,16 +1242,16 @@ namespace A
 			
 			// This branch takes the warrior off the field: it drops its target, clears spells and
 			// is handed over through God.
-			if (building.State == ELevelObjState.Normal && building.SlavesCage.Warriors.Count == 0 && (int)building.Model.LevelObjType == XQ.C(52008) && this.m_attackTarget.get_P() && ((W)this.Warrior).get_P()) {
+			if (building.State == ELevelObjState.Normal && building.SlavesCage.Warriors.Count == 0 && (int)building.Model.LevelObjType == XQ.C(52008) && this.m_attackTarget.IsAlive && ((W)this.Warrior).IsAlive) {
 				building.GUI.SlaveInCage.cxg();
-				building.GUI.SlaveInCage.set_C(this.Warrior.HealthNow / this.Warrior.HealthMax);
+				building.GUI.SlaveInCage.Health = this.Warrior.HealthNow / this.Warrior.HealthMax;
 				this.AttackTarget = null;
 				this.God.cwq(building.Model, this.Warrior);
 				if ((int)this.Game.SharedState.Side == XQ.C(52012)) {
 					this.Battle.BattleStatistics.S += XQ.C(52016);
 					if (this.Battle.BattleStatistics.S >= XQ.C(52020)) {
 						Achievement rescueAchievement = base.get_E().Achievements.C((EChaosAchievementType)XQ.C(52024));
-						rescueAchievement.set_D(rescueAchievement.get_D() + XQ.C(52028));
+						rescueAchievement.Progress = rescueAchievement.Progress + XQ.C(52028);
 					}
 				}
 				this.State = (EWarriorState)XQ.C(52032);
@@ -1280,18 +1280,18 @@ namespace A
 			if (this.m_isRareHit) {
 				damage = damage * Global.Consts.Battle.Warriors.Weapons.RareHitDamageMult;
 			}
-			if (((W)this.Warrior).get_N() == this.Game.SharedState.Side) {
+			if (((W)this.Warrior).Side == this.Game.SharedState.Side) {
 				this.Game.SharedState.DamageDoneByPlayerWarriors += damage.ToFloat();
 			}
-			if (this.Warrior.get_N() != default(EWarrior) && (int)this.Warrior.get_N() != XQ.C(52040)) {
+			if (this.Warrior.WarriorType != default(EWarrior) && (int)this.Warrior.WarriorType != XQ.C(52040)) {
 				target.HitOnlyByWeaklings = XQ.C(52044) != 0;
 			}
-			target.D(((L)this.Warrior).get_N(), damage);
+			target.D(((L)this.Warrior).Position, damage);
 			target.LastAttacker = this.Warrior;
-			if (((W)target.Warrior).get_Q()) {
+			if (((W)target.Warrior).IsDead) {
 				this.KillCount += XQ.C(52048);
 			}
-			if ((int)this.Warrior.get_N() == XQ.C(52052) || (int)this.Warrior.get_N() == XQ.C(52056)) {
+			if ((int)this.Warrior.WarriorType == XQ.C(52052) || (int)this.Warrior.WarriorType == XQ.C(52056)) {
 				if (this.m_isRareHit) {
 					ZP splash = damage * Global.Consts.Battle.Warriors.Specials.MutantsSplashDamageMult;
 					damage = damage + this.DealSplashDamage(target, splash);
@@ -1307,10 +1307,10 @@ namespace A
 		/// </summary>
 		protected void UpdateAfterMove(ZP dt)
 		{
-			this.Warrior.set_P(EQ.Clamp01(this.PoisonDamage));
-			if (this.Warrior.get_P() > (ZP)XQ.csv(52060)) {
+			this.Warrior.Poison = EQ.Clamp01(this.PoisonDamage);
+			if (this.Warrior.Poison > (ZP)XQ.csv(52060)) {
 				this.m_poisonBlinkTimer.IncrementCycled(dt, Global.Consts.Battle.Warriors.PoisonedBlinkingDuration);
-				this.Warrior.set_O(EQ.Sin(this.m_poisonBlinkTimer.get_C() * EQ.cmq));
+				this.Warrior.PoisonPulse = EQ.Sin(this.m_poisonBlinkTimer.C * EQ.cmq);
 			}
 			switch ((int)this.State - XQ.C(52064)) {
 				case 0:
@@ -1318,8 +1318,8 @@ namespace A
 					break;
 				case 2:
 				case 3:
-					if (((W)this.Warrior).get_Q()) {
-						this.Warrior.set_N(this.GettingColderPhase.get_C());
+					if (((W)this.Warrior).IsDead) {
+						this.Warrior.BlackOut = this.GettingColderPhase.C;
 					}
 					break;
 			}
@@ -1334,14 +1334,14 @@ namespace A
 			int updates = this.m_lookAtTimer.C(dt, Global.Consts.Battle.Physics.WarriorLookAtTargetUpdateDelay);
 			while (updates > XQ.C(52076)) {
 				updates -= XQ.C(52072);
-				this.TurnTowards(((L)this.m_attackTarget).get_N(), (ZP)XQ.csv(52068));
+				this.TurnTowards(((L)this.m_attackTarget).Position, (ZP)XQ.csv(52068));
 			}
 		}
 
 		public void UpdateBars(ZP dt)
 		{
 			if (this.m_bars != null) {
-				this.m_bars.ExperienceBar.set_I((ZP)this.ExperienceNow / (ZP)this.ExperienceMax);
+				this.m_bars.ExperienceBar.Progress = (ZP)this.ExperienceNow / (ZP)this.ExperienceMax;
 				this.m_bars.C(dt);
 			}
 		}
@@ -1353,8 +1353,8 @@ namespace A
 		/// </summary>
 		public void RetargetNearestEnemy()
 		{
-			BQ position = (BQ)((L)this.Warrior).get_N();
-			ESide enemySide = FJ.GetEnemySide(((W)this.Warrior).get_N());
+			BQ position = (BQ)((L)this.Warrior).Position;
+			ESide enemySide = FJ.GetEnemySide(((W)this.Warrior).Side);
 			ZP sightRange = EQ.Min(this.GetCurrentWarriorsAimDistance(this.m_attackTarget) + Global.Consts.Battle.Warriors.EnemyWarriorSightRangeAdd, Global.Consts.Battle.Warriors.EnemyWarriorSightRangeNormal);
 			bool spellActive = this.SpellsManager.C((ESpell)XQ.C(52080)) > (ZP)XQ.csv(52084);
 			if (this.m_attackTarget != null) {
@@ -1364,7 +1364,7 @@ namespace A
 						return;
 					}
 					this.m_hitsSinceTargetCheck = XQ.C(52096);
-					sightRange = this.m_attackTarget.Radius + this.Warrior.Radius + (((L)this.m_attackTarget).get_N() - ((L)this.Warrior).get_N()).G();
+					sightRange = this.m_attackTarget.Radius + this.Warrior.Radius + (((L)this.m_attackTarget).Position - ((L)this.Warrior).Position).G();
 				}
 			}
 			ZP sightRangeSqr = sightRange * sightRange;
@@ -1373,12 +1373,12 @@ namespace A
 			foreach (BC enemy in this.Game.World.Warriors.C(enemySide)) {
 				// Enemies already attacked by the maximum number of warriors are skipped to spread
 				// attackers.
-				if (((W)enemy).get_P() && enemy.IsActive && enemy.WarriorsAttackingCount < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
+				if (((W)enemy).IsAlive && enemy.IsActive && enemy.WarriorsAttackingCount < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
 					LD enemyWaypoint = enemy.Soul.Waypoint;
 					if (enemyWaypoint != null) {
 						bool approaching = XQ.C(52100) != 0;
 						if ((int)enemyWaypoint.Type == XQ.C(52104)) {
-							ZP distanceSqr = (((L)enemy).get_N() - ((L)this.Warrior).get_N()).SqrMagnitude();
+							ZP distanceSqr = (((L)enemy).Position - ((L)this.Warrior).Position).SqrMagnitude();
 							if (distanceSqr < sightRangeSqr) {
 								approaching = XQ.C(52108) != 0;
 							}
@@ -1386,14 +1386,14 @@ namespace A
 						else {
 							// An enemy counts as approaching when it is farther from its own
 							// waypoint than this warrior is.
-							ZP enemyToWaypoint = ((BQ)((L)enemy).get_N() - enemyWaypoint.Position).SqrMagnitude();
+							ZP enemyToWaypoint = ((BQ)((L)enemy).Position - enemyWaypoint.Position).SqrMagnitude();
 							ZP selfToWaypoint = (position - enemyWaypoint.Position).SqrMagnitude();
 							if (enemyToWaypoint > selfToWaypoint) {
 								approaching = XQ.C(52112) != 0;
 							}
 						}
 						if (approaching) {
-							ZP distance = (((L)enemy).get_N() - ((L)this.Warrior).get_N()).G() - enemy.Radius - this.Warrior.Radius;
+							ZP distance = (((L)enemy).Position - ((L)this.Warrior).Position).G() - enemy.Radius - this.Warrior.Radius;
 							if (distance < bestDistance) {
 								bestDistance = distance;
 								best = enemy;
@@ -1417,7 +1417,7 @@ namespace A
 		private void PopWaypoint()
 		{
 			if (this.Waypoint != null && (int)this.Waypoint.Type == XQ.C(52116) && (int)this.State != XQ.C(52120)) {
-				this.AttackPhase.set_C(QM.MIN);
+				this.AttackPhase.C = QM.MIN;
 				this.State = (EWarriorState)XQ.C(52124);
 				this.SetLastUpdateDelay(Global.Consts.Battle.Warriors.Souls.UpdateDelay.Attack);
 			}
@@ -1425,7 +1425,7 @@ namespace A
 				this.m_waypointsQueueIsReadOnly = XQ.C(52132) != 0;
 				this.State = (EWarriorState)XQ.C(52136);
 				this.m_waypointProgress = (ZP)XQ.csv(52140);
-				this.m_previousWaypoint = this.Waypoint ?? new LD((BQ)((L)this.Warrior).get_N(), (ZP)XQ.csv(52144));
+				this.m_previousWaypoint = this.Waypoint ?? new LD((BQ)((L)this.Warrior).Position, (ZP)XQ.csv(52144));
 				this.Waypoint = this.m_lostPath.Dequeue();
 				BQ path = this.m_previousWaypoint.Position - this.Waypoint.Position;
 				this.m_waypointLength = path.G() - this.Waypoint.ReachDistance;
@@ -1434,7 +1434,7 @@ namespace A
 				this.m_waypointsQueueIsReadOnly = XQ.C(52152) != 0;
 				this.State = (EWarriorState)XQ.C(52156);
 				this.m_waypointProgress = (ZP)XQ.csv(52160);
-				this.m_previousWaypoint = this.Waypoint ?? new LD((BQ)((L)this.Warrior).get_N(), (ZP)XQ.csv(52164));
+				this.m_previousWaypoint = this.Waypoint ?? new LD((BQ)((L)this.Warrior).Position, (ZP)XQ.csv(52164));
 				this.Waypoint = this.m_waypoints.Dequeue();
 				BQ path = this.m_previousWaypoint.Position - this.Waypoint.Position;
 				this.m_waypointLength = path.G() - this.Waypoint.ReachDistance;
@@ -1444,7 +1444,7 @@ namespace A
 				this.m_previousWaypoint = this.Waypoint;
 				this.Waypoint = null;
 				// Home counts as reached inside the same reach distance used for its waypoint.
-				if (this.Home != null && (((L)this.Home).get_N() - ((L)this.Warrior).get_N()).G() < this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult) {
+				if (this.Home != null && (((L)this.Home).Position - ((L)this.Warrior).Position).G() < this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult) {
 					this.State = (EWarriorState)XQ.C(52172);
 					this.SpellsManager.D();
 					this.God.E(this.Warrior);
@@ -1453,7 +1453,7 @@ namespace A
 					this.FindNewTarget();
 				}
 			}
-			if (this.Model.get_P()) {
+			if (this.Model.IsAlive) {
 				this.SwitchDirection(this.Waypoint);
 				this.Model.get_K().animation.CrossFade(this.Waypoint == null ? WQ.C(30401) : WQ.C(30394));
 			}
@@ -1465,9 +1465,9 @@ namespace A
 		/// </summary>
 		protected ZP GetBaseDamage()
 		{
-			ZP damageFactor = this.Battle.der(((W)this.Warrior).get_N());
-			ZP damageMin = this.Game.SharedState.ItemManager.GetWarriorDamageMin(this.Warrior.get_N());
-			ZP damageMax = this.Game.SharedState.ItemManager.GetWarriorDamageMax(this.Warrior.get_N());
+			ZP damageFactor = this.Battle.der(((W)this.Warrior).Side);
+			ZP damageMin = this.Game.SharedState.ItemManager.GetWarriorDamageMin(this.Warrior.WarriorType);
+			ZP damageMax = this.Game.SharedState.ItemManager.GetWarriorDamageMax(this.Warrior.WarriorType);
 			ZP damage = (damageMin + (damageMax - damageMin) * damageFactor) * this.Warrior.DamageMult;
 			return damage;
 		}
@@ -1517,7 +1517,7 @@ namespace A
 		/// </summary>
 		public bool CanStartDying()
 		{
-			if (!((W)this.Warrior).get_Q() || this.Warrior.Summoned || this.CanDescendToGrave) {
+			if (!((W)this.Warrior).IsDead || this.Warrior.Summoned || this.CanDescendToGrave) {
 				return XQ.C(52192) != 0;
 			}
 			return ((int)this.State == XQ.C(52184) ? 1 : 0) == XQ.C(52188);
@@ -1526,7 +1526,7 @@ namespace A
 		private void PlayDeathSound()
 		{
 			int variant;
-			if ((int)((W)this.Warrior).get_N() == XQ.C(52392)) {
+			if ((int)((W)this.Warrior).Side == XQ.C(52392)) {
 				variant = Global.NetRandom.Range(XQ.C(52396), XQ.C(52400), WQ.C(36380));
 				if (variant == 0) {
 					this.Game.SoundPlayer.PlayOneShot(this.Battle.m_sndOrderDeath1);
@@ -1560,14 +1560,14 @@ namespace A
 		/// </summary>
 		private UnityEngine.AudioClip GetHitSound()
 		{
-			return (int)((W)this.Warrior).get_N() != XQ.C(52420)
+			return (int)((W)this.Warrior).Side != XQ.C(52420)
 				? this.Battle.m_sndChaosWarriorHitSoundsList[UnityEngine.Random.Range(XQ.C(52428), this.Battle.m_sndChaosWarriorHitSoundsList.Length)]
 				: this.Battle.m_sndOrderWarriorHitSoundsList[UnityEngine.Random.Range(XQ.C(52424), this.Battle.m_sndOrderWarriorHitSoundsList.Length)];
 		}
 
 		private ZP GetHitVolume()
 		{
-			switch (this.Warrior.get_N()) {
+			switch (this.Warrior.WarriorType) {
 				case EWarrior.Mercenary:
 				case EWarrior.Goblin:
 					return Global.Consts.Audio.Volume.WarriorHitEffectsWeak;
@@ -1588,8 +1588,8 @@ namespace A
 				return;
 			}
 			ZP reachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
-			CQ homePosition = ((L)this.Home).get_N();
-			var position = new BQ(homePosition.x, ((L)this.Home).get_N().y);
+			CQ homePosition = ((L)this.Home).Position;
+			var position = new BQ(homePosition.x, ((L)this.Home).Position.y);
 			this.PushWaypoint(new LD(position, reachDistance));
 		}
 
@@ -1599,8 +1599,8 @@ namespace A
 				return;
 			}
 			ZP reachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
-			CQ homePosition = ((L)this.Home).get_N();
-			var position = new BQ(homePosition.x, ((L)this.Home).get_N().y);
+			CQ homePosition = ((L)this.Home).Position;
+			var position = new BQ(homePosition.x, ((L)this.Home).Position.y);
 			this.EnqueueWaypoint(new LD(position, reachDistance));
 		}
 
@@ -1633,7 +1633,7 @@ namespace A
 			// The TargetingManager is told whether the spell is inactive and which building to
 			// avoid.
 			bool spellInactive = this.SpellsManager.C((ESpell)XQ.C(52436)) == (ZP)XQ.C(52440);
-			W target = this.Battle.TargetingManager.C(((L)this.Warrior).get_N(), ((W)this.Warrior).get_N(), this.BadBuilding, spellInactive);
+			W target = this.Battle.TargetingManager.C(((L)this.Warrior).Position, ((W)this.Warrior).Side, this.BadBuilding, spellInactive);
 			if (target == null) {
 				this.ReturnHome();
 				return;

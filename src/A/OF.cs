@@ -31,13 +31,13 @@ namespace A
             // of one bar's height.
             barsArea_ = new LB(SpritePanelBackground.get_D(), SpritePanelBackground.get_H(), ZP.E(ZP.F(lastBar_.get_D().y, firstBar_.get_D().y), ZP.C(firstBar_.get_I(), ZP.D(XQ.csv(14420)))));
             IB screenArea = new IB();
-            screenArea.get_D().Add(buttonArea_);
-            screenArea.get_D().Add(barsArea_);
+            screenArea.D.Add(buttonArea_);
+            screenArea.D.Add(barsArea_);
             // The left button's screen area is the union of its own area and the bar area, so
             // input on the bars also reaches it.
             BtnLeft.Entity.ScreenArea = screenArea;
             statusText_ = get_F().Texts.C();
-            statusText_.set_N(commonElements.FontSmall);
+            statusText_.Font = commonElements.FontSmall;
             statusText_.set_F((int)get_F().Side != XQ.C(14424) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
             statusText_.set_G(ZP.D(XQ.csv(14428)));
             statusText_.set_E(layerDepth + XQ.C(14432));
@@ -51,7 +51,7 @@ namespace A
             // Status line is the label text, a separator, then the translated name of the last
             // difficulty.
             string status = string.Concat(mapParams_.C(WQ.C(9142)), WQ.C(3239), mapParams_.C(get_F().LastDifficulty.ToString()));
-            statusText_.set_N(status);
+            statusText_.Text = status;
             statusText_.S();
         }
 
@@ -75,7 +75,7 @@ namespace A
                 I button = (I)(object)BtnRight.Entity;
                 button.N(afs[(int)mapConfig_]);
                 string phrase = get_F().Texts.C((int)sprite != XQ.C(14384) ? WQ.C(9166) : WQ.C(9157));
-                button.set_N(phrase);
+                button.Text = phrase;
             }
         }
 

@@ -81,30 +81,10 @@ namespace A
 			this.side = side;
 		}
 
-		public GN get_C()
-		{
-			return state;
-		}
 
-		public bool get_IsRunning()
-		{
-			return isRunning;
-		}
 
-		public void set_IsRunning(bool value)
-		{
-			isRunning = value;
-		}
 
-		public bool get_D()
-		{
-			return hasError;
-		}
 
-		public void set_D(bool value)
-		{
-			hasError = value;
-		}
 
 		/// <summary>
 		/// Sending with no writer still resets lastSendTime, which delays the keep-alive pong in

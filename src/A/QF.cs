@@ -22,8 +22,8 @@ namespace A
         {
             state = endGame.Game.SharedState;
             pointsLabel_ = endGame.Game.World.Texts.C();
-            pointsLabel_.set_N(commonElements.FontSmall);
-            pointsLabel_.set_N(string.Concat(endGame.Game.SharedState.Texts.C(WQ.C(9196)), WQ.C(9211)));
+            pointsLabel_.Font = commonElements.FontSmall;
+            pointsLabel_.Text = string.Concat(endGame.Game.SharedState.Texts.C(WQ.C(9196)), WQ.C(9211));
             pointsLabel_.S();
             pointsLabel_.set_E(layerDepth + XQ.C(14564));
             pointsLabel_.set_F((int)endGame.Game.SharedState.Side != XQ.C(14568) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
@@ -32,8 +32,8 @@ namespace A
             countryScore_ = new NE(endGame.Game, commonElements, CountryScorePos, EntryWidth, RowHeight, ZP.D(XQ.csv(14572)), layerDepth + XQ.C(14576));
             cityScore_ = new NE(endGame.Game, commonElements, CityScorePos, EntryWidth, RowHeight, ZP.D(XQ.csv(14580)), layerDepth + XQ.C(14584));
             killsLabel_ = endGame.Game.World.Texts.C();
-            killsLabel_.set_N(commonElements.FontSmall);
-            killsLabel_.set_N(string.Concat(endGame.Game.SharedState.Texts.C(WQ.C(9214)), WQ.C(9211)));
+            killsLabel_.Font = commonElements.FontSmall;
+            killsLabel_.Text = string.Concat(endGame.Game.SharedState.Texts.C(WQ.C(9214)), WQ.C(9211));
             killsLabel_.S();
             killsLabel_.set_E(layerDepth + XQ.C(14588));
             killsLabel_.set_F((int)endGame.Game.SharedState.Side != XQ.C(14592) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);

@@ -80,7 +80,7 @@ namespace A {
                                     // A distant target switches to the fast show duration, so
                                     // multi-step jumps do not take too long.
                                     var isFar = (Math.Abs(selectedIndex - this.panel.Navigation.D) < XQ.C(25864) ? 1 : 0) == XQ.C(25868);
-                                    this.panel.set_G(!isFar ? Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast);
+                                    this.panel.ShowPanelDuration = !isFar ? Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast;
                                     if (selectedIndex < this.panel.Navigation.D) {
                                         this.ShowNext();
                                     }
@@ -122,7 +122,7 @@ namespace A {
                 if (targetIndex != this.panel.Navigation.D) {
                     if (this.panel.get_F().D()) {
                         var isFar = (Math.Abs(targetIndex - this.panel.Navigation.D) < XQ.C(25904) ? 1 : 0) == XQ.C(25908);
-                        this.panel.set_G(!isFar ? Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast);
+                        this.panel.ShowPanelDuration = !isFar ? Global.Consts.Campaign.Panel.ShowDurationNormal : Global.Consts.Campaign.Panel.ShowDurationFast;
                         if (targetIndex < this.panel.Navigation.D) {
                             this.ShowNext();
                         }
@@ -134,7 +134,7 @@ namespace A {
                     // Without this, a later single move would keep the fast speed.
                     if (Achievement.GetGroupValue(this.panel.SelectedGroup) == this.panel.Navigation.D) {
                         this.state = (State)XQ.C(25912);
-                        this.panel.set_G(Global.Consts.Campaign.Panel.ShowDurationNormal);
+                        this.panel.ShowPanelDuration = Global.Consts.Campaign.Panel.ShowDurationNormal;
                     }
                 }
                 else {
@@ -143,7 +143,7 @@ namespace A {
                     this.panel.VisiblePanelPos = this.panel.F();
                     this.panel.get_F().C = QM.MIN;
                     this.state = (State)XQ.C(25920);
-                    this.panel.set_G(Global.Consts.Campaign.Panel.ShowDurationNormal);
+                    this.panel.ShowPanelDuration = Global.Consts.Campaign.Panel.ShowDurationNormal;
                 }
             }
             else {

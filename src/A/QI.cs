@@ -21,15 +21,7 @@ namespace A
 			this.market = market;
 		}
 
-		public static Color get_C()
-		{
-			return First;
-		}
 
-		public static Color get_D()
-		{
-			return Second;
-		}
 
 		public void I()
 		{

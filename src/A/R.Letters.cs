@@ -56,9 +56,7 @@ public static class RLetters
 
 	public static FixedPoint M(this A.R text) { return text.GetMaxScaledWidth(); }
 
-	public static FixedVector2 get_I(this A.R text) { return text.Position; }
 
-	public static void set_I(this A.R text, FixedVector2 position) { text.Position = position; }
 
 	public static void set_J(this A.R text, FixedPoint rotation) { text.SetDepth(rotation); }
 }

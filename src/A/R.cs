@@ -161,7 +161,7 @@ namespace A
 			int i = XQ.C(1680);
 			while (i < lines.Count)
 			{
-				lineTexts[i].set_N(lines[i]);
+				lineTexts[i].Text = lines[i];
 				lineTexts[i].S();
 				i += XQ.C(1684);
 			}
@@ -177,13 +177,13 @@ namespace A
 			{
 				// Each line takes a text from the world pool; ReleaseTexts must hand it back.
 				texts[i] = world.Texts.C();
-				texts[i].set_N(font);
+				texts[i].Font = font;
 				texts[i].set_E(order);
 				texts[i].set_F(colour);
 				texts[i].set_E(sortOrder);
-				texts[i].set_J(depth);
+				texts[i].Rotation = depth;
 				texts[i].set_C(alpha);
-				texts[i].set_N(string.Empty);
+				texts[i].Text = string.Empty;
 				texts[i].set_G(ZP.C(textScale, FontScale));
 				i += XQ.C(1692);
 			}
@@ -220,7 +220,7 @@ namespace A
 			while (i < texts.Length)
 			{
 				WB text = texts[i];
-				text.set_J(value);
+				text.Rotation = value;
 				i += XQ.C(1708);
 			}
 		}
@@ -245,9 +245,9 @@ namespace A
 			switch (alignment)
 			{
 			case EHorizontalAlignment.Left:
-				return ZP.C(text.get_H(), ZP.D(text.get_G(), ZP.D(XQ.C(1724))));
+				return ZP.C(text.get_H(), ZP.D(text.Scale, ZP.D(XQ.C(1724))));
 			case EHorizontalAlignment.Right:
-				return ZP.C(text.get_H(), ZP.D(text.get_G(), ZP.D(XQ.C(1728))));
+				return ZP.C(text.get_H(), ZP.D(text.Scale, ZP.D(XQ.C(1728))));
 			default:
 				return ZP.D(XQ.C(1732));
 			}
@@ -314,7 +314,7 @@ namespace A
 			while (i < texts.Length)
 			{
 				WB text = texts[i];
-				max = EQ.Max(max, ZP.C(text.get_H(), text.get_G()));
+				max = EQ.Max(max, ZP.C(text.get_H(), text.Scale));
 				i += XQ.C(1780);
 			}
 			return max;

@@ -32,7 +32,7 @@ namespace A
 			{
 				this.side = side;
 				text = world.Texts.C();
-				text.set_N(font);
+				text.Font = font;
 				text.set_E(depth + XQ.C(12364));
 				text.set_F(colour);
 				text.set_G(ZP.D(XQ.csv(12368)));
@@ -60,7 +60,7 @@ namespace A
 			{
 				// The exponent differs for rising and falling values, so increases and decreases
 				// ease at different rates; progress is one minus the powered animation value.
-				float progress = XQ.csv(12336) - Mathf.Pow(changeAnimation.get_D().ToFloat(), (toValue <= fromValue ? XQ.csv(12344) : XQ.csv(12340)));
+				float progress = XQ.csv(12336) - Mathf.Pow(changeAnimation.InvValue.ToFloat(), (toValue <= fromValue ? XQ.csv(12344) : XQ.csv(12340)));
 				// Rounded lerp between old and new amount, so a change from 100 to 200 at progress
 				// 0.5 shows 150.
 				int shown = Mathf.RoundToInt(Mathf.Lerp((float)fromValue, (float)toValue, progress));
@@ -80,7 +80,7 @@ namespace A
 					// a change arriving mid-roll jumps the start point.
 					fromValue = toValue;
 					toValue = target;
-					changeAnimation.set_C(QM.MIN);
+					changeAnimation.C = QM.MIN;
 				}
 				// The duration is picked after the update, so it matches the direction of the
 				// newest change.
@@ -96,7 +96,7 @@ namespace A
 				C(elapsed, target);
 
 				// Set the Text
-				text.set_N(Global.Helper.GetSeparatedNumbers(this.C().ToString() + suffix));
+				text.Text = Global.Helper.GetSeparatedNumbers(this.C().ToString() + suffix);
 
 				// Rebuild string
 				text.S();
@@ -105,7 +105,7 @@ namespace A
 				ZP offsetY = ((int)side != XQ.C(12348) ? ZP.C(ZP.D(XQ.C(12356)), Stage.FixNoStretch) : ZP.D(XQ.C(12352)));
 				// Text is placed with its right part anchored at Position, using the measured
 				// width times scale, so longer numbers grow to the left.
-				text.set_D(new BQ(ZP.F(Position.x, ZP.C(ZP.D(text.get_H(), ZP.D(XQ.C(12360))), text.get_G())), ZP.E(Position.y, offsetY)));
+				text.set_D(new BQ(ZP.F(Position.x, ZP.C(ZP.D(text.get_H(), ZP.D(XQ.C(12360))), text.Scale)), ZP.E(Position.y, offsetY)));
 			}
 		}
 
@@ -217,8 +217,8 @@ namespace A
 			hideDuration = Global.Consts.Campaign.Panel.HideDuration;
 			// Both second sparkle timers are offset from the gold first timer, not from their own
 			// currency's timer.
-			diamondSparkleTimer2 = new QM(ZP.E(goldSparkleTimer1.get_C(), ZP.D(XQ.csv(12188))));
-			goldSparkleTimer2 = new QM(ZP.E(goldSparkleTimer1.get_C(), ZP.D(XQ.csv(12192))));
+			diamondSparkleTimer2 = new QM(ZP.E(goldSparkleTimer1.C, ZP.D(XQ.csv(12188))));
+			goldSparkleTimer2 = new QM(ZP.E(goldSparkleTimer1.C, ZP.D(XQ.csv(12192))));
 			game = battle.Game;
 			this.battle = battle;
 			panelsElements = panels;
@@ -231,31 +231,31 @@ namespace A
 
 			// GOLD
 			barBackground = battle.Game.World.Sprites.C();
-			barBackground.set_N(panelsElements.m_texCurrencyBarPics[XQ.C(12196)]);
+			barBackground.Texture = panelsElements.m_texCurrencyBarPics[XQ.C(12196)];
 			barBackground.set_E(depth);
 			// The bar background spans the full screen width regardless of the art's size.
 			barBackground.set_H(ZP.D(Stage.ScreenWidth));
 			barBackground.set_I(ZP.C(ZP.D(XQ.C(12200)), Stage.FixNoStretch));
 
 			goldPackage = battle.Game.World.Sprites.C();
-			goldPackage.set_N(panelsElements.m_texCurrencyBarPics[XQ.C(12204)]);
+			goldPackage.Texture = panelsElements.m_texCurrencyBarPics[XQ.C(12204)];
 			goldPackage.P();
 			goldPackage.set_E(depth + XQ.C(12208));
 
 			goldIcon = battle.Game.World.Sprites.C();
-			goldIcon.set_N(commonElements.m_texCurrency[XQ.C(12212)]);
+			goldIcon.Texture = commonElements.m_texCurrency[XQ.C(12212)];
 			goldIcon.P();
 			goldIcon.set_E(depth + XQ.C(12216));
 			TB tb = goldIcon;
 			// Icon scale is multiplied on top of its existing scale, so running this twice would
 			// shrink or grow it twice.
-			tb.set_G(ZP.C(tb.get_G(), ZP.D(XQ.csv(12220))));
+			tb.set_G(ZP.C(tb.Scale, ZP.D(XQ.csv(12220))));
 
 			goldValue = new RE.QE(battle.Game.World, commonElements.FontMain, depth + XQ.C(12224), new BQ(ZP.C(ZP.D(XQ.C(12228)), Stage.FixX), ZP.C(ZP.D(XQ.C(12232)), Stage.FixNoStretch)), game.SharedState.PlayerGold.GetSaferInt(), Global.Consts.UI.FontColour.OrderGoldCurrency, string.Empty, battle.Game.SharedState.Side);
 			this.goldPlus = battle.Game.World.Sprites.C();
 			// Highlighted bars start with a different plus texture; C() swaps it back once the
 			// highlight is cleared.
-			this.goldPlus.set_N(panelsElements.m_texCurrencyBarPics[!highlighted ? XQ.C(12240) : XQ.C(12236)]);
+			this.goldPlus.Texture = panelsElements.m_texCurrencyBarPics[!highlighted ? XQ.C(12240) : XQ.C(12236)];
 			this.goldPlus.P();
 			this.goldPlus.set_E(depth + XQ.C(12244));
 			this.goldPlus.set_C(ZP.D(XQ.csv(12248)));
@@ -267,20 +267,20 @@ namespace A
 
 			// DIAMONDS
 			diamondPackage = battle.Game.World.Sprites.C();
-			diamondPackage.set_N(panelsElements.m_texCurrencyBarPics[XQ.C(12252)]);
+			diamondPackage.Texture = panelsElements.m_texCurrencyBarPics[XQ.C(12252)];
 			diamondPackage.P();
 			diamondPackage.set_E(depth + XQ.C(12256));
 
 			diamondIcon = battle.Game.World.Sprites.C();
-			diamondIcon.set_N(commonElements.m_texCurrency[XQ.C(12260)]);
+			diamondIcon.Texture = commonElements.m_texCurrency[XQ.C(12260)];
 			diamondIcon.P();
 			diamondIcon.set_E(depth + XQ.C(12264));
 			TB tb2 = diamondIcon;
-			tb2.set_G(ZP.C(tb2.get_G(), ZP.D(XQ.csv(12268))));
+			tb2.set_G(ZP.C(tb2.Scale, ZP.D(XQ.csv(12268))));
 
 			diamondValue = new RE.QE(battle.Game.World, commonElements.FontMain, depth + XQ.C(12272), new BQ(ZP.C(ZP.D(XQ.C(12276)), Stage.FixX), ZP.C(ZP.D(XQ.C(12280)), Stage.FixNoStretch)), game.SharedState.PlayerDiamonds.GetSaferInt(), Global.Consts.UI.FontColour.OrderDiamondsCurrency, string.Empty, battle.Game.SharedState.Side);
 			this.diamondPlus = battle.Game.World.Sprites.C();
-			this.diamondPlus.set_N(panelsElements.m_texCurrencyBarPics[!highlighted ? XQ.C(12288) : XQ.C(12284)]);
+			this.diamondPlus.Texture = panelsElements.m_texCurrencyBarPics[!highlighted ? XQ.C(12288) : XQ.C(12284)];
 			this.diamondPlus.P();
 			this.diamondPlus.set_E(depth + XQ.C(12292));
 			this.diamondPlus.set_C(ZP.D(XQ.csv(12296)));
@@ -290,23 +290,23 @@ namespace A
 
 			// Sparkles over the gold plus button
 			this.goldSparkle1 = battle.Game.World.Sprites.C();
-			this.goldSparkle1.set_N(panelsElements.m_texCurrencyBarPics[XQ.C(12300)]);
+			this.goldSparkle1.Texture = panelsElements.m_texCurrencyBarPics[XQ.C(12300)];
 			this.goldSparkle1.P();
 			this.goldSparkle1.set_E(depth + XQ.C(12304));
 
 			this.goldSparkle2 = battle.Game.World.Sprites.C();
-			this.goldSparkle2.set_N(panelsElements.m_texCurrencyBarPics[XQ.C(12308)]);
+			this.goldSparkle2.Texture = panelsElements.m_texCurrencyBarPics[XQ.C(12308)];
 			this.goldSparkle2.P();
 			this.goldSparkle2.set_E(depth + XQ.C(12312));
 
 			// Sparkles over the diamond plus button
 			this.diamondSparkle1 = battle.Game.World.Sprites.C();
-			this.diamondSparkle1.set_N(panelsElements.m_texCurrencyBarPics[XQ.C(12316)]);
+			this.diamondSparkle1.Texture = panelsElements.m_texCurrencyBarPics[XQ.C(12316)];
 			this.diamondSparkle1.P();
 			this.diamondSparkle1.set_E(depth + XQ.C(12320));
 
 			this.diamondSparkle2 = battle.Game.World.Sprites.C();
-			this.diamondSparkle2.set_N(panelsElements.m_texCurrencyBarPics[XQ.C(12324)]);
+			this.diamondSparkle2.Texture = panelsElements.m_texCurrencyBarPics[XQ.C(12324)];
 			this.diamondSparkle2.P();
 			this.diamondSparkle2.set_E(depth + XQ.C(12328));
 
@@ -318,7 +318,7 @@ namespace A
 		/// <summary>E (shown) under the descriptive name InGamePurchasePanel uses.</summary>
 		public bool Visible
 		{
-			get { return get_E(); }
+			get { return shown; }
 			set { set_E(value); }
 		}
 
@@ -336,35 +336,23 @@ namespace A
 
 		public bool get_C()
 		{
-			return this.buttons.get_D();
+			return this.buttons.Active;
 		}
 
 		public void set_C(bool a)
 		{
-			this.buttons.set_D(a);
+			this.buttons.Active = a;
 		}
 
-		public bool get_D()
-		{
-			return this.pulseEnabled;
-		}
 
-		public void set_D(bool a)
-		{
-			this.pulseEnabled = a;
-		}
 
-		public bool get_E()
-		{
-			return shown;
-		}
 
 		public void set_E(bool a)
 		{
 			this.shown = a;
 			// Showing or hiding the bar also enables or disables its buttons, so hidden buttons
 			// cannot be pressed.
-			this.buttons.set_D(a);
+			this.buttons.Active = a;
 		}
 
 		protected void C(object sender, EventArgs e)
@@ -385,10 +373,10 @@ namespace A
 		protected void C(ZD button, ZP elapsed, QM pulse, ZP period, ZP maxScale)
 		{
 			pulse.IncrementCycled(elapsed, period);
-			if (this.buttons.get_D() && this.get_D())
+			if (this.buttons.Active && this.pulseEnabled)
 			{
-				ZP wave = EQ.Pow(EQ.Sin(ZP.C(pulse.get_C(), EQ.cmq)), ZP.D(XQ.C(11968)));
-				button.C((ZD.EStableState)XQ.C(11972)).set_E(EQ.Lerp(ZP.D(XQ.C(11976)), maxScale, wave)); // pulse the button scale
+				ZP wave = EQ.Pow(EQ.Sin(ZP.C(pulse.C, EQ.cmq)), ZP.D(XQ.C(11968)));
+				button.C((ZD.EStableState)XQ.C(11972)).Scale = EQ.Lerp(ZP.D(XQ.C(11976)), maxScale, wave); // pulse the button scale
 			}
 		}
 
@@ -401,9 +389,9 @@ namespace A
 				return;
 			}
 			highlighted = XQ.C(11980) != 0;
-			this.goldPlus.set_N(this.panelsElements.m_texCurrencyBarPics[XQ.C(11984)]);
+			this.goldPlus.Texture = this.panelsElements.m_texCurrencyBarPics[XQ.C(11984)];
 			this.goldPlus.O();
-			this.diamondPlus.set_N(this.panelsElements.m_texCurrencyBarPics[XQ.C(11988)]);
+			this.diamondPlus.Texture = this.panelsElements.m_texCurrencyBarPics[XQ.C(11988)];
 			this.diamondPlus.O();
 		}
 
@@ -415,10 +403,10 @@ namespace A
 		{
 			if (timer.Tick(elapsed))
 			{
-				sprite.set_J(ZP.D(UnityEngine.Random.Range(XQ.csv(11992), XQ.csv(11996))));
+				sprite.Rotation = ZP.D(UnityEngine.Random.Range(XQ.csv(11992), XQ.csv(11996)));
 			}
-			sprite.set_C(timer.get_D());
-			sprite.set_G(ZP.E(ZP.D(XQ.C(12000)), timer.get_C()));
+			sprite.set_C(timer.InvValue);
+			sprite.set_G(ZP.E(ZP.D(XQ.C(12000)), timer.C));
 		}
 
 		/// <summary>
@@ -448,7 +436,7 @@ namespace A
 			this.showAnimation.C(this.shown, elapsed, this.showDuration, this.hideDuration);
 			// Slide amount is derived from the show animation, so the panel moves between the two
 			// positions as it shows and hides.
-			ZP slide = ZP.F(ZP.D(XQ.csv(12020)), EQ.Pow(this.showAnimation.get_D(), ZP.D(XQ.csv(12024))));
+			ZP slide = ZP.F(ZP.D(XQ.csv(12020)), EQ.Pow(this.showAnimation.InvValue, ZP.D(XQ.csv(12024))));
 			BQ firstPos = new BQ(ZP.C(ZP.D(XQ.C(12028)), Stage.FixX), ZP.C(ZP.D(XQ.C(12032)), Stage.FixNoStretch));
 			BQ secondPos = new BQ(ZP.C(ZP.D(XQ.C(12036)), Stage.FixX), ZP.C(ZP.D(XQ.C(12040)), Stage.FixNoStretch));
 			this.panelPosition = BQ.Lerp(firstPos, secondPos, slide);
@@ -456,10 +444,10 @@ namespace A
 			this.goldPackage.set_D(BQ.L(this.panelPosition, new BQ(ZP.C(ZP.D(XQ.C(12052)), Stage.FixX), ZP.C(ZP.D(XQ.C(12056)), Stage.FixNoStretch))));
 			// Icon x is computed from the icon's and package's scaled widths, keeping it at the
 			// package's left edge whatever the texture sizes.
-			this.goldIcon.set_D(BQ.L(this.goldPackage.get_D(), new BQ(ZP.E(ZP.C(ZP.F(ZP.C(ZP.C(this.goldIcon.get_H(), this.goldIcon.get_G()), ZP.D(XQ.csv(12060))), this.goldPackage.get_H()), ZP.D(XQ.csv(12064))), ZP.C(ZP.D(XQ.C(12068)), Stage.FixX)), ZP.C(ZP.D(XQ.C(12072)), Stage.FixNoStretch))));
+			this.goldIcon.set_D(BQ.L(this.goldPackage.get_D(), new BQ(ZP.E(ZP.C(ZP.F(ZP.C(ZP.C(this.goldIcon.get_H(), this.goldIcon.Scale), ZP.D(XQ.csv(12060))), this.goldPackage.get_H()), ZP.D(XQ.csv(12064))), ZP.C(ZP.D(XQ.C(12068)), Stage.FixX)), ZP.C(ZP.D(XQ.C(12072)), Stage.FixNoStretch))));
 			this.goldPlus.set_D(BQ.L(this.panelPosition, new BQ(ZP.C(ZP.D(XQ.C(12076)), Stage.FixX), ZP.C(ZP.D(XQ.C(12080)), Stage.FixNoStretch))));
 			this.diamondPackage.set_D(BQ.L(this.panelPosition, new BQ(ZP.C(ZP.D(XQ.C(12084)), Stage.FixX), ZP.C(ZP.D(XQ.C(12088)), Stage.FixNoStretch))));
-			this.diamondIcon.set_D(BQ.L(this.diamondPackage.get_D(), new BQ(ZP.E(ZP.C(ZP.F(ZP.C(ZP.C(this.diamondIcon.get_H(), this.diamondIcon.get_G()), ZP.D(XQ.csv(12092))), this.diamondPackage.get_H()), ZP.D(XQ.csv(12096))), ZP.C(ZP.D(XQ.C(12100)), Stage.FixX)), ZP.C(ZP.D(XQ.C(12104)), Stage.FixNoStretch))));
+			this.diamondIcon.set_D(BQ.L(this.diamondPackage.get_D(), new BQ(ZP.E(ZP.C(ZP.F(ZP.C(ZP.C(this.diamondIcon.get_H(), this.diamondIcon.Scale), ZP.D(XQ.csv(12092))), this.diamondPackage.get_H()), ZP.D(XQ.csv(12096))), ZP.C(ZP.D(XQ.C(12100)), Stage.FixX)), ZP.C(ZP.D(XQ.C(12104)), Stage.FixNoStretch))));
 			this.diamondPlus.set_D(BQ.L(this.panelPosition, new BQ(ZP.C(ZP.D(XQ.C(12108)), Stage.FixX), ZP.C(ZP.D(XQ.C(12112)), Stage.FixNoStretch))));
 			// Sparkles always sit exactly on their plus buttons, so they follow the slide.
 			this.goldSparkle1.set_D(this.goldPlus.get_D());

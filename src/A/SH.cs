@@ -113,8 +113,8 @@ namespace A {
         /// </summary>
         public void cvo() {
             this.elapsed = XQ.C(25972).D();
-            velocity = BQ.get_G();
-            this.ScrollPos = BQ.get_G();
+            velocity = BQ.zero;
+            this.ScrollPos = BQ.zero;
         }
 
         #endregion

@@ -123,6 +123,4 @@ namespace A
 /// <summary>TB's texture accessors as the A code calls them.</summary>
 public static class TBLetters
 {
-	public static FastTexture get_N(this TB sprite) { return sprite.Texture; }
-	public static void set_N(this TB sprite, FastTexture value) { sprite.Texture = value; }
 }

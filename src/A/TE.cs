@@ -19,12 +19,12 @@ namespace A
 		{
 			visible = XQ.C(12436) != 0;
 			icon = world.Sprites.C();
-			icon.set_N(texture);
+			icon.Texture = texture;
 			icon.P();
 			icon.set_E(depth);
 			icon.set_G(ZP.C(scale, ZP.D(XQ.csv(12440))));
 			label = world.Texts.C();
-			label.set_N(font);
+			label.Font = font;
 			label.set_E(depth);
 			label.set_G(scale);
 			label.set_F(colour);
@@ -59,9 +59,9 @@ namespace A
 			set
 			{
 				position = value;
-				ZP iconWidth = ZP.C(icon.get_H(), icon.get_G());
+				ZP iconWidth = ZP.C(icon.get_H(), icon.Scale);
 				ZP gap = ZP.C(ZP.D(XQ.C(12416)), Stage.FixNoStretch);
-				ZP labelWidth = ZP.C(label.get_H(), label.get_G());
+				ZP labelWidth = ZP.C(label.get_H(), label.Scale);
 				// Total width is icon plus gap plus label, so the pair is centred as a unit rather
 				// than by the icon alone.
 				ZP totalWidth = ZP.E(ZP.E(iconWidth, gap), labelWidth);
@@ -79,7 +79,7 @@ namespace A
 			set
 			{
 				number = value;
-				label.set_N(number.ToString());
+				label.Text = number.ToString();
 				label.S();
 				// Reapplying Position re-centres the group because the label width changes with
 				// the number of digits.

@@ -39,10 +39,10 @@ namespace A
 			BtnConnectFacebook = CreateLinkButton(commonElements, depth + 2, string.Empty);
 			BtnConnectTwitter = CreateLinkButton(commonElements, depth + 2, string.Empty);
 			_iconFacebook = new UB(World, commonElements.m_texBtnFacebookLogin, font);
-			_iconFacebook.set_N(texts.GetText("ConnectFacebook"));
+			_iconFacebook.Text = texts.GetText("ConnectFacebook");
 			_iconFacebook.set_E(depth + 3);
 			_iconTwitter = new UB(World, commonElements.m_texBtnTwitterLogin, font);
-			_iconTwitter.set_N(texts.GetText("ConnectTwitter"));
+			_iconTwitter.Text = texts.GetText("ConnectTwitter");
 			_iconTwitter.set_E(depth + 3);
 
 			Color colour = SharedState.Side == ESide.Order ? Global.Consts.UI.FontColour.OrderMenuInfoTextColour : Global.Consts.UI.FontColour.ChaosMenuInfoTextColour;
@@ -70,7 +70,7 @@ namespace A
 		ZD CreateLinkButton(CommonElements commonElements, int depth, string label)
 		{
 			UB face = new UB(World, commonElements.m_texBtnEmpty, commonElements.FontSmall);
-			face.set_N(label);
+			face.Text = label;
 			face.set_E(depth);
 			ZD button = AE.C((K)face);
 			RelatedButtons.C(button);

@@ -85,14 +85,14 @@ namespace A
 		{
 			// The base Visible setter has already toggled RelatedButtons before calling this, so
 			// here the same value is applied a second time.
-			RelatedButtons.set_D(Visible);
+			RelatedButtons.Active = Visible;
 		}
 
 		void OnNotificationsToggled(object sender, EventArgs e)
 		{
 			// The shared flag is copied from the toggle first, so the branch below follows the
 			// toggle's new state.
-			SharedState.NotificationsEnabled = agi.get_E();
+			SharedState.NotificationsEnabled = agi.E;
 			if (SharedState.NotificationsEnabled)
 			{
 				SharedState.L();
@@ -115,16 +115,16 @@ namespace A
 			// Each social row takes its button label, enabled state, icon and reward-label
 			// visibility from the same connection flag, so all four change together.
 			BtnConnectFacebook.E(ZP.D(ConnectedToFacebook ? XQ.C(16816) : XQ.C(16820)));
-			BtnConnectFacebook.set_C(ConnectedToFacebook);
+			BtnConnectFacebook.Active = ConnectedToFacebook;
 			_iconFacebook.set_C(ZP.D(ConnectedToFacebook ? XQ.C(16828) : XQ.C(16832)));
-			_txtFacebookReward.set_C(facebookGot);
-			_txtFacebookRewardAmount.set_C(facebookGot);
+			_txtFacebookReward.Visible = facebookGot;
+			_txtFacebookRewardAmount.Visible = facebookGot;
 
 			BtnConnectTwitter.E(ZP.D(ConnectedToTwitter ? XQ.C(16836) : XQ.C(16840)));
-			BtnConnectTwitter.set_C(ConnectedToTwitter);
+			BtnConnectTwitter.Active = ConnectedToTwitter;
 			_iconTwitter.set_C(ZP.D(ConnectedToTwitter ? XQ.C(16848) : XQ.C(16852)));
-			_txtTwitterReward.set_C(twitterGot);
-			_txtTwitterRewardAmount.set_C(twitterGot);
+			_txtTwitterReward.Visible = twitterGot;
+			_txtTwitterRewardAmount.Visible = twitterGot;
 
 			// Button offsets depend on the connection state
 			if (ConnectedToFacebook)
@@ -147,7 +147,7 @@ namespace A
 			base.Update(elapsed);
 
 			// Adjust position of all internal UI elements to match panel
-			BQ hiddenOffset = Visible ? BQ.get_G() : new BQ(ZP.D(XQ.C(16888) * Stage.ScreenWidth), ZP.D(XQ.C(16892)));
+			BQ hiddenOffset = Visible ? BQ.zero : new BQ(ZP.D(XQ.C(16888) * Stage.ScreenWidth), ZP.D(XQ.C(16892)));
 			// When hidden, origin is pushed by a screen-width-scaled offset, so the inner elements
 			// slide off separately from the background.
 			BQ origin = BQ.L(Position, hiddenOffset);
@@ -167,10 +167,10 @@ namespace A
 			BQ twitterPos = BtnConnectTwitter.Entity.get_D();
 			// The reward labels are anchored to the button positions set just above, so this must
 			// run after those buttons move.
-			_txtFacebookReward.set_C(BQ.L(facebookPos, new BQ(ZP.C(ZP.D(XQ.C(16912)), Stage.FixNoStretch), _labelOffsetY)));
-			_txtFacebookRewardAmount.set_C(BQ.L(facebookPos, new BQ(ZP.C(ZP.D(XQ.C(16916)), Stage.FixNoStretch), _labelOffsetY)));
-			_txtTwitterReward.set_C(BQ.L(twitterPos, new BQ(ZP.C(ZP.D(XQ.C(16920)), Stage.FixNoStretch), _labelOffsetY)));
-			_txtTwitterRewardAmount.set_C(BQ.L(twitterPos, new BQ(ZP.C(ZP.D(XQ.C(16924)), Stage.FixNoStretch), _labelOffsetY)));
+			_txtFacebookReward.CenterPos = BQ.L(facebookPos, new BQ(ZP.C(ZP.D(XQ.C(16912)), Stage.FixNoStretch), _labelOffsetY));
+			_txtFacebookRewardAmount.CenterPos = BQ.L(facebookPos, new BQ(ZP.C(ZP.D(XQ.C(16916)), Stage.FixNoStretch), _labelOffsetY));
+			_txtTwitterReward.CenterPos = BQ.L(twitterPos, new BQ(ZP.C(ZP.D(XQ.C(16920)), Stage.FixNoStretch), _labelOffsetY));
+			_txtTwitterRewardAmount.CenterPos = BQ.L(twitterPos, new BQ(ZP.C(ZP.D(XQ.C(16924)), Stage.FixNoStretch), _labelOffsetY));
 
 			BQ bannerOffset;
 			if (Visible)
@@ -211,10 +211,10 @@ namespace A
 
 		void _ApplyVolumes()
 		{
-			SharedState.MasterMusicVolume = _music.get_C();
-			Game.MusicPlayer.volume = _music.get_C().ToFloat();
-			SharedState.MasterSoundVolume = _sound.get_C();
-			Game.SoundPlayer.volume = _sound.get_C().ToFloat();
+			SharedState.MasterMusicVolume = _music.C;
+			Game.MusicPlayer.volume = _music.C.ToFloat();
+			SharedState.MasterSoundVolume = _sound.C;
+			Game.SoundPlayer.volume = _sound.C.ToFloat();
 		}
 		#endregion
 	}

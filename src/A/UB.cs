@@ -237,10 +237,6 @@ namespace A
 
 public static class UBLetters
 {
-	public static void set_N(this UB face, string text) { face.Text = text; }
-	public static void set_N(this UB face, FixedPoint fontScale) { face.FontScale = fontScale; }
-	public static void set_N(this UB face, FixedVector2 position) { face.Position = position; }
-	public static string get_N(this UB face) { return face.Text; }
 	public static void N(this UB face, FastTexture picture) { face.SetPicture(picture); }
 	public static void set_N(this UB face, FastTexture picture) { face.SetPicture(picture); }
 }

@@ -31,8 +31,8 @@ namespace A
 			jump = new QM();
 			fadeOut = new QM();
 			Sprite = world.Texts.C();
-			Sprite.set_N(font);
-			Sprite.set_N(letter);
+			Sprite.Font = font;
+			Sprite.Text = letter;
 			Sprite.R();
 			height = Sprite.get_I();
 			Sprite.set_F(colour);
@@ -70,8 +70,8 @@ namespace A
 			fadingOut = XQ.C(12452) != 0;
 			Sprite.set_I(height);
 			Sprite.set_D(new BQ(Sprite.get_D().x, ZP.F(baseY, ZP.D(height, ZP.D(XQ.C(12456))))));
-			Sprite.set_E(Sprite.get_E() - XQ.C(12460));
-			alphaAtFadeOut = Sprite.get_C();
+			Sprite.set_E(Sprite.Depth - XQ.C(12460));
+			alphaAtFadeOut = Sprite.Alpha;
 		}
 
 		public void C(ZP elapsed)
@@ -81,15 +81,15 @@ namespace A
 				fadeOut.Increment(elapsed, Global.Consts.Story.Letters.FadeOutDelay.Default);
 				// Fade-out starts from the alpha the letter had when it was told to fade, so a
 				// half-faded letter does not flash.
-				Sprite.set_C(ZP.C(ZP.C(alphaAtFadeOut, ZP.F(ZP.D(XQ.csv(12464)), fadeOut.get_C())), this.maxAlpha));
+				Sprite.set_C(ZP.C(ZP.C(alphaAtFadeOut, ZP.F(ZP.D(XQ.csv(12464)), fadeOut.C)), this.maxAlpha));
 			}
 			else
 			{
 				fadeIn.Increment(elapsed, Global.Consts.Story.Letters.FadeInDelay.Default);
 				jump.Increment(elapsed, Global.Consts.Story.Letters.JumpDelay.Default);
-				Sprite.set_C(ZP.C(fadeIn.get_C(), this.maxAlpha));
+				Sprite.set_C(ZP.C(fadeIn.C, this.maxAlpha));
 				// Jump uses squared time, so the bounce starts slow and speeds up.
-				ZP jumpTime = ZP.C(jump.get_C(), jump.get_C());
+				ZP jumpTime = ZP.C(jump.C, jump.C);
 				ZP bottomMult = Global.Consts.Story.Letters.BottomJumpMult.Default;
 				ZP topMult = Global.Consts.Story.Letters.TopJumpMult.Default;
 				ZP bottom = ZP.F(baseY, ZP.C(ZP.C(ZP.C(height, bottomMult), EQ.Abs(EQ.Sin(ZP.C(ZP.C(jumpTime, ZP.D(XQ.C(12468))), EQ.cmq)))), ZP.F(ZP.D(XQ.csv(12472)), jumpTime)));

@@ -242,10 +242,7 @@ public static class UGLetters
 {
 	public static void C(this UG group, ZD button) { group.Add(button); }
 	public static void C(this UG group) { group.Reset(); }
-	public static IEnumerable<ZD> get_C(this UG group) { return group.Buttons; }
 	/// <summary>C(x, y): the active button under the point, or null (ElementAt).</summary>
 	public static ZD C(this UG group, int x, int y) { return group.ElementAt(x, y); }
 	public static void add_C(this UG group, EventHandler handler) { group.OnClickEvent += handler; }
-	public static bool get_D(this UG group) { return group.Active; }
-	public static void set_D(this UG group, bool active) { group.Active = active; }
 }

@@ -191,12 +191,12 @@ namespace A
 
 				case EEffectState.Highlighted:
 					mode = (EShaderMode)XQ.C(1944);
-					tint = QI.get_C();
+					tint = QI.First;
 					break;
 
 				case EEffectState.AltHighlighted:
 					mode = (EShaderMode)XQ.C(1948);
-					tint = QI.get_D();
+					tint = QI.Second;
 					break;
 
 				default:

@@ -44,10 +44,6 @@ namespace A
 
 		protected ZP initialDelay;
 
-		public DC get_C()
-		{
-			return this.world;
-		}
 
 		public ZP InitialDelay
 		{
@@ -112,7 +108,7 @@ namespace A
 					UE current = enumerator.Current;
 					// Letters from the text before the previous one are returned to the text pool
 					// here.
-					this.get_C().Texts.C(current.Sprite);
+					this.world.Texts.C(current.Sprite);
 				}
 			}
 			finally
@@ -291,7 +287,7 @@ namespace A
 					this.font.C(out letterWidth, out letterHeight, letter);
 					letterWidth = ZP.C(letterWidth, ZP.C(ZP.C(this.scale, this.spacing), Stage.FixX));
 					BQ position = BQ.L(this.cursor, BQ.J(new BQ(letterWidth, letterHeight), ZP.D(XQ.csv(12604))));
-					UE letterSprite = new UE(this.get_C(), position, letter, this.font, this.colour, this.scale, this.spacing, this.depth);
+					UE letterSprite = new UE(this.world, position, letter, this.font, this.colour, this.scale, this.spacing, this.depth);
 					this.nextLetters.Add(letterSprite);
 					int code = (int)letter[XQ.C(12608)];
 					// Characters outside the font's table advance by a fixed amount instead of

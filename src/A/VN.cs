@@ -32,10 +32,6 @@ namespace A
             remoteEndPoint = g;
             byr = (QN)XQ.C(62162);
         }
-        public string get_H()
-        {
-            return connectionId;
-        }
         // PN's names for the client, its lock, and whether the next message is here.
         protected UdpClient bza { get { return udpClient; } }
         protected object bzc { get { return clientLock; } }

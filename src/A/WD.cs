@@ -99,7 +99,4 @@ namespace A
 
 public static class WDLetters
 {
-	public static void set_C(this WD label, FixedPoint iconScale) { label.IconScale = iconScale; }
-	public static void set_C(this WD label, bool visible) { label.Visible = visible; }
-	public static void set_C(this WD label, FixedVector2 centerPos) { label.CenterPos = centerPos; }
 }

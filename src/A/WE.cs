@@ -20,18 +20,18 @@ namespace A
             this.HealthBar = new OE(this);
             // Keeps a minimum visible width while the object is alive, so a nearly dead structure
             // still shows a sliver of health.
-            this.HealthBar.set_J(ZP.C(Global.Consts.UI.HealthBar.MinimumPixelsIfAlive, Stage.FixNoStretch));
+            this.HealthBar.MinimumPixels = ZP.C(Global.Consts.UI.HealthBar.MinimumPixelsIfAlive, Stage.FixNoStretch);
             this.SellButton = new VG(this);
             // Reload and production bars share the EK type and differ only in colour and
             // front/back alpha set below.
             this.ReloadBar = new EK(this);
-            this.ReloadBar.set_E(Global.Consts.UI.ReloadWeaponsBar.Colour);
-            this.ReloadBar.set_H(Global.Consts.UI.ReloadWeaponsBar.FrontAlpha);
-            this.ReloadBar.set_G(Global.Consts.UI.ReloadWeaponsBar.BackAlpha);
+            this.ReloadBar.Colour = Global.Consts.UI.ReloadWeaponsBar.Colour;
+            this.ReloadBar.FrontAlpha = Global.Consts.UI.ReloadWeaponsBar.FrontAlpha;
+            this.ReloadBar.BackAlpha = Global.Consts.UI.ReloadWeaponsBar.BackAlpha;
             this.ProductionBar = new EK(this);
-            this.ProductionBar.set_E(Global.Consts.UI.ResourceProductionBar.DefaultColour);
-            this.ProductionBar.set_H(Global.Consts.UI.ResourceProductionBar.FrontAlpha);
-            this.ProductionBar.set_G(Global.Consts.UI.ResourceProductionBar.BackAlpha);
+            this.ProductionBar.Colour = Global.Consts.UI.ResourceProductionBar.DefaultColour;
+            this.ProductionBar.FrontAlpha = Global.Consts.UI.ResourceProductionBar.FrontAlpha;
+            this.ProductionBar.BackAlpha = Global.Consts.UI.ResourceProductionBar.BackAlpha;
             this.LevelObjEnchantment = new HJ(this);
             this.SlaveInCage = new IJ(this);
         }
@@ -116,11 +116,11 @@ namespace A
         {
             // The base update runs first, so children read an up-to-date panel state.
             base.C(delta);
-            ZP cameraScale = base.get_D().Game.World.ActiveCamera.get_P();
-            this.HealthBar.set_F(cameraScale);
+            ZP cameraScale = base.get_D().Game.World.ActiveCamera.GUIAlphaMult;
+            this.HealthBar.AlphaMult = cameraScale;
             this.SlaveInCage.D(cameraScale);
-            this.ReloadBar.set_F(cameraScale);
-            this.ProductionBar.set_F(cameraScale);
+            this.ReloadBar.AlphaMult = cameraScale;
+            this.ProductionBar.AlphaMult = cameraScale;
             this.LevelObjEnchantment.C(cameraScale);
             this.HealthBar.D(delta);
             this.SlaveInCage.E(delta);

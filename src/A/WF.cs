@@ -69,46 +69,46 @@ namespace A
             p_stage.add_G(m_buttonGroup.C);
 
             UB l_btnConnectFacebook = new UB(F(), new FastTexture[] { p_loginPanelElements.m_texLoginFacebook }, p_commonElements.FontMain);
-            l_btnConnectFacebook.set_N(F().Texts.C(WQ.SwitchOn));
+            l_btnConnectFacebook.Text = F().Texts.C(WQ.SwitchOn);
             // The three set_N calls on a button set the label, the font size and the position,
             // each an overload of the same name.
-            l_btnConnectFacebook.set_N(ZP.D(16));
-            l_btnConnectFacebook.set_N(new BQ(ZP.C(ZP.D(-72), Stage.FixNoStretch), ZP.D(7)));
+            l_btnConnectFacebook.FontScale = ZP.D(16);
+            l_btnConnectFacebook.Position = new BQ(ZP.C(ZP.D(-72), Stage.FixNoStretch), ZP.D(7));
             l_btnConnectFacebook.set_E(p_depth + 5);
             // Only the wrapped ZD is stored. The raw UB goes out of scope, so later visibility and
             // width changes go through the wrapper.
             this.BtnConnectFacebook = AE.C((K)l_btnConnectFacebook);
             m_buttonGroup.C(this.BtnConnectFacebook);
             UB l_btnConnectTwitter = new UB(F(), new FastTexture[] { p_loginPanelElements.m_texLoginTwitter }, p_commonElements.FontMain);
-            l_btnConnectTwitter.set_N(F().Texts.C(WQ.SwitchOn));
-            l_btnConnectTwitter.set_N(ZP.D(16));
-            l_btnConnectTwitter.set_N(new BQ(ZP.C(ZP.D(-177), Stage.FixNoStretch), ZP.D(-57)));
+            l_btnConnectTwitter.Text = F().Texts.C(WQ.SwitchOn);
+            l_btnConnectTwitter.FontScale = ZP.D(16);
+            l_btnConnectTwitter.Position = new BQ(ZP.C(ZP.D(-177), Stage.FixNoStretch), ZP.D(-57));
             l_btnConnectTwitter.set_E(p_depth + 5);
             this.BtnConnectTwitter = AE.C((K)l_btnConnectTwitter);
             m_buttonGroup.C(this.BtnConnectTwitter);
             // The "connected" badges are drawn one depth above the connect buttons, so they sit on
             // top when both share a position.
             this.ConnectedFacebookButton = new UB(F(), new FastTexture[] { p_loginPanelElements.m_texConnectedFacebook }, p_commonElements.FontSmall);
-            this.ConnectedFacebookButton.set_N(F().Texts.C(WQ.Connected));
-            this.ConnectedFacebookButton.set_N(ZP.D(14));
-            this.ConnectedFacebookButton.set_N(new BQ(ZP.C(ZP.D(-43), Stage.FixNoStretch), ZP.C(ZP.D(-11), Stage.FixNoStretch)));
+            this.ConnectedFacebookButton.Text = F().Texts.C(WQ.Connected);
+            this.ConnectedFacebookButton.FontScale = ZP.D(14);
+            this.ConnectedFacebookButton.Position = new BQ(ZP.C(ZP.D(-43), Stage.FixNoStretch), ZP.C(ZP.D(-11), Stage.FixNoStretch));
             this.ConnectedFacebookButton.set_F(Consts.UI.FontColour.FacebookColour);
             this.ConnectedFacebookButton.set_E(p_depth + 6);
             this.ConnectedFacebookButton.set_C(ZP.D(6));
             this.ConnectedTwitterButton = new UB(F(), new FastTexture[] { p_loginPanelElements.m_texConnectedTwitter }, p_commonElements.FontSmall);
-            this.ConnectedTwitterButton.set_N(F().Texts.C(WQ.Connected));
-            this.ConnectedTwitterButton.set_N(ZP.D(14));
-            this.ConnectedTwitterButton.set_N(new BQ(ZP.C(ZP.D(-148), Stage.FixNoStretch), ZP.C(ZP.D(-11), Stage.FixNoStretch)));
+            this.ConnectedTwitterButton.Text = F().Texts.C(WQ.Connected);
+            this.ConnectedTwitterButton.FontScale = ZP.D(14);
+            this.ConnectedTwitterButton.Position = new BQ(ZP.C(ZP.D(-148), Stage.FixNoStretch), ZP.C(ZP.D(-11), Stage.FixNoStretch));
             this.ConnectedTwitterButton.set_F(Consts.UI.FontColour.TwitterColour);
             this.ConnectedTwitterButton.set_E(p_depth + 6);
             this.ConnectedTwitterButton.set_C(ZP.D(6));
             this.PicBackground = F().Sprites.C();
-            this.PicBackground.set_N(p_loginPanelElements.m_texPic);
+            this.PicBackground.Texture = p_loginPanelElements.m_texPic;
             this.PicBackground.P();
             this.PicBackground.set_E(p_depth + 6);
             this.GoldText = F().Texts.C();
-            this.GoldText.set_N(p_commonElements.FontSmall);
-            this.GoldText.set_N(p_stage.Game.SharedState.Texts.C(WQ.LoginPanelGold));
+            this.GoldText.Font = p_commonElements.FontSmall;
+            this.GoldText.Text = p_stage.Game.SharedState.Texts.C(WQ.LoginPanelGold);
             this.GoldText.S();
             this.GoldText.set_E(p_depth + 9);
             this.GoldText.set_G(ZP.D(0));
@@ -117,23 +117,23 @@ namespace A
             // colour.
             this.GoldText.set_F(side == ESide.Chaos ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
             this.DiamondIcon = F().Sprites.C();
-            this.DiamondIcon.set_N(p_loginPanelElements.m_texDiamond);
+            this.DiamondIcon.Texture = p_loginPanelElements.m_texDiamond;
             this.DiamondIcon.P();
             this.DiamondIcon.set_E(p_depth + 9);
             this.DiamondText = F().Texts.C();
-            this.DiamondText.set_N(p_commonElements.FontSmall);
-            this.DiamondText.set_N(p_stage.Game.SharedState.Texts.C(WQ.LoginPanelDiamonds));
+            this.DiamondText.Font = p_commonElements.FontSmall;
+            this.DiamondText.Text = p_stage.Game.SharedState.Texts.C(WQ.LoginPanelDiamonds);
             this.DiamondText.S();
             this.DiamondText.set_E(p_depth + 9);
             this.DiamondText.set_G(ZP.D(0));
             this.DiamondText.set_F(side == ESide.Order ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
             this.ShieldIcon = F().Sprites.C();
-            this.ShieldIcon.set_N(p_loginPanelElements.m_texShield);
+            this.ShieldIcon.Texture = p_loginPanelElements.m_texShield;
             this.ShieldIcon.P();
             this.ShieldIcon.set_E(p_depth + 9);
             this.ShieldText = F().Texts.C();
-            this.ShieldText.set_N(p_commonElements.FontSmall);
-            this.ShieldText.set_N(p_stage.Game.SharedState.Texts.C(WQ.LoginPanelShield));
+            this.ShieldText.Font = p_commonElements.FontSmall;
+            this.ShieldText.Text = p_stage.Game.SharedState.Texts.C(WQ.LoginPanelShield);
             this.ShieldText.S();
             this.ShieldText.set_E(p_depth + 9);
             this.ShieldText.set_G(ZP.D(14));
@@ -142,10 +142,10 @@ namespace A
             // Checks whether the shield text, placed 72 units left of the x anchor, would reach
             // past the background width. If it does, the background is widened to fit the text
             // plus 20 units.
-            if (ZP.H(ZP.E(ZP.C(ZP.D(-72), Stage.FixX), ZP.C(this.ShieldText.get_H(), this.ShieldText.get_G())), SpritePanelBackground.get_H()))
+            if (ZP.H(ZP.E(ZP.C(ZP.D(-72), Stage.FixX), ZP.C(this.ShieldText.get_H(), this.ShieldText.Scale)), SpritePanelBackground.get_H()))
             {
                 m_shieldWidth = SpritePanelBackground.get_H();
-                SpritePanelBackground.set_H(ZP.E(ZP.C(this.ShieldText.get_H(), this.ShieldText.get_G()), ZP.C(ZP.D(20), Stage.FixX)));
+                SpritePanelBackground.set_H(ZP.E(ZP.C(this.ShieldText.get_H(), this.ShieldText.Scale), ZP.C(ZP.D(20), Stage.FixX)));
                 // The offset is (old width minus new width) divided by 12. Because the background
                 // only gets wider, this is negative and shifts the inner content left. For
                 // example, widening from 890 to 950 gives -60/12 = -5.
@@ -153,19 +153,19 @@ namespace A
             }
 
             this.SmileIcon = F().Sprites.C();
-            this.SmileIcon.set_N(p_loginPanelElements.m_texSmile);
+            this.SmileIcon.Texture = p_loginPanelElements.m_texSmile;
             this.SmileIcon.P();
             this.SmileIcon.set_E(p_depth + 9);
             this.ExtraFacebookText = F().Texts.C();
-            this.ExtraFacebookText.set_N(p_commonElements.FontSmall);
-            this.ExtraFacebookText.set_N(p_stage.Game.SharedState.Texts.C(WQ.LoginPanelExtraFacebook));
+            this.ExtraFacebookText.Font = p_commonElements.FontSmall;
+            this.ExtraFacebookText.Text = p_stage.Game.SharedState.Texts.C(WQ.LoginPanelExtraFacebook);
             this.ExtraFacebookText.S();
             this.ExtraFacebookText.set_E(p_depth + 9);
             this.ExtraFacebookText.set_G(ZP.D(0));
             this.ExtraFacebookText.set_F(side == ESide.Order ? Consts.UI.FontColour.ChaosMenuInfoTextColour : Consts.UI.FontColour.OrderMoney);
             this.TooltipInfo = F().Texts.C();
-            this.TooltipInfo.set_N(p_commonElements.FontSmall);
-            this.TooltipInfo.set_N(p_stage.Game.SharedState.Texts.C(WQ.LoginPanelInfo));
+            this.TooltipInfo.Font = p_commonElements.FontSmall;
+            this.TooltipInfo.Text = p_stage.Game.SharedState.Texts.C(WQ.LoginPanelInfo);
             this.TooltipInfo.S();
             this.TooltipInfo.set_E(p_depth + 9);
             this.TooltipInfo.set_G(ZP.D(0));
@@ -188,10 +188,10 @@ namespace A
                 textColour, diamondsTwitter, p_depth + 10);
             this.TwitterGold = new WD(this.F(), p_commonElements.m_texCurrency[(int)ECurrency.Gold], p_commonElements.FontSmall,
                 textColour, goldTwitter, p_depth + 10);
-            this.FacebookDiamonds.set_C(Consts.SocialBonuses.IconsScale);
-            this.FacebookGold.set_C(Consts.SocialBonuses.IconsScale);
-            this.TwitterDiamonds.set_C(Consts.SocialBonuses.IconsScale);
-            this.TwitterGold.set_C(Consts.SocialBonuses.IconsScale);
+            this.FacebookDiamonds.IconScale = Consts.SocialBonuses.IconsScale;
+            this.FacebookGold.IconScale = Consts.SocialBonuses.IconsScale;
+            this.TwitterDiamonds.IconScale = Consts.SocialBonuses.IconsScale;
+            this.TwitterGold.IconScale = Consts.SocialBonuses.IconsScale;
 
             // The hidden position is half a screen width past the right edge, so the panel slides
             // in from the right.
@@ -280,7 +280,7 @@ namespace A
         /// </summary>
         protected override void E()
         {
-            this.m_buttonGroup.set_D(this.F());
+            this.m_buttonGroup.Active = this.F();
         }
 
         /// <summary>RefreshConnectionState under the names BattleGUI (UpdateConnectionButtons) and EndGame (G) use.</summary>
@@ -303,15 +303,15 @@ namespace A
             // and Twitter when not connected.
             this.BtnConnectFacebook.E(ZP.D(this.ConnectedToFacebook ? 0 : 74));
             this.ConnectedFacebookButton.set_C(ZP.D(this.ConnectedToFacebook ? 6 : 0));
-            this.BtnConnectFacebook.set_C(!this.ConnectedToFacebook);
-            this.FacebookDiamonds.set_C(isFacebookLoginRewarded);
-            this.FacebookGold.set_C(isFacebookLoginRewarded);
+            this.BtnConnectFacebook.Active = !this.ConnectedToFacebook;
+            this.FacebookDiamonds.Visible = isFacebookLoginRewarded;
+            this.FacebookGold.Visible = isFacebookLoginRewarded;
 
             this.BtnConnectTwitter.E(ZP.D(this.ConnectedToTwitter ? 0 : 58));
             this.ConnectedTwitterButton.set_C(ZP.D(this.ConnectedToTwitter ? 6 : 0));
-            this.TwitterDiamonds.set_C(isTwitterLoginRewarded);
-            this.TwitterGold.set_C(isTwitterLoginRewarded);
-            this.BtnConnectTwitter.set_C(!this.ConnectedToTwitter);
+            this.TwitterDiamonds.Visible = isTwitterLoginRewarded;
+            this.TwitterGold.Visible = isTwitterLoginRewarded;
+            this.BtnConnectTwitter.Active = !this.ConnectedToTwitter;
 
             // This moves the shared static positions. The new place takes effect on the next C
             // call, not at once.
@@ -331,14 +331,14 @@ namespace A
 
             this.PicBackground.set_D(BQ.L(this.F(), new BQ(ZP.E(ZP.C(ZP.D(65), Stage.FixNoStretch), m_shieldWidth), ZP.C(ZP.D(-22), Stage.FixNoStretch))));
 
-            this.GoldText.set_D(BQ.L(this.F(), new BQ(ZP.E(ZP.E(ZP.C(ZP.D(-47), Stage.FixNoStretch), ZP.D(ZP.C(this.GoldText.get_H(), this.GoldText.get_G()), ZP.D(16))), m_shieldWidth), ZP.C(ZP.D(-56), Stage.FixNoStretch))));
+            this.GoldText.set_D(BQ.L(this.F(), new BQ(ZP.E(ZP.E(ZP.C(ZP.D(-47), Stage.FixNoStretch), ZP.D(ZP.C(this.GoldText.get_H(), this.GoldText.Scale), ZP.D(16))), m_shieldWidth), ZP.C(ZP.D(-56), Stage.FixNoStretch))));
             this.DiamondIcon.set_D(BQ.L(this.F(), new BQ(ZP.E(ZP.C(ZP.D(20), Stage.FixNoStretch), m_shieldWidth), ZP.C(ZP.D(18), Stage.FixNoStretch))));
-            this.DiamondText.set_D(BQ.L(DiamondIcon.get_D(), new BQ(ZP.E(ZP.C(ZP.D(-20), Stage.FixNoStretch), ZP.D(ZP.C(this.DiamondText.get_H(), this.DiamondText.get_G()), ZP.D(16))), ZP.C(ZP.D(-56), Stage.FixNoStretch))));
+            this.DiamondText.set_D(BQ.L(DiamondIcon.get_D(), new BQ(ZP.E(ZP.C(ZP.D(-20), Stage.FixNoStretch), ZP.D(ZP.C(this.DiamondText.get_H(), this.DiamondText.Scale), ZP.D(16))), ZP.C(ZP.D(-56), Stage.FixNoStretch))));
             this.ShieldIcon.set_D(BQ.L(this.F(), new BQ(ZP.E(ZP.C(ZP.D(88), Stage.FixNoStretch), m_shieldWidth), ZP.C(ZP.D(18), Stage.FixNoStretch))));
-            this.ShieldText.set_D(BQ.L(ShieldIcon.get_D(), new BQ( ZP.E(ZP.C(ZP.D(7), Stage.FixNoStretch), ZP.D(ZP.C(this.ShieldText.get_H(), this.ShieldText.get_G()), ZP.D(16))), ZP.C(ZP.D(-56), Stage.FixNoStretch))));
+            this.ShieldText.set_D(BQ.L(ShieldIcon.get_D(), new BQ( ZP.E(ZP.C(ZP.D(7), Stage.FixNoStretch), ZP.D(ZP.C(this.ShieldText.get_H(), this.ShieldText.Scale), ZP.D(16))), ZP.C(ZP.D(-56), Stage.FixNoStretch))));
 
             this.SmileIcon.set_D(BQ.L(this.F(), new BQ(ZP.E(ZP.C(ZP.D(-18), Stage.FixNoStretch), m_shieldWidth), ZP.C(ZP.D(18), Stage.FixNoStretch))));
-            this.ExtraFacebookText.set_D(BQ.L(SmileIcon.get_D(), new BQ(ZP.E(ZP.C(ZP.D(6), Stage.FixNoStretch), ZP.D(ZP.C(this.ExtraFacebookText.get_H(), this.ExtraFacebookText.get_G()), ZP.D(12))), ZP.C(ZP.D(-7), Stage.FixNoStretch))));
+            this.ExtraFacebookText.set_D(BQ.L(SmileIcon.get_D(), new BQ(ZP.E(ZP.C(ZP.D(6), Stage.FixNoStretch), ZP.D(ZP.C(this.ExtraFacebookText.get_H(), this.ExtraFacebookText.Scale), ZP.D(12))), ZP.C(ZP.D(-7), Stage.FixNoStretch))));
             this.TooltipInfo.set_D(BQ.L(this.F(), new BQ( ZP.C(ZP.D(-99), Stage.FixNoStretch), ZP.C(ZP.D(109), Stage.FixNoStretch))));
 
             this.BtnConnectFacebook.Entity.set_D(BQ.L(this.F(), WF.m_facebookPanelicon));
@@ -350,10 +350,10 @@ namespace A
 
             // The reward widgets are placed relative to the button, which is already positioned
             // above. Keep this order, or they lag one frame behind.
-            this.FacebookDiamonds.set_C(BQ.L(BtnConnectFacebook.Entity.get_D(), new BQ(ZP.C(ZP.D(30), Stage.FixNoStretch), m_panelIconPos)));
-            this.FacebookGold.set_C(BQ.L(BtnConnectFacebook.Entity.get_D(), new BQ(ZP.C(ZP.D(-15), Stage.FixNoStretch), m_panelIconPos)));
-            this.TwitterDiamonds.set_C(BQ.L(BtnConnectTwitter.Entity.get_D(), new BQ(ZP.C(ZP.D(46), Stage.FixNoStretch), m_panelIconPos)));
-            this.TwitterGold.set_C(BQ.L(BtnConnectTwitter.Entity.get_D(), new BQ(ZP.C(ZP.D(1), Stage.FixNoStretch), m_panelIconPos)));
+            this.FacebookDiamonds.CenterPos = BQ.L(BtnConnectFacebook.Entity.get_D(), new BQ(ZP.C(ZP.D(30), Stage.FixNoStretch), m_panelIconPos));
+            this.FacebookGold.CenterPos = BQ.L(BtnConnectFacebook.Entity.get_D(), new BQ(ZP.C(ZP.D(-15), Stage.FixNoStretch), m_panelIconPos));
+            this.TwitterDiamonds.CenterPos = BQ.L(BtnConnectTwitter.Entity.get_D(), new BQ(ZP.C(ZP.D(46), Stage.FixNoStretch), m_panelIconPos));
+            this.TwitterGold.CenterPos = BQ.L(BtnConnectTwitter.Entity.get_D(), new BQ(ZP.C(ZP.D(1), Stage.FixNoStretch), m_panelIconPos));
 
             // The timer only counts while m_close is true. Nothing in this class sets it to true,
             // so setting it has to happen through other access.

@@ -13,22 +13,22 @@ namespace A
         public XE(Stage stage, CommonElements elements, FastTexture iconTexture, string title, string infoText, string confirmText, int depth) : base(stage, elements, ZP.C(ZP.D(XQ.C(12644)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(12648)), Stage.FixNoStretch), elements.m_texBtnEmpty[XQ.C(12652)], elements.m_texBtnX, depth, title, string.Empty, confirmText)
         {
             this.iconSprite = stage.Game.World.Sprites.C();
-            this.iconSprite.set_N(iconTexture);
+            this.iconSprite.Texture = iconTexture;
             this.iconSprite.P();
             this.iconSprite.set_E(depth + XQ.C(12656));
             this.iconSprite.set_G(ZP.D(XQ.csv(12660)));
             this.infoLabel = stage.Game.World.Texts.C();
-            this.infoLabel.set_N(elements.FontSmall);
+            this.infoLabel.Font = elements.FontSmall;
             this.infoLabel.set_E(depth + XQ.C(12664));
             this.infoLabel.set_G(ZP.D(XQ.csv(12668)));
             this.infoLabel.set_F(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
-            this.infoLabel.set_N(infoText);
+            this.infoLabel.Text = infoText;
             this.infoLabel.S();
             // Widths are scaled by the sprite and label scale, so layout uses the drawn size
             // rather than the texture size.
-            ZP iconWidth = ZP.C(this.iconSprite.get_H(), this.iconSprite.get_G());
+            ZP iconWidth = ZP.C(this.iconSprite.get_H(), this.iconSprite.Scale);
             ZP spacing = ZP.C(ZP.D(XQ.C(12672)), Stage.FixNoStretch);
-            ZP textWidth = ZP.C(this.infoLabel.get_H(), this.infoLabel.get_G());
+            ZP textWidth = ZP.C(this.infoLabel.get_H(), this.infoLabel.Scale);
             // Total row width is icon + spacing + text. The two offsets below centre that row on
             // the panel background.
             ZP totalWidth = ZP.E(ZP.E(iconWidth, spacing), textWidth);

@@ -81,9 +81,9 @@ namespace A
             // p_texPics.
             FastTexture m_pic = this.m_texPic[(int)p_missionsPanelPic];
             I l_button = new I(this.F(), m_pic, this.m_texButton, this.FontMain, this.F().Side);
-            l_button.set_E((SpritePanelBackground.get_E() + 7));
-            l_button.set_N(this.F().Texts.C(p_text));
-            l_button.set_N(ZP.D(10));
+            l_button.set_E((SpritePanelBackground.Depth + 7));
+            l_button.Text = this.F().Texts.C(p_text);
+            l_button.FontScale = ZP.D(10);
             ZD l_button2 = AE.C((K)l_button);
             // Registering the button in RelatedButtons ties its input to this panel.
             RelatedButtons.C(l_button2);

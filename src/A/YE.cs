@@ -25,7 +25,7 @@ namespace A
             this.Message.H(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
             this.Message.set_J(ZP.D(XQ.csv(12744)));
             this.confirmSprite = base.get_F().Sprites.C();
-            this.confirmSprite.set_N(t);
+            this.confirmSprite.Texture = t;
             this.confirmSprite.P();
             this.confirmSprite.set_E(x + XQ.C(12748));
             this.confirmSprite.set_C(ZP.D(XQ.csv(12752)));
@@ -34,13 +34,13 @@ namespace A
             // its own controls.
             this.RelatedButtons.C(this.BtnConfirm);
             this.TextConfirm = base.get_F().Texts.C();
-            this.TextConfirm.set_N(b.FontMain);
+            this.TextConfirm.Font = b.FontMain;
             this.TextConfirm.set_E(x + XQ.C(12756));
             this.TextConfirm.set_G(ZP.D(XQ.csv(12760)));
             // The caption colour depends on the player's side: one value of SharedState.Side gets
             // the Order title colour, and every other value gets the Chaos title colour.
             this.TextConfirm.set_F(((int) a.Game.SharedState.Side) != XQ.C(12764) ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
-            this.TextConfirm.set_N(@as);
+            this.TextConfirm.Text = @as;
             this.TextConfirm.S();
             // The caption is positioned relative to the button entity and attached to the confirm
             // sprite, so it follows the button.
@@ -91,7 +91,7 @@ namespace A
         /// </summary>
         private void UpdateLayout()
         {
-            this.Message.set_I(base.get_F());
+            this.Message.Position = base.get_F();
             // Vertical offset is measured from the background height, so the button stays near the
             // bottom edge even if the background is resized.
             this.BtnConfirm.C(BQ.L(base.get_F(), new BQ(ZP.C(ZP.D(XQ.C(12708)), Stage.FixNoStretch), ZP.D(this.SpritePanelBackground.get_I(), ZP.D(XQ.C(12712))))));

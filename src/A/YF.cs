@@ -26,7 +26,7 @@ namespace A
 			p_stage.Game.SharedState.Texts.C(WQ.SpecialOfferScreenTitle), p_commonElements.m_texBtnX, p_depth)
         {
             this.BtnPicBack = p_stage.Game.World.Sprites.C();
-            this.BtnPicBack.set_N(p_sharedPanelsElements.m_texSpecialOfferTimerBox);
+            this.BtnPicBack.Texture = p_sharedPanelsElements.m_texSpecialOfferTimerBox;
             this.BtnPicBack.P();
             // The timer box is scaled: width times 28, height times -240. The negative height
             // value is kept as written.
@@ -34,16 +34,16 @@ namespace A
             this.BtnPicBack.set_I(ZP.C(this.BtnPicBack.get_I(), ZP.D(-240)));
             this.BtnPicBack.set_E((p_depth + 3));
             this.TxtBtnTimer = p_stage.Game.World.Texts.C();
-            this.TxtBtnTimer.set_N(p_commonElements.FontMain);
+            this.TxtBtnTimer.Font = p_commonElements.FontMain;
             this.TxtBtnTimer.set_F((p_stage.Game.SharedState.Side == ESide.Chaos ? Consts.UI.FontColour.ChaosPanelTitleTextColour : Consts.UI.FontColour.OrderPanelTitleTextColour));
-            this.TxtBtnTimer.set_N(string.Empty);
+            this.TxtBtnTimer.Text = string.Empty;
             this.TxtBtnTimer.S();
             this.TxtBtnTimer.set_E((p_depth + 4));
             this.TxtBtnTimer.set_G(ZP.D(-21));
             // A controller that drives the timer text, which starts out empty.
             this.TxtBtnTimerControl = new YB(this.TxtBtnTimer, YB.XB.D);
             this.BtnPic = p_stage.Game.World.Sprites.C();
-            this.BtnPic.set_N(p_offerPic);
+            this.BtnPic.Texture = p_offerPic;
             this.BtnPic.P();
             this.BtnPic.set_E((p_depth + 4));
             BQ l_infoPos = new BQ(ZP.C(SpritePanelBackground.get_H(), ZP.D(-10)), ZP.C(ZP.D(0), Stage.FixNoStretch));
@@ -53,8 +53,8 @@ namespace A
             this.m_offerInfo.H(Consts.UI.FontColour.OrderMenuInfoTextColour);
             this.m_offerInfo.K(ZP.D(6));
             this.m_btnGet = new UB(p_stage.Game.World, p_commonElements.m_texBtnEmpty[0], p_commonElements.FontMain);
-            this.m_btnGet.set_N(new BQ(ZP.D(87), ZP.C(ZP.D(-176), Stage.FixNoStretch)));
-            this.m_btnGet.set_N(ZP.D(28));
+            this.m_btnGet.Position = new BQ(ZP.D(87), ZP.C(ZP.D(-176), Stage.FixNoStretch));
+            this.m_btnGet.FontScale = ZP.D(28);
             this.m_btnGet.set_F((p_stage.Game.SharedState.Side == ESide.Chaos ? Consts.UI.FontColour.ChaosRealMoney : Consts.UI.FontColour.OrderRealMoney));
             this.m_btnGet.set_E((p_depth + 4));
             this.m_btnGet.set_C(ZP.D(6));
@@ -133,7 +133,7 @@ namespace A
         {
             if (!string.IsNullOrEmpty(p_nextCoinPrice))
             {
-                this.m_btnGet.set_N(p_nextCoinPrice);
+                this.m_btnGet.Text = p_nextCoinPrice;
                 // The price is cached in shared state and reused the next time this panel is
                 // built.
                 F().OneTimeOfferLastPrice = p_nextCoinPrice;

@@ -15,7 +15,7 @@ namespace A
 		protected int lineCount;
 		protected List<ZP> lineOffsets;
 		protected ZP lineHeight;
-		protected BQ margin = BQ.get_G();
+		protected BQ margin = BQ.zero;
 		protected DC world;
 		protected BQ cursor;
 		protected BQ bounds;
@@ -51,8 +51,8 @@ namespace A
 			while (i < lineCount)
 			{
 				lineTexts[i] = world.Texts.C();
-				lineTexts[i].set_N(font);
-				lineTexts[i].set_N(string.Empty);
+				lineTexts[i].Font = font;
+				lineTexts[i].Text = string.Empty;
 				i += XQ.C(2024);
 			}
 			lineOffsets = new List<ZP>();
@@ -87,7 +87,7 @@ namespace A
 				{
 					lineTexts[currentLine].set_D(new BQ(ZP.E(ZP.D(position.x), margin.x), cursor.y));
 					WB line = lineTexts[currentLine];
-					line.set_N(line.get_N() + words[i]);
+					line.Text = line.N + words[i];
 					lineTexts[currentLine].S();
 					lineTexts[currentLine].V();
 					lineTexts[currentLine].set_F(UnityEngine.Color.black);
@@ -131,7 +131,7 @@ namespace A
 			while (i < texts.Length)
 			{
 				WB line = texts[i];
-				line.set_J(value);
+				line.Rotation = value;
 				i += XQ.C(2112);
 			}
 		}
@@ -143,8 +143,8 @@ namespace A
 			{
 				// Removes the margin scaled by the old scale and adds it scaled by the new one,
 				// then does the same for the line offset.
-				lineTexts[i].set_D(BQ.L(BQ.K(lineTexts[i].get_D(), BQ.J(margin, lineTexts[i].get_G())), BQ.J(margin, value)));
-				lineTexts[i].set_D(new BQ(lineTexts[i].get_D().x, ZP.E(ZP.F(lineTexts[i].get_D().y, ZP.C(lineOffsets[i], lineTexts[i].get_G())), ZP.C(lineOffsets[i], value))));
+				lineTexts[i].set_D(BQ.L(BQ.K(lineTexts[i].get_D(), BQ.J(margin, lineTexts[i].Scale)), BQ.J(margin, value)));
+				lineTexts[i].set_D(new BQ(lineTexts[i].get_D().x, ZP.E(ZP.F(lineTexts[i].get_D().y, ZP.C(lineOffsets[i], lineTexts[i].Scale)), ZP.C(lineOffsets[i], value))));
 				lineHeight = ZP.C(lineHeight, value);
 				lineTexts[i].set_G(value);
 				i += XQ.C(2120);

@@ -297,8 +297,5 @@ public static class ZDLetters
 	public static void C(this ZD button) { button.RaiseClick(); }
 	public static void D(this ZD button) { button.UpdateSurface(); }
 	public static void E(this ZD button, Measure alpha) { button.SetAlphaForAllStates(alpha); }
-	public static void set_C(this ZD button, bool active) { button.Active = active; }
 	public static void add_C(this ZD button, EventHandler handler) { button.OnClickEvent += handler; }
-	public static void set_E(this BE surface, Measure scale) { surface.Scale = scale; }
-	public static void set_D(this BE surface, Measure offsetY) { surface.D = offsetY; }
 }

@@ -19,8 +19,8 @@ namespace A
             this.HiddenPanelPos = new BQ(ZP.D(Stage.ScreenWidth * XQ.csv(12860)), ZP.D(Stage.ScreenHeight * XQ.csv(12864)));
             this.VisiblePanelPos = new BQ(ZP.D(Stage.ScreenWidth * XQ.csv(12868)), ZP.D(Stage.ScreenHeight * XQ.csv(12872)));
             this.passwordLabel = a.Game.World.Texts.C();
-            this.passwordLabel.set_N(b.FontSmall);
-            this.passwordLabel.set_N(a.Game.SharedState.Texts.C(WQ.C(7899)) + WQ.C(7916));
+            this.passwordLabel.Font = b.FontSmall;
+            this.passwordLabel.Text = a.Game.SharedState.Texts.C(WQ.C(7899)) + WQ.C(7916);
             this.passwordLabel.S();
             this.passwordLabel.set_E(g + XQ.C(12876));
             this.passwordLabel.set_F(Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
@@ -95,8 +95,8 @@ namespace A
         private void UpdateConfirmButton()
         {
             bool flag = this.cum();
-            ((TB) this.BtnConfirm.Entity).set_N(!flag ? this.commonElements.m_texBtnEmptyDisabled[XQ.C(12816)] : this.commonElements.m_texBtnEmpty[XQ.C(12812)]);
-            this.BtnConfirm.set_C(flag);
+            ((TB) this.BtnConfirm.Entity).Texture = !flag ? this.commonElements.m_texBtnEmptyDisabled[XQ.C(12816)] : this.commonElements.m_texBtnEmpty[XQ.C(12812)];
+            this.BtnConfirm.Active = flag;
         }
 
         public override void C(ZP a)
@@ -106,7 +106,7 @@ namespace A
             this.UpdatePasswordRect();
             this.UpdateConfirmButton();
             R message = base.Message;
-            message.set_I(BQ.L(message.get_I(), new BQ(ZP.D(XQ.C(12820)), ZP.C(ZP.D(XQ.C(12824)), Stage.FixNoStretch))));
+            message.Position = BQ.L(message.Position, new BQ(ZP.D(XQ.C(12820)), ZP.C(ZP.D(XQ.C(12824)), Stage.FixNoStretch)));
         }
 
         /// <summary>

@@ -59,16 +59,16 @@ namespace ChaosCB
             m_sprPowerup.set_D(BQ.L(SpritePanelBackground.get_D(), iconOffset));
 
             m_sprDiamond = stage.Game.World.Sprites.C();
-            m_sprDiamond.set_N(texDiamond);
+            m_sprDiamond.Texture = texDiamond;
             m_sprDiamond.P();
             // Diamond icon and count use entity IDs offset from the confirm button so they draw
             // relative to it.
-            m_sprDiamond.set_E(BtnConfirm.Entity.get_E() + XQ.C(13392));
+            m_sprDiamond.set_E(BtnConfirm.Entity.Depth + XQ.C(13392));
             m_sprDiamond.set_G(ZP.D(XQ.csv(13396)));
 
             m_txtNumOfDiamonds = stage.Game.World.Texts.C();
-            m_txtNumOfDiamonds.set_N(commonStuff.FontMain);
-            m_txtNumOfDiamonds.set_E(BtnConfirm.Entity.get_E() + XQ.C(13400));
+            m_txtNumOfDiamonds.Font = commonStuff.FontMain;
+            m_txtNumOfDiamonds.set_E(BtnConfirm.Entity.Depth + XQ.C(13400));
             m_txtNumOfDiamonds.set_G(ZP.D(XQ.csv(13404)));
             m_txtNumOfDiamonds.set_F(Global.Consts.UI.FontColour.OrderDiamondsCurrency);
 
@@ -88,12 +88,12 @@ namespace ChaosCB
         /// </summary>
         private void UpdateDiamondCost(int numOfDiamonds)
         {
-            m_txtNumOfDiamonds.set_N(numOfDiamonds.ToString());
+            m_txtNumOfDiamonds.Text = numOfDiamonds.ToString();
             m_txtNumOfDiamonds.S();
 
-            ZP diamondWidth = ZP.C(m_sprDiamond.get_H(), m_sprDiamond.get_G());
+            ZP diamondWidth = ZP.C(m_sprDiamond.get_H(), m_sprDiamond.Scale);
             ZP spacing = ZP.C(ZP.D(XQ.C(13180)), Stage.FixNoStretch);
-            ZP textWidth = ZP.C(m_txtNumOfDiamonds.get_H(), m_txtNumOfDiamonds.get_G());
+            ZP textWidth = ZP.C(m_txtNumOfDiamonds.get_H(), m_txtNumOfDiamonds.Scale);
             ZP totalWidth = ZP.E(ZP.E(diamondWidth, spacing), textWidth);
 
             // Links are removed before repositioning and restored afterwards so the new offsets
@@ -125,7 +125,7 @@ namespace ChaosCB
 
             set_F(m_itemNames[itemNum]);
 
-            m_sprPowerup.set_N(m_texPowerupPics[itemNum]);
+            m_sprPowerup.Texture = m_texPowerupPics[itemNum];
             m_sprPowerup.P();
 
             // Description strings are format templates; placeholder {0} receives the stars
@@ -133,7 +133,7 @@ namespace ChaosCB
             String description = String.Format(m_powerupDesc[itemNum], powerupInfo.StarsRequired);
             // Message width is the background width minus the scaled icon width, leaving room for
             // the icon.
-            Message.I(Message.get_I(), new BQ(ZP.F(SpritePanelBackground.get_H(), ZP.C(m_sprPowerup.get_H(), ZP.D(XQ.csv(13200)))), SpritePanelBackground.get_I()), description);
+            Message.I(Message.Position, new BQ(ZP.F(SpritePanelBackground.get_H(), ZP.C(m_sprPowerup.get_H(), ZP.D(XQ.csv(13200)))), SpritePanelBackground.get_I()), description);
 
             UpdateDiamondCost(powerupInfo.CostDiamonds);
         }
@@ -145,7 +145,7 @@ namespace ChaosCB
             base.C(a);
 
             // Reposition the top message
-            Message.set_I(BQ.L(((BG)this).get_F(), new BQ(ZP.C(m_sprPowerup.get_H(), ZP.D(XQ.csv(13204))), ZP.D(XQ.C(13208)))));
+            Message.Position = BQ.L(((BG)this).get_F(), new BQ(ZP.C(m_sprPowerup.get_H(), ZP.D(XQ.csv(13204))), ZP.D(XQ.C(13208))));
         }
         #endregion
     }

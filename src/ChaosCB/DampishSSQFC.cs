@@ -31,9 +31,9 @@ namespace ChaosCB
             // create the string that holds the current version number
             m_sprVersionNo = new UB(get_F(), sprBG, commonStuff.FontMain);
             // Version label is the localised caption, a separator and the build version constant.
-            m_sprVersionNo.set_N(get_F().Texts.C(WQ.C(7656)) + WQ.C(3239) + Global.Consts.Version);
+            m_sprVersionNo.Text = get_F().Texts.C(WQ.C(7656)) + WQ.C(3239) + Global.Consts.Version;
             m_sprVersionNo.set_H(ZP.C(m_sprVersionNo.get_H(), ZP.D(XQ.csv(13816))));
-            m_sprVersionNo.set_N(new BQ(ZP.D(XQ.C(13820)), ZP.C(ZP.D(XQ.C(13824)), Stage.FixNoStretch)));
+            m_sprVersionNo.Position = new BQ(ZP.D(XQ.C(13820)), ZP.C(ZP.D(XQ.C(13824)), Stage.FixNoStretch));
             m_sprVersionNo.set_G(ZP.D(XQ.csv(13828)));
 
             m_sprVersionNo.set_E(firstEntityID + XQ.C(13832));
@@ -46,8 +46,8 @@ namespace ChaosCB
             m_spr3DPudding.set_J(ZP.D(XQ.csv(13872)));
 
             m_txtWarningMsg = stage.Game.World.Texts.C();
-            m_txtWarningMsg.set_N(commonStuff.FontSmall);
-            m_txtWarningMsg.set_N(stage.Game.SharedState.Texts.C(WQ.C(8725)));
+            m_txtWarningMsg.Font = commonStuff.FontSmall;
+            m_txtWarningMsg.Text = stage.Game.SharedState.Texts.C(WQ.C(8725));
             m_txtWarningMsg.S();
             m_txtWarningMsg.set_E(firstEntityID + XQ.C(13876));
             m_txtWarningMsg.set_F((stage.Game.SharedState.Side != Global.Enums.ESharedSides.ORDER) ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMoney);
@@ -55,25 +55,25 @@ namespace ChaosCB
 
             ////// Website button
             UB btnWebsite = new UB(get_F(), commonStuff.m_texBtnEmpty[XQ.C(13888)], commonStuff.FontSmall);
-            btnWebsite.set_N(get_F().Texts.C(WQ.C(8744)));
-            btnWebsite.set_N(ZP.D(XQ.csv(13892)));
-            btnWebsite.set_N(new BQ(ZP.D(XQ.C(13896)), ZP.C(ZP.D(XQ.C(13900)), Stage.FixY)));
+            btnWebsite.Text = get_F().Texts.C(WQ.C(8744));
+            btnWebsite.FontScale = ZP.D(XQ.csv(13892));
+            btnWebsite.Position = new BQ(ZP.D(XQ.C(13896)), ZP.C(ZP.D(XQ.C(13900)), Stage.FixY));
             btnWebsite.set_E(firstEntityID + XQ.C(13904));
             btnWebsite.set_C(ZP.D(XQ.csv(13908)));
 
             ////// Support button
             UB btnSupport = new UB(get_F(), commonStuff.m_texBtnEmpty[XQ.C(13912)], commonStuff.FontSmall);
-            btnSupport.set_N(get_F().Texts.C(WQ.C(8759)));
-            btnSupport.set_N(ZP.D(XQ.csv(13916)));
-            btnSupport.set_N(new BQ(ZP.D(XQ.C(13920)), ZP.C(ZP.D(XQ.C(13924)), Stage.FixY)));
+            btnSupport.Text = get_F().Texts.C(WQ.C(8759));
+            btnSupport.FontScale = ZP.D(XQ.csv(13916));
+            btnSupport.Position = new BQ(ZP.D(XQ.C(13920)), ZP.C(ZP.D(XQ.C(13924)), Stage.FixY));
             btnSupport.set_E(firstEntityID + XQ.C(13928));
             btnSupport.set_C(ZP.D(XQ.csv(13932)));
 
             // our privacy policy button
             UB btnPrivacyPolicy = new UB(get_F(), commonStuff.m_texBtnEmpty[XQ.C(13936)], commonStuff.FontSmall);
-            btnPrivacyPolicy.set_N(get_F().Texts.C(WQ.C(8774)));
-            btnPrivacyPolicy.set_N(ZP.D(XQ.csv(13940)));
-            btnPrivacyPolicy.set_N(new BQ(ZP.D(XQ.C(13944)), ZP.C(ZP.D(XQ.C(13948)), Stage.FixY)));
+            btnPrivacyPolicy.Text = get_F().Texts.C(WQ.C(8774));
+            btnPrivacyPolicy.FontScale = ZP.D(XQ.csv(13940));
+            btnPrivacyPolicy.Position = new BQ(ZP.D(XQ.C(13944)), ZP.C(ZP.D(XQ.C(13948)), Stage.FixY));
             btnPrivacyPolicy.set_E(firstEntityID + XQ.C(13952));
             btnPrivacyPolicy.set_C(ZP.D(XQ.csv(13956)));
 
@@ -102,7 +102,7 @@ namespace ChaosCB
             // version number
             m_sprVersionNo.set_D(BQ.L(get_F(), new BQ(ZP.D(XQ.C(13752)), ZP.E(ZP.D(ZP.D(SpritePanelBackground.get_I()), ZP.D(XQ.C(13756))), ZP.C(ZP.D(XQ.C(13760)), Stage.FixNoStretch)))));
 
-            m_spr3DPudding.set_I(BQ.L(get_F(), new BQ(ZP.D(XQ.C(13764)), ZP.C(ZP.D(XQ.C(13768)), Stage.FixNoStretch))));
+            m_spr3DPudding.Position = BQ.L(get_F(), new BQ(ZP.D(XQ.C(13764)), ZP.C(ZP.D(XQ.C(13768)), Stage.FixNoStretch)));
 
             // our string with the warning message
             m_txtWarningMsg.set_D(BQ.L(get_F(), new BQ(ZP.D(XQ.C(13772)), ZP.F(ZP.D(SpritePanelBackground.get_I(), ZP.D(XQ.C(13776))), ZP.C(ZP.D(XQ.C(13780)), Stage.FixNoStretch)))));

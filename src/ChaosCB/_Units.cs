@@ -40,13 +40,13 @@ namespace ChaosCB
             m_links = new OJ();
 
             m_sprButton = stage.Game.World.Sprites.C();
-            m_sprButton.set_N(texButton);
+            m_sprButton.Texture = texButton;
             m_sprButton.P();
             m_sprButton.set_E(firstEntityID + XQ.C(13584));
             m_sprButton.set_D(new BQ(ZP.C(ZP.D(XQ.C(13588)), Stage.FixX), ZP.C(ZP.D(XQ.C(13592)), Stage.FixNoStretch)));
 
             m_sprTimerBg = stage.Game.World.Sprites.C();
-            m_sprTimerBg.set_N(texTimerBg);
+            m_sprTimerBg.Texture = texTimerBg;
             m_sprTimerBg.O();
             // Timer background size is the texture size scaled by a constant factor, computed
             // after the size is taken from the texture.
@@ -63,11 +63,11 @@ namespace ChaosCB
             buttons.C(Button);
 
             m_txtTimer = stage.Game.World.Texts.C();
-            m_txtTimer.set_N(font);
+            m_txtTimer.Font = font;
             // Text colour follows the player's side: Order gets the Order title colour, every
             // other side gets the Chaos one.
             m_txtTimer.set_F(stage.Game.SharedState.Side != Global.Enums.ESharedSides.ORDER ? Global.Consts.UI.FontColour.ChaosPanelTitleTextColour : Global.Consts.UI.FontColour.OrderPanelTitleTextColour);
-            m_txtTimer.set_N(string.Empty);
+            m_txtTimer.Text = string.Empty;
             m_txtTimer.S();
             m_txtTimer.set_E(firstEntityID + XQ.C(13620));
             m_txtTimer.set_G(ZP.D(XQ.csv(13624)));
@@ -119,7 +119,7 @@ namespace ChaosCB
         {
             ZP startX = ZP.C(ZP.D(XQ.C(13568)), Stage.FixNoStretch);
             ZP endX = ZP.C(ZP.D(XQ.C(13572)), Stage.FixX);
-            ZP progress = ZP.F(ZP.D(XQ.csv(13576)), EQ.Pow(m_fade.get_D(), ZP.D(XQ.csv(13580))));
+            ZP progress = ZP.F(ZP.D(XQ.csv(13576)), EQ.Pow(m_fade.InvValue, ZP.D(XQ.csv(13580))));
             ZP posX = EQ.Lerp(startX, endX, progress);
             Button.C(new BQ(posX, Button.Entity.get_D().y));
         }
@@ -157,8 +157,8 @@ namespace ChaosCB
         protected InfoRow(DC world, VO font, int entityID, BQ offset, string label)
         {
             m_txtLabel = world.Texts.C();
-            m_txtLabel.set_N(font);
-            m_txtLabel.set_N(label);
+            m_txtLabel.Font = font;
+            m_txtLabel.Text = label;
             m_txtLabel.S();
             // Label entity ID is offset from the row's ID so it does not clash with the subclass's
             // own entities.
@@ -172,7 +172,7 @@ namespace ChaosCB
         {
             // Label is placed at pos plus the row offset, shifted left by its scaled width so its
             // right edge lands at a fixed distance.
-            m_txtLabel.set_D(BQ.L(BQ.L(pos, m_offset), new BQ(ZP.E(ZP.C(ZP.D(XQ.C(13672)), Stage.FixNoStretch), ZP.C(ZP.D(m_txtLabel.get_H(), ZP.D(XQ.C(13676))), m_txtLabel.get_G())), ZP.C(ZP.D(XQ.C(13680)), Stage.FixNoStretch))));
+            m_txtLabel.set_D(BQ.L(BQ.L(pos, m_offset), new BQ(ZP.E(ZP.C(ZP.D(XQ.C(13672)), Stage.FixNoStretch), ZP.C(ZP.D(m_txtLabel.get_H(), ZP.D(XQ.C(13676))), m_txtLabel.Scale)), ZP.C(ZP.D(XQ.C(13680)), Stage.FixNoStretch))));
         }
     }
     #endregion
@@ -196,19 +196,19 @@ namespace ChaosCB
             m_sharedState = game.SharedState;
 
             m_txtPlayerName = game.World.Texts.C();
-            m_txtPlayerName.set_N(font);
+            m_txtPlayerName.Font = font;
             // Name colour depends on side: Order uses the Order info colour, all others the Chaos
             // one.
             m_txtPlayerName.set_F(game.SharedState.Side != Global.Enums.ESharedSides.ORDER ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
-            m_txtPlayerName.set_N(game.SharedState.PlayerName);
+            m_txtPlayerName.Text = game.SharedState.PlayerName;
             m_txtPlayerName.S();
             m_txtPlayerName.set_E(entityID);
             m_txtPlayerName.set_G(ZP.D(XQ.csv(13712)));
 
             m_sprButton = new UB(game.World, texButton, font);
-            m_sprButton.set_N(game.SharedState.Texts.C(WQ.C(8636)));
-            m_sprButton.set_N(ZP.D(XQ.csv(13716)));
-            m_sprButton.set_N(new BQ(ZP.D(XQ.C(13720)), ZP.C(ZP.D(XQ.C(13724)), Stage.FixY)));
+            m_sprButton.Text = game.SharedState.Texts.C(WQ.C(8636));
+            m_sprButton.FontScale = ZP.D(XQ.csv(13716));
+            m_sprButton.Position = new BQ(ZP.D(XQ.C(13720)), ZP.C(ZP.D(XQ.C(13724)), Stage.FixY));
             m_sprButton.set_H(ZP.C(ZP.D(XQ.C(13728)), Stage.FixNoStretch));
             m_sprButton.set_I(ZP.C(ZP.D(XQ.C(13732)), Stage.FixNoStretch));
             m_sprButton.set_E(entityID);
@@ -232,7 +232,7 @@ namespace ChaosCB
             m_sprButton.set_D(BQ.L(BQ.L(pos, m_offset), new BQ(ZP.F(ZP.C(Stage.FixNoStretch, ZP.D(XQ.C(13692))), m_sprButton.get_H()), ZP.D(XQ.C(13696)))));
 
             // The name is reread every call so a renamed player shows without rebuilding the row.
-            m_txtPlayerName.set_N(m_sharedState.PlayerName);
+            m_txtPlayerName.Text = m_sharedState.PlayerName;
             m_txtPlayerName.S();
             // Name text is placed relative to the edit button, after its width is known from the
             // refreshed text.

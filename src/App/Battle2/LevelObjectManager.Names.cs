@@ -74,10 +74,6 @@ namespace App.Battle2
             return FirstOfType(kind);
         }
 
-        public EntityPool<LevelObject> get_C()
-        {
-            return Pool;
-        }
 
         public LevelObject D(Point refPos, ESide side)
         {

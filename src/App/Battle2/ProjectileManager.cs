@@ -56,7 +56,7 @@ namespace App.Battle2 {
                 this.battle.BattleStatistics.RB += ConstantTable.C(45264);
                 if (((int)building.N == ConstantTable.C(45268))) {
                     Achievement achievement = this.battle.Game.SharedState.Achievements.C((EOrderAchievementType)ConstantTable.C(45272));
-                    achievement.set_D(achievement.get_D() + ConstantTable.C(45276));
+                    achievement.Progress = achievement.Progress + ConstantTable.C(45276);
                 }
             }
             if (((int)projectile.Type == ConstantTable.C(45280))) {

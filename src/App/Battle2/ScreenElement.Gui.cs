@@ -176,23 +176,17 @@ namespace App.Battle2
 /// </summary>
 public static class ScreenElementLetters
 {
-	public static Measure get_C(this ScreenElement e) { return e.Alpha; }
 	public static void set_C(this ScreenElement e, Measure value) { e.Alpha = value; }
 	public static PanelPosition get_D(this ScreenElement e) { return e.Position; }
 	public static void set_D(this ScreenElement e, PanelPosition value) { e.Position = value; }
-	public static int get_E(this ScreenElement e) { return e.Depth; }
 	public static void set_E(this ScreenElement e, int value) { e.Depth = value; }
-	public static Color get_F(this ScreenElement e) { return e.Tint; }
 	public static void set_F(this ScreenElement e, Color value) { e.Tint = value; }
-	public static Measure get_G(this ScreenElement e) { return e.Scale; }
 	public static void set_G(this ScreenElement e, Measure value) { e.Scale = value; }
 	public static Measure get_H(this ScreenElement e) { return e.Width; }
 	public static void set_H(this ScreenElement e, Measure value) { e.Width = value; }
 	public static Measure get_I(this ScreenElement e) { return e.Height2; }
 	public static void set_I(this ScreenElement e, Measure value) { e.Height2 = value; }
-	public static Measure get_J(this ScreenElement e) { return e.Rotation; }
 	public static void set_J(this ScreenElement e, Measure value) { e.Rotation = value; }
-	public static void set_N(this ScreenElement e, World2 world) { e.Engine = world; }
 	public static Matrix4x4 N(this ScreenElement e) { return e.BuildMatrix(); }
 	public static void O(this ScreenElement e) { e.Deactivate(); }
 	public static void T(this ScreenElement e) { e.FitToStage(); }

@@ -141,7 +141,4 @@ namespace App.Battle2
 
 public static class TextLabelLetters
 {
-	public static TextLabelN get_N(this TextLabel label) { return label.N; }
-	public static void set_N(this TextLabel label, string text) { label.Text = text; }
-	public static void set_N(this TextLabel label, AngelFont font) { label.Font = font; }
 }

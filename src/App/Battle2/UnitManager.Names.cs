@@ -52,10 +52,6 @@ namespace App.Battle2
 			this.Despawn(unit);
 		}
 
-		public EntityPool<WarriorView> get_C()
-		{
-			return this.Pool;
-		}
 
 		public WarriorView C(PanelPosition position, ESide side)
 		{

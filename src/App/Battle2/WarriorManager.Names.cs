@@ -49,10 +49,6 @@ namespace App.Battle2
 			return GetWarriorData(home);
 		}
 
-		public List<F> get_C()
-		{
-			return Warriors;
-		}
 
 		public F C(Position3 position, WarriorState data, WarriorSoul parent)
 		{

@@ -67,7 +67,7 @@ namespace App.Battle2
 		{
 			foreach ( F warriorObject  in warriors_  )
 			if ( warriorObject.WarriorData.Warrior == warrior )
-			return warriorObject.get_C();
+			return warriorObject.CurrentPosition;
 			return Position3.C ( Vector3.zero );
 		}
 		/// <summary>
@@ -235,7 +235,7 @@ namespace App.Battle2
 			{
 				// Components go in the order x, z, y, the same axis mapping
 				// WorldObject.Position uses for x, y, z.
-				particles[i].position = (new Position3(warrior.get_C().x, warrior.get_C().z, warrior.get_C().y)).C();
+				particles[i].position = (new Position3(warrior.CurrentPosition.x, warrior.CurrentPosition.z, warrior.CurrentPosition.y)).C();
 				particles[i].lifetime = ConstLookup.csv(564);
 				ESide side = SideHelper.GetWarriorSide(warrior.WarriorData.Warrior);
 				particles[i].color = side != (ESide) ConstLookup.C(568) ? chaosColour : orderColour;
@@ -440,7 +440,7 @@ namespace App.Battle2
         protected ESide side;
 
         
-        protected PanelPosition pivot = PanelPosition.get_G();
+        protected PanelPosition pivot = PanelPosition.zero;
     }
 	internal sealed class ResourceText
 	{
@@ -914,7 +914,7 @@ namespace App.Battle2
 	public abstract partial class WorldObject : ViewElement
 	{
 		protected GameObject gameObject;
-		protected Position3 position = Position3.get_K();
+		protected Position3 position = Position3.zero;
 		protected Transform transform;
 		protected Measure zRotation ;
 		/// <summary>

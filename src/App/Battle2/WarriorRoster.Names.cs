@@ -17,10 +17,6 @@ namespace App.Battle2
             get { return this.Warriors; }
         }
 
-        public List<WarriorState> get_C()
-        {
-            return this.Warriors;
-        }
 
         public void C(WarriorState warrior)
         {

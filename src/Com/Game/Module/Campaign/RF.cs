@@ -25,18 +25,18 @@ namespace Com.Game.Module.Campaign
 			BtnLeft = F((EMissionsPanelPic)(!flag ? XQ.C(14660) : XQ.C(14656)), (!flag) ? WQ.C(9260) : WQ.C(9247));
 			BtnRight = F((EMissionsPanelPic)(!flag ? XQ.C(14668) : XQ.C(14664)), (!flag) ? WQ.C(9284) : WQ.C(9275));
 			BackPic = get_F().Sprites.C();
-			BackPic.set_N(settingsElements.m_texMissionsPanelPics[XQ.C(14672)]);
+			BackPic.Texture = settingsElements.m_texMissionsPanelPics[XQ.C(14672)];
 			BackPic.P();
 			// Background width is derived from the panel background width, scaled by a constant,
 			// so it follows the panel size.
 			BackPic.set_H(ZP.C(SpritePanelBackground.get_H(), ZP.D(XQ.csv(14676))));
 			BackPic.set_E(layer + XQ.C(14680));
 			TextText = get_F().Texts.C();
-			TextText.set_N(elements.FontSmall);
+			TextText.Font = elements.FontSmall;
 			TextText.set_E(layer + XQ.C(14684));
 			// The font is set before the text is assigned and measured by S(), so the measured
 			// size uses the small font.
-			TextText.set_N(get_F().Texts.C(WQ.C(7517)));
+			TextText.Text = get_F().Texts.C(WQ.C(7517));
 			TextText.S();
 			ZP vector = ZP.C(ZP.D(XQ.C(14688)), Stage.FixNoStretch);
 			TextText.set_H(EQ.Min(TextText.get_H(), vector));
@@ -46,7 +46,7 @@ namespace Com.Game.Module.Campaign
 			DiamondsReward = new TE(get_F(), elements.m_texCurrency[XQ.C(14704)], elements.FontSmall, XQ.C(14708), Global.Consts.UI.FontColour.OrderDiamondsCurrency, Global.Consts.Campaign.MissionsPanel.RewardFontScale, layer + XQ.C(14712));
 			// The diamond reward widget is visible only when the reward count is above the
 			// threshold; gold is always shown.
-			DiamondsReward.set_C(get_F().RewardDiamonds.GetSaferInt() > XQ.C(14716));
+			DiamondsReward.Visible = get_F().RewardDiamonds.GetSaferInt() > XQ.C(14716);
 			VisiblePanelPos = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(14720)), ZP.C(ZP.D(XQ.C(14724)), Stage.FixY));
 		}
 
@@ -85,8 +85,8 @@ namespace Com.Game.Module.Campaign
 			// positioned first in this method.
 			BackPic.set_D(BQ.L(get_F(), new BQ(ZP.C(ZP.D(XQ.C(14612)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(14616)), Stage.FixNoStretch))));
 			TextText.set_D(BQ.L(BackPic.get_D(), new BQ(ZP.C(ZP.D(XQ.C(14620)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(14624)), Stage.FixNoStretch))));
-			GoldReward.set_C(BQ.L(BackPic.get_D(), new BQ(ZP.C(ZP.D(XQ.C(14628)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(14632)), Stage.FixNoStretch))));
-			DiamondsReward.set_C(BQ.L(BackPic.get_D(), new BQ(ZP.C(ZP.D(XQ.C(14636)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(14640)), Stage.FixNoStretch))));
+			GoldReward.CenterPos = BQ.L(BackPic.get_D(), new BQ(ZP.C(ZP.D(XQ.C(14628)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(14632)), Stage.FixNoStretch)));
+			DiamondsReward.CenterPos = BQ.L(BackPic.get_D(), new BQ(ZP.C(ZP.D(XQ.C(14636)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(14640)), Stage.FixNoStretch)));
 		}
 	}
 }

@@ -92,7 +92,7 @@ namespace Com.Game.Module.Campaign
 		{
 			Elements = elements;
 			BackPic = get_F().Sprites.C();
-			BackPic.set_N(shopElements.m_texShopTextures[XQ.C(14968)]);
+			BackPic.Texture = shopElements.m_texShopTextures[XQ.C(14968)];
 			BackPic.P();
 			BackPic.set_E(layer + XQ.C(14972));
 			TB tB = BackPic;
@@ -100,53 +100,53 @@ namespace Com.Game.Module.Campaign
 			BtnPlayEMPTY = new UB(get_F(), elements.m_texBtnEmptyDisabled[XQ.C(14980)], elements.FontMain);
 			// The play button text depends on cus(), so it is set here and refreshed every frame
 			// in Refresh.
-			BtnPlayEMPTY.set_N(GetPlayButtonText(ahj));
-			BtnPlayEMPTY.set_N(ZP.D(XQ.csv(14984)));
+			BtnPlayEMPTY.Text = GetPlayButtonText(ahj);
+			BtnPlayEMPTY.FontScale = ZP.D(XQ.csv(14984));
 			BtnPlayEMPTY.set_E(layer + XQ.C(14988));
 			BtnPlayEMPTY.set_F(GetTitleColour());
 			BtnPlayEMPTY.set_C(ZP.D(XQ.C(14992)));
 			TextNormalAndValue = get_F().Texts.C();
-			TextNormalAndValue.set_N(elements.FontSmall);
-			TextNormalAndValue.set_N(WQ.C(9983));
+			TextNormalAndValue.Font = elements.FontSmall;
+			TextNormalAndValue.Text = WQ.C(9983);
 			TextNormalAndValue.S();
 			TextNormalAndValue.set_E(layer + XQ.C(14996));
 			TextNormalAndValue.set_G(ZP.D(XQ.csv(15000)));
 			TextNormalAndValue.set_F(GetInfoColour());
 			TextAdditionalAndValue = get_F().Texts.C();
-			TextAdditionalAndValue.set_N(elements.FontSmall);
+			TextAdditionalAndValue.Font = elements.FontSmall;
 			TextAdditionalAndValue.set_E(layer + XQ.C(15004));
 			TextAdditionalAndValue.set_G(ZP.D(XQ.csv(15008)));
 			TextAdditionalAndValue.set_F(GetInfoColour());
 			TextLocationTitle = get_F().Texts.C();
-			TextLocationTitle.set_N(elements.FontSmall);
-			TextLocationTitle.set_N(get_F().Texts.C(WQ.C(9996)));
+			TextLocationTitle.Font = elements.FontSmall;
+			TextLocationTitle.Text = get_F().Texts.C(WQ.C(9996));
 			TextLocationTitle.S();
 			TextLocationTitle.set_E(layer + XQ.C(15012));
 			TextLocationTitle.set_G(ZP.D(XQ.csv(15016)));
 			TextLocationTitle.set_F(GetInfoColour());
 			TextScoreTitle = get_F().Texts.C();
-			TextScoreTitle.set_N(elements.FontSmall);
-			TextScoreTitle.set_N(get_F().Texts.C(WQ.C(9996)));
+			TextScoreTitle.Font = elements.FontSmall;
+			TextScoreTitle.Text = get_F().Texts.C(WQ.C(9996));
 			TextScoreTitle.S();
 			TextScoreTitle.set_E(layer + XQ.C(15020));
 			TextScoreTitle.set_G(ZP.D(XQ.csv(15024)));
 			TextScoreTitle.set_F(GetInfoColour());
 			TextDeviceVerified = get_F().Texts.C();
-			TextDeviceVerified.set_N(elements.FontSmall);
-			TextDeviceVerified.set_N(string.Empty);
+			TextDeviceVerified.Font = elements.FontSmall;
+			TextDeviceVerified.Text = string.Empty;
 			TextDeviceVerified.S();
 			TextDeviceVerified.set_E(layer + XQ.C(15028));
 			TextDeviceVerified.set_G(ZP.D(XQ.csv(15032)));
 			TextDeviceVerified.set_F(GetInfoColour());
 			TextLocation = get_F().Texts.C();
-			TextLocation.set_N(elements.FontSmall);
-			TextLocation.set_N(get_F().Texts.C(WQ.C(10011)));
+			TextLocation.Font = elements.FontSmall;
+			TextLocation.Text = get_F().Texts.C(WQ.C(10011));
 			TextLocation.S();
 			TextLocation.set_E(layer + XQ.C(15036));
 			TextLocation.set_G(ZP.D(XQ.csv(15040)));
 			TextLocation.set_F(GetInfoColour());
 			LocationVerifierLoading = get_F().Sprites.C();
-			LocationVerifierLoading.set_N(settingsElements.m_texMissionsPanelPics[XQ.C(15044)]);
+			LocationVerifierLoading.Texture = settingsElements.m_texMissionsPanelPics[XQ.C(15044)];
 			LocationVerifierLoading.P();
 			TB tB2 = LocationVerifierLoading;
 			tB2.set_H(ZP.C(tB2.get_H(), ZP.D(XQ.csv(15048))));
@@ -162,7 +162,7 @@ namespace Com.Game.Module.Campaign
 			AddLabel(elements, WQ.C(10053));
 			TextInvalid = AddLabel(elements, WQ.C(10079));
 			AddValue(elements, XQ.C(15064));
-			TextAndValueHolder.set_D(layer + XQ.C(15068));
+			TextAndValueHolder.SharedE = layer + XQ.C(15068);
 			BoardTop = new EF(ahj, elements, GetTopBoardPosition(), ZP.C(ZP.D(XQ.C(15072)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(15076)), Stage.FixNoStretch), layer + XQ.C(15080), ZP.C(ZP.D(XQ.C(15084)), Stage.FixNoStretch), ZP.D(XQ.C(15088)), ZP.D(XQ.C(15092)), XQ.C(15096) != 0);
 			// Only the top board reports selections; picking an entry there reloads the bottom
 			// board for that reputation.
@@ -171,7 +171,7 @@ namespace Com.Game.Module.Campaign
 			HiddenPanelPos = new BQ(ZP.D(Stage.ScreenWidth * XQ.csv(15128)), ZP.C(ZP.D(XQ.C(15132)), Stage.FixY));
 			VisiblePanelPos = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(15136)), ZP.C(ZP.D(XQ.C(15140)), Stage.FixY));
 			BtnPlay = AE.C(BtnPlayEMPTY);
-			BtnPlay.set_C(XQ.C(15144) != 0);
+			BtnPlay.Active = XQ.C(15144) != 0;
 			RelatedButtons.C(BtnPlay);
 			base.BtnClose.ClickSound = buttonSound;
 			BtnPlay.ClickSound = buttonSound;
@@ -196,9 +196,9 @@ namespace Com.Game.Module.Campaign
 		private WB AddLabel(CommonElements elements, string text)
 		{
 			WB tT = get_F().Texts.C();
-			tT.set_N(elements.FontSmall);
+			tT.Font = elements.FontSmall;
 			tT.set_G(ZP.D(XQ.csv(14744)));
-			tT.set_N(text);
+			tT.Text = text;
 			tT.S();
 			tT.set_F(Global.Consts.UI.FontColour.OrderGoldCurrency);
 			TextAndValueHolder.D(tT);
@@ -208,9 +208,9 @@ namespace Com.Game.Module.Campaign
 		private void AddValue(CommonElements elements, int value)
 		{
 			WB tT = get_F().Texts.C();
-			tT.set_N(elements.FontSmall);
+			tT.Font = elements.FontSmall;
 			tT.set_G(ZP.D(XQ.csv(14748)));
-			tT.set_N(WM.C(WQ.C(9129), value));
+			tT.Text = WM.C(WQ.C(9129), value);
 			tT.S();
 			tT.set_F(Global.Consts.UI.FontColour.OrderDiamondsCurrency);
 			TextAndValueHolder.D(tT);
@@ -263,14 +263,14 @@ namespace Com.Game.Module.Campaign
 		/// </summary>
 		private void ShowScores(string normalScore, string additionalScore)
 		{
-			TextWarning.set_N(normalScore + WQ.C(7916));
+			TextWarning.Text = normalScore + WQ.C(7916);
 			TextWarning.S();
 			TextWarning.set_H(EQ.Min(TextWarning.get_H(), ZP.C(ZP.D(XQ.C(14776)), Stage.FixNoStretch)));
-			TextInvalid.set_N(additionalScore + WQ.C(7916));
+			TextInvalid.Text = additionalScore + WQ.C(7916);
 			TextInvalid.S();
 			TextInvalid.set_H(EQ.Min(TextInvalid.get_H(), ZP.C(ZP.D(XQ.C(14780)), Stage.FixNoStretch)));
 			TextAndValueHolder.D();
-			LocationVerifierLoading.set_H(ZP.E(TextAndValueHolder.get_E(), ZP.C(ZP.D(XQ.C(14784)), Stage.FixNoStretch)));
+			LocationVerifierLoading.set_H(ZP.E(TextAndValueHolder.TotalHeight, ZP.C(ZP.D(XQ.C(14784)), Stage.FixNoStretch)));
 		}
 
 		private void OnReputationSelected(string reputation)
@@ -284,7 +284,7 @@ namespace Com.Game.Module.Campaign
 			selectedReputation = reputation;
 			GlobalScoreTracker.C(reputation);
 			BoardBot.D();
-			TextAdditionalAndValue.set_N(selectedReputation + WQ.C(9211));
+			TextAdditionalAndValue.Text = selectedReputation + WQ.C(9211);
 			TextAdditionalAndValue.S();
 		}
 
@@ -353,7 +353,7 @@ namespace Com.Game.Module.Campaign
 
 		private void SetStatusText(string text)
 		{
-			TextDeviceVerified.set_N(text);
+			TextDeviceVerified.Text = text;
 			TextDeviceVerified.S();
 			// The text being empty or not selects the visibility of the status, location, loading
 			// and score widgets, so they flip together.
@@ -361,7 +361,7 @@ namespace Com.Game.Module.Campaign
 			TextDeviceVerified.set_C(ZP.D((!flag) ? XQ.C(14824) : XQ.C(14820)));
 			TextLocation.set_C(ZP.D((!flag) ? XQ.C(14832) : XQ.C(14828)));
 			LocationVerifierLoading.set_C(ZP.D((!flag) ? XQ.C(14840) : XQ.C(14836)));
-			TextAndValueHolder.set_E(ZP.D((!flag) ? XQ.C(14848) : XQ.C(14844)));
+			TextAndValueHolder.SharedC = ZP.D((!flag) ? XQ.C(14848) : XQ.C(14844));
 		}
 
 		private bool IsGlobalBoardReady()
@@ -435,7 +435,7 @@ namespace Com.Game.Module.Campaign
 			ZP vector2 = ZP.D(SpritePanelBackground.get_I(), ZP.D(XQ.C(14896)));
 			TextLocation.set_D(BQ.L(get_F(), new BQ(ZP.D(XQ.C(14900)), ZP.F(vector2, ZP.C(ZP.D(XQ.C(14904)), Stage.FixNoStretch)))));
 			LocationVerifierLoading.set_D(BQ.L(get_F(), new BQ(ZP.D(XQ.C(14908)), ZP.F(vector2, ZP.C(ZP.D(XQ.C(14912)), Stage.FixNoStretch)))));
-			TextAndValueHolder.set_C(BQ.L(get_F(), new BQ(ZP.D(XQ.C(14916)), ZP.F(vector2, ZP.C(ZP.D(XQ.C(14920)), Stage.FixNoStretch)))));
+			TextAndValueHolder.C = BQ.L(get_F(), new BQ(ZP.D(XQ.C(14916)), ZP.F(vector2, ZP.C(ZP.D(XQ.C(14920)), Stage.FixNoStretch))));
 			// The status text sits at the combined location and loading offset, so those two must
 			// be placed first.
 			TextDeviceVerified.set_D(BQ.K(BQ.L(TextLocation.get_D(), LocationVerifierLoading.get_D()), ZP.D(XQ.C(14924))));
@@ -448,8 +448,8 @@ namespace Com.Game.Module.Campaign
 			// within a frame.
 			bool flag = cus();
 			BtnPlayEMPTY.set_N((!flag) ? Elements.m_texBtnEmptyDisabled[XQ.C(14936)] : Elements.m_texBtnEmpty[XQ.C(14932)]);
-			BtnPlayEMPTY.set_N(GetPlayButtonText(ahj));
-			BtnPlay.set_C(flag);
+			BtnPlayEMPTY.Text = GetPlayButtonText(ahj);
+			BtnPlay.Active = flag;
 		}
 
 		private void UpdateTopBoard(ZP dtTime)
