@@ -212,7 +212,7 @@ public partial class BattleIntro
       t
     );
     Measure  sineWave  = Measure.C(
-      MathUtil.G(Measure.C(Measure.C(Measure.C(t, t), t), MathUtil.cmq)),
+      MathUtil.G(Measure.C(Measure.C(Measure.C(t, t), t), MathUtil.PI)),
       Global.Consts.Tutorial.Narrator.Scale.SinMult
     );
     return Measure.E(linear, sineWave);
@@ -269,7 +269,7 @@ public partial class BattleIntro
   }
 
   /// <summary>
-  /// Changes every entry of the given type, not just the first, and calls cxx after each change.
+  /// Changes every entry of the given type, not just the first, and calls UpdateItemAvailability after each change.
   /// With no match, the market is left untouched.
   /// </summary>
   public void HideMarketItem(EMarketplaceItem item)
@@ -279,13 +279,13 @@ public partial class BattleIntro
       if ( marketplaceEvent.C == item)
       {
         marketplaceEvent.D = false;
-        marketplaceEvent.cxx();
+        marketplaceEvent.UpdateItemAvailability();
       }
     }
   }
 
   /// <summary>
-  /// Changes every entry of the given type and calls cxx after each change. With no match, nothing
+  /// Changes every entry of the given type and calls UpdateItemAvailability after each change. With no match, nothing
   /// changes.
   /// </summary>
   public void ShowMarketItem(EMarketplaceItem item)
@@ -295,7 +295,7 @@ public partial class BattleIntro
       if ( marketplaceEvent.C == item)
       {
         marketplaceEvent.D = true;
-        marketplaceEvent.cxx();
+        marketplaceEvent.UpdateItemAvailability();
       }
     }
   }
@@ -312,7 +312,7 @@ public partial class BattleIntro
       {
         marketplaceEvent.D = false;
         StashedItems.Add( marketplaceEvent );
-        marketplaceEvent.cxx();
+        marketplaceEvent.UpdateItemAvailability();
       }
     }
   }

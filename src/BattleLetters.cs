@@ -67,7 +67,6 @@ public static class BattleLetters
 public static class MarketItemLetters
 {
 	public static void D(this MarketplaceItem item, FixedVector2 screenPos) { item.PayAndConsumeAtScreenPos(screenPos); }
-	public static void cxx(this MarketplaceItem item) { item.UpdateItemAvailability(); }
 }
 
 public static class MissionLetters

@@ -8,9 +8,6 @@ using System;
 public static partial class MathFixed
 {
     public static FixedPoint Pi { get { return PI; } }
-    public static FixedPoint cmq { get { return PI; } }
-    public static FixedPoint cmr { get { return Rad2Deg; } }
-    public static FixedPoint cms { get { return Deg2Rad; } }
 
 
     public static int ToInt(FixedPoint nNumber) { return RoundToInt(nNumber); }

@@ -9,8 +9,6 @@ public class NetworkManager {
 
 	/* Data */
 	public static readonly string	COMMAND_SEPARATOR = "]![";
-	/// <summary>The separator under the obfuscated name the action server (A.FN) joins received batches with.</summary>
-	public static string cbx { get { return COMMAND_SEPARATOR; } }
 	public int CurrentFrame {
 		get {
 			return m_nCurrentFrame;

@@ -345,7 +345,7 @@ public partial class Tutorial
       if (c.C == a)
       {
         c.E = ConstLookup.C(46668) != 0;
-        c.cxx();
+        c.UpdateItemAvailability();
       }
     }
   }
@@ -357,7 +357,7 @@ public partial class Tutorial
       if (c.C == a)
       {
         c.E = ConstLookup.C(46672) != 0;
-        c.cxx();
+        c.UpdateItemAvailability();
       }
     }
   }
@@ -1577,9 +1577,9 @@ public partial class Tutorial
   protected Measure ComputeArrowScale(Measure a)
   {
     // The scale is a linear term between LinearMin and LinearMax plus a SinMult-weighted term
-    // built from the cube of a times MathUtil.cmq.
+    // built from the cube of a times MathUtil.PI.
     Measure a1 = MathUtil.Lerp(Global.Consts.Tutorial.Narrator.Scale.LinearMin, Global.Consts.Tutorial.Narrator.Scale.LinearMax, a);
-    Measure adec = Measure.C(MathUtil.Sin(Measure.C(Measure.C(Measure.C(a, a), a), MathUtil.cmq)), Global.Consts.Tutorial.Narrator.Scale.SinMult);
+    Measure adec = Measure.C(MathUtil.Sin(Measure.C(Measure.C(Measure.C(a, a), a), MathUtil.PI)), Global.Consts.Tutorial.Narrator.Scale.SinMult);
     return Measure.E(a1, adec);
   }
 

@@ -408,7 +408,7 @@ namespace A
 					{
 						CQ span = CQ.T(world1.Value, world2.Value);
 						pinch.Distance = span.G();
-						pinch.Angle = ZP.C(ZP.D(Global.Math.CalcHeading(BQ.D(span))), EQ.cmr);
+						pinch.Angle = ZP.C(ZP.D(Global.Math.CalcHeading(BQ.D(span))), EQ.Rad2Deg);
 						pinch.ScreenDistance = BQ.K(touches[XQ.C(26064)], touches[XQ.C(26068)]).G();
 					}
 				}

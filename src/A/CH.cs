@@ -67,7 +67,7 @@ namespace A
 			else
 				fade.Decrement(elapsed, second / (ZP)4);
 			bob.IncrementCycled(elapsed, second);
-			ZP lift = EQ.Sin(bob.C * (ZP)2 * EQ.cmq) * pointer.Height2 / (ZP)8;
+			ZP lift = EQ.Sin(bob.C * (ZP)2 * EQ.PI) * pointer.Height2 / (ZP)8;
 			pointer.Position = new BQ(position.x, position.y - pointer.Height2 / (ZP)2 - lift);
 			label.Position = new BQ(position.x, position.y - pointer.Height2 - label.Height2 / (ZP)2 - lift);
 			pointer.Alpha = fade.C;

@@ -390,14 +390,14 @@ namespace A
 		}
 
 		/// <summary>
-		/// Great-circle (haversine) distance between two points; coordinates are scaled by EQ.cms
+		/// Great-circle (haversine) distance between two points; coordinates are scaled by EQ.Deg2Rad
 		/// before use, and the result is in the units of earthRadius.
 		/// </summary>
 		public static ZP E(ZL from, ZL to) {
-			ZP zP = ZP.C(EQ.cms, from.C);
-			ZP zP2 = ZP.C(EQ.cms, to.C);
-			ZP zP3 = ZP.C(EQ.cms, from.D);
-			ZP zP4 = ZP.C(EQ.cms, to.D);
+			ZP zP = ZP.C(EQ.Deg2Rad, from.C);
+			ZP zP2 = ZP.C(EQ.Deg2Rad, to.C);
+			ZP zP3 = ZP.C(EQ.Deg2Rad, from.D);
+			ZP zP4 = ZP.C(EQ.Deg2Rad, to.D);
 			ZP zP5 = ZP.F(zP4, zP3);
 			ZP zP6 = ZP.F(zP2, zP);
 			ZP zP7 = ZP.E(ZP.C(EQ.Sin(ZP.D(zP6, ZP.D(XQ.C(52888)))), EQ.Sin(ZP.D(zP6, ZP.D(XQ.C(52892))))), ZP.C(ZP.C(ZP.C(EQ.Cos(zP), EQ.Cos(zP2)), EQ.Sin(ZP.D(zP5, ZP.D(XQ.C(52896))))), EQ.Sin(ZP.D(zP5, ZP.D(XQ.C(52900))))));

@@ -563,8 +563,8 @@ namespace A
 			// The sprite is shown only while the shine value is inside the window. Outside it the
 			// sprite stays in place and only its alpha changes.
 			if (ZP.H (varSkippedPart, ZP.D (XQ.csv (11324))) && ZP.G (varSkippedPart, ZP.D (XQ.csv (11328)))) {
-				ZP varOffsetX = EQ.Cos (ZP.C (ZP.E (ZP.D (XQ.C (11332)), varSkippedPart), EQ.cmq));
-				this.CurrentScale = EQ.Cos (ZP.C (ZP.C (varOffsetX, EQ.cmq), ZP.D (XQ.csv (11336))));
+				ZP varOffsetX = EQ.Cos (ZP.C (ZP.E (ZP.D (XQ.C (11332)), varSkippedPart), EQ.PI));
+				this.CurrentScale = EQ.Cos (ZP.C (ZP.C (varOffsetX, EQ.PI), ZP.D (XQ.csv (11336))));
 				// The sprite moves along a line set by angle. The distance along that line grows
 				// with the button height, the offset and radiusMult.
 				this.sprite.set_D (BQ.L (argPosition, BQ.J (BQ.J (BQ.J (new BQ (EQ.Sin (this.angle), ZP.D (EQ.Cos (this.angle))), argLargestButtonHeight), varOffsetX), this.radiusMult)));

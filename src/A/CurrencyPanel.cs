@@ -253,7 +253,7 @@ namespace A
 			animator.IncrementCycled(elapsed, animDuration);
 			if (this.RelatedButtons.D && this.MonoEnabled)
 			{
-				ZP b = EQ.Pow(EQ.Sin(ZP.C(animator.C, EQ.cmq)), ZP.D(XQ.C(11380)));
+				ZP b = EQ.Pow(EQ.Sin(ZP.C(animator.C, EQ.PI)), ZP.D(XQ.C(11380)));
 				btn.C((ZD.EStableState)XQ.C(11384)).E = EQ.Lerp(ZP.D(XQ.C(11388)), maximumScale, b);
 			}
 		}

@@ -198,8 +198,8 @@ namespace A
 				}
 				else
 				{
-					// Messages are joined with RO.cbx, so a reader splits on that separator.
-					this.receivedMessages = this.receivedMessages + RO.cbx + request;
+					// Messages are joined with RO.COMMAND_SEPARATOR, so a reader splits on that separator.
+					this.receivedMessages = this.receivedMessages + RO.COMMAND_SEPARATOR + request;
 				}
 			}
 		}

@@ -99,7 +99,7 @@ namespace A
 		protected ZP IncreaseThenDecrease(ZP value)
 		{
 			ZP zp = EQ.Lerp(Global.Consts.UI.Helper.Scale.LinearMin, Global.Consts.UI.Helper.Scale.LinearMax, value);
-			ZP zp2 = ZP.C(EQ.Sin(ZP.C(ZP.C(value, value), EQ.cmq)), Global.Consts.UI.Helper.Scale.SinMult);
+			ZP zp2 = ZP.C(EQ.Sin(ZP.C(ZP.C(value, value), EQ.PI)), Global.Consts.UI.Helper.Scale.SinMult);
 			return ZP.E(zp, zp2);
 		}
 

@@ -263,10 +263,10 @@ namespace A
 			{
 				GUI = new WE(Battle, Game.World, base.Model);
 			}
-			GUI.HealthBar.cyi();
+			GUI.HealthBar.Show();
 			if ((int) Enchantment != XQ.C(50128))
 			{
-				GUI.LevelObjEnchantment.cxf();
+				GUI.LevelObjEnchantment.Show();
 			}
 		}
 		
@@ -1241,7 +1241,7 @@ namespace A
 					ZP guiReloadOpacity = !ZP.G(reloadRemaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime)
 						? ZP.D(XQ.csv(50748))
 						: ZP.D(reloadRemaining, Global.Consts.UI.ReloadWeaponsBar.FadeOutTime);
-					GUI.ReloadBar.cyi();
+					GUI.ReloadBar.Show();
 					GUI.ReloadBar.FrontAlpha = ZP.C(Global.Consts.UI.ReloadWeaponsBar.FrontAlpha, guiReloadOpacity);
 					GUI.ReloadBar.BackAlpha = ZP.C(Global.Consts.UI.ReloadWeaponsBar.BackAlpha, guiReloadOpacity);
 					GUI.ReloadBar.Progress = ReloadTimer.C;
@@ -1290,7 +1290,7 @@ namespace A
 
 					if (((W) Model).Side == Game.SharedState.Side && ZP.H(m_SoulMassOverworkHpPerSec, ZP.D(XQ.csv(50812))) && GUI != null)
 					{
-						GUI.ProductionBar.cyi();
+						GUI.ProductionBar.Show();
 						GUI.ProductionBar.Progress = ProductionTimer.C;
 					}
 				}
@@ -1384,7 +1384,7 @@ namespace A
 				else if (ZP.H(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))
 				{
 					var jumping = new QM(ZP.F(ZP.D(XQ.csv(50860)), ZP.D(ZP.F(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime), ZP.F(Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))));
-					height = ZP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, EQ.Sin(ZP.C(jumping.C, EQ.cmq)));
+					height = ZP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, EQ.Sin(ZP.C(jumping.C, EQ.PI)));
 					((L) levelObj).ScaleZ = jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, ZP.D(XQ.csv(50864)));
 					((L) levelObj).ScaleXY = jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, ZP.D(XQ.csv(50868)));
 				}
@@ -1394,7 +1394,7 @@ namespace A
 					ZP bounceSq = ZP.C(bouncing.InvValue, bouncing.InvValue);
 					var bounceWave = new QM(ZP.F(ZP.F(ZP.D(XQ.csv(50876)), ZP.C(bounceSq, ZP.D(XQ.csv(50880)))), ZP.C(bouncing.InvValue, ZP.D(XQ.csv(50884)))));
 					var bounceDamping = new QM(ZP.E(ZP.C(bounceSq, ZP.D(XQ.csv(50888))), ZP.C(ZP.C(bounceSq, bouncing.InvValue), ZP.D(XQ.csv(50892)))));
-					ZP wave = EQ.Sin(ZP.C(EQ.cmq, ZP.E(ZP.D(XQ.C(50900)), ZP.C(bounceWave.C, ZP.D(XQ.C(50904))))));
+					ZP wave = EQ.Sin(ZP.C(EQ.PI, ZP.E(ZP.D(XQ.C(50900)), ZP.C(bounceWave.C, ZP.D(XQ.C(50904))))));
 					((L) levelObj).ScaleZ = ZP.E(ZP.D(XQ.csv(50896)), ZP.C(ZP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, wave), bounceDamping.C));
 					((L) levelObj).ScaleXY = ZP.D(XQ.csv(50908));
 				}

@@ -1243,7 +1243,7 @@ namespace A
 			// This branch takes the warrior off the field: it drops its target, clears spells and
 			// is handed over through God.
 			if (building.State == ELevelObjState.Normal && building.SlavesCage.Warriors.Count == 0 && (int)building.Model.LevelObjType == XQ.C(52008) && this.m_attackTarget.IsAlive && ((W)this.Warrior).IsAlive) {
-				building.GUI.SlaveInCage.cxg();
+				building.GUI.SlaveInCage.Show();
 				building.GUI.SlaveInCage.Health = this.Warrior.HealthNow / this.Warrior.HealthMax;
 				this.AttackTarget = null;
 				this.God.cwq(building.Model, this.Warrior);
@@ -1310,7 +1310,7 @@ namespace A
 			this.Warrior.Poison = EQ.Clamp01(this.PoisonDamage);
 			if (this.Warrior.Poison > (ZP)XQ.csv(52060)) {
 				this.m_poisonBlinkTimer.IncrementCycled(dt, Global.Consts.Battle.Warriors.PoisonedBlinkingDuration);
-				this.Warrior.PoisonPulse = EQ.Sin(this.m_poisonBlinkTimer.C * EQ.cmq);
+				this.Warrior.PoisonPulse = EQ.Sin(this.m_poisonBlinkTimer.C * EQ.PI);
 			}
 			switch ((int)this.State - XQ.C(52064)) {
 				case 0:
@@ -1477,8 +1477,8 @@ namespace A
 			if (this.m_bars == null) {
 				this.m_bars = new FH(this.Battle, this.Game.World, this.Model);
 			}
-			this.m_bars.HealthBar.cyi();
-			this.m_bars.ExperienceBar.cyi();
+			this.m_bars.HealthBar.Show();
+			this.m_bars.ExperienceBar.Show();
 			this.m_bars.C((ZP)XQ.csv(52176));
 		}
 

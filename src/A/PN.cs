@@ -17,7 +17,7 @@ namespace A
 		public PN(string name, UdpClient client, IPEndPoint endPoint) : base(name, client, endPoint)
 		{
 			// A receive is started at construction so data can arrive before the first poll.
-			receiveResult = bza.BeginReceive(null, null);
+			receiveResult = udpClient.BeginReceive(null, null);
 		}
 
 		public override void C()
@@ -26,19 +26,19 @@ namespace A
 			// After the base C step, a new receive is started only while the connection is still
 			// in state C.
 			if(byr == QN.C)
-				receiveResult = bza.BeginReceive(null, null);
+				receiveResult = udpClient.BeginReceive(null, null);
 		}
 
 		protected bool H()
 		{
 			try
 			{
-				// The check holds bzc and skips a null bza, so Available is never read on a client
+				// The check holds clientLock and skips a null udpClient, so Available is never read on a client
 				// that has been cleared.
-				lock(bzc)
+				lock(clientLock)
 				{
-					if(bza != null)
-						return bza.Available > 0;
+					if(udpClient != null)
+						return udpClient.Available > 0;
 				}
 			}
 			catch(Exception ex)
@@ -65,12 +65,12 @@ namespace A
 					return;
 				IPEndPoint sender = null;
 				byte[] bytes;
-				lock(bzc)
+				lock(clientLock)
 				{
-					if(bza == null)
+					if(udpClient == null)
 						return;
-					bytes = bza.EndReceive(result, ref sender);
-					receiveResult = bza.BeginReceive(null, null);
+					bytes = udpClient.EndReceive(result, ref sender);
+					receiveResult = udpClient.BeginReceive(null, null);
 				}
 				MO message = MO.Parse(System.Text.Encoding.ASCII.GetString(bytes));
 				if(message != null)

@@ -375,7 +375,7 @@ namespace A
 			pulse.IncrementCycled(elapsed, period);
 			if (this.buttons.Active && this.pulseEnabled)
 			{
-				ZP wave = EQ.Pow(EQ.Sin(ZP.C(pulse.C, EQ.cmq)), ZP.D(XQ.C(11968)));
+				ZP wave = EQ.Pow(EQ.Sin(ZP.C(pulse.C, EQ.PI)), ZP.D(XQ.C(11968)));
 				button.C((ZD.EStableState)XQ.C(11972)).Scale = EQ.Lerp(ZP.D(XQ.C(11976)), maxScale, wave); // pulse the button scale
 			}
 		}

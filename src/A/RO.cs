@@ -15,7 +15,7 @@ namespace A
         protected Game game;
         protected bool stopped;
         protected ZP interval = ZP.D(0.1d);
-        public static readonly string cbx = "#";
+        public static readonly string COMMAND_SEPARATOR = "#";
         protected string pendingActions = string.Empty;
         protected int currentFrame = 0;
         /// <summary>
@@ -66,7 +66,7 @@ namespace A
             {
                 // A move whose own text contains "#" would be split into two moves on the
                 // receiving side.
-                this.pendingActions += RO.cbx;
+                this.pendingActions += RO.COMMAND_SEPARATOR;
             }
             this.pendingActions += address;
         }
@@ -394,7 +394,7 @@ namespace A
         {
             string[] array = a.Split(new string[]
             {
-                RO.cbx
+                RO.COMMAND_SEPARATOR
             }, StringSplitOptions.None);
 
             for (int i = 0; i < array.Length; i++)

@@ -92,8 +92,8 @@ namespace A
 				ZP jumpTime = ZP.C(jump.C, jump.C);
 				ZP bottomMult = Global.Consts.Story.Letters.BottomJumpMult.Default;
 				ZP topMult = Global.Consts.Story.Letters.TopJumpMult.Default;
-				ZP bottom = ZP.F(baseY, ZP.C(ZP.C(ZP.C(height, bottomMult), EQ.Abs(EQ.Sin(ZP.C(ZP.C(jumpTime, ZP.D(XQ.C(12468))), EQ.cmq)))), ZP.F(ZP.D(XQ.csv(12472)), jumpTime)));
-				ZP top = ZP.E(ZP.F(baseY, height), ZP.C(ZP.C(ZP.C(topMult, height), EQ.Cos(ZP.C(ZP.C(jumpTime, ZP.D(XQ.C(12476))), EQ.cmq))), ZP.F(ZP.D(XQ.csv(12480)), jumpTime)));
+				ZP bottom = ZP.F(baseY, ZP.C(ZP.C(ZP.C(height, bottomMult), EQ.Abs(EQ.Sin(ZP.C(ZP.C(jumpTime, ZP.D(XQ.C(12468))), EQ.PI)))), ZP.F(ZP.D(XQ.csv(12472)), jumpTime)));
+				ZP top = ZP.E(ZP.F(baseY, height), ZP.C(ZP.C(ZP.C(topMult, height), EQ.Cos(ZP.C(ZP.C(jumpTime, ZP.D(XQ.C(12476))), EQ.PI))), ZP.F(ZP.D(XQ.csv(12480)), jumpTime)));
 				Sprite.set_I(ZP.F(bottom, top));
 				// Height and centre are set from the bottom and top edges, stretching the glyph
 				// during the bounce.

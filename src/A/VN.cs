@@ -32,9 +32,6 @@ namespace A
             remoteEndPoint = g;
             byr = (QN)XQ.C(62162);
         }
-        // PN's names for the client, its lock, and whether the next message is here.
-        protected UdpClient bza { get { return udpClient; } }
-        protected object bzc { get { return clientLock; } }
         public override string F()
         {
             return WQ.C(264272) + ((SN)this).get_H() + WQ.C(263752);

@@ -16,10 +16,7 @@ namespace GameData
 		public ECurrency Currency;
 		public string Reference;
 
-		// The obfuscated copy (A.DJ) names the same fields C, bci, bcj and bck.
+		// The obfuscated copy (A.DJ) names the reason C.
 		public CurrencyGrant.EReason C { get { return Reason; } }
-		public int bci { get { return Amount; } }
-		public ECurrency bcj { get { return Currency; } }
-		public string bck { get { return Reference; } }
 	}
 }

@@ -795,7 +795,7 @@ namespace App.Battle2
 			// below.
 			if ((int)levelObj.LevelObjType == ConstLookup.C(31336))
 			{
-				angle = Measure.C(Measure.C(Global.NetRandom.GetValue(ResourceText.ReadString(30565)), MathUtil.cmq), Measure.D(ConstLookup.C(31340)));
+				angle = Measure.C(Measure.C(Global.NetRandom.GetValue(ResourceText.ReadString(30565)), MathUtil.PI), Measure.D(ConstLookup.C(31340)));
 				distance = Measure.E(levelObj.Radius, SideHelper.GetWarriorDefaultRadius(state.Warrior));
 				spawnPosition = Position3.U(levelObj.Position, Position3.J(new Position3(MathUtil.Sin(angle), MathUtil.Cos(angle), Measure.D(ConstLookup.csv(31344))), distance));
 				warrior = this.CreateWarriorView(state, spawnPosition, levelObj.Position);
@@ -854,11 +854,11 @@ namespace App.Battle2
 					// arrays need an entry for every count a queue can reach. With 3 counted
 					// before this spawn, index is 2.
 					angle = Measure.C((int)side != ConstLookup.C(31392) ? Global.Consts.Tutorial.DefaultSpawningAnglesChaos[index]
-								: Global.Consts.Tutorial.DefaultSpawningAnglesOrder[index], MathUtil.cms);
+								: Global.Consts.Tutorial.DefaultSpawningAnglesOrder[index], MathUtil.Deg2Rad);
 				}
 				else
 				{
-					angle = Measure.C(Measure.C(Global.NetRandom.GetValue(ResourceText.ReadString(30654)), MathUtil.cmq), Measure.D(ConstLookup.C(31396)));
+					angle = Measure.C(Measure.C(Global.NetRandom.GetValue(ResourceText.ReadString(30654)), MathUtil.PI), Measure.D(ConstLookup.C(31396)));
 				}
 
 				Position3 direction = new Position3(MathUtil.Sin(angle), MathUtil.Cos(angle), Measure.D(ConstLookup.csv(31400)));

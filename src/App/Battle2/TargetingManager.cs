@@ -325,7 +325,7 @@ namespace App.Battle2
             foreach (var marker in markers)
             {
                 marker.SizePhase.IncrementCycled(deltaTime, Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationDuration);
-                var sizeFactor = Measure.D(1f) + MathUtil.Sin(marker.SizePhase.C * MathUtil.cmq * Measure.D(1)) * Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationScale;
+                var sizeFactor = Measure.D(1f) + MathUtil.Sin(marker.SizePhase.C * MathUtil.PI * Measure.D(1)) * Global.Consts.Battle.OtherObjects.TargetingMarker.SizeAnimationScale;
                 // Position and scale are recomputed every frame so markers follow moving and
                 // resized targets.
                 marker.MarkerModel.Pos = new Position3(marker.TargetModel.Pos.x, marker.TargetModel.Pos.y, Global.Consts.Battle.OtherObjects.TargetingMarker.PosZ);
