@@ -1143,7 +1143,7 @@ public partial class Battle : Stage
       for (int i = ConstLookup.GetInt(64394); i < orderItems.Length; i += ConstLookup.GetInt(64406))
       {
         EMarketplaceItem itemType = orderItems[i];
-        bool potentialAvailableItem = (int)Marketplace.GetCostType(itemType) != 0 ? ConstLookup.GetInt(64402) != 0 : (int)Marketplace.GetUnlockState(itemType) == ConstLookup.GetInt(64398);
+        bool potentialAvailableItem = Marketplace.GetCostType(itemType) != 0 ? ConstLookup.GetInt(64402) != 0 : Marketplace.GetUnlockState(itemType) == ConstLookup.GetInt(64398);
         if (potentialAvailableItem || SharedState.SelectedSpellsWithCostsInGold.ContainsKey(itemType))
         {
           // Added directly, without the Contains check that AddPurchasableItem does.
@@ -1157,7 +1157,7 @@ public partial class Battle : Stage
       for (int i = ConstLookup.GetInt(64410); i < chaosItems.Length; i += ConstLookup.GetInt(64422))
       {
         EMarketplaceItem itemType = chaosItems[i];
-        bool potentialAvailableItem = (int)Marketplace.GetCostType(itemType) != 0 ? ConstLookup.GetInt(64418) != 0 : (int)Marketplace.GetUnlockState(itemType) == ConstLookup.GetInt(64414);
+        bool potentialAvailableItem = Marketplace.GetCostType(itemType) != 0 ? ConstLookup.GetInt(64418) != 0 : Marketplace.GetUnlockState(itemType) == ConstLookup.GetInt(64414);
         if (potentialAvailableItem || SharedState.SelectedSpellsWithCostsInGold.ContainsKey(itemType))
         {
           availableItems.Add(itemType);
@@ -1586,15 +1586,15 @@ public partial class Battle : Stage
     if ((int)GameState == ConstLookup.GetInt(65378) && !IsBattleSceneLoaded())
     {
       GUI.HideAll();
-      ((Marketplace)GUI.Market).Slider.Progress = AnimationTimer.One;
+            GUI.Market.Slider.Progress = AnimationTimer.One;
       GUI.ResourcePanel.Progress = AnimationTimer.One;
       if (GUI.PauseMissionsPanel != null && ((BattleGui)GUI.PauseMissionsPanel).F)
       {
         ((BattleGui)GUI.PauseMissionsPanel).F.C = AnimationTimer.One;
       }
-      if (GUI.SuperOfferPanel != null && ((BattleGui)GUI.SuperOfferPanel).F)
+      if (GUI.SuperOfferPanel != null && GUI.SuperOfferPanel.F)
       {
-        ((BattleGui)GUI.SuperOfferPanel).F.C = AnimationTimer.One;
+                GUI.SuperOfferPanel.F.C = AnimationTimer.One;
       }
     }
   }
@@ -1613,7 +1613,7 @@ public partial class Battle : Stage
       PauseBattle();
       if (!IsBattleSceneLoaded())
       {
-        ((Marketplace)GUI.Market).Slider.Progress = AnimationTimer.One;
+                GUI.Market.Slider.Progress = AnimationTimer.One;
       }
       GUI.Market.Close();
     }
@@ -2374,7 +2374,7 @@ public partial class Battle : Stage
       endGameSprite = World.Sprites.Create();
       endGameSprite.Texture = endGameTexture;
       endGameSprite.CenterPivot();
-      endGameSprite.Position = (PanelPosition)new Vector2((float)(Stage.ScreenWidth / ConstLookup.GetInt(65978)), Stage.ScreenHeight * ConstLookup.GetFloat(65982));
+      endGameSprite.Position = (PanelPosition)new Vector2(Stage.ScreenWidth / ConstLookup.GetInt(65978), Stage.ScreenHeight * ConstLookup.GetFloat(65982));
       endGameSprite.Layer = ConstLookup.GetInt(65986);
       endGameSprite.Alpha = (Measure)ConstLookup.GetFloat(65990);
       endGameTextSprite = World.Sprites.Create();
@@ -2899,7 +2899,7 @@ public partial class Battle : Stage
     }
     foreach (LevelObject levelObj in World.LevelObjs.ObjectsOnSide(enemySide))
     {
-      if ((object)levelObj.Soul.SelectedTargetModel == warrior)
+      if (levelObj.Soul.SelectedTargetModel == warrior)
       {
         levelObj.Soul.SelectedTargetModel = null;
       }
@@ -3268,7 +3268,7 @@ public partial class Battle : Stage
     {
       FlyingText flyingText = World.FlyingResourcesTexts.Create();
       Position3 textPos = building.Pos + new Position3((Measure)ConstLookup.GetInt(66674), (Measure)ConstLookup.GetInt(66678), building.Height);
-      flyingText.Show(textPos, resource, Mathf.FloorToInt((float)refund));
+      flyingText.Show(textPos, resource, Mathf.FloorToInt(refund));
     }
     building.Soul.Demolish();
     building.Soul.Reset();

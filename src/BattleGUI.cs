@@ -2181,7 +2181,7 @@ public partial class BattleGUI
 
             if (bCanUseRage)
             {
-                m_divineResourceValueText.Value = Mathf.CeilToInt((float)resourcesCurrent.Rage.GetUnsafeInt());
+                m_divineResourceValueText.Value = Mathf.CeilToInt(resourcesCurrent.Rage.GetUnsafeInt());
             }
             else
             {
@@ -2362,7 +2362,7 @@ public partial class BattleGUI
             // hidden, so that position is never used.
             FixedVector3? screenPos = bHasSelectedModel
                 ? m_game.World.ActiveCamera.GetWorldToScreen(m_battle.BattleInput.SelectedModel.Position)
-                : (FixedVector3?)null;
+                : null;
 
             FixedVector2 circleCenter = screenPos.HasValue
                 ? new FixedVector2(screenPos.Value.x, screenPos.Value.y)

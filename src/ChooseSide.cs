@@ -70,22 +70,22 @@ public class ChooseSide : Stage {
     // to the stylus.
     this.UpdateEvent += this.tmanager.C;
 
-    A.ZD buttonOrder = A.AE.C((K)textOrder);
+    A.ZD buttonOrder = A.AE.C(textOrder);
     buttonOrder.ClickSound = buttonClick;
     buttonOrder.C += new System.EventHandler(this.OnOrderClicked);
     this.tmanager.C(buttonOrder);
 
-    A.ZD buttonChaos = A.AE.C((K)textChaos);
+    A.ZD buttonChaos = A.AE.C(textChaos);
     buttonChaos.ClickSound = buttonClick;
     buttonChaos.C += new System.EventHandler(this.OnChaosClicked);
     this.tmanager.C(buttonChaos);
 
-    A.ZD buttonPinOrder = A.AE.C((K)pinOrder);
+    A.ZD buttonPinOrder = A.AE.C(pinOrder);
     buttonPinOrder.ClickSound = buttonClick;
     buttonPinOrder.C += new System.EventHandler(this.OnPinOrderClicked);
     this.tmanager.C(buttonPinOrder);
 
-    A.ZD buttonPinChaos = A.AE.C((K)pinChaos);
+    A.ZD buttonPinChaos = A.AE.C(pinChaos);
     buttonPinChaos.ClickSound = buttonClick;
     buttonPinChaos.C += new System.EventHandler(this.OnPinChaosClicked);
     this.tmanager.C(buttonPinChaos);

@@ -37,7 +37,7 @@ public class CornerAnchorForRectCloth : MonoBehaviour {
 			AddAnchor(".anchor3",new Vector3(a.x+size.x, a.y, a.z-size.z));
 		
 		for(int i=0; i<anchors.Count; i++) {
-			BoxCollider anchor = anchors[i] as BoxCollider;
+			BoxCollider anchor = anchors[i];
 			cloth.AttachToCollider(anchor);
 		}
 	}

@@ -176,7 +176,7 @@ public class EndCampaignScreen : Stage {
         mainMenuButton.N = ZP.D(A.XQ.csv(68846));
         mainMenuButton.E = A.XQ.C(68850);
         mainMenuButton.D = new BQ(ZP.D(Stage.ScreenWidth / A.XQ.C(68854)), ZP.C(ZP.D(A.XQ.csv(68858)), Stage.FixY));
-        this.m_btnMainMenu = A.AE.C((K)mainMenuButton);
+        this.m_btnMainMenu = A.AE.C(mainMenuButton);
         A.BE buttonState = this.m_btnMainMenu.C((A.ZD.EStableState)A.XQ.C(68862));
         buttonState.D = ZP.E(buttonState.D, ZP.C(ZP.D(A.XQ.csv(68866)), Stage.FixY));
         A.BE buttonState2 = this.m_btnMainMenu.C((A.ZD.EStableState)A.XQ.C(68870));

@@ -669,7 +669,7 @@ public partial class EndGame : Stage
         if (panelStack == null || panelStack.CurrentPanel == null || !panelStack.CurrentPanel.F)
             return;
 
-        if ((object)panelStack.CurrentPanel == (object)resultPanel)
+        if (panelStack.CurrentPanel == resultPanel)
         {
             // Must stay in step with the button wiring in SetupResultPanel.
             if ((int)SharedState.LastGame == ConstLookup.C(69498))
@@ -677,7 +677,7 @@ public partial class EndGame : Stage
             else
                 resultPanel.BtnLeft.C();
         }
-        else if ((object)panelStack.CurrentPanel == (object)loginPanel)
+        else if (panelStack.CurrentPanel == loginPanel)
         {
             loginPanel.BtnClose.C();
         }
@@ -1200,7 +1200,7 @@ public partial class EndGame : Stage
     {
         // This is a reference comparison. Only a click that came through BtnLeft resumes the
         // continue path; anything else leaves the stage.
-        if ((object)loginPanel.ClickedMissionsPanelButton == (object)resultPanel.BtnLeft)
+        if (loginPanel.ClickedMissionsPanelButton == resultPanel.BtnLeft)
         {
             panelStack.G();
 
@@ -1591,7 +1591,7 @@ public partial class EndGame : Stage
     private void ShowPendingMessage()
     {
         // Shows at most one pending message per frame, and never over an open MessageReward panel.
-        if (transition.C() && (object)panelStack.CurrentPanel != (object)SharedPanels.MessageReward && panelStack.CurrentPanel != null && panelStack.CurrentPanel.F.D())
+        if (transition.C() && panelStack.CurrentPanel != SharedPanels.MessageReward && panelStack.CurrentPanel != null && panelStack.CurrentPanel.F.D())
         {
             PendingMessage message = Game.dao();
 

@@ -281,7 +281,7 @@ public interface IGeneralWrappers
 	void IB() { OnTwitterConnected(); }
 	void JB() { OnNewMapCompleteTwitterPost(); }
 	void KB() { OnNewMapCompleteFacebookPost(); }
-	void OB(int value, bool flag) { OnEarningGameCurrency(flag ? (GameCurrency)new Diamonds(value * 2, value * -1, "-1", Global.Consts.SafeInts.Diamonds.PosInfinity) : new Gold(value * 2, value * -1, "-1", Global.Consts.SafeInts.Gold.PosInfinity)); }
+	void OB(int value, bool flag) { OnEarningGameCurrency(flag ? new Diamonds(value * 2, value * -1, "-1", Global.Consts.SafeInts.Diamonds.PosInfinity) : new Gold(value * 2, value * -1, "-1", Global.Consts.SafeInts.Gold.PosInfinity)); }
 	void QB(string text) { OnShowToast(text); }
 	void RB(string first, string second, string third, string fourth) { ShowLocationSettingsDialog(first, second, third, fourth); }
 	void TB(int value) { OnSetPlayerLevel(value); }

@@ -18,11 +18,11 @@ public static class InteractiveClothExtention
 		{
 		// Looks for the named texture under the side's folder. If it is missing, falls back to
 		// that side's "default" texture, and if both are missing the material is left unchanged.
-		string strPath = string.Format("Textures/Flags/{0}/{1}",((ESide)eSide).ToString(),strTextureName);
+		string strPath = string.Format("Textures/Flags/{0}/{1}", eSide.ToString(),strTextureName);
 		Texture2D texFlagPicture = Global.Helper.GetTexture2DAsset(strPath);
 		if(texFlagPicture == null)
 			{
-			strPath = string.Format("Textures/Flags/{0}/default", ((ESide)eSide).ToString());
+			strPath = string.Format("Textures/Flags/{0}/default", eSide.ToString());
 			texFlagPicture = Global.Helper.GetTexture2DAsset(strPath);
 			}
 			

@@ -68,9 +68,9 @@ public class LevelObjSlave {
 
     // Unlike the enchantment icon, this leaves ModelGUI.ScreenPos unchanged, so it adds no
     // stacking offset for later elements.
-    this.m_slaveIcon.CenterPos = (FixedVector2)this.m_modelGUI.ScreenPos - new FixedVector2(this.m_modelGUI.TotalBarWidth * 0.5f - this.m_slaveIcon.Width / 2, Global.Consts.UI.SlaveInCage.Icon.ScreenOffsetY * (FixedPoint)Stage.FixNoStretch - this.m_slaveIcon.Height / 2);
+    this.m_slaveIcon.CenterPos = (FixedVector2)this.m_modelGUI.ScreenPos - new FixedVector2(this.m_modelGUI.TotalBarWidth * 0.5f - this.m_slaveIcon.Width / 2, Global.Consts.UI.SlaveInCage.Icon.ScreenOffsetY * Stage.FixNoStretch - this.m_slaveIcon.Height / 2);
     FixedVector2 centerPos = this.m_slaveIcon.CenterPos;
-    FixedVector3 screenPos = new FixedVector3(centerPos.x, this.m_slaveIcon.CenterPos.y - Global.Consts.UI.SlaveInCage.Bar.ScreenOffsetY * (FixedPoint)Stage.FixNoStretch, (FixedPoint)0);
+    FixedVector3 screenPos = new FixedVector3(centerPos.x, this.m_slaveIcon.CenterPos.y - Global.Consts.UI.SlaveInCage.Bar.ScreenOffsetY * Stage.FixNoStretch, (FixedPoint)0);
     // The bar is placed a fixed scaled offset below the icon centre, and its width matches the
     // icon width.
     this.m_healthBar.UpdateOverride(fDeltaTime, screenPos, this.m_slaveIcon.Width);

@@ -168,7 +168,7 @@ public class Lights {
 
     // The boost pulls the directional lights toward white and the ambient toward mid-grey. It runs
     // before the multipliers, so they scale the boosted colour.
-    if ((FixedPoint)Global.Consts.DefaultBrightnessBoost != 0.0f) {
+    if (Global.Consts.DefaultBrightnessBoost != 0.0f) {
       Color white = new Color(1f, 1f, 1f);
       Color red = new Color(0.5f, 0.5f, 0.5f);
       this.m_dirLightMain.color = Color.Lerp(this.m_dirLightMain.color, white, Global.Consts.DefaultBrightnessBoost.ToFloat());
@@ -201,8 +201,8 @@ public class Lights {
     // Outside [p9, p10] is the day arc. The phase is remapped so that p10 (0.95) gives 0 and p9
     // (0.72) gives 1, over a span of 1 + 0.72 - 0.95 = 0.77. For example, phase 0.2 gives (0.2 +
     // 0.05) / 0.77 ≈ 0.32.
-    if ((FixedPoint)dayPhaseValue1 < (FixedPoint)p9 || (FixedPoint)dayPhaseValue1 > (FixedPoint)p10) {
-      FixedPoint dayPhaseValue2 = ((FixedPoint)dayPhaseValue1 <= (FixedPoint)p10 ? dayPhaseValue1 + (1f - p10) : dayPhaseValue1 - p10) / (1f + p9 - p10);
+    if (dayPhaseValue1 < p9 || dayPhaseValue1 > p10) {
+      FixedPoint dayPhaseValue2 = (dayPhaseValue1 <= p10 ? dayPhaseValue1 + (1f - p10) : dayPhaseValue1 - p10) / (1f + p9 - p10);
       // Sine peaks at the arc midpoint, near phase 0.335. That is where pitch reaches 30 and
       // shadow strength reaches 0.6. Both are 10 and 0 at the arc ends.
       FixedPoint p11 = MathFixed.Sin(dayPhaseValue2 * MathFixed.PI);

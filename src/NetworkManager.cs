@@ -250,7 +250,7 @@ public class NetworkManager {
 		}
 		else if (strCommand.StartsWith("Sell") && strCommand.Length > "Sell".Length + 8) {
 			ESide eSellSide = strCommand.Substring("Sell".Length, 5).Equals(ESide.Order.ToString()) ? ESide.Order : ESide.Chaos;
-			string strEncodedPosition = strCommand.Substring("Sell".Length + ((ESide)eSellSide).ToString().Length + 1);
+			string strEncodedPosition = strCommand.Substring("Sell".Length + eSellSide.ToString().Length + 1);
 			FixedVector2 vDecodedPosition = Global.Math.GetDecodedPositionFrom16bitInt(strEncodedPosition);			// decode the position
 			LevelObjModel lomSelectedBuilding = m_game.World.LevelObjs.FindAnyNearestLevelObjToPos(vDecodedPosition, eSellSide);
 			m_battle.TrySellBuilding(lomSelectedBuilding);

@@ -156,12 +156,12 @@ public sealed class PanelContext
 		this.value = value;
 	}
 
-	public static implicit operator PanelContext(string title) { return new PanelContext((object)title); }
-	public static implicit operator PanelContext(FixedVector2 centre) { return new PanelContext((object)centre); }
-	public static implicit operator PanelContext(bool visible) { return new PanelContext((object)visible); }
-	public static implicit operator PanelContext(Panel.EOffscreenState state) { return new PanelContext((object)state); }
-	public static implicit operator PanelContext(Panel.AG state) { return new PanelContext((object)(Panel.EOffscreenState)(int)state); }
-	public static implicit operator PanelContext(Panel.PanelMode state) { return new PanelContext((object)(Panel.EOffscreenState)(int)state); }
+	public static implicit operator PanelContext(string title) { return new PanelContext(title); }
+	public static implicit operator PanelContext(FixedVector2 centre) { return new PanelContext(centre); }
+	public static implicit operator PanelContext(bool visible) { return new PanelContext(visible); }
+	public static implicit operator PanelContext(Panel.EOffscreenState state) { return new PanelContext(state); }
+	public static implicit operator PanelContext(Panel.AG state) { return new PanelContext((Panel.EOffscreenState)(int)state); }
+	public static implicit operator PanelContext(Panel.PanelMode state) { return new PanelContext((Panel.EOffscreenState)(int)state); }
 
 	public static implicit operator bool(PanelContext c) { return c.panel.Visible; }
 	public static implicit operator SharedState(PanelContext c) { return c.panel.ContextSharedState; }

@@ -100,7 +100,7 @@ public class ProgressBar {
 
         // Uses the constant height rather than the Height property, so the rectangle height is
         // fixed at creation; per-frame resizing uses GetHeight instead.
-        FixedPoint h = (int)MathFixed.RoundToInt(Global.Consts.UI.GUIBar.Height * Stage.FixNoStretch);
+        FixedPoint h = MathFixed.RoundToInt(Global.Consts.UI.GUIBar.Height * Stage.FixNoStretch);
 
         m_rectBarBack = m_modelGUI.World.Rectangles.Create();
         m_rectBarBack.Depth = 2;

@@ -375,7 +375,7 @@ public class SharedPanels
 
 			// The first game variant opens the shop directly; others open the upgrades list, which
 			// selects a shop item afterwards.
-			m_panelManager.ShowPanel(Global.Defines.IsBattleTowers1 ? (Panel)ShopPanelCenter : m_upgradesPanel);
+			m_panelManager.ShowPanel(Global.Defines.IsBattleTowers1 ? ShopPanelCenter : m_upgradesPanel);
 		}
 	}
 

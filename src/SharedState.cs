@@ -201,7 +201,7 @@ public class SharedState : MonoBehaviour
 	/// <summary>Takes the price from the player's gold or diamonds; false when there is not enough.</summary>
 	public bool Pay(GameCurrency price)
 	{
-		SafeInt wallet = price is Diamonds ? (SafeInt)PlayerDiamonds : PlayerGold;
+		SafeInt wallet = price is Diamonds ? PlayerDiamonds : PlayerGold;
 		if (wallet.IsLessThan(price))
 		{
 			return false;

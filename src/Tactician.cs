@@ -104,7 +104,7 @@ public class Tactician
 			if ( warrior.IsAlive ) {
 				// Each side owns half the map split at x = 0. Order warriors are counted as
 				// intruders when x > 0, and the other side's warriors when x < 0.
-				if ( eEnemySide == ESide.Order ? (FixedPoint)warrior.Position.x > 0f : (FixedPoint)warrior.Position.x < 0f ) {
+				if ( eEnemySide == ESide.Order ? warrior.Position.x > 0f : warrior.Position.x < 0f ) {
 					// got one and they're in our half
 					return true;					
 				}
@@ -291,7 +291,7 @@ public class Tactician
                 // warriors give round(6/3) = 2 and 9 warriors give round(1) = 1. With no
                 // intruders, fewer than 3 warriors give round(<=0.58) = 0, and when intruders are
                 // present the target count stays 0.
-                iTargetedBuildings = Mathf.RoundToInt( Mathf.Pow( (float)iTotalWarriors, 0.5f ) / 3 );
+                iTargetedBuildings = Mathf.RoundToInt( Mathf.Pow(iTotalWarriors, 0.5f ) / 3 );
             }
         }
 

@@ -340,7 +340,7 @@ public partial class Tutorial
   /// </summary>
   public void SetMarketplaceItemActive(EMarketplaceItem a)
   {
-    foreach (MarketItem c in ((Marketplace)this.Marketplace).AllItems)
+    foreach (MarketItem c in Marketplace.AllItems)
     {
       if (c.C == a)
       {
@@ -352,7 +352,7 @@ public partial class Tutorial
 
   public void SetMarketplaceItemInactive(EMarketplaceItem a)
   {
-    foreach (MarketItem c in ((Marketplace)this.Marketplace).AllItems)
+    foreach (MarketItem c in Marketplace.AllItems)
     {
       if (c.C == a)
       {
@@ -523,7 +523,7 @@ public partial class Tutorial
           case TutorialStep.Prepare:
             if (this.GoblinTimer.IsAtMin())
             {
-              ((Marketplace)this.Battle.GUI.C).LockMarketplaceItems = ConstLookup.C(46936) != 0;
+                            Battle.GUI.C.LockMarketplaceItems = ConstLookup.C(46936) != 0;
               this.Highlight.C = ConstLookup.C(46940) != 0;
               this.Battle.SelectingEnabled = ConstLookup.C(46944) != 0;
               this.BattleInput.F = ConstLookup.C(46948) != 0;
@@ -1061,7 +1061,7 @@ public partial class Tutorial
 
           case TutorialStep.ZoomCamera:
             this.Battle.CameraSoul.H(this.FocusPosition, Measure.D(ConstLookup.C(48056)));
-            this.Battle.CameraSoul.E(ConstLookup.csv(48060), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48064)), (float)(Stage.ScreenHeight / ConstLookup.C(48068)))));
+            this.Battle.CameraSoul.E(ConstLookup.csv(48060), PanelPosition.D(new Vector2(Stage.ScreenWidth / ConstLookup.C(48064), Stage.ScreenHeight / ConstLookup.C(48068))));
             this.Step += ConstLookup.C(48072);
             break;
 
@@ -1093,7 +1093,7 @@ public partial class Tutorial
               this.Highlight.C = ConstLookup.C(48132) != 0;
               this.Highlight.D = ConstLookup.C(48136) != 0;
               this.Battle.CameraSoul.F(this.FocusPosition, Measure.D(ConstLookup.C(48140)), Measure.D(ConstLookup.csv(48144)));
-              this.Battle.CameraSoul.E(ConstLookup.csv(48148), Measure.D(ConstLookup.csv(48152)), ConstLookup.csv(48156), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48160)), (float)(Stage.ScreenHeight / ConstLookup.C(48164)))));
+              this.Battle.CameraSoul.E(ConstLookup.csv(48148), Measure.D(ConstLookup.csv(48152)), ConstLookup.csv(48156), PanelPosition.D(new Vector2(Stage.ScreenWidth / ConstLookup.C(48160), Stage.ScreenHeight / ConstLookup.C(48164))));
             }
 
             if (this.StepTimer.D())
@@ -1158,7 +1158,7 @@ public partial class Tutorial
               if (!this.Popup.Visible)
               {
                 this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48288)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(48292)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(34876)));
-                this.Battle.CameraSoul.E(ConstLookup.csv(48296), Measure.D(ConstLookup.csv(48300)), ConstLookup.csv(48304), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48308)), (float)(Stage.ScreenHeight / ConstLookup.C(48312)))));
+                this.Battle.CameraSoul.E(ConstLookup.csv(48296), Measure.D(ConstLookup.csv(48300)), ConstLookup.csv(48304), PanelPosition.D(new Vector2(Stage.ScreenWidth / ConstLookup.C(48308), Stage.ScreenHeight / ConstLookup.C(48312))));
               }
               this.ArrowPositions[ConstLookup.C(48316)] = new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48320)), Stage.FixX), Measure.C(Measure.D(ConstLookup.C(48324)), Stage.FixY));
               this.Arrows[ConstLookup.C(48328)].C = Measure.D(ConstLookup.csv(48332));
@@ -1178,7 +1178,7 @@ public partial class Tutorial
             this.FocusPosition = Position3.C(new Vector3(ConstLookup.csv(48372), ConstLookup.csv(48376), ConstLookup.csv(48380)) + Global.Consts.Tutorial.CameraOffset);
             cam = this.Battle.CameraSoul.E(this.FocusPosition);
             d = Measure.D(cam.G(), Measure.D(ConstLookup.C(48384)));
-            this.Battle.CameraSoul.E(ConstLookup.csv(48388), Measure.D(ConstLookup.csv(48392)), ConstLookup.csv(48396), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48400)), (float)(Stage.ScreenHeight / ConstLookup.C(48404)))));
+            this.Battle.CameraSoul.E(ConstLookup.csv(48388), Measure.D(ConstLookup.csv(48392)), ConstLookup.csv(48396), PanelPosition.D(new Vector2(Stage.ScreenWidth / ConstLookup.C(48400), Stage.ScreenHeight / ConstLookup.C(48404))));
             this.Battle.CameraSoul.F(this.FocusPosition, d);
             this.Narrator.BeginWait(d);
             this.Step += ConstLookup.C(48408);
@@ -1216,7 +1216,7 @@ public partial class Tutorial
             {
               this.Battle.ExitPauseState();
               this.Popup.SetInfos(new PanelPosition(Measure.C(Measure.D(ConstLookup.C(48456)), Stage.FixNoStretch), Measure.C(Measure.D(ConstLookup.C(48460)), Stage.FixNoStretch)), this.Texts.C(ResourceText.ReadString(34893)));
-              this.Battle.CameraSoul.E(ConstLookup.csv(48464), Measure.D(ConstLookup.csv(48468)), ConstLookup.csv(48472), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48476)), (float)(Stage.ScreenHeight / ConstLookup.C(48480)))));
+              this.Battle.CameraSoul.E(ConstLookup.csv(48464), Measure.D(ConstLookup.csv(48468)), ConstLookup.csv(48472), PanelPosition.D(new Vector2(Stage.ScreenWidth / ConstLookup.C(48476), Stage.ScreenHeight / ConstLookup.C(48480))));
               this.Highlight.D = ConstLookup.C(48484) != 0;
               this.Battle.SetDebugTimeScale(Measure.D(ConstLookup.C(48488)));
             }
@@ -1227,7 +1227,7 @@ public partial class Tutorial
             else
             {
               this.StepTimer.C = AnimationTimer.MIN;
-              this.Battle.CameraSoul.E(ConstLookup.csv(48496), Measure.D(ConstLookup.csv(48500)), ConstLookup.csv(48504), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48508)), (float)(Stage.ScreenHeight / ConstLookup.C(48512)))));
+              this.Battle.CameraSoul.E(ConstLookup.csv(48496), Measure.D(ConstLookup.csv(48500)), ConstLookup.csv(48504), PanelPosition.D(new Vector2(Stage.ScreenWidth / ConstLookup.C(48508), Stage.ScreenHeight / ConstLookup.C(48512))));
               this.Step += ConstLookup.C(48516);
             }
 
@@ -1412,7 +1412,7 @@ public partial class Tutorial
             this.Battle.CameraSoul.F(this.FocusPosition, Measure.D(ConstLookup.C(48884)), d);
             this.FocusPosition = Position3.U(basePos, Position3.C(new Vector3(ConstLookup.csv(48888), ConstLookup.csv(48892), ConstLookup.csv(48896))));
             this.Battle.CameraSoul.F(this.FocusPosition, d);
-            this.Battle.CameraSoul.E(ConstLookup.csv(48900), d, ConstLookup.csv(48904), PanelPosition.D(new Vector2((float)(Stage.ScreenWidth / ConstLookup.C(48908)), (float)(Stage.ScreenHeight / ConstLookup.C(48912)))));
+            this.Battle.CameraSoul.E(ConstLookup.csv(48900), d, ConstLookup.csv(48904), PanelPosition.D(new Vector2(Stage.ScreenWidth / ConstLookup.C(48908), Stage.ScreenHeight / ConstLookup.C(48912))));
             this.Narrator.BeginWait(d);
             this.Step += ConstLookup.C(48916);
             break;
@@ -1516,7 +1516,7 @@ public partial class Tutorial
   {
     // While the marketplace check holds (a non-null value), both demo timers are reset and the
     // pointer sprite is changed, so the demo restarts from the beginning when that value clears.
-    if (((Marketplace)this.Marketplace).SelectedItem != null)
+    if (Marketplace.SelectedItem != null)
     {
       this.PressTimer.C = AnimationTimer.MIN;
       this.ReleaseTimer.C = AnimationTimer.MIN;

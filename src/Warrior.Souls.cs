@@ -180,7 +180,7 @@ public sealed partial class Souls
 
         WarriorData = aWarrior;
 
-        homeTarget = ((WarriorHome)aWarrior.Home).Center;
+        homeTarget = aWarrior.Home.Center;
         homeDirection = (homeTarget - startPos).Normalized;
         homeTarget = homeTarget - homeDirection * aWarrior.Home.Radius;
 
@@ -190,10 +190,10 @@ public sealed partial class Souls
         blendAngle = (FixedPoint)EncryptedConstants.GetSingle(304);
         blendDirection = (FixedPoint)(Global.NetRandom.GetValue("CurSoul_finalSoulPosOffset") < (FixedPoint)EncryptedConstants.GetSingle(308) ? EncryptedConstants.GetInt32(312) : EncryptedConstants.GetInt32(316));
 
-        baseFlyingSpeed = Global.Consts.Battle.Warriors.Souls.AvgFlyingSpeed * (FixedPoint)aStaticData.GetWarriorSpeed(aWarrior.Warrior) / Global.Consts.Battle.Warriors.Speed.MAX;
+        baseFlyingSpeed = Global.Consts.Battle.Warriors.Souls.AvgFlyingSpeed * aStaticData.GetWarriorSpeed(aWarrior.Warrior) / Global.Consts.Battle.Warriors.Speed.MAX;
         SetSpeed(aSpeed);
 
-        homePositionOffset = ((WarriorHome)aWarrior.Home).Center - homeTarget;
+        homePositionOffset = aWarrior.Home.Center - homeTarget;
         arcOffset = FixedVector.Scale(homePositionOffset, FixedVector.FromVector3(new Vector3(EncryptedConstants.GetSingle(320), EncryptedConstants.GetSingle(324), EncryptedConstants.GetSingle(328))));
 
         for (int i = 0; i < currentShakes.Length; i++)
@@ -201,7 +201,7 @@ public sealed partial class Souls
             currentShakes[i] = new Shake();
         }
 
-        FixedPoint sizeScale = (FixedPoint)aStaticData.GetWarriorDefaultHeight(aWarrior.Warrior) * CommonMath.Pow(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, (FixedPoint)(aWarrior.Level - EncryptedConstants.GetInt32(340))) / Global.Consts.Battle.Warriors.Height.Max;
+        FixedPoint sizeScale = aStaticData.GetWarriorDefaultHeight(aWarrior.Warrior) * CommonMath.Pow(Global.Consts.Battle.Warriors.LevelUp.ScaleMult, (FixedPoint)(aWarrior.Level - EncryptedConstants.GetInt32(340))) / Global.Consts.Battle.Warriors.Height.Max;
         minRadius = minRadius * sizeScale;
         maxRadius = maxRadius * sizeScale;
 

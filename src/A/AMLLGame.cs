@@ -403,7 +403,7 @@ namespace A
         /// </summary>
         public void E(BQ screenPoint)
         {
-            float cdzd = CQ.T(((L)BattleCamera).Position, BattleCamera.get_O()).C().magnitude;
+            float cdzd = CQ.T(BattleCamera.Position, BattleCamera.get_O()).C().magnitude;
             var first = EQ.Abs(ZP.D(cdzd - Global.Consts.Battle.Camera.ZoomDistance1));
             var last = EQ.Abs(ZP.D(cdzd - Global.Consts.Battle.Camera.ZoomDistance2));
             float targetZoomDistance = !ZP.G(first, last) ? Global.Consts.Battle.Camera.ZoomDistance1 : Global.Consts.Battle.Camera.ZoomDistance2;
@@ -470,7 +470,7 @@ namespace A
             KeyboardController(t);
             var movingSpeed = ZP.D(XQ.csv(49876));
             var movingVector = CQ.zero;
-            var cameraPlaneVector = CQ.T(BattleCamera.get_O(), ((L)BattleCamera).Position);
+            var cameraPlaneVector = CQ.T(BattleCamera.get_O(), BattleCamera.Position);
             // When the view is not centred, one component of the plane vector is overwritten
             // before normalising. Panning then stays on the ground plane.
             if (!_CameraCentered)
@@ -494,7 +494,7 @@ namespace A
             {
                 movingVector.dfw();
                 movingVector = CQ.J(movingVector, ZP.C(movingSpeed, t));
-                ((L)BattleCamera).Position = CQ.U(((L)BattleCamera).Position, movingVector);
+                BattleCamera.Position = CQ.U(BattleCamera.Position, movingVector);
                 BattleCamera.set_O(CQ.U(BattleCamera.get_O(), movingVector));
             }
             // Rotation runs when there is a pending inclination delta, when exactly one rotate
@@ -503,9 +503,9 @@ namespace A
             if (ZP.D(CameraInclination, ZP.D(XQ.C(49888))) || CameraIsRotatingLeft ^ CameraIsRotatingRight || _CameraCentered && (CameraMouseOffsetX != XQ.csv(49892) || CameraMouseOffsetY != XQ.csv(49896)))
             {
                 var zoomSpeedZ = ZP.D(XQ.csv(49900));
-                var currentMouseOffset = CQ.T(BattleCamera.get_O(), ((L)BattleCamera).Position);
+                var currentMouseOffset = CQ.T(BattleCamera.get_O(), BattleCamera.Position);
                 var directionToFocus = CQ.T(BattleCamera.get_O(), CameraWatchPoint);
-                var directionToLeader = CQ.T(((L)BattleCamera).Position, CameraWatchPoint);
+                var directionToLeader = CQ.T(BattleCamera.Position, CameraWatchPoint);
                 var cameraSpeedX = ZP.D(XQ.csv(49904));
                 var cameraSpeedY = ZP.D(XQ.csv(49908));
                 if (CameraIsRotatingLeft)
@@ -531,13 +531,13 @@ namespace A
                 {
                     directionToFocus = CQ.C(rotationQuaternionMatrix.MultiplyVector(directionToFocus.C()));
                     directionToLeader = CQ.C(rotationQuaternionMatrix.MultiplyVector(directionToLeader.C()));
-                    ((L)BattleCamera).Position = CQ.U(CameraWatchPoint, directionToLeader);
+                    BattleCamera.Position = CQ.U(CameraWatchPoint, directionToLeader);
                     BattleCamera.set_O(CQ.U(CameraWatchPoint, directionToFocus));
                 }
                 else if (_CameraCentered)
-                    BattleCamera.set_O(CQ.U(((L)BattleCamera).Position, currentMouseOffset));
+                    BattleCamera.set_O(CQ.U(BattleCamera.Position, currentMouseOffset));
                 else
-                    ((L)BattleCamera).Position = CQ.T(BattleCamera.get_O(), currentMouseOffset);
+                    BattleCamera.Position = CQ.T(BattleCamera.get_O(), currentMouseOffset);
                 // The inclination is consumed here. Transitions must write it again every frame to
                 // keep rotating.
                 CameraInclination = ZP.D(XQ.C(49944));
@@ -552,7 +552,7 @@ namespace A
                 if (groundPoint.HasValue)
                 {
                     var vms = groundPoint.Value;
-                    var maxHeight = CQ.T(((L)BattleCamera).Position, BattleCamera.get_O()).G();
+                    var maxHeight = CQ.T(BattleCamera.Position, BattleCamera.get_O()).G();
                     // The blend factor comes from the camera-to-focus length within the configured
                     // min and max look-at distances. It selects a point between the two border
                     // sets.

@@ -85,7 +85,7 @@ namespace A
             {
                 string negInf = (this.reward - 1).ToString();
                 string posInf = (this.reward + 1).ToString();
-                return this.Currency == ECurrency.Diamonds ? (GameCurrency)new Diamonds(this.reward, 0, negInf, posInf) : new Gold(this.reward, 0, negInf, posInf);
+                return this.Currency == ECurrency.Diamonds ? new Diamonds(this.reward, 0, negInf, posInf) : new Gold(this.reward, 0, negInf, posInf);
             }
         }
 

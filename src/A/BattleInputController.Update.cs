@@ -60,7 +60,7 @@ namespace A
 
 			BQ pos = battleUi.get_C();
 			bool down = battleUi.IsDown;
-			Marketplace shelf = (Marketplace)market;
+			Marketplace shelf = market;
 			switch (state)
 			{
 				case InputState.Idle:
@@ -273,7 +273,7 @@ namespace A
 				return;
 			}
 			bool used = false;
-			Marketplace shelf = (Marketplace)market;
+			Marketplace shelf = market;
 			PB camera = view.ActiveCamera;
 			Vector3? hit = camera == null ? null : camera.cte(screenPos);
 			if (hit.HasValue && !shelf.IsPointOnShelf(ZP.C(screenPos.x), ZP.C(screenPos.y)) && item.DoesPlayerHaveEnoughResourceToBuy())

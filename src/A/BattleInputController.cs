@@ -296,7 +296,7 @@ namespace A
 				return;
 			}
 			Vector3? hit = activeCamera.cte(a);
-			CQ? worldPos = (CQ?)((!hit.HasValue) ? null : ((CQ?)CQ.C(hit.Value)));
+			CQ? worldPos = (!hit.HasValue) ? null : ((CQ?)CQ.C(hit.Value));
 			// A screen position that hits nothing in the world ends the pick with nothing
 			// selected.
 			if ((worldPos.HasValue ? 1 : 0) == XQ.C(25976))
@@ -304,7 +304,7 @@ namespace A
 				return;
 			}
 			CQ target = CQ.C(CQ.D(worldPos.Value));
-			CQ ray = CQ.T(target, ((L)activeCamera).Position);
+			CQ ray = CQ.T(target, activeCamera.Position);
 			ZP rayLength = ray.G();
 			System.Collections.Generic.LinkedList<W>.Enumerator enumerator = view.AllSelectables.GetEnumerator();
 			try
@@ -312,11 +312,11 @@ namespace A
 				while (enumerator.MoveNext())
 				{
 					W candidate = enumerator.Current;
-					if (!candidate.BoundingShape.C(((L)activeCamera).Position, target, rayLength))
+					if (!candidate.BoundingShape.C(activeCamera.Position, target, rayLength))
 					{
 						continue;
 					}
-					ZP distance = CQ.T(((L)candidate).Position, target).G();
+					ZP distance = CQ.T(candidate.Position, target).G();
 					if (ZP.G(distance, bestDistance))
 					{
 						selected = candidate;
@@ -350,7 +350,7 @@ namespace A
 				{
 					// Screen Y is flipped so that touch positions use the same top-down convention
 					// as the stage; touches in the excluded phases are dropped.
-					touches.Add(BQ.D(new Vector2(touch.position.x, (float)Stage.ScreenHeight - (float)XQ.C(26008) - touch.position.y)));
+					touches.Add(BQ.D(new Vector2(touch.position.x, Stage.ScreenHeight - (float)XQ.C(26008) - touch.position.y)));
 				}
 			}
 			// Smoothing is applied only while the number of touches is unchanged and no reset is
@@ -396,9 +396,9 @@ namespace A
 				pinch.Touches[XQ.C(26036)] = touches[XQ.C(26040)];
 				pinch.Touches[XQ.C(26044)] = touches[XQ.C(26048)];
 				Vector3? hit1 = a.cte(touches[XQ.C(26052)]);
-				CQ? world1 = (CQ?)((!hit1.HasValue) ? null : ((CQ?)CQ.C(hit1.Value)));
+				CQ? world1 = (!hit1.HasValue) ? null : ((CQ?)CQ.C(hit1.Value));
 				Vector3? hit2 = a.cte(touches[XQ.C(26056)]);
-				CQ? world2 = (CQ?)((!hit2.HasValue) ? null : ((CQ?)CQ.C(hit2.Value)));
+				CQ? world2 = (!hit2.HasValue) ? null : ((CQ?)CQ.C(hit2.Value));
 				if (world1.HasValue && world2.HasValue)
 				{
 					pinch.Midpoint = CQ.K(CQ.U(world1.Value, world2.Value), ZP.D(XQ.C(26060)));
@@ -419,9 +419,9 @@ namespace A
 				{
 					BQ offset = BQ.K(BQ.K(BQ.L(touches[XQ.C(26072)], touches[XQ.C(26076)]), ZP.D(XQ.C(26080))), BQ.K(BQ.L(b.Touches[XQ.C(26084)], b.Touches[XQ.C(26088)]), ZP.D(XQ.C(26092))));
 					Vector3? hit3 = a.cte(BQ.K(touches[XQ.C(26096)], offset));
-					world1 = (CQ?)((!hit3.HasValue) ? null : ((CQ?)CQ.C(hit3.Value)));
+					world1 = (!hit3.HasValue) ? null : ((CQ?)CQ.C(hit3.Value));
 					Vector3? hit4 = a.cte(BQ.K(touches[XQ.C(26100)], offset));
-					world2 = (CQ?)((!hit4.HasValue) ? null : ((CQ?)CQ.C(hit4.Value)));
+					world2 = (!hit4.HasValue) ? null : ((CQ?)CQ.C(hit4.Value));
 					if (world1.HasValue && world2.HasValue)
 					{
 						CQ span = CQ.T(world1.Value, world2.Value);
@@ -461,7 +461,7 @@ namespace A
 			activeCamera.P(CQ.C(cameraVelocity * a.ToFloat()));
 			cameraPivot += cameraVelocity * a.ToFloat();
 			activeCamera.O(ZP.C(ZP.D(0f - rotationVelocity), a), CQ.C(cameraPivot));
-			ZP distance = CQ.T(((L)activeCamera).Position, CQ.C(cameraPivot)).G();
+			ZP distance = CQ.T(activeCamera.Position, CQ.C(cameraPivot)).G();
 			// Zoom is given as a ratio of the new distance to the current one, so a zoom velocity
 			// of zero gives a ratio of one and leaves the camera in place.
 			ZP newDistance = ZP.E(distance, ZP.C(ZP.D(zoomVelocity), a));
@@ -480,11 +480,11 @@ namespace A
 				BQ targetDragPos = market.TargetDragPos;
 				int posX = ZP.C(targetDragPos.x);
 				int posY = ZP.C(EQ.Clamp(ZP.D(ZP.C(a.y)), market.TargetDragPos.y, ZP.D(ZP.C(market.GetSelectedSlotPos().y))));
-				((Marketplace)market).DragTo(posX, posY);
+                market.DragTo(posX, posY);
 			}
 			else
 			{
-				((Marketplace)market).DragTo(ZP.C(a.x), ZP.C(a.y));
+                market.DragTo(ZP.C(a.x), ZP.C(a.y));
 			}
 		}
 
@@ -516,11 +516,11 @@ namespace A
 						BC warrior = enumerator.Current;
 						ZP reach = ZP.E(radius, warrior.Radius);
 						ZP reachSquared = ZP.C(reach, reach);
-						if (!((W)warrior).IsAlive || warrior.IsDead)
+						if (!warrior.IsAlive || warrior.IsDead)
 						{
 							continue;
 						}
-						CQ delta = CQ.T(((L)warrior).Position, b);
+						CQ delta = CQ.T(warrior.Position, b);
 						// Squared distances are compared so that no square root is needed; the
 						// reach is squared above to match.
 						if (ZP.E(delta.SqrMagnitude(), reachSquared))
@@ -547,11 +547,11 @@ namespace A
 						BC warrior = enumerator.Current;
 						ZP reach = ZP.E(radius, warrior.Radius);
 						ZP reachSquared = ZP.C(reach, reach);
-						if (!((W)warrior).IsAlive || warrior.IsDead)
+						if (!warrior.IsAlive || warrior.IsDead)
 						{
 							continue;
 						}
-						CQ delta = CQ.T(((L)warrior).Position, b);
+						CQ delta = CQ.T(warrior.Position, b);
 						if (ZP.E(delta.SqrMagnitude(), reachSquared))
 						{
 							result = XQ.C(27040) != 0;
@@ -580,7 +580,7 @@ namespace A
 						ZP reachSquared = ZP.C(reach, reach);
 						if (warrior.Soul.czx())
 						{
-							CQ delta = CQ.T(((L)warrior).Position, b);
+							CQ delta = CQ.T(warrior.Position, b);
 							if (ZP.E(delta.SqrMagnitude(), reachSquared))
 							{
 								result = XQ.C(27044) != 0;
@@ -652,7 +652,7 @@ namespace A
 					KL soul = current.Soul;
 					if (soul.E(a))
 					{
-						CQ delta = CQ.T(((L)current).Position, b);
+						CQ delta = CQ.T(current.Position, b);
 						if (ZP.E(delta.G(), ZP.E(radius, current.Radius)))
 						{
 							result = XQ.C(27112) != 0;
@@ -776,7 +776,7 @@ namespace A
 				// height is forced to a fixed value before projection.
 				if ((int)a.ItemType != XQ.C(27260) && (int)a.ItemType != XQ.C(27264) && selected != null)
 				{
-					CQ selectedPos = ((L)selected).Position;
+					CQ selectedPos = selected.Position;
 					selectedPos.z = ZP.D(XQ.C(27268));
 					CQ? screenPos = view.ActiveCamera.N(selectedPos);
 					if (screenPos.HasValue)
@@ -792,9 +792,9 @@ namespace A
 			{
 				battle.Game.SoundPlayer.PlayOneShot(battle.m_sndItemSnap);
 			}
-			if (((Marketplace)market).SelectedItem != null)
+			if (market.SelectedItem != null)
 			{
-				((Marketplace)market).SelectedItem.IsSemiTransparent = XQ.C(27272) != 0;
+                market.SelectedItem.IsSemiTransparent = XQ.C(27272) != 0;
 			}
 			market.EndDrag();
 			state = (InputState)XQ.C(27276);
@@ -823,7 +823,7 @@ namespace A
 				while (enumerator.MoveNext())
 				{
 					V current = enumerator.Current;
-					if ((int)current.LevelObjType == 0 || current.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
+					if (current.LevelObjType == 0 || current.Soul.Level < Global.Consts.Battle.LevelObjs.LevelUp.LevelCap)
 					{
 						return XQ.C(27284) != 0;
 					}
@@ -946,7 +946,7 @@ namespace A
 					marketScrollSpeed = speed;
 					autoScrollTimer = ZP.F(autoScrollTimer, step);
 				}
-				((Marketplace)market).Scroll(marketScrollSpeed * a.ToFloat());
+                market.Scroll(marketScrollSpeed * a.ToFloat());
 			}
 		}
 	}

@@ -31,7 +31,7 @@ namespace A
 			// The vertical position is measured from the bottom of the screen. UpdateLayout later
 			// replaces Y each frame, so only X from here lasts.
 			spriteBtnChangeSide.set_D (new BQ (ZP.C (ZP.D (XQ.C (10964)), Stage.FixX), ZP.F (ZP.D (Stage.ScreenHeight), ZP.C (spriteBtnChangeSide.get_I (), ZP.D (XQ.csv (10968))))));
-			BtnChangeSide = AE.C ((K)spriteBtnChangeSide);
+			BtnChangeSide = AE.C (spriteBtnChangeSide);
 			RelatedButtons.C (BtnChangeSide);
 			
 			FastTexture[] multiplayerTextures = new FastTexture[XQ.C (10972)];
@@ -46,7 +46,7 @@ namespace A
 			spriteBtnMultiplayer.Text = argStage.Game.SharedState.Texts.C (WQ.C (7743));
 			spriteBtnMultiplayer.FontScale = ZP.D (XQ.csv (11016));
 			spriteBtnMultiplayer.set_D (new BQ (ZP.D (Stage.ScreenWidth * XQ.csv (11020)), ZP.F (ZP.D (Stage.ScreenHeight), ZP.C (spriteBtnMultiplayer.get_I (), ZP.D (XQ.csv (11024))))));
-			BtnMultiplayer = AE.C ((K)spriteBtnMultiplayer);
+			BtnMultiplayer = AE.C (spriteBtnMultiplayer);
 			RelatedButtons.C (BtnMultiplayer);
 			
 			TB spriteBtnAchievements = argGPWorld.Sprites.C ();
@@ -54,7 +54,7 @@ namespace A
 			spriteBtnAchievements.P ();
 			spriteBtnAchievements.set_E (argDepth);
 			spriteBtnAchievements.set_D (new BQ (ZP.C (ZP.D (XQ.C (11028)), Stage.FixX), ZP.C (ZP.D (XQ.C (11032)), Stage.FixY)));
-			BtnAchievements = AE.C ((K)spriteBtnAchievements);
+			BtnAchievements = AE.C (spriteBtnAchievements);
 			RelatedButtons.C (BtnAchievements);
 			
 			TB spriteBtnOptions = argGPWorld.Sprites.C ();
@@ -62,7 +62,7 @@ namespace A
 			spriteBtnOptions.P ();
 			spriteBtnOptions.set_E (argDepth);
 			spriteBtnOptions.set_D (new BQ (ZP.C (ZP.D (XQ.C (11036)), Stage.FixX), ZP.C (ZP.D (XQ.C (11040)), Stage.FixY)));
-			BtnOptions = AE.C ((K)spriteBtnOptions);
+			BtnOptions = AE.C (spriteBtnOptions);
 			RelatedButtons.C (BtnOptions);
 		}
 
@@ -162,7 +162,7 @@ namespace A
 			spriteBtnChoice1.P ();
 			spriteBtnChoice1.set_E (argDepth + XQ.C (11100));
 			spriteBtnChoice1.set_C (ZP.D (XQ.csv (11104)));
-			BtnChoice1 = AE.C ((K)spriteBtnChoice1);
+			BtnChoice1 = AE.C (spriteBtnChoice1);
 			RelatedButtons.C (BtnChoice1);
 			
 			spriteLabelChoice1 = get_F ().Texts.C ();
@@ -180,7 +180,7 @@ namespace A
 			spriteBtnChoice2.P ();
 			spriteBtnChoice2.set_E (argDepth + XQ.C (11132));
 			spriteBtnChoice2.set_C (ZP.D (XQ.csv (11136)));
-			BtnChoice2 = AE.C ((K)spriteBtnChoice2);
+			BtnChoice2 = AE.C (spriteBtnChoice2);
 			RelatedButtons.C (BtnChoice2);
 			
 			spriteLabelChoice2 = get_F ().Texts.C ();
@@ -195,8 +195,8 @@ namespace A
 			
 			// Each label is paired with its button sprite. ahk.D in C runs after the buttons are
 			// moved, so the labels follow them in the same frame.
-			ahk.C ((K)spriteLabelChoice1, (K)spriteBtnChoice1);
-			ahk.C ((K)spriteLabelChoice2, (K)spriteBtnChoice2);
+			ahk.C (spriteLabelChoice1, spriteBtnChoice1);
+			ahk.C (spriteLabelChoice2, spriteBtnChoice2);
 		}
 
 		public ZD BtnChoice1 {
@@ -294,7 +294,7 @@ namespace A
 			varSpriteBtnSkip.P ();
 			varSpriteBtnSkip.set_E (argDepth + XQ.C (11256));
 			varSpriteBtnSkip.set_C (this.BarAlpha);
-			this.skipButton = AE.C ((K)varSpriteBtnSkip);
+			this.skipButton = AE.C (varSpriteBtnSkip);
 			this.skipButton.add_C (new EventHandler (HandleOnProcess));
 			battle.RelatedButtons.C (this.skipButton);
 			
@@ -387,14 +387,14 @@ namespace A
 						lastTapTime = currentTapTime;
 						lastTapPos = currentTapPos;
 						currentTapTime = varCurrTime;
-						currentTapPos = new UnityEngine.Vector2 ((float)battle.Game.Stylus.PosX, (float)battle.Game.Stylus.PosY);
+						currentTapPos = new UnityEngine.Vector2 (battle.Game.Stylus.PosX, battle.Game.Stylus.PosY);
 						tapReady = XQ.C (11188) != 0;
 					}
 				} else 
 					if (waitingForRelease) {
 						ZP varCurrTime = ZP.D (UnityEngine.Time.realtimeSinceStartup);
 						ZP varTimeAfterSwipe = ZP.F (varCurrTime, lastTapTime);
-						ZP varDistAfterSwipe = ZP.D ((new UnityEngine.Vector2 ((float)battle.Game.Stylus.PosX, (float)battle.Game.Stylus.PosY) - lastTapPos).magnitude);
+						ZP varDistAfterSwipe = ZP.D ((new UnityEngine.Vector2 (battle.Game.Stylus.PosX, battle.Game.Stylus.PosY) - lastTapPos).magnitude);
 						// Both limits must hold to count as a double tap. The distance is scaled
 						// by FixNoStretch so the threshold matches across screen sizes. The time
 						// window reuses the camera's reset constant.

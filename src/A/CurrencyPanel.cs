@@ -152,14 +152,14 @@ namespace A
 
 			FastTexture plusTexture = pics[(int)(trippleOffers ? ECurrencyBarPic.Btn3x : ECurrencyBarPic.BtnPlus)];
 			this.spriteGoldPlus = CreateSprite(world, plusTexture, depth + 3);
-			this.BtnGoldPlus = AE.C((K)this.spriteGoldPlus);
+			this.BtnGoldPlus = AE.C(spriteGoldPlus);
 			this.RelatedButtons.Add(this.BtnGoldPlus);
 			this.spriteDiamondPlus = CreateSprite(world, plusTexture, depth + 3);
-			this.BtnDiamondPlus = AE.C((K)this.spriteDiamondPlus);
+			this.BtnDiamondPlus = AE.C(spriteDiamondPlus);
 			this.RelatedButtons.Add(this.BtnDiamondPlus);
 			this.spriteStarPlus = CreateSprite(world, pics[(int)ECurrencyBarPic.BtnPlus], depth + 3);
 			this.spriteStarPlus.D = BQ.L(this.SpriteStarBar.D, new BQ(ZP.C(this.SpriteStarBar.H, ZP.D(0.5f)), ZP.D(0)));
-			this.BtnAvatarPlus = AE.C((K)this.spriteStarPlus);
+			this.BtnAvatarPlus = AE.C(spriteStarPlus);
 			this.BtnAvatarPlus.C(this.spriteStarPlus.D);
 			this.RelatedButtons.Add(this.BtnAvatarPlus);
 
@@ -171,7 +171,7 @@ namespace A
 
 			TB upgradesSprite = CreateSprite(world, pics[(int)ECurrencyBarPic.BtnShop1], depth + 3);
 			upgradesSprite.D = new BQ(ZP.D(Stage.ScreenWidth * 0.92f), barY);
-			this.BtnUpgrades = AE.C((K)upgradesSprite);
+			this.BtnUpgrades = AE.C(upgradesSprite);
 			this.BtnUpgrades.C(upgradesSprite.D);
 			this.RelatedButtons.Add(this.BtnUpgrades);
 			this.upgradesScaler = new IE(world, pics[(int)ECurrencyBarPic.BtnGradient], depth + 4);
@@ -179,7 +179,7 @@ namespace A
 
 			TB insightSprite = CreateSprite(world, pics[(int)ECurrencyBarPic.BtnGI], depth + 3);
 			insightSprite.D = new BQ(ZP.D(Stage.ScreenWidth * 0.06f), barY);
-			this.BtnGameInsight = AE.C((K)insightSprite);
+			this.BtnGameInsight = AE.C(insightSprite);
 			this.BtnGameInsight.C(insightSprite.D);
 			this.RelatedButtons.Add(this.BtnGameInsight);
 

@@ -274,21 +274,21 @@ namespace A
 			m_spellText.set_E(layer + XQ.C(45032));
 			// Called only after m_spellText exists, and before the attachments are recorded.
 			UpdateSpellText();
-			m_button = AE.E((K)m_icon);
+			m_button = AE.E(m_icon);
 			m_button.FloatValue = ZP.D(PowerupNum);
 			m_panel.PowerupButtons.C(m_button);
 			// Positions every part before they are attached, so the attachments record the
 			// laid-out offsets.
 			G();
-			m_attachments.C((K)m_priceTag, (K)m_icon);
-			m_attachments.C((K)m_frame, (K)m_icon);
-			m_attachments.C((K)m_background, (K)m_icon);
-			m_attachments.C((K)m_selection, (K)m_icon);
-			m_attachments.C((K)m_starsText, (K)m_icon);
-			m_attachments.C((K)m_goldIcon, (K)m_icon);
-			m_attachments.C((K)m_starsBadge, (K)m_icon);
-			m_attachments.C((K)m_goldText, (K)m_icon);
-			m_attachments.C((K)m_spellText, (K)m_icon);
+			m_attachments.C(m_priceTag, m_icon);
+			m_attachments.C(m_frame, m_icon);
+			m_attachments.C(m_background, m_icon);
+			m_attachments.C(m_selection, m_icon);
+			m_attachments.C(m_starsText, m_icon);
+			m_attachments.C(m_goldIcon, m_icon);
+			m_attachments.C(m_starsBadge, m_icon);
+			m_attachments.C(m_goldText, m_icon);
+			m_attachments.C(m_spellText, m_icon);
 		}
 
 		public string C()
@@ -412,11 +412,11 @@ namespace A
 		/// </summary>
 		private void RefreshGoldCost()
 		{
-			m_attachments.C((K)m_goldIcon);
-			m_attachments.C((K)m_starsBadge);
+			m_attachments.C(m_goldIcon);
+			m_attachments.C(m_starsBadge);
 			LayoutGoldCost();
-			m_attachments.C((K)m_goldIcon, (K)m_icon);
-			m_attachments.C((K)m_starsBadge, (K)m_icon);
+			m_attachments.C(m_goldIcon, m_icon);
+			m_attachments.C(m_starsBadge, m_icon);
 		}
 
 		private bool HasGoldCost()

@@ -45,7 +45,7 @@ namespace A
             this.normalStartSprite.set_E(position + XQ.C(17888));
             // Each button wraps its sprite, and it must be added to StartGameplayButtons to
             // receive stage input through the base group.
-            this.BtnNormalStart = AE.C((K) this.normalStartSprite);
+            this.BtnNormalStart = AE.C(normalStartSprite);
             this.BtnNormalStart.Active = (this.IsTutorialRestricted ? 1 : 0) == XQ.C(17892);
             this.StartGameplayButtons.C(this.BtnNormalStart);
             this.betterStartSprite = base.get_F().Sprites.C();
@@ -53,7 +53,7 @@ namespace A
             this.betterStartSprite.P();
             this.betterStartSprite.set_I(ZP.C(this.betterStartSprite.get_I(), ZP.D(XQ.csv(17904))));
             this.betterStartSprite.set_E(position + XQ.C(17908));
-            this.BtnBetterStart = AE.C((K) this.betterStartSprite);
+            this.BtnBetterStart = AE.C(betterStartSprite);
             this.BtnBetterStart.Active = (this.IsTutorialRestricted ? 1 : 0) == XQ.C(17912);
             this.StartGameplayButtons.C(this.BtnBetterStart);
             this.bestStartSprite = base.get_F().Sprites.C();
@@ -61,7 +61,7 @@ namespace A
             this.bestStartSprite.P();
             this.bestStartSprite.set_I(ZP.C(this.bestStartSprite.get_I(), ZP.D(XQ.csv(17924))));
             this.bestStartSprite.set_E(position + XQ.C(17928));
-            this.BtnBestStart = AE.C((K) this.bestStartSprite);
+            this.BtnBestStart = AE.C(bestStartSprite);
             this.BtnBestStart.Active = (this.IsTutorialRestricted ? 1 : 0) == XQ.C(17932);
             this.StartGameplayButtons.C(this.BtnBestStart);
             this.betterCurrencySprite = base.get_F().Sprites.C();
@@ -147,13 +147,13 @@ namespace A
             this.bestPriceLabel.set_D(BQ.L(this.bestCurrencySprite.get_D(), !isOrder ? new BQ(ZP.C(ZP.D(XQ.C(18112)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(18116)), Stage.FixNoStretch)) : new BQ(ZP.C(ZP.D(XQ.C(18104)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(18108)), Stage.FixNoStretch))));
             // Each label and icon is attached to its button sprite, so it follows that sprite when
             // ahk.D runs at the end of C.
-            this.ahk.C((K) this.normalStartLabel, (K) this.normalStartSprite);
-            this.ahk.C((K) this.betterStartLabel, (K) this.betterStartSprite);
-            this.ahk.C((K) this.betterCurrencySprite, (K) this.betterStartSprite);
-            this.ahk.C((K) this.betterPriceLabel, (K) this.betterStartSprite);
-            this.ahk.C((K) this.bestStartLabel, (K) this.bestStartSprite);
-            this.ahk.C((K) this.bestCurrencySprite, (K) this.bestStartSprite);
-            this.ahk.C((K) this.bestPriceLabel, (K) this.bestStartSprite);
+            this.ahk.C(normalStartLabel, normalStartSprite);
+            this.ahk.C(betterStartLabel, betterStartSprite);
+            this.ahk.C(betterCurrencySprite, betterStartSprite);
+            this.ahk.C(betterPriceLabel, betterStartSprite);
+            this.ahk.C(bestStartLabel, bestStartSprite);
+            this.ahk.C(bestCurrencySprite, bestStartSprite);
+            this.ahk.C(bestPriceLabel, bestStartSprite);
             // The panel-wide call is made after all children exist, so they all pick up the value.
             this.C(ZP.D(XQ.csv(18120)));
         }

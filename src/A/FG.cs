@@ -24,7 +24,7 @@ namespace A {
         /// </summary>
         public FG(Stage stage, CommonElements common, SharedPanelsElements sharedPanels, int depth) : base(stage, common, sharedPanels, depth) {
             privateButtonSprite =
-                ((BG) this)
+                this
                 .get_F()
                 .Sprites
                 .C();
@@ -42,11 +42,11 @@ namespace A {
             // The wrapper is created from the sprite, so the texture swaps in
             // SetStartButtonsEnabled act on the same object the wrapper drives.
             BtnPrivateStart =
-                AE.C((K) privateButtonSprite);
+                AE.C(privateButtonSprite);
         BtnPrivateStart.Active = (get_F() ? 1 : 0) == XQ.C(18244);
             StartGameplayButtons.C(BtnPrivateStart);
             publicButtonSprite =
-                ((BG) this)
+                this
                 .get_F()
                 .Sprites
                 .C();
@@ -60,11 +60,11 @@ namespace A {
                 .set_E(depth +
                     XQ.C(18260));
             BtnPublicStart =
-                AE.C((K) publicButtonSprite);
+                AE.C(publicButtonSprite);
         BtnPublicStart.Active = (get_F() ? 1 : 0) == XQ.C(18264);
             StartGameplayButtons.C(BtnPublicStart);
             globalButtonSprite =
-                ((BG) this)
+                this
                 .get_F()
                 .Sprites
                 .C();
@@ -78,16 +78,16 @@ namespace A {
                 .set_E(depth +
                     XQ.C(18280));
             BtnGlobalStart =
-                AE.C((K) globalButtonSprite);
+                AE.C(globalButtonSprite);
         BtnGlobalStart.Active = (get_F() ? 1 : 0) == XQ.C(18284);
             StartGameplayButtons.C(BtnGlobalStart);
             privateLabel =
-                ((BG) this)
+                this
                 .get_F()
                 .Texts
                 .C();
             privateLabel.Font = common.FontSmall;
-            privateLabel.Text = ((BG) this)
+            privateLabel.Text = this
                     .get_F()
                     .Texts
                     .C(WQ.C(12053));
@@ -96,7 +96,7 @@ namespace A {
             // The colour is picked from Side on each label. A side that does not match the
             // compared value gets the Chaos colour, so any third value falls to Chaos as well.
             privateLabel
-                .set_F((int) ((BG) this)
+                .set_F((int)this
                     .get_F()
                     .Side !=
                         XQ.C(18292) ?
@@ -105,19 +105,19 @@ namespace A {
             privateLabel.S();
             privateLabel.set_G(ZP.D(XQ.csv(18296)));
             publicLabel =
-                ((BG) this)
+                this
                 .get_F()
                 .Texts
                 .C();
             publicLabel.Font = common.FontSmall;
-            publicLabel.Text = ((BG) this)
+            publicLabel.Text = this
                     .get_F()
                     .Texts
                     .C(WQ.C(12078));
             publicLabel
                 .set_E(depth + XQ.C(18300));
             publicLabel
-                .set_F((int) ((BG) this)
+                .set_F((int)this
                     .get_F()
                     .Side !=
                         XQ.C(18304) ?
@@ -126,19 +126,19 @@ namespace A {
             publicLabel.S();
             publicLabel.set_G(ZP.D(XQ.csv(18308)));
             globalLabel =
-                ((BG) this)
+                this
                 .get_F()
                 .Texts
                 .C();
             globalLabel.Font = common.FontSmall;
-            globalLabel.Text = ((BG) this)
+            globalLabel.Text = this
                     .get_F()
                     .Texts
                     .C(WQ.C(12097));
             globalLabel
                 .set_E(depth + XQ.C(18312));
             globalLabel
-                .set_F((int) ((BG) this)
+                .set_F((int)this
                     .get_F()
                     .Side !=
                         XQ.C(18316) ?
@@ -147,19 +147,19 @@ namespace A {
             globalLabel.S();
             globalLabel.set_G(ZP.D(XQ.csv(18320)));
             serverStatusText =
-                ((BG) this)
+                this
                 .get_F()
                 .Texts
                 .C();
             serverStatusText.Font = common.FontSmall;
-            serverStatusText.Text = ((BG) this)
+            serverStatusText.Text = this
                     .get_F()
                     .Texts
                     .C(WQ.C(12118));
             serverStatusText
                 .set_E(depth + XQ.C(18324));
             serverStatusText
-                .set_F((int) ((BG) this)
+                .set_F((int)this
                     .get_F()
                     .Side !=
                         XQ.C(18328) ?
@@ -169,7 +169,7 @@ namespace A {
             serverStatusText.set_G(ZP.D(XQ.csv(18332)));
             serverStatusText.set_C(ZP.D(XQ.csv(18336)));
             waitTimeText =
-                ((BG) this)
+                this
                 .get_F()
                 .Texts
                 .C();
@@ -179,7 +179,7 @@ namespace A {
             waitTimeText
                 .set_E(depth + XQ.C(18340));
             waitTimeText
-                .set_F((int) ((BG) this)
+                .set_F((int)this
                     .get_F()
                     .Side !=
                         XQ.C(18344) ?
@@ -203,9 +203,9 @@ namespace A {
                         ZP.C(ZP.D(XQ.C(18380)), Stage.FixY))));
             // Each label is paired with its button sprite through ahk. The pairs are later
             // processed by ahk.D() at the end of each C(time) call.
-            ahk.C((K) privateLabel, (K) privateButtonSprite);
-            ahk.C((K) publicLabel, (K) publicButtonSprite);
-            ahk.C((K) globalLabel, (K) globalButtonSprite);
+            ahk.C(privateLabel, privateButtonSprite);
+            ahk.C(publicLabel, publicButtonSprite);
+            ahk.C(globalLabel, globalButtonSprite);
             C(ZP.D(XQ.csv(18384)));
         }
         public ZD BtnPrivateStart {
@@ -230,13 +230,13 @@ namespace A {
         private void ShowWaitTime(int seconds) {
             int minutes = seconds / XQ.C(18124);
             seconds -= (minutes * XQ.C(18128));
-            string format = ((BG) this)
+            string format = this
                 .get_F()
                 .Texts
                 .C(WQ.C(12016));
             // The format string comes from the text table. It must use placeholder 0 for minutes
             // and 1 for seconds.
-            waitTimeText.Text = string.Format(format, (object) minutes, (object) seconds);
+            waitTimeText.Text = string.Format(format, minutes, seconds);
             waitTimeText.S();
         }
         /// <summary>
@@ -263,7 +263,7 @@ namespace A {
         /// </summary>
         public override void C(ZP time) {
             base.C(time);
-            if (((BG) this)
+            if (this
                 .get_F()) {
                 ServerCommunication.ServerInfo serverState = ahj.MainServerCommunications
                     .GetServerInfo();
@@ -280,7 +280,7 @@ namespace A {
                 int waitTime = XQ.C(18168);
                 if (serverState != null) {
                     // The wait time is read per side, so each faction sees its own queue value.
-                    waitTime = (int) ((BG) this)
+                    waitTime = (int)this
                             .get_F()
                             .Side !=
                         XQ.C(18172) ?
@@ -300,7 +300,7 @@ namespace A {
             // Buttons are re-placed from the panel's current position every call, which keeps them
             // in place if the panel moves or the screen resizes.
             BtnPrivateStart
-                .Entity.set_D(BQ.L(((BG) this).get_F(),
+                .Entity.set_D(BQ.L(this.get_F(),
                     new BQ(ZP.C(ZP.D(XQ
                             .C(18192)),
                         Stage.FixNoStretch),
@@ -309,12 +309,12 @@ namespace A {
             // Unlike the other two buttons, the public button's X offset is not scaled by
             // FixNoStretch.
             BtnPublicStart
-                .Entity.set_D(BQ.L(((BG) this).get_F(),
+                .Entity.set_D(BQ.L(this.get_F(),
                     new BQ(ZP.D(XQ.C(18200)),
                         ZP.C(ZP.D(XQ.C(18204)),
                             Stage.FixNoStretch))));
             BtnGlobalStart
-                .Entity.set_D(BQ.L(((BG) this).get_F(),
+                .Entity.set_D(BQ.L(this.get_F(),
                     new BQ(ZP.C(ZP.D(XQ
                             .C(18208)),
                         Stage.FixNoStretch),
@@ -331,14 +331,14 @@ namespace A {
             // The wait text is centred horizontally on the midpoint between the public and global
             // buttons, offset by the panel's own centre x. Its Y comes from the background height.
             waitTimeText
-                .set_D(BQ.L(((BG) this).get_F(),
+                .set_D(BQ.L(this.get_F(),
                     new BQ(ZP.F(ZP.D(ZP.E(BtnPublicStart
                                     .Entity
                                     .get_D()
                                     .x,
                                 BtnGlobalStart.Entity.get_D().x),
                             ZP.D(XQ.C(18216))),
-                        ((BG) this).get_F().CenterX),
+                        this.get_F().CenterX),
                         ZP.F(ZP.C(SpritePanelBackground.get_I(), ZP.D(XQ.csv(18220))),
                             ZP.C(ZP.D(XQ.C(18224)),
                                 Stage.FixNoStretch)))));

@@ -38,7 +38,7 @@ namespace A {
             this.aae.E = depth + XQ.C(13668);
             // Clicks come from the icon sprite; the handler is hooked up before the button is
             // registered with the host.
-            this.aaf = AE.F((K)this.aad);
+            this.aaf = AE.F(aad);
             this.aaf.C += new System.EventHandler(this.OnToggleClicked);
             buttonHost.C(this.aaf);
             // Going through the setter also picks the overlay's initial state.

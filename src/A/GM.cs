@@ -197,7 +197,7 @@ namespace A
 				if ((sprite = node as TB) != null)
 				{
 					Quad quad = this.NextQuad();
-					Matrix4x4 matrix = ((K)sprite).N();
+					Matrix4x4 matrix = sprite.N();
 					float halfWidth = sprite.H.ToFloat() * 0.5f;
 					float halfHeight = sprite.I.ToFloat() * 0.5f;
 					quad.BottomLeft = matrix.MultiplyPoint(new Vector3(-halfWidth, -halfHeight, 0));
@@ -229,7 +229,7 @@ namespace A
 					float scaleY = height / textSize.D;
 					float penX = left;
 					float penY = top;
-					Matrix4x4 matrix = ((K)label).N();
+					Matrix4x4 matrix = label.N();
 					for (int i = 0; i < text.Length; i += 1)
 					{
 						char character = text[i];
@@ -241,7 +241,7 @@ namespace A
 						}
 						if (character < font.Chars.Length)
 						{
-							VO.TO glyph = font.Chars[(int)character];
+							VO.TO glyph = font.Chars[character];
 							float offsetX = glyph.E * scaleX;
 							float offsetY = glyph.F * scaleY;
 							float advance = glyph.G * scaleX;

@@ -24,7 +24,7 @@ namespace A
 		/// </summary>
 		public void I(ZP step)
 		{
-			bool spawnNow = CorpsesCage.Warriors.Count > 0 && Battle.GetSpawnFlag(((W) Model).Side);
+			bool spawnNow = CorpsesCage.Warriors.Count > 0 && Battle.GetSpawnFlag(Model.Side);
 			if (spawnNow && SpawnTimer.IncrementCycled(step, Global.Consts.Battle.Warriors.SpawnDelay))
 			{
 				God.G(Model);
@@ -46,7 +46,7 @@ namespace A
 				{
 					if (m_SlavesSuckingMassSoulMachine)
 					{
-						GUI.ProductionBar.Colour = ((W) Model).Side != ESide.Order
+						GUI.ProductionBar.Colour = Model.Side != ESide.Order
 							? Global.Consts.UI.ResourceProductionBar.ChaosResurrectColour
 							: Global.Consts.UI.ResourceProductionBar.OrderResurrectColour;
 					}

@@ -118,7 +118,7 @@ namespace A
 			}
 
 			var lmt = Model.LevelObjType;
-			if ((int) lmt == XQ.C(50008) || (int) lmt == 0)
+			if ((int) lmt == XQ.C(50008) || lmt == 0)
 			{
 				return XQ.C(50012) != 0;
 			}
@@ -128,7 +128,7 @@ namespace A
 				case EEnchantment.Armour:
 				case EEnchantment.Repair:
 				case EEnchantment.DoubleEffort:
-					return (int) ((W) Model).Side == XQ.C(50016);
+					return (int)Model.Side == XQ.C(50016);
 
 				case EEnchantment.Explosives:
 					return ((int) lmt == XQ.C(50020) || (int) lmt == XQ.C(50024) ? XQ.C(50032) : ((int) lmt == XQ.C(50028) ? 1 : 0)) != 0;
@@ -137,7 +137,7 @@ namespace A
 				case EEnchantment.Fear:
 				case EEnchantment.Spikes:
 				case EEnchantment.Overwork:
-					return (int) ((W) Model).Side == XQ.C(50036);
+					return (int)Model.Side == XQ.C(50036);
 
 				default:
 					return XQ.C(50040) != 0;
@@ -188,7 +188,7 @@ namespace A
 					break;
 				case 3:
 				{
-					if ((int) Model.EffectiveTargetType != 0)
+					if (Model.EffectiveTargetType != 0)
 					{
 						Battle.TargetingManager.F(Model);
 					}
@@ -199,10 +199,10 @@ namespace A
 
 		public void F()
 		{
-			if (Game.SharedState.Side == ((W) Model).Side)
+			if (Game.SharedState.Side == Model.Side)
 			{
 				M levelText = Game.World.FlyingResourcesTexts.Allocate();
-				CQ pos = CQ.U(((L) Model).Position, new CQ(ZP.D(XQ.C(50096)), Model.Height, ZP.D(XQ.C(50100))));
+				CQ pos = CQ.U(Model.Position, new CQ(ZP.D(XQ.C(50096)), Model.Height, ZP.D(XQ.C(50100))));
 				string name;
 				int level = Model.Soul.Level;
 				if (level != XQ.C(50104))
@@ -310,7 +310,7 @@ namespace A
 			G(Model);
 			Battle.M(Model);
 
-			if ((object) Model.SelectableNode != null)
+			if (Model.SelectableNode != null)
 			{
 				Game.World.AllSelectables.Remove(Model.SelectableNode);
 			}
@@ -352,7 +352,7 @@ namespace A
 
 			// Armour reduces the incoming amount before rounding, so the stochastic rounding works
 			// on the reduced value.
-			if ((int) Enchantment == 0)
+			if (Enchantment == 0)
 			{
 				dmg = ZP.C(dmg, Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment) XQ.C(50152), Global.Consts.Battle.Enchantments.Effect.Armour));
 			}
@@ -373,7 +373,7 @@ namespace A
 				Battle.G(realDmg);
 			}
 
-			if (((W) Model).Side == Game.SharedState.Side)
+			if (Model.Side == Game.SharedState.Side)
 			{
 				II statistics = Battle.BattleStatistics;
 				statistics.aym = ZP.E(statistics.aym, dmg);
@@ -399,12 +399,12 @@ namespace A
 				ProductionTimer.Decrement(productivityPenalty, curProductionTime);
 			}
 
-			var isOrder = (int) ((W) Model).Side == XQ.C(50184);
+			var isOrder = (int)Model.Side == XQ.C(50184);
 			// This is checked after HealthNow is written, so it is true only when this hit
 			// destroyed the building.
 			if (Model.IsDead)
 			{
-				if (((W) Model).Side != Game.SharedState.Side)
+				if (Model.Side != Game.SharedState.Side)
 				{
 					var prisonDestroyed = base.get_E().Achievements.C((EChaosAchievementType) XQ.C(50188));
 					prisonDestroyed.Progress = prisonDestroyed.Progress + XQ.C(50192);
@@ -424,7 +424,7 @@ namespace A
 					if (FI.C((EBattleResource) XQ.C(50204), Game.SharedState.Side))
 					{
 						M flyingGoldFunds = Game.World.FlyingResourcesTexts.Allocate();
-						CQ position = ((L) Model).Position;
+						CQ position = Model.Position;
 						flyingGoldFunds.Create(position, (EBattleResource) XQ.C(50208), goldCost);
 					}
 				}
@@ -436,7 +436,7 @@ namespace A
 					if (FI.C((EBattleResource) XQ.C(50216), Game.SharedState.Side))
 					{
 						M flyingMetalFunds = Game.World.FlyingResourcesTexts.Allocate();
-						CQ position = ((L) Model).Position;
+						CQ position = Model.Position;
 						flyingMetalFunds.Create(position, (EBattleResource) XQ.C(50220), refundMetalCost);
 					}
 				}
@@ -578,7 +578,7 @@ namespace A
 
 		protected W DamageOperateTower(W target)
 		{
-			ESide side = ((W) Model).Side;
+			ESide side = Model.Side;
 			// This picks the side to shoot at. Only the two branch values are possible.
 			var oppositeSide = (ESide) ((int) side != XQ.C(50296) ? XQ.C(50304) : XQ.C(50300));
 
@@ -597,11 +597,11 @@ namespace A
 			{
 				if (soldier != null)
 				{
-					CQ offset = CQ.T(((L) soldier).Position, ((L) Model).Position);
+					CQ offset = CQ.T(soldier.Position, Model.Position);
 					ZP distance = offset.G();
 					// A remembered soldier is dropped if it has left the radius or reports
 					// get_Q().
-					if (ZP.H(distance, radius) || ((W) soldier).IsDead)
+					if (ZP.H(distance, radius) || soldier.IsDead)
 					{
 						soldier = null;
 					}
@@ -610,7 +610,7 @@ namespace A
 				if (soldier == null)
 				{
 					// Fallback: the warrior search centred on the tower, within the same radius.
-					soldier = God.World.Warriors.C(new BQ(((L) Model).Position.x, ((L) Model).Position.y), radius, oppositeSide);
+					soldier = God.World.Warriors.C(new BQ(Model.Position.x, Model.Position.y), radius, oppositeSide);
 				}
 			}
 
@@ -618,11 +618,11 @@ namespace A
 			// range-checked because the lookup is by position alone.
 			if (soldier == null && building == null)
 			{
-				BQ position = BQ.D(((L) Model).Position);
+				BQ position = BQ.D(Model.Position);
 				building = God.World.LevelObjs.D(position, oppositeSide);
 				if (building != null)
 				{
-					if (ZP.H(CQ.T(((L) building).Position, ((L) Model).Position).G(), radius))
+					if (ZP.H(CQ.T(building.Position, Model.Position).G(), radius))
 					{
 						building = null;
 					}
@@ -632,7 +632,7 @@ namespace A
 			if (soldier != null || building != null)
 			{
 				var targetMult = Model.DamageMult;
-				var basicDamage = Battle.der(((W) Model).Side);
+				var basicDamage = Battle.der(Model.Side);
 
 				ZP damage = ZP.C(TowerDamage(basicDamage), targetMult);
 				if ((int) Enchantment == XQ.C(50316))
@@ -719,7 +719,7 @@ namespace A
 				Battle.M(ZP.D(realProduction));
 			}
 
-			if ((int) restype == 0 && production >= XQ.C(50380))
+			if (restype == 0 && production >= XQ.C(50380))
 			{
 				var producers = CountHighProducers();
 				if (producers >= XQ.C(50384))
@@ -732,7 +732,7 @@ namespace A
 			if (FI.C(restype, base.get_E().Side))
 			{
 				M flyText = Battle.Game.World.FlyingResourcesTexts.Allocate();
-				CQ dir = CQ.U(((L) Model).Position, new CQ(ZP.D(XQ.C(50396)), ZP.D(XQ.C(50400)), ZP.C(Model.Height, Global.Consts.UI.FlyingResourcesText.InitialLevelObjHeightMult)));
+				CQ dir = CQ.U(Model.Position, new CQ(ZP.D(XQ.C(50396)), ZP.D(XQ.C(50400)), ZP.C(Model.Height, Global.Consts.UI.FlyingResourcesText.InitialLevelObjHeightMult)));
 				flyText.Create(dir, restype, realProduction);
 			}
 
@@ -779,7 +779,7 @@ namespace A
 			var objs = Game.World.LevelObjs.C((ESide) XQ.C(50424));
 			foreach (var obj in objs)
 			{
-				if (((W) obj).IsAlive)
+				if (obj.IsAlive)
 				{
 					count += XQ.C(50428);
 				}
@@ -845,7 +845,7 @@ namespace A
 
 		public void F(V removedObj)
 		{
-			if ((object) SelectedTargetModel == (object) removedObj)
+			if (SelectedTargetModel == removedObj)
 			{
 				SelectedTargetModel = null;
 			}
@@ -884,7 +884,7 @@ namespace A
 			var realDmg = EQ.RoundToInt(hpDamage);
 			if (realDmg > XQ.C(50476))
 			{
-				if (((W) Model).Side == Game.SharedState.Side)
+				if (Model.Side == Game.SharedState.Side)
 				{
 					Game.SharedState.DamageDoneByPlayerBuildings += realDmg;
 				}
@@ -926,7 +926,7 @@ namespace A
 						if (FI.C((EBattleResource) XQ.C(50516), Game.SharedState.Side))
 						{
 							M flyText = Game.World.FlyingResourcesTexts.Allocate();
-							CQ dir = ((L) Model).Position;
+							CQ dir = Model.Position;
 							flyText.Create(dir, (EBattleResource) XQ.C(50520), droppedGold);
 						}
 					}
@@ -941,7 +941,7 @@ namespace A
 				ReloadTimer.C = QM.MIN;
 
 				Battle.det(firstPrisoner.Warrior);
-				Game.World.DeadWarriorSoulsManager.C(((L) Model).Position, firstPrisoner, (NL) null);
+				Game.World.DeadWarriorSoulsManager.C(Model.Position, firstPrisoner, null);
 				ESide warriorSide = FJ.GetWarriorSide(firstPrisoner.Warrior);
 				Battle.God.D(firstPrisoner.Warrior, warriorSide);
 				Battle.L(Model);
@@ -1088,8 +1088,8 @@ namespace A
 					}
 					else
 					{
-						((L) Model).ScaleZ = EQ.Lerp(ZP.D(XQ.csv(50596)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, ZP.F(ZP.D(XQ.csv(50600)), BuildingTimer.C));
-						((L) Model).ScaleXY = EQ.Lerp(ZP.D(XQ.csv(50604)), Global.Consts.Battle.LevelObjs.CollapsedScaleSides, ZP.F(ZP.D(XQ.csv(50608)), BuildingTimer.C));
+                            Model.ScaleZ = EQ.Lerp(ZP.D(XQ.csv(50596)), Global.Consts.Battle.LevelObjs.CollapsedScaleUp, ZP.F(ZP.D(XQ.csv(50600)), BuildingTimer.C));
+                            Model.ScaleXY = EQ.Lerp(ZP.D(XQ.csv(50604)), Global.Consts.Battle.LevelObjs.CollapsedScaleSides, ZP.F(ZP.D(XQ.csv(50608)), BuildingTimer.C));
 					}
 					break;
 				}
@@ -1104,7 +1104,7 @@ namespace A
 			var warriors = Battle.Game.World.Warriors.C((ESide) XQ.C(50612));
 			foreach (var warrior in warriors)
 			{
-				if (((W) warrior).IsAlive && (object) warrior.Soul.Home == (object) Model)
+				if (warrior.IsAlive && warrior.Soul.Home == Model)
 				{
 					return XQ.C(50616) != 0;
 				}
@@ -1288,7 +1288,7 @@ namespace A
 						}
 					}
 
-					if (((W) Model).Side == Game.SharedState.Side && ZP.H(m_SoulMassOverworkHpPerSec, ZP.D(XQ.csv(50812))) && GUI != null)
+					if (Model.Side == Game.SharedState.Side && ZP.H(m_SoulMassOverworkHpPerSec, ZP.D(XQ.csv(50812))) && GUI != null)
 					{
 						GUI.ProductionBar.Show();
 						GUI.ProductionBar.Progress = ProductionTimer.C;
@@ -1323,7 +1323,7 @@ namespace A
 				{
 					var overworkAchievement = base.get_E().Achievements.C((EChaosAchievementType) XQ.C(50820));
 					overworkAchievement.Progress = overworkAchievement.Progress + XQ.C(50824);
-					D(((L) Model).Position, dmg);
+					D(Model.Position, dmg);
 				}
 				else
 				{
@@ -1346,10 +1346,10 @@ namespace A
 		{
 			QM buildingTimer = levelObj.Soul.BuildingTimer;
 			ELevelObj levelObjType = levelObj.LevelObjType;
-			ESide side = ((W) levelObj).Side;
+			ESide side = levelObj.Side;
 			ZP noHealth = ZP.D(XQ.csv(50832));
 			ZP healthMax = Game.SharedState.ItemManager.GetLevelObjHealth(levelObjType);
-			if ((int) side != 0 && (int) levelObjType != 0)
+			if (side != 0 && levelObjType != 0)
 			{
 				if (ZP.C(healthMax, noHealth))
 				{
@@ -1361,9 +1361,9 @@ namespace A
 				levelObj.DamageMult = EQ.Pow(Global.Consts.Battle.LevelObjs.LevelUp.DamageMult, ZP.D(levelObj.Soul.Level - XQ.C(50840)));
 			}
 
-			if ((int) levelObjType == 0)
+			if (levelObjType == 0)
 			{
-				((L) levelObj).Position = new CQ(((L) levelObj).Position.x, ((L) levelObj).Position.y, Global.Consts.Battle.OtherObjects.BuildingPlace.PosZ);
+                levelObj.Position = new CQ(levelObj.Position.x, levelObj.Position.y, Global.Consts.Battle.OtherObjects.BuildingPlace.PosZ);
 				levelObj.Scale = Global.Consts.Battle.OtherObjects.BuildingPlace.Scale;
 			}
 			else
@@ -1378,15 +1378,15 @@ namespace A
 				{
 					var raising = new QM(ZP.F(ZP.D(XQ.csv(50848)), ZP.D(ZP.F(elapsed, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime), ZP.F(buildTime, Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime))));
 					height = raising.BlendFromTo(ZP.C(ZP.C(levelObj.Height, Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult), ZP.D(XQ.csv(50852))), ZP.D(XQ.csv(50856)));
-					((L) levelObj).ScaleZ = Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult;
-					((L) levelObj).ScaleXY = Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult;
+                    levelObj.ScaleZ = Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult;
+                    levelObj.ScaleXY = Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult;
 				}
 				else if (ZP.H(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))
 				{
 					var jumping = new QM(ZP.F(ZP.D(XQ.csv(50860)), ZP.D(ZP.F(elapsed, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime), ZP.F(Global.Consts.Battle.LevelObjs.Spawning.RaiseToTime, Global.Consts.Battle.LevelObjs.Spawning.JumpToTime))));
 					height = ZP.C(Global.Consts.Battle.LevelObjs.Spawning.JumpHeight, EQ.Sin(ZP.C(jumping.C, EQ.PI)));
-					((L) levelObj).ScaleZ = jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, ZP.D(XQ.csv(50864)));
-					((L) levelObj).ScaleXY = jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, ZP.D(XQ.csv(50868)));
+                    levelObj.ScaleZ = jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleUpMult, ZP.D(XQ.csv(50864)));
+                    levelObj.ScaleXY = jumping.BlendFromTo(Global.Consts.Battle.LevelObjs.Spawning.RaiseScaleSidesMult, ZP.D(XQ.csv(50868)));
 				}
 				else
 				{
@@ -1395,16 +1395,16 @@ namespace A
 					var bounceWave = new QM(ZP.F(ZP.F(ZP.D(XQ.csv(50876)), ZP.C(bounceSq, ZP.D(XQ.csv(50880)))), ZP.C(bouncing.InvValue, ZP.D(XQ.csv(50884)))));
 					var bounceDamping = new QM(ZP.E(ZP.C(bounceSq, ZP.D(XQ.csv(50888))), ZP.C(ZP.C(bounceSq, bouncing.InvValue), ZP.D(XQ.csv(50892)))));
 					ZP wave = EQ.Sin(ZP.C(EQ.PI, ZP.E(ZP.D(XQ.C(50900)), ZP.C(bounceWave.C, ZP.D(XQ.C(50904))))));
-					((L) levelObj).ScaleZ = ZP.E(ZP.D(XQ.csv(50896)), ZP.C(ZP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, wave), bounceDamping.C));
-					((L) levelObj).ScaleXY = ZP.D(XQ.csv(50908));
+                    levelObj.ScaleZ = ZP.E(ZP.D(XQ.csv(50896)), ZP.C(ZP.C(Global.Consts.Battle.LevelObjs.Spawning.BounceMax, wave), bounceDamping.C));
+                    levelObj.ScaleXY = ZP.D(XQ.csv(50908));
 				}
 
 				// The level scale multiplies the phase scale, and the height is applied last on
 				// the z axis.
 				ZP levelScale = EQ.Pow(Global.Consts.Battle.LevelObjs.LevelUp.ScaleMult, ZP.D(soul.Level - XQ.C(50912)));
-				((L) levelObj).ScaleZ = ZP.C(levelObj.ScaleZ, levelScale);
-				((L) levelObj).ScaleXY = ZP.C(((L) levelObj).ScaleXY, levelScale);
-				((L) levelObj).Position = new CQ(((L) levelObj).Position.x, ((L) levelObj).Position.y, height);
+                levelObj.ScaleZ = ZP.C(levelObj.ScaleZ, levelScale);
+                levelObj.ScaleXY = ZP.C(levelObj.ScaleXY, levelScale);
+                levelObj.Position = new CQ(levelObj.Position.x, levelObj.Position.y, height);
 			}
 		}
 		#endregion

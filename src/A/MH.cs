@@ -9,7 +9,7 @@ namespace A {
 		public static void C<T>(OH collection, WM localization, ESide side, EAchievmentGroup group, T type , Int32 reward , String gameCenterId ) where T : struct , IConvertible {
 			// The localization key number is the enum's integer value plus a fixed offset, so
 			// renumbering the enum changes which localized strings are found.
-			int number = Convert.ToInt32( (Object)type ) + XQ.C( 24192 );
+			int number = Convert.ToInt32(type) + XQ.C( 24192 );
 			// The enum's ToString gives the side's name, so the keys look like
 			// "Order_<number>Title" and "Order_<number>Description".
 			string prefix = side + "_" + number;

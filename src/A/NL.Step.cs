@@ -13,14 +13,14 @@ namespace A
 		/// </summary>
 		private void H(ZP delay)
 		{
-			if (this.PoisonDamage > ZP.Zero && ((W)this.Warrior).IsAlive)
+			if (this.PoisonDamage > ZP.Zero && Warrior.IsAlive)
 			{
 				this.PoisonAccumulationTime = this.PoisonAccumulationTime + delay;
 				if (this.PoisonAccumulationTime >= Global.Consts.Battle.Spells.ApplyEffectDelay)
 				{
 					ZP poison = this.PoisonDamage * this.PoisonAccumulationTime;
 					this.PoisonAccumulationTime = ZP.Zero;
-					this.D(((L)this.Warrior).Position, poison);
+					this.D(Warrior.Position, poison);
 				}
 			}
 			switch (this.State)
@@ -68,10 +68,10 @@ namespace A
 				}
 				if (attackPoint.Target.Model != null && attackPoint.Target.Model.IsAlive)
 				{
-					goal = (BQ)((L)attackPoint.Target.Model).Position;
+					goal = (BQ)attackPoint.Target.Model.Position;
 				}
 			}
-			BQ position = (BQ)((L)this.Warrior).Position;
+			BQ position = (BQ)Warrior.Position;
 			BQ move = goal - position;
 			ZP length = move.G();
 			ZP maxMove = delay * this.RunSpeed;
@@ -81,7 +81,7 @@ namespace A
 			}
 			this.ComputeDesiredPosition(move, true, true);
 			this.UpdateHeading(move, ZP.One);
-			ZP remaining = EQ.Max(ZP.Zero, (goal - (BQ)((L)this.Warrior).Position).G() - this.Waypoint.ReachDistance);
+			ZP remaining = EQ.Max(ZP.Zero, (goal - (BQ)Warrior.Position).G() - this.Waypoint.ReachDistance);
 			this.m_waypointProgress = this.m_waypointLength > ZP.Zero ? ZP.One - remaining / this.m_waypointLength : ZP.One;
 			if (remaining == ZP.Zero)
 			{
@@ -153,9 +153,9 @@ namespace A
 				ZP left = this.DyingPhase.D * Global.Consts.Battle.Warriors.DyingDuration;
 				if (left < Global.Consts.Battle.Warriors.DescentToGraveDuration)
 				{
-					CQ position = ((L)this.Warrior).Position;
+					CQ position = Warrior.Position;
 					position.z = -this.Warrior.Height * (ZP.One - left / Global.Consts.Battle.Warriors.DescentToGraveDuration);
-					((L)this.Warrior).Position = position;
+                    Warrior.Position = position;
 				}
 			}
 			if (this.DyingPhase.D())
@@ -179,9 +179,9 @@ namespace A
 			{
 				return;
 			}
-			BQ direction = (BQ)((L)this.Warrior).Position - (BQ)attackerPosition;
+			BQ direction = (BQ)Warrior.Position - (BQ)attackerPosition;
 			bool sameSpot = direction == BQ.G;
-			ZP ratio = this.Battle.deo(((W)this.Warrior).Side, this.Warrior.Summoned);
+			ZP ratio = this.Battle.deo(Warrior.Side, this.Warrior.Summoned);
 			damage = damage * this.GetTakeDamageTimeMult(ratio);
 			damage = (ZP)EQ.RoundToInt(damage);
 			damage = EQ.Min(damage, health);
@@ -218,12 +218,12 @@ namespace A
 			this.State = EWarriorState.Dying;
 			this.DyingPhase.C = QM.MIN;
 			this.GettingColderPhase.C = QM.MIN;
-			ESide side = ((W)this.Warrior).Side;
+			ESide side = Warrior.Side;
 			EWarrior kind = this.Warrior.WarriorType;
 			if (this.Home != null)
 			{
 				CL data = this.Battle.ItemManager.GetWarriorData(this.Warrior);
-				this.Game.World.DeadWarriorSoulsManager.C(((L)this.Warrior).Position, data, this);
+				this.Game.World.DeadWarriorSoulsManager.C(Warrior.Position, data, this);
 				this.God.cwo(kind);
 			}
 			if (!this.Warrior.Summoned)

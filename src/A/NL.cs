@@ -289,7 +289,7 @@ namespace A
 		
 		protected void CaptureLastValue()
 		{
-			this.m_toPosition = ((L)this.Warrior).Position;
+			this.m_toPosition = Warrior.Position;
 			this.m_toHeading = this.Warrior.Rotation;
 			this.m_updateTimer.C = QM.MAX;
 		}
@@ -297,7 +297,7 @@ namespace A
 		protected void StartAttack()
 		{
 			this.m_attackTimer.C = QM.MIN;
-			this.m_attackStartPosition = ((L)this.Warrior).Position;
+			this.m_attackStartPosition = Warrior.Position;
 			this.m_hitsSinceTargetCheck = XQ.C(50956);
 		}
 		
@@ -308,7 +308,7 @@ namespace A
 		public void StartDying()
 		{
 			this.CanDescendToGrave = XQ.C(50968) != 0;
-			this.DyingPhase.C = EQ.Max(this.DyingPhase.C, (ZP)XQ.csv(50972) - (ZP)Global.Consts.Battle.Warriors.DescentToGraveDuration / (ZP)Global.Consts.Battle.Warriors.DyingDuration);
+			this.DyingPhase.C = EQ.Max(this.DyingPhase.C, (ZP)XQ.csv(50972) - Global.Consts.Battle.Warriors.DescentToGraveDuration / Global.Consts.Battle.Warriors.DyingDuration);
 			this.Battle.GUI.C.RefreshInfo();
 		}
 		
@@ -389,13 +389,13 @@ namespace A
 		protected void PushEnterAttackWaypoint(V building)
 		{
 			ZP reachDistance = building.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
-			this.PushWaypoint(new PC(building.Soul, (BQ)((L)building).Position, reachDistance));
+			this.PushWaypoint(new PC(building.Soul, (BQ)building.Position, reachDistance));
 		}
 		
 		protected void PushEnterAttackWaypoint(BC warrior)
 		{
 			ZP reachDistance = warrior.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
-			this.PushWaypoint(new PC(warrior.Soul, (BQ)((L)warrior).Position, reachDistance));
+			this.PushWaypoint(new PC(warrior.Soul, (BQ)warrior.Position, reachDistance));
 		}
 		
 		/// <summary>
@@ -410,10 +410,10 @@ namespace A
 			BQ path;
 			switch(this.State) {
 				case EWarriorState.Home:
-					if(waypoint.Position == (BQ)((L)this.Warrior).Position) {
+					if(waypoint.Position == (BQ)Warrior.Position) {
 						this.State = (EWarriorState)XQ.C(50992);
 						this.m_waypointProgress = (ZP)XQ.csv(50996);
-						this.m_previousWaypoint = new LD((BQ)((L)this.Warrior).Position, (ZP)XQ.csv(51000));
+						this.m_previousWaypoint = new LD((BQ)Warrior.Position, (ZP)XQ.csv(51000));
 						this.Waypoint = waypoint;
 						path = this.m_previousWaypoint.Position - this.Waypoint.Position;
 						// Segment length is the straight distance minus the reach distance,
@@ -431,7 +431,7 @@ namespace A
 				case EWarriorState.Attacking:
 					this.State = (EWarriorState)XQ.C(51012);
 					this.m_waypointProgress = (ZP)XQ.csv(51016);
-					this.m_previousWaypoint = new LD((BQ)((L)this.Warrior).Position, (ZP)XQ.csv(51020));
+					this.m_previousWaypoint = new LD((BQ)Warrior.Position, (ZP)XQ.csv(51020));
 					this.Waypoint = waypoint;
 					path = this.m_previousWaypoint.Position - this.Waypoint.Position;
 					this.m_waypointLength = EQ.Max((ZP)XQ.csv(51024), path.G() - this.Waypoint.ReachDistance);
@@ -460,18 +460,18 @@ namespace A
 		{
 			ZP radius = this.Model.Radius;
 			ZP dst = radius + target.Radius;
-			ZP deltaX = EQ.Abs(position.x - ((L)target).Position.x);
+			ZP deltaX = EQ.Abs(position.x - target.Position.x);
 			if (deltaX > dst) {
 				return XQ.C(51028) != 0;
 			}
 			
-			ZP deltaY = EQ.Abs(position.y - ((L)target).Position.y);
+			ZP deltaY = EQ.Abs(position.y - target.Position.y);
 			if (deltaY > dst) {
 				return XQ.C(51032) != 0;
 			}
 			
-			CQ t = ((L)target).Position;
-			var barrier = new BQ(t.x, ((L)target).Position.y);
+			CQ t = target.Position;
+			var barrier = new BQ(t.x, target.Position.y);
 			// Targets with collisions turned off never block.
 			if (!target.CollisionEnabled) {
 				return XQ.C(51036) != 0;
@@ -551,23 +551,23 @@ namespace A
 		/// </summary>
 		protected void GetAttackTarget<A>(App.Battle2.EntityPool<A> warriors, ref BQ warriorPos, ref int closestOnes, ref W closestWarrior) where A : W
 		{
-			bool b = ((W)this.Warrior).CollisionEnabled;
-			((W)this.Warrior).CollisionEnabled = XQ.C(51120) != 0;//No collisions with self.
-			foreach (A warrior in warriors.C(((L)this.Warrior).Position))
+			bool b = Warrior.CollisionEnabled;
+            Warrior.CollisionEnabled = XQ.C(51120) != 0;//No collisions with self.
+			foreach (A warrior in warriors.C(Warrior.Position))
 			{
 				if (this.CanReachTarget(ref warriorPos, warrior)) {
 					closestOnes = closestOnes + XQ.C(51124);
 					closestWarrior = warrior;
 				}
 			}
-			((W)this.Warrior).CollisionEnabled = b;
+            Warrior.CollisionEnabled = b;
 		}
 		
 		protected void ComputeDesiredPosition(BQ offset, bool gettingFromAllWarriors, bool gettingFromAllBuildings)
 		{
 			int closestOnes = XQ.C(51128);
 			W closestWarrior = null;
-			BQ currentPosition = (BQ)((L)this.Warrior).Position;
+			BQ currentPosition = (BQ)Warrior.Position;
 			BQ computedPosition = currentPosition + offset;
 			if (gettingFromAllWarriors) {
 				this.GetAttackTarget<BC>(this.God.World.Warriors.Pool, ref computedPosition, ref closestOnes, ref closestWarrior);
@@ -581,11 +581,11 @@ namespace A
 			if (closestOnes == XQ.C(51132)) {
 				var barrier = computedPosition;
 				computedPosition = currentPosition;
-				BQ target = (BQ)((L)closestWarrior).Position;
+				BQ target = (BQ)closestWarrior.Position;
 				ZP targetRadius = closestWarrior.Radius;
 				this.ReachTarget(ref computedPosition, barrier, offset, this.Waypoint.Position, this.Warrior.Radius, target, targetRadius);
 			}
-			((L)this.Warrior).Position = new CQ(computedPosition.x, computedPosition.y, ((L)this.Warrior).Position.z);
+            Warrior.Position = new CQ(computedPosition.x, computedPosition.y, Warrior.Position.z);
 		}
 		
 		/// <summary>
@@ -629,8 +629,8 @@ namespace A
 					this.God.cwo(this.Warrior.WarriorType);
 				}
 				// Waypoint may be null here, for example while resting at home.
-				if (this.Waypoint != null && this.Waypoint.Position.x == ((L)building).Position.x) {
-					if (this.Waypoint.Position.y == ((L)building).Position.y) {
+				if (this.Waypoint != null && this.Waypoint.Position.x == building.Position.x) {
+					if (this.Waypoint.Position.y == building.Position.y) {
 						this.FindNewTarget();
 					}
 				}
@@ -662,7 +662,7 @@ namespace A
 		
 		public void TurnTowards(CQ target, ZP dt)
 		{
-			var direction = new BQ(target.x - ((L)this.Warrior).Position.x, target.y - ((L)this.Warrior).Position.y);
+			var direction = new BQ(target.x - Warrior.Position.x, target.y - Warrior.Position.y);
 			this.UpdateHeading(direction, dt);
 		}
 		
@@ -686,7 +686,7 @@ namespace A
 			// The speed multiplier falls as health drops, from best at full health to worst near
 			// zero.
 			ZP attackSpeedMultByHealth = EQ.Lerp(Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthWorst, Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthBest, this.Warrior.HealthNow / this.Warrior.HealthMax);
-			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).Side, this.Warrior.Summoned);
+			ZP warriorsCountRatio = this.Battle.deo(Warrior.Side, this.Warrior.Summoned);
 			ZP attackSpeedMultByWarriorsCount = EQ.Lerp(Global.Consts.Battle.Warriors.AttackSpeedWorstTimeMult, Global.Consts.Battle.Warriors.AttackSpeedBestTimeMult, warriorsCountRatio);
 			this.AttackSpeedMultEffective = attackSpeedMultByHealth * attackSpeedMultByWarriorsCount * this.AttackSpeedMult;
 			this.m_hitDivisor = this.Battle.ItemManager.GetWarriorAttackCount(this.Warrior.WarriorType, this.m_attackType);
@@ -717,7 +717,7 @@ namespace A
 		{
 			ZP retDist = ZP.MaxValue / (ZP)XQ.C(51212);
 			if (target != null) {
-				retDist = ((BQ)((L)target).Position - (BQ)((L)this.Warrior).Position).G();
+				retDist = ((BQ)target.Position - (BQ)Warrior.Position).G();
 			}
 			return retDist;
 		}
@@ -730,7 +730,7 @@ namespace A
 		{
 			ZP retDist = ZP.MaxValue / (ZP)XQ.C(51216);
 			if (this.m_attackTarget != null) {
-				retDist = ((BQ)((L)this.m_attackTarget).Position - (BQ)((L)this.Warrior).Position).G() - this.Warrior.Radius - this.m_attackTarget.Radius - (ZP)XQ.csv(51220);
+				retDist = ((BQ)m_attackTarget.Position - (BQ)Warrior.Position).G() - this.Warrior.Radius - this.m_attackTarget.Radius - (ZP)XQ.csv(51220);
 			}
 			return retDist;
 		}
@@ -745,7 +745,7 @@ namespace A
 				return XQ.C(51224) != 0;
 			}
 			ZP health = this.Warrior.HealthNow / this.Warrior.HealthMax;
-			ZP threshold = this.Battle.des(((W)this.Warrior).Side);
+			ZP threshold = this.Battle.des(Warrior.Side);
 			return health <= threshold;
 		}
 		
@@ -758,7 +758,7 @@ namespace A
 		{
 			ZP runSpeedMultByHealth = EQ.Lerp(Global.Consts.Battle.Warriors.WoundedRunSpeedSlowest, (ZP)XQ.csv(51228), this.Warrior.HealthNow / this.Warrior.HealthMax);
 			ZP runSpeedAddBySpell = this.SpellsManager.C((ESpell)XQ.C(51232));
-			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).Side, this.Warrior.Summoned);
+			ZP warriorsCountRatio = this.Battle.deo(Warrior.Side, this.Warrior.Summoned);
 			ZP runSpeedMult = EQ.Lerp(Global.Consts.Battle.Warriors.RunSpeedWorstTimeMult, Global.Consts.Battle.Warriors.RunSpeedBestTimeMult, warriorsCountRatio);
 			ZP runSpeedMultPerLevel = EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.RunSpeedMult, (ZP)(this.Level - XQ.C(51236)));
 			
@@ -790,7 +790,7 @@ namespace A
 			int level = FJ.GetWarriorEffectiveLevel(this.Level);
 			ZP scaleMult = (ZP)XQ.csv(51272);
 			ZP massMult = (ZP)XQ.csv(51276);
-			ZP warriorsCountRatio = this.Battle.deo(((W)this.Warrior).Side, this.Warrior.Summoned);
+			ZP warriorsCountRatio = this.Battle.deo(Warrior.Side, this.Warrior.Summoned);
 			ZP sizeMultByFactionWarriorsCount = EQ.Lerp(Global.Consts.Battle.Warriors.ScaleWorstTimeMult, Global.Consts.Battle.Warriors.ScaleBestTimeMult, EQ.Pow(warriorsCountRatio, Global.Consts.Battle.Warriors.ScaleLeftPow)) * this.CustomScaleMult;
 			if (this.SpellsManager.C((ESpell)XQ.C(51280)) > (ZP)XQ.C(51284)) {
 				scaleMult = Global.Consts.Battle.Spells.Effect.MightScaleMult;
@@ -812,8 +812,8 @@ namespace A
 				}
 				else if (this.Home != null) {
 					BQ pos = this.Waypoint.Position;
-					if (pos.x == ((L)this.Home).Position.x) {
-						if (this.Waypoint.Position.y == ((L)this.Home).Position.y) {
+					if (pos.x == Home.Position.x) {
+						if (this.Waypoint.Position.y == Home.Position.y) {
 							this.Waypoint.ReachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
 						}
 					}
@@ -947,10 +947,10 @@ namespace A
 			warrior.HealthNow = warrior.HealthNow + warriorStrengthUpgrade;
 			ZP healthGain = this.Warrior.HealthNow - healthBefore;
 			
-			XI.SideTotals godWarData = this.God.C(((W)this.Warrior).Side);
+			XI.SideTotals godWarData = this.God.C(Warrior.Side);
 			godWarData.D = godWarData.D + healthGain;
 			
-			if (((W)this.Warrior).Side == this.Game.SharedState.Side) {
+			if (Warrior.Side == this.Game.SharedState.Side) {
 				Achievement orderAchievement = base.get_E().Achievements.C((EOrderAchievementType)XQ.C(51580));
 				orderAchievement.Progress = orderAchievement.Progress + XQ.C(51584);
 				Achievement chaosAchievement = base.get_E().Achievements.C((EChaosAchievementType)XQ.C(51588));
@@ -989,7 +989,7 @@ namespace A
 		protected void ShowFloatingText(string msg)
 		{
 			M floatingTextInstance = this.Game.World.FlyingResourcesTexts.Allocate();
-			CQ pos = ((L)this.Warrior).Position + new CQ((ZP)XQ.C(51628), this.Warrior.Height, (ZP)XQ.C(51632));
+			CQ pos = Warrior.Position + new CQ((ZP)XQ.C(51628), this.Warrior.Height, (ZP)XQ.C(51632));
 			floatingTextInstance.Create(pos, msg);
 		}
 		
@@ -1019,7 +1019,7 @@ namespace A
 		protected string GetTargetText()
 		{
 			if(this.m_attackTarget != null) {
-				CQ pos = ((L)this.m_attackTarget).Position;
+				CQ pos = m_attackTarget.Position;
 				var parts = new object[XQ.C(51648)];
 				parts[XQ.C(51652)] = WQ.C(36159);
 				parts[XQ.C(51656)] = pos.x;
@@ -1049,12 +1049,12 @@ namespace A
 			ZP dist = this.Warrior.Radius * Global.Consts.Battle.Warriors.MaxSplashDamageDistanceMult;
 			foreach (BC targetWarrior in this.Game.World.Warriors.C((ESide)XQ.C(51688)))
 			{
-				if(((W)targetWarrior).IsAlive && targetWarrior.Soul != excluded) {
-					if((((L)targetWarrior).Position - ((L)this.Warrior).Position).SqrMagnitude() < (dist + targetWarrior.Radius) * (dist + targetWarrior.Radius)) {
-						targetWarrior.Soul.D(((L)this.Warrior).Position, damage);
+				if(targetWarrior.IsAlive && targetWarrior.Soul != excluded) {
+					if((targetWarrior.Position - Warrior.Position).SqrMagnitude() < (dist + targetWarrior.Radius) * (dist + targetWarrior.Radius)) {
+						targetWarrior.Soul.D(Warrior.Position, damage);
 						targetWarrior.Soul.LastAttacker = this.Warrior;
 						targetWarrior.Soul.HitOnlyByWeaklings = XQ.C(51692) != 0;
-						if(((W)targetWarrior).IsDead) {
+						if(targetWarrior.IsDead) {
 							this.KillCount += XQ.C(51696);
 						}
 						damageSum = damageSum + damage;
@@ -1066,7 +1066,7 @@ namespace A
 
 		public void PlaceWarrior(UnityEngine.Vector3 position)
 		{
-			((L)this.Warrior).Position = (CQ)position;
+            Warrior.Position = (CQ)position;
 			this.m_fromPosition = (CQ)position;
 			this.m_toPosition = (CQ)position;
 		}
@@ -1082,8 +1082,8 @@ namespace A
 			// On the first call, both ends of the interpolation start at the current pose, so the
 			// first lerp does not slide from a default position.
 			if (this.m_firstUpdate) {
-				this.m_fromPosition = ((L)this.Warrior).Position;
-				this.m_toPosition = ((L)this.Warrior).Position;
+				this.m_fromPosition = Warrior.Position;
+				this.m_toPosition = Warrior.Position;
 				this.m_fromHeading = EQ.Repeat(this.Warrior.Rotation, (ZP)XQ.C(51700));
 				this.m_toHeading = this.m_fromHeading;
 				this.m_updateTimer.C = QM.MAX;
@@ -1104,11 +1104,11 @@ namespace A
 				// boundary, so a step never changes length halfway through.
 				this.m_updateDelay = this.m_lastUpdateDelay;
 				this.H(this.m_updateDelay);
-				this.m_toPosition = ((L)this.Warrior).Position;
+				this.m_toPosition = Warrior.Position;
 				timesLeft = timesLeft - timeToNextUpdate;
 				this.m_toHeading = EQ.Repeat(this.Warrior.Rotation, (ZP)XQ.C(51712));
 				timeToNextUpdate = this.m_updateTimer.InvValue * this.m_updateDelay;
-				((L)this.Warrior).Position = (this.m_toPosition + this.m_fromPosition) * (ZP)XQ.csv(51716);
+                Warrior.Position = (this.m_toPosition + this.m_fromPosition) * (ZP)XQ.csv(51716);
 				this.Game.World.Warriors.Pool.C(this.Warrior);
 				updated = XQ.C(51720) != 0;
 			}
@@ -1120,8 +1120,8 @@ namespace A
 				this.m_lastUpdateDelay = Global.Consts.Battle.Warriors.Souls.UpdateDelay.Default;
 				this.m_backToDefaultTimer.C = QM.MIN;
 			}
-			//Lerp
-			((L)this.Warrior).Position = CQ.Lerp(this.m_fromPosition, this.m_toPosition, this.m_updateTimer.C);
+            //Lerp
+            Warrior.Position = CQ.Lerp(this.m_fromPosition, this.m_toPosition, this.m_updateTimer.C);
 			// Heading is interpolated in every state but one; in that state the heading stays as
 			// the step left it.
 			if ((int)this.State != XQ.C(51724)) {
@@ -1165,8 +1165,8 @@ namespace A
 				}
 			}
 			else {
-				ESide enemySide = FJ.GetEnemySide(((W)this.Warrior).Side);
-				BC nearest = this.Game.World.Warriors.C((BQ)((L)this.Warrior).Position, enemySide);
+				ESide enemySide = FJ.GetEnemySide(Warrior.Side);
+				BC nearest = this.Game.World.Warriors.C((BQ)Warrior.Position, enemySide);
 				if (nearest != null && this.IsInHitRange(nearest)) {
 					this.HitWarrior(nearest.Soul);
 				}
@@ -1205,7 +1205,7 @@ namespace A
 					damage = damage * Global.Consts.Battle.Warriors.Specials.SuperWarriorsAttackMainBuildingDamageMult;
 				}
 			}
-			((PC)this.Waypoint).Target.D(((L)this.Warrior).Position, damage);
+			((PC)this.Waypoint).Target.D(Warrior.Position, damage);
 			
 			ZP damageDealt = damage;
 			EEnchantment enchantment = building.Enchantment;
@@ -1217,8 +1217,8 @@ namespace A
 				// toward an achievement.
 				ZP spikesDamage = damageDealt * this.Game.SharedState.ItemManager.GetEnchantmentEffect((EEnchantment)XQ.C(51980), Global.Consts.Battle.Enchantments.Effect.SpikesDamageToWarriorsMult);
 				this.HitOnlyByWeaklings = XQ.C(51984) != 0;
-				this.D(((L)this.m_attackTarget).Position, spikesDamage);
-				if (((W)this.Warrior).IsDead) {
+				this.D(m_attackTarget.Position, spikesDamage);
+				if (Warrior.IsDead) {
 					Achievement spikesAchievement = base.get_E().Achievements.C((EChaosAchievementType)XQ.C(51988));
 					spikesAchievement.Progress = spikesAchievement.Progress + XQ.C(51992);
 				}
@@ -1232,7 +1232,7 @@ namespace A
 					splashDamage = this.DealSplashDamage(null, splash);
 				}
 			}
-			if (((W)this.Warrior).Side == this.Game.SharedState.Side) {
+			if (Warrior.Side == this.Game.SharedState.Side) {
 				this.Game.SharedState.DamageDoneByPlayerWarriors += (damageDealt + splashDamage).ToFloat();
 			}
 			// Experience is based on damage before the custom multiplier, so that multiplier does
@@ -1242,7 +1242,7 @@ namespace A
 			
 			// This branch takes the warrior off the field: it drops its target, clears spells and
 			// is handed over through God.
-			if (building.State == ELevelObjState.Normal && building.SlavesCage.Warriors.Count == 0 && (int)building.Model.LevelObjType == XQ.C(52008) && this.m_attackTarget.IsAlive && ((W)this.Warrior).IsAlive) {
+			if (building.State == ELevelObjState.Normal && building.SlavesCage.Warriors.Count == 0 && (int)building.Model.LevelObjType == XQ.C(52008) && this.m_attackTarget.IsAlive && Warrior.IsAlive) {
 				building.GUI.SlaveInCage.Show();
 				building.GUI.SlaveInCage.Health = this.Warrior.HealthNow / this.Warrior.HealthMax;
 				this.AttackTarget = null;
@@ -1280,15 +1280,15 @@ namespace A
 			if (this.m_isRareHit) {
 				damage = damage * Global.Consts.Battle.Warriors.Weapons.RareHitDamageMult;
 			}
-			if (((W)this.Warrior).Side == this.Game.SharedState.Side) {
+			if (Warrior.Side == this.Game.SharedState.Side) {
 				this.Game.SharedState.DamageDoneByPlayerWarriors += damage.ToFloat();
 			}
 			if (this.Warrior.WarriorType != default(EWarrior) && (int)this.Warrior.WarriorType != XQ.C(52040)) {
 				target.HitOnlyByWeaklings = XQ.C(52044) != 0;
 			}
-			target.D(((L)this.Warrior).Position, damage);
+			target.D(Warrior.Position, damage);
 			target.LastAttacker = this.Warrior;
-			if (((W)target.Warrior).IsDead) {
+			if (target.Warrior.IsDead) {
 				this.KillCount += XQ.C(52048);
 			}
 			if ((int)this.Warrior.WarriorType == XQ.C(52052) || (int)this.Warrior.WarriorType == XQ.C(52056)) {
@@ -1318,7 +1318,7 @@ namespace A
 					break;
 				case 2:
 				case 3:
-					if (((W)this.Warrior).IsDead) {
+					if (Warrior.IsDead) {
 						this.Warrior.BlackOut = this.GettingColderPhase.C;
 					}
 					break;
@@ -1334,7 +1334,7 @@ namespace A
 			int updates = this.m_lookAtTimer.C(dt, Global.Consts.Battle.Physics.WarriorLookAtTargetUpdateDelay);
 			while (updates > XQ.C(52076)) {
 				updates -= XQ.C(52072);
-				this.TurnTowards(((L)this.m_attackTarget).Position, (ZP)XQ.csv(52068));
+				this.TurnTowards(m_attackTarget.Position, (ZP)XQ.csv(52068));
 			}
 		}
 
@@ -1353,8 +1353,8 @@ namespace A
 		/// </summary>
 		public void RetargetNearestEnemy()
 		{
-			BQ position = (BQ)((L)this.Warrior).Position;
-			ESide enemySide = FJ.GetEnemySide(((W)this.Warrior).Side);
+			BQ position = (BQ)Warrior.Position;
+			ESide enemySide = FJ.GetEnemySide(Warrior.Side);
 			ZP sightRange = EQ.Min(this.GetCurrentWarriorsAimDistance(this.m_attackTarget) + Global.Consts.Battle.Warriors.EnemyWarriorSightRangeAdd, Global.Consts.Battle.Warriors.EnemyWarriorSightRangeNormal);
 			bool spellActive = this.SpellsManager.C((ESpell)XQ.C(52080)) > (ZP)XQ.csv(52084);
 			if (this.m_attackTarget != null) {
@@ -1364,7 +1364,7 @@ namespace A
 						return;
 					}
 					this.m_hitsSinceTargetCheck = XQ.C(52096);
-					sightRange = this.m_attackTarget.Radius + this.Warrior.Radius + (((L)this.m_attackTarget).Position - ((L)this.Warrior).Position).G();
+					sightRange = this.m_attackTarget.Radius + this.Warrior.Radius + (m_attackTarget.Position - Warrior.Position).G();
 				}
 			}
 			ZP sightRangeSqr = sightRange * sightRange;
@@ -1373,12 +1373,12 @@ namespace A
 			foreach (BC enemy in this.Game.World.Warriors.C(enemySide)) {
 				// Enemies already attacked by the maximum number of warriors are skipped to spread
 				// attackers.
-				if (((W)enemy).IsAlive && enemy.IsActive && enemy.WarriorsAttackingCount < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
+				if (enemy.IsAlive && enemy.IsActive && enemy.WarriorsAttackingCount < Global.Consts.Battle.Warriors.MaxWarriorsAttackOneWarrior) {
 					LD enemyWaypoint = enemy.Soul.Waypoint;
 					if (enemyWaypoint != null) {
 						bool approaching = XQ.C(52100) != 0;
 						if ((int)enemyWaypoint.Type == XQ.C(52104)) {
-							ZP distanceSqr = (((L)enemy).Position - ((L)this.Warrior).Position).SqrMagnitude();
+							ZP distanceSqr = (enemy.Position - Warrior.Position).SqrMagnitude();
 							if (distanceSqr < sightRangeSqr) {
 								approaching = XQ.C(52108) != 0;
 							}
@@ -1386,14 +1386,14 @@ namespace A
 						else {
 							// An enemy counts as approaching when it is farther from its own
 							// waypoint than this warrior is.
-							ZP enemyToWaypoint = ((BQ)((L)enemy).Position - enemyWaypoint.Position).SqrMagnitude();
+							ZP enemyToWaypoint = ((BQ)enemy.Position - enemyWaypoint.Position).SqrMagnitude();
 							ZP selfToWaypoint = (position - enemyWaypoint.Position).SqrMagnitude();
 							if (enemyToWaypoint > selfToWaypoint) {
 								approaching = XQ.C(52112) != 0;
 							}
 						}
 						if (approaching) {
-							ZP distance = (((L)enemy).Position - ((L)this.Warrior).Position).G() - enemy.Radius - this.Warrior.Radius;
+							ZP distance = (enemy.Position - Warrior.Position).G() - enemy.Radius - this.Warrior.Radius;
 							if (distance < bestDistance) {
 								bestDistance = distance;
 								best = enemy;
@@ -1425,7 +1425,7 @@ namespace A
 				this.m_waypointsQueueIsReadOnly = XQ.C(52132) != 0;
 				this.State = (EWarriorState)XQ.C(52136);
 				this.m_waypointProgress = (ZP)XQ.csv(52140);
-				this.m_previousWaypoint = this.Waypoint ?? new LD((BQ)((L)this.Warrior).Position, (ZP)XQ.csv(52144));
+				this.m_previousWaypoint = this.Waypoint ?? new LD((BQ)Warrior.Position, (ZP)XQ.csv(52144));
 				this.Waypoint = this.m_lostPath.Dequeue();
 				BQ path = this.m_previousWaypoint.Position - this.Waypoint.Position;
 				this.m_waypointLength = path.G() - this.Waypoint.ReachDistance;
@@ -1434,7 +1434,7 @@ namespace A
 				this.m_waypointsQueueIsReadOnly = XQ.C(52152) != 0;
 				this.State = (EWarriorState)XQ.C(52156);
 				this.m_waypointProgress = (ZP)XQ.csv(52160);
-				this.m_previousWaypoint = this.Waypoint ?? new LD((BQ)((L)this.Warrior).Position, (ZP)XQ.csv(52164));
+				this.m_previousWaypoint = this.Waypoint ?? new LD((BQ)Warrior.Position, (ZP)XQ.csv(52164));
 				this.Waypoint = this.m_waypoints.Dequeue();
 				BQ path = this.m_previousWaypoint.Position - this.Waypoint.Position;
 				this.m_waypointLength = path.G() - this.Waypoint.ReachDistance;
@@ -1444,7 +1444,7 @@ namespace A
 				this.m_previousWaypoint = this.Waypoint;
 				this.Waypoint = null;
 				// Home counts as reached inside the same reach distance used for its waypoint.
-				if (this.Home != null && (((L)this.Home).Position - ((L)this.Warrior).Position).G() < this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult) {
+				if (this.Home != null && (Home.Position - Warrior.Position).G() < this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult) {
 					this.State = (EWarriorState)XQ.C(52172);
 					this.SpellsManager.D();
 					this.God.E(this.Warrior);
@@ -1465,7 +1465,7 @@ namespace A
 		/// </summary>
 		protected ZP GetBaseDamage()
 		{
-			ZP damageFactor = this.Battle.der(((W)this.Warrior).Side);
+			ZP damageFactor = this.Battle.der(Warrior.Side);
 			ZP damageMin = this.Game.SharedState.ItemManager.GetWarriorDamageMin(this.Warrior.WarriorType);
 			ZP damageMax = this.Game.SharedState.ItemManager.GetWarriorDamageMax(this.Warrior.WarriorType);
 			ZP damage = (damageMin + (damageMax - damageMin) * damageFactor) * this.Warrior.DamageMult;
@@ -1497,7 +1497,7 @@ namespace A
 		/// </summary>
 		protected ZP GetPushImpulse(bool onDeath, ZP force)
 		{
-			ZP impulse = !onDeath ? (ZP)Global.Consts.Battle.Warriors.NormalPushImpulseMult : (ZP)Global.Consts.Battle.Warriors.OnDeathPushImpulseMult;
+			ZP impulse = !onDeath ? Global.Consts.Battle.Warriors.NormalPushImpulseMult : Global.Consts.Battle.Warriors.OnDeathPushImpulseMult;
 			impulse = impulse * (force / this.Warrior.Mass);
 			if (impulse > (ZP)XQ.csv(52180)) {
 				impulse = EQ.Sqrt(impulse);
@@ -1517,7 +1517,7 @@ namespace A
 		/// </summary>
 		public bool CanStartDying()
 		{
-			if (!((W)this.Warrior).IsDead || this.Warrior.Summoned || this.CanDescendToGrave) {
+			if (!Warrior.IsDead || this.Warrior.Summoned || this.CanDescendToGrave) {
 				return XQ.C(52192) != 0;
 			}
 			return ((int)this.State == XQ.C(52184) ? 1 : 0) == XQ.C(52188);
@@ -1526,7 +1526,7 @@ namespace A
 		private void PlayDeathSound()
 		{
 			int variant;
-			if ((int)((W)this.Warrior).Side == XQ.C(52392)) {
+			if ((int)Warrior.Side == XQ.C(52392)) {
 				variant = Global.NetRandom.Range(XQ.C(52396), XQ.C(52400), WQ.C(36380));
 				if (variant == 0) {
 					this.Game.SoundPlayer.PlayOneShot(this.Battle.m_sndOrderDeath1);
@@ -1560,7 +1560,7 @@ namespace A
 		/// </summary>
 		private UnityEngine.AudioClip GetHitSound()
 		{
-			return (int)((W)this.Warrior).Side != XQ.C(52420)
+			return (int)Warrior.Side != XQ.C(52420)
 				? this.Battle.m_sndChaosWarriorHitSoundsList[UnityEngine.Random.Range(XQ.C(52428), this.Battle.m_sndChaosWarriorHitSoundsList.Length)]
 				: this.Battle.m_sndOrderWarriorHitSoundsList[UnityEngine.Random.Range(XQ.C(52424), this.Battle.m_sndOrderWarriorHitSoundsList.Length)];
 		}
@@ -1588,8 +1588,8 @@ namespace A
 				return;
 			}
 			ZP reachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
-			CQ homePosition = ((L)this.Home).Position;
-			var position = new BQ(homePosition.x, ((L)this.Home).Position.y);
+			CQ homePosition = Home.Position;
+			var position = new BQ(homePosition.x, Home.Position.y);
 			this.PushWaypoint(new LD(position, reachDistance));
 		}
 
@@ -1599,8 +1599,8 @@ namespace A
 				return;
 			}
 			ZP reachDistance = this.Home.Radius + this.Warrior.Radius * Global.Consts.Battle.Warriors.CloseToTargetDistanceMult;
-			CQ homePosition = ((L)this.Home).Position;
-			var position = new BQ(homePosition.x, ((L)this.Home).Position.y);
+			CQ homePosition = Home.Position;
+			var position = new BQ(homePosition.x, Home.Position.y);
 			this.EnqueueWaypoint(new LD(position, reachDistance));
 		}
 
@@ -1633,7 +1633,7 @@ namespace A
 			// The TargetingManager is told whether the spell is inactive and which building to
 			// avoid.
 			bool spellInactive = this.SpellsManager.C((ESpell)XQ.C(52436)) == (ZP)XQ.C(52440);
-			W target = this.Battle.TargetingManager.C(((L)this.Warrior).Position, ((W)this.Warrior).Side, this.BadBuilding, spellInactive);
+			W target = this.Battle.TargetingManager.C(Warrior.Position, Warrior.Side, this.BadBuilding, spellInactive);
 			if (target == null) {
 				this.ReturnHome();
 				return;

@@ -541,7 +541,7 @@ namespace A {
 				this.sidePlan.Update(turn);
 			}
 			if (this.enchantmentPlan != null) {
-				((BD)this.enchantmentPlan).D(turn);
+                enchantmentPlan.D(turn);
 			}
 		}
 

@@ -38,7 +38,7 @@ namespace A {
 
 
         public void C(ZP a) {
-            var pointerPos = new Vector2((float)this.pointer.PosX, (float)this.pointer.PosY);
+            var pointerPos = new Vector2(pointer.PosX, pointer.PosY);
             // While the pointer is held, the state only moves forward. Release handling happens in
             // the else-if branches below.
             if (this.pointer.IsDown) {
@@ -49,8 +49,8 @@ namespace A {
                 // The press position is recorded on the first held frame only. Later offsets and
                 // the drag start are measured from it.
                 if (this.state == State.Idle) {
-                    this.pressPos.x = (float)this.pointer.PosX;
-                    this.pressPos.y = (float)this.pointer.PosY;
+                    this.pressPos.x = pointer.PosX;
+                    this.pressPos.y = pointer.PosY;
                     this.state = (State)XQ.C(25844);
                 }
                 else {

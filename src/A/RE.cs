@@ -63,7 +63,7 @@ namespace A
 				float progress = XQ.csv(12336) - Mathf.Pow(changeAnimation.InvValue.ToFloat(), (toValue <= fromValue ? XQ.csv(12344) : XQ.csv(12340)));
 				// Rounded lerp between old and new amount, so a change from 100 to 200 at progress
 				// 0.5 shows 150.
-				int shown = Mathf.RoundToInt(Mathf.Lerp((float)fromValue, (float)toValue, progress));
+				int shown = Mathf.RoundToInt(Mathf.Lerp(fromValue, toValue, progress));
 				return shown;
 			}
 

@@ -20,7 +20,7 @@ namespace A
 				BQ area = base.TextArea;
 				// Wrap width is the area width minus the scroll bar width times a factor, so text
 				// never runs under the bar.
-				return new BQ(ZP.F(area.x, ZP.C(ZP.D(XQ.csv(1836)), ((KE)scrollBar).get_D())), base.TextArea.y);
+				return new BQ(ZP.F(area.x, ZP.C(ZP.D(XQ.csv(1836)), scrollBar.get_D())), base.TextArea.y);
 			}
 		}
 
@@ -56,7 +56,7 @@ namespace A
 
 		protected override ZP GetLineX(WB text)
 		{
-			return ZP.F(base.GetLineX(text), ((KE)scrollBar).get_D());
+			return ZP.F(base.GetLineX(text), scrollBar.get_D());
 		}
 
 		protected override ZP GetLineY(int index)
@@ -73,7 +73,7 @@ namespace A
 		public void SetPosition(BQ value)
 		{
 			// The bar is placed from the new value, before it is assigned to Position.
-			scrollBar.D(BQ.L(value, new BQ(ZP.D(ZP.F(Area.x, ((KE)scrollBar).get_D()), ZP.D(XQ.C(1876))), ZP.D(XQ.C(1880)))));
+			scrollBar.D(BQ.L(value, new BQ(ZP.D(ZP.F(Area.x, scrollBar.get_D()), ZP.D(XQ.C(1876))), ZP.D(XQ.C(1880)))));
 			Position = value;
 			Layout();
 			// Alpha depends on line Y, so it is recomputed after Layout.

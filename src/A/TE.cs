@@ -29,7 +29,7 @@ namespace A
 			label.set_G(scale);
 			label.set_F(colour);
 			// Default position is derived from the screen size until Position is set.
-			position = BQ.D(new UnityEngine.Vector2((float)(Stage.ScreenWidth / XQ.C(12444)), (float)(Stage.ScreenHeight / XQ.C(12448))));
+			position = BQ.D(new UnityEngine.Vector2(Stage.ScreenWidth / XQ.C(12444), Stage.ScreenHeight / XQ.C(12448)));
 			this.Value = value;
 		}
 

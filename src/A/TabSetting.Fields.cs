@@ -72,7 +72,7 @@ namespace A
 			UB face = new UB(World, commonElements.m_texBtnEmpty, commonElements.FontSmall);
 			face.Text = label;
 			face.set_E(depth);
-			ZD button = AE.C((K)face);
+			ZD button = AE.C(face);
 			RelatedButtons.C(button);
 			return button;
 		}

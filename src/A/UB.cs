@@ -201,9 +201,9 @@ namespace A
 			this.value = value;
 		}
 
-		public static implicit operator UBN(string text) { return new UBN((object)text); }
-		public static implicit operator UBN(FixedPoint fontScale) { return new UBN((object)fontScale); }
-		public static implicit operator UBN(FixedVector2 position) { return new UBN((object)position); }
+		public static implicit operator UBN(string text) { return new UBN(text); }
+		public static implicit operator UBN(FixedPoint fontScale) { return new UBN(fontScale); }
+		public static implicit operator UBN(FixedVector2 position) { return new UBN(position); }
 		public static implicit operator string(UBN n) { return n.face != null ? n.face.Text : n.value as string; }
 
 		public override string ToString()

@@ -203,8 +203,8 @@ namespace A
 			this.value = value;
 		}
 
-		public static implicit operator UGC(AudioClip sound) { return new UGC((object)sound); }
-		public static implicit operator UGC(bool active) { return new UGC((object)active); }
+		public static implicit operator UGC(AudioClip sound) { return new UGC(sound); }
+		public static implicit operator UGC(bool active) { return new UGC(active); }
 		public static implicit operator bool(UGC slot) { return slot.owner.Active; }
 		public static implicit operator EventHandler(UGC slot) { return new EventHandler(slot.owner.Update); }
 

@@ -289,10 +289,10 @@ namespace A
 					BQ position = BQ.L(this.cursor, BQ.J(new BQ(letterWidth, letterHeight), ZP.D(XQ.csv(12604))));
 					UE letterSprite = new UE(this.world, position, letter, this.font, this.colour, this.scale, this.spacing, this.depth);
 					this.nextLetters.Add(letterSprite);
-					int code = (int)letter[XQ.C(12608)];
+					int code = letter[XQ.C(12608)];
 					// Characters outside the font's table advance by a fixed amount instead of
 					// indexing past the array.
-					int advance = (code < this.font.Chars.Length) ? this.font.Chars[(int)letter[XQ.C(12612)]].G : XQ.C(12616);
+					int advance = (code < this.font.Chars.Length) ? this.font.Chars[letter[XQ.C(12612)]].G : XQ.C(12616);
 					this.cursor = new BQ(ZP.E(this.cursor.x, ZP.C(ZP.C(ZP.C(ZP.D(advance), this.spacing), this.scale), Stage.FixX)), this.cursor.y);
 					// The letter is advanced by the leftover timer so letters spawned in one frame
 					// are staggered correctly.

@@ -34,7 +34,7 @@ namespace A
         }
         public override string F()
         {
-            return WQ.C(264272) + ((SN)this).get_H() + WQ.C(263752);
+            return WQ.C(264272) + this.get_H() + WQ.C(263752);
         }
         /// <summary>
         /// Connection upkeep under clientLock. An existing client is closed through E, then the

@@ -77,14 +77,14 @@ namespace A
             l_btnConnectFacebook.set_E(p_depth + 5);
             // Only the wrapped ZD is stored. The raw UB goes out of scope, so later visibility and
             // width changes go through the wrapper.
-            this.BtnConnectFacebook = AE.C((K)l_btnConnectFacebook);
+            this.BtnConnectFacebook = AE.C(l_btnConnectFacebook);
             m_buttonGroup.C(this.BtnConnectFacebook);
             UB l_btnConnectTwitter = new UB(F(), new FastTexture[] { p_loginPanelElements.m_texLoginTwitter }, p_commonElements.FontMain);
             l_btnConnectTwitter.Text = F().Texts.C(WQ.SwitchOn);
             l_btnConnectTwitter.FontScale = ZP.D(16);
             l_btnConnectTwitter.Position = new BQ(ZP.C(ZP.D(-177), Stage.FixNoStretch), ZP.D(-57));
             l_btnConnectTwitter.set_E(p_depth + 5);
-            this.BtnConnectTwitter = AE.C((K)l_btnConnectTwitter);
+            this.BtnConnectTwitter = AE.C(l_btnConnectTwitter);
             m_buttonGroup.C(this.BtnConnectTwitter);
             // The "connected" badges are drawn one depth above the connect buttons, so they sit on
             // top when both share a position.

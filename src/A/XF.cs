@@ -84,7 +84,7 @@ namespace A
             l_button.set_E((SpritePanelBackground.Depth + 7));
             l_button.Text = this.F().Texts.C(p_text);
             l_button.FontScale = ZP.D(10);
-            ZD l_button2 = AE.C((K)l_button);
+            ZD l_button2 = AE.C(l_button);
             // Registering the button in RelatedButtons ties its input to this panel.
             RelatedButtons.C(l_button2);
             return l_button2;

@@ -63,7 +63,7 @@ namespace A
             // formatted with a fixed text key, followed by the currency sign.
             string nextCoinPrice = string.IsNullOrEmpty(F().OneTimeOfferLastPrice) ? (Consts.OneTimeOffers.PriceUSD.C(WQ.C(11841)) + WQ.CurrencySign) : F().OneTimeOfferLastPrice;
             this.SetPrice(nextCoinPrice);
-            this.m_btnGetButton = AE.C((K)this.m_btnGet);
+            this.m_btnGetButton = AE.C(m_btnGet);
             this.m_btnGetButton.add_C(new System.EventHandler(this.OnBtnGetClicked));
             this.RelatedButtons.C(this.m_btnGetButton);
             this.m_uniqueOffer = new QM();

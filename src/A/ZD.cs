@@ -192,8 +192,8 @@ namespace A
 			this.value = value;
 		}
 
-		public static implicit operator ZDC(ZD.XD mode) { return new ZDC((object)mode); }
-		public static implicit operator ZDC(FixedPoint delay) { return new ZDC((object)delay); }
+		public static implicit operator ZDC(ZD.XD mode) { return new ZDC(mode); }
+		public static implicit operator ZDC(FixedPoint delay) { return new ZDC(delay); }
 
 		public static ZDC operator +(ZDC slot, EventHandler handler)
 		{

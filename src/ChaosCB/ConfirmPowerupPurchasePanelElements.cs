@@ -145,7 +145,7 @@ namespace ChaosCB
             base.C(a);
 
             // Reposition the top message
-            Message.Position = BQ.L(((BG)this).get_F(), new BQ(ZP.C(m_sprPowerup.get_H(), ZP.D(XQ.csv(13204))), ZP.D(XQ.C(13208))));
+            Message.Position = BQ.L(this.get_F(), new BQ(ZP.C(m_sprPowerup.get_H(), ZP.D(XQ.csv(13204))), ZP.D(XQ.C(13208))));
         }
         #endregion
     }

@@ -91,9 +91,9 @@ namespace ChaosCB
         public virtual void SupplyPos(ZP timeElapsed)
         {
             // model height values
-            var measurement1 = ZP.E(ZP.C(model.Height, ((L)model).ScaleZ), Global.Consts.UI.ModelGUI.MetersAboveModel);
+            var measurement1 = ZP.E(ZP.C(model.Height, model.ScaleZ), Global.Consts.UI.ModelGUI.MetersAboveModel);
 
-            var pos = CQ.U(((L)model).Position, new CQ(ZP.D(XQ.C(13416)), ZP.D(XQ.C(13420)), measurement1));
+            var pos = CQ.U(model.Position, new CQ(ZP.D(XQ.C(13416)), ZP.D(XQ.C(13420)), measurement1));
             var worldPos = world.ActiveCamera.N(pos);
 
             IsPos = worldPos.HasValue;

@@ -784,7 +784,7 @@ namespace App.Battle2
 				return;
 			}
 
-			Unit target = battle.TargetingManager.C(levelObj.Position, side, (LevelObject)null, (state.Home == null ? 1 : 0) == ConstLookup.C(31332));
+			Unit target = battle.TargetingManager.C(levelObj.Position, side, null, (state.Home == null ? 1 : 0) == ConstLookup.C(31332));
 			Measure angle, distance;
 			Position3 spawnPosition;
 			WarriorView warrior;
@@ -918,7 +918,7 @@ namespace App.Battle2
 			ESide side = SideHelper.GetWarriorSide(warrior);
 			LevelObject home = (int)side != ConstLookup.C(31416) ? game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(31424)) : game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(31420));
 			WarriorState state = itemManager.GetWarriorData(warrior, home);
-			Unit target = battle.TargetingManager.C(position, side, (LevelObject)null, (state.Home == null ? 1 : 0) == ConstLookup.C(31428));
+			Unit target = battle.TargetingManager.C(position, side, null, (state.Home == null ? 1 : 0) == ConstLookup.C(31428));
 			WarriorView view;
 
 			if (target != null)

@@ -104,7 +104,7 @@ namespace App.Battle2 {
             FixedNumber total = FixedNumber.D(ConstantTable.csv(45292));
             FixedNumber distance = Global.Consts.Battle.LevelObjs.Weapons.CannonBallSplashDamageDistance;
             foreach (WarriorView warrior in this.battle.Game.World.Warriors.C(side)) {
-                if (((Target)warrior).P && warrior != excluded) {
+                if (warrior.P && warrior != excluded) {
                     FixedNumber reach = FixedNumber.E(distance, warrior.Radius);
                     if (FixedNumber.G(FixedVector.T(((WorldObject)warrior).N, center).SqrMagnitude(), FixedNumber.C(reach, reach))) {
                         warrior.Soul.D(center, damage);

@@ -106,7 +106,7 @@ namespace App.Battle2 {
         /// stat, navigating, or shifting and snapping the panel.
         /// </summary>
         public void HandleInput(FixedNumber elapsed) {
-            Vector2 touchPos = new Vector2(((float)(this.input.PosX)), ((float)(this.input.PosY)));
+            Vector2 touchPos = new Vector2(input.PosX, input.PosY);
             if (this.input.IsDown) {
                 // This uses pressPosition from before the Idle branch updates it. The Idle branch
                 // does not read withinActivation.

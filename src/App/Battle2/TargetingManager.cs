@@ -558,7 +558,7 @@ namespace App.Battle2
         {
             if (building != null && building.Soul != null && building.Soul.State != ELevelObjState.Building)
             {
-                DispatchAttackers((Unit)building);
+                DispatchAttackers(building);
             }
         }
 
@@ -566,7 +566,7 @@ namespace App.Battle2
         {
             if (building != null && building.Soul != null)
             {
-                DispatchAttackers((Unit)building);
+                DispatchAttackers(building);
             }
         }
 
@@ -574,7 +574,7 @@ namespace App.Battle2
         {
             if (warrior != null && warrior.Soul != null)
             {
-                DispatchAttackers((Unit)warrior);
+                DispatchAttackers(warrior);
             }
         }
 

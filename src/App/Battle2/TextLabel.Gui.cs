@@ -90,9 +90,9 @@ namespace App.Battle2
 			this.value = value;
 		}
 
-		public static implicit operator TextLabelN(string text) { return new TextLabelN((object)text); }
-		public static implicit operator TextLabelN(AngelFont font) { return new TextLabelN((object)font); }
-		public static implicit operator TextLabelN(World2 world) { return new TextLabelN((object)world); }
+		public static implicit operator TextLabelN(string text) { return new TextLabelN(text); }
+		public static implicit operator TextLabelN(AngelFont font) { return new TextLabelN(font); }
+		public static implicit operator TextLabelN(World2 world) { return new TextLabelN(world); }
 
 		public static implicit operator string(TextLabelN n) { return n.label != null ? n.label.Text : n.value as string; }
 		public static implicit operator AngelFont(TextLabelN n) { return n.label != null ? n.label.Font : n.value as AngelFont; }

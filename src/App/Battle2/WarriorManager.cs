@@ -519,7 +519,7 @@ namespace App.Battle2
 		internal static byte[] ReadResourceBytes (  long seed , System.IO.Stream stream )
 		{
 			byte header = (byte)stream.ReadByte();
-			header = (byte)(~(int)header);
+			header = (byte)(~header);
 			for ( int i = 1 ; i < 3 ; i ++ )
 			stream.ReadByte(  );
 			byte[] data = new byte[stream.Length - stream.Position];
@@ -530,7 +530,7 @@ namespace App.Battle2
 			bool inverted = (header & 32)  != 0;
 			if ( inverted )
 			for ( int j = 0 ;j < data.Length ; j ++ )
-			data[j] = (byte)~(int)data[j];
+			data[j] = (byte)~data[j];
 			return data;
 		}
 	}

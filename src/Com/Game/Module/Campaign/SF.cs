@@ -458,14 +458,14 @@ namespace Com.Game.Module.Campaign
 			// The top board gets the selected reputation so it can mark that entry; an empty
 			// string means none is marked.
 			BoardTop.D(dtTime, GetTopBoardPosition(), topEntries, selectedReputation);
-			TextNormalAndValue.set_D(BQ.K(((KE)BoardTop).get_D(), new BQ(ZP.D(XQ.C(14944)), ZP.C(ZP.D(XQ.C(14948)), Stage.FixNoStretch))));
+			TextNormalAndValue.set_D(BQ.K(BoardTop.get_D(), new BQ(ZP.D(XQ.C(14944)), ZP.C(ZP.D(XQ.C(14948)), Stage.FixNoStretch))));
 		}
 
 		private void UpdateBottomBoard(ZP dtTime)
 		{
 			List<AP> bottomEntries = GlobalScoreTracker.ddm(selectedReputation);
 			BoardBot.D(dtTime, GetBottomBoardPosition(), bottomEntries);
-			TextAdditionalAndValue.set_D(BQ.K(((KE)BoardBot).get_D(), new BQ(ZP.D(XQ.C(14952)), ZP.C(ZP.D(XQ.C(14956)), Stage.FixNoStretch))));
+			TextAdditionalAndValue.set_D(BQ.K(BoardBot.get_D(), new BQ(ZP.D(XQ.C(14952)), ZP.C(ZP.D(XQ.C(14956)), Stage.FixNoStretch))));
 		}
 	}
 }
