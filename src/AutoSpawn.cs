@@ -121,8 +121,8 @@ public class AutoSpawn
                 if (soul.ForceAttack) {
                     soul.Home = null;
                 } else {
-                    battle.God.cwm(entry.Warrior);
-                    if (!battle.dem(((W)body).N)) {
+                    battle.God.RegisterOwned(entry.Warrior);
+                    if (!battle.GetSpawnFlag(((W)body).N)) {
                         soul.U();
                     }
                 }

@@ -9,11 +9,6 @@ public partial class Battle
 {
 	// Spawning, building, selling.
 
-	public bool dem(ESide side)
-	{
-		return GetSpawnFlag(side);
-	}
-
 	public void SetSpawningWarriors(ESide side, bool value)
 	{
 		SetSpawningFlag(side, value);
@@ -106,30 +101,6 @@ public partial class Battle
 	public ResourceStore Resources
 	{
 		get { return GameResourcesCurrent; }
-	}
-
-	// Combat factors.
-
-	public Measure deo(ESide side, bool ignoreDayTime)
-	{
-		return GetCombatEffectiveness(side, ignoreDayTime);
-	}
-
-	public Measure der(ESide side)
-	{
-		return GetDifficultyForSide(side);
-	}
-
-	public Measure des(ESide side)
-	{
-		return GetSpawnTimerMult(side);
-	}
-
-	// Notifications from the souls.
-
-	public void det(EWarrior warriorType)
-	{
-		OnWarriorKilledBy(warriorType);
 	}
 
 	public void G(int damage)

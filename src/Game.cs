@@ -84,11 +84,6 @@ public class Game : MonoBehaviour
 		return new Texts(new TextAsset());
 	}
 
-	public static Texts dal()
-	{
-		return SlowlyBuildAllTexts();
-	}
-
 	public void WriteSharedState()
 	{
 		SharedStateManager.SaveSharedState();

@@ -125,12 +125,6 @@ public abstract partial class Panel
 		return m_visibilityPhase.IsAtMax();
 	}
 
-	/// <summary>Lays the title and the close button out again around the background.</summary>
-	protected void cut()
-	{
-		cuu();
-	}
-
 	protected void cuu()
 	{
 		UpdatePanel();

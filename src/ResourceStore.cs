@@ -60,11 +60,6 @@ public class ResourceStore
 		return Get(resource) - before;
 	}
 
-	public int cvv(EBattleResource resource, int amount)
-	{
-		return Change(resource, amount);
-	}
-
 	/// <summary>Takes the price when enough of its resource is there; false leaves it unpaid.</summary>
 	public bool Pay(BattleResource price)
 	{

@@ -13,11 +13,6 @@ public partial class SpellsManager
         return GetSpellsEffect(eSpell);
     }
 
-    public void cyn(ESpell eSpell)
-    {
-        EndSpell(eSpell);
-    }
-
     public void D()
     {
         EndAllSpells();

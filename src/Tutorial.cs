@@ -401,19 +401,19 @@ public partial class Tutorial
     LevelObject b = this.Battle.Game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(46708));
 
     this.Battle.God.D(b, (EWarrior)ConstLookup.C(46712), ConstLookup.C(46716), a);
-    this.Battle.God.cwm((EWarrior)ConstLookup.C(46720));
+    this.Battle.God.RegisterOwned((EWarrior)ConstLookup.C(46720));
 
     this.Battle.God.D(b, (EWarrior)ConstLookup.C(46724), ConstLookup.C(46728), a);
-    this.Battle.God.cwm((EWarrior)ConstLookup.C(46732));
+    this.Battle.God.RegisterOwned((EWarrior)ConstLookup.C(46732));
 
     this.Battle.God.D(b, (EWarrior)ConstLookup.C(46736), ConstLookup.C(46740), a);
-    this.Battle.God.cwm((EWarrior)ConstLookup.C(46744));
+    this.Battle.God.RegisterOwned((EWarrior)ConstLookup.C(46744));
 
     this.Battle.God.D(b, (EWarrior)ConstLookup.C(46748), ConstLookup.C(46752), a);
-    this.Battle.God.cwm((EWarrior)ConstLookup.C(46756));
+    this.Battle.God.RegisterOwned((EWarrior)ConstLookup.C(46756));
 
     this.Battle.God.D(b, (EWarrior)ConstLookup.C(46760), ConstLookup.C(46764), a);
-    this.Battle.God.cwm((EWarrior)ConstLookup.C(46768));
+    this.Battle.God.RegisterOwned((EWarrior)ConstLookup.C(46768));
   }
 
   public void SpawnRandomWarriors()

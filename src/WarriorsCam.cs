@@ -39,7 +39,7 @@ public class WarriorsCam : MonoBehaviour
 		// Outside a battle the blend weight is zero, so the ambient light stays as it is.
 		var currentStage = game.StageManager.StageCurrent as Battle;
 		ZP healthPerc = currentStage != null
-			? currentStage.deo(this.Side, true)
+			? currentStage.GetCombatEffectiveness(this.Side, true)
 			: ZP.D(0);
 
 		// The value read here is restored in OnPostRender; other code changing the ambient light

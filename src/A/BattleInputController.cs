@@ -578,7 +578,7 @@ namespace A
 						BC warrior = enumerator.Current;
 						ZP reach = ZP.E(radius, warrior.Radius);
 						ZP reachSquared = ZP.C(reach, reach);
-						if (warrior.Soul.czx())
+						if (warrior.Soul.CanStartDying())
 						{
 							CQ delta = CQ.T(warrior.Position, b);
 							if (ZP.E(delta.SqrMagnitude(), reachSquared))

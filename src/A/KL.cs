@@ -324,12 +324,12 @@ namespace A
 		{
 			for (var cl = CorpsesCage.C(); cl != null; cl = CorpsesCage.C())
 			{
-				God.cwo(cl.Warrior);
+				God.UnregisterOwned(cl.Warrior);
 			}
 
 			for (var cl = SlavesCage.C(); cl != null; cl = SlavesCage.C())
 			{
-				God.cwo(cl.Warrior);
+				God.UnregisterOwned(cl.Warrior);
 			}
 		}
 
@@ -432,7 +432,7 @@ namespace A
 				int refundMetalCost = Game.SharedState.ItemManager.D(Model.LevelObjType, Level);
 				if (refundMetalCost != 0)
 				{
-					Battle.GameResourcesCurrent.cvv((EBattleResource) XQ.C(50212), refundMetalCost);
+					Battle.GameResourcesCurrent.Change((EBattleResource) XQ.C(50212), refundMetalCost);
 					if (FI.C((EBattleResource) XQ.C(50216), Game.SharedState.Side))
 					{
 						M flyingMetalFunds = Game.World.FlyingResourcesTexts.Allocate();
@@ -632,7 +632,7 @@ namespace A
 			if (soldier != null || building != null)
 			{
 				var targetMult = Model.DamageMult;
-				var basicDamage = Battle.der(Model.Side);
+				var basicDamage = Battle.GetDifficultyForSide(Model.Side);
 
 				ZP damage = ZP.C(TowerDamage(basicDamage), targetMult);
 				if ((int) Enchantment == XQ.C(50316))
@@ -710,9 +710,9 @@ namespace A
 		protected int GiveProduction(EBattleResource restype, ZP productionAtLevel1WithoutBonuses, int bonusBuildingLevel)
 		{
 			var production = EQ.RoundToInt(ZP.C(productionAtLevel1WithoutBonuses, ZP.E(ZP.D(XQ.csv(50368)), ZP.C(ZP.D(bonusBuildingLevel - XQ.C(50372)), Global.Consts.Battle.LevelObjs.LevelUp.ProductionAdd))));
-			// realProduction is the amount cvv reports as added, which can differ from the amount
+			// realProduction is the amount Change reports as added, which can differ from the amount
 			// asked for. Statistics, the achievement and the floating text all use it.
-			var realProduction = EQ.RoundToInt(ZP.D(Battle.GameResourcesCurrent.cvv(restype, production)));
+			var realProduction = EQ.RoundToInt(ZP.D(Battle.GameResourcesCurrent.Change(restype, production)));
 
 			if ((int) restype == XQ.C(50376))
 			{
@@ -742,7 +742,7 @@ namespace A
 		protected void HealSoul(EWarrior injured)
 		{
 			God.C(Model, injured, XQ.C(50404) != 0);
-			God.cwm(injured);
+			God.RegisterOwned(injured);
 		}
 
 		protected void HealPrisonedSlaves(ZP experience)
@@ -922,7 +922,7 @@ namespace A
 					var droppedGold = EQ.RoundToInt(ZP.C(ZP.D(Battle.ItemManager.cwx(firstPrisoner.Warrior)), FJ.GetWarriorDeathRewardMult(firstPrisoner.Level)));
 					if (droppedGold != 0)
 					{
-						Battle.GameResourcesCurrent.cvv((EBattleResource) XQ.C(50512), droppedGold);
+						Battle.GameResourcesCurrent.Change((EBattleResource) XQ.C(50512), droppedGold);
 						if (FI.C((EBattleResource) XQ.C(50516), Game.SharedState.Side))
 						{
 							M flyText = Game.World.FlyingResourcesTexts.Allocate();
@@ -934,13 +934,13 @@ namespace A
 
 				if (firstPrisoner.Home != null)
 				{
-					God.cwo(firstPrisoner.Warrior);
+					God.UnregisterOwned(firstPrisoner.Warrior);
 				}
 
 				GUI.SlaveInCage.D();
 				ReloadTimer.C = QM.MIN;
 
-				Battle.det(firstPrisoner.Warrior);
+				Battle.OnWarriorKilledBy(firstPrisoner.Warrior);
 				Game.World.DeadWarriorSoulsManager.C(Model.Position, firstPrisoner, null);
 				ESide warriorSide = FJ.GetWarriorSide(firstPrisoner.Warrior);
 				Battle.God.D(firstPrisoner.Warrior, warriorSide);

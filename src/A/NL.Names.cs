@@ -53,11 +53,6 @@ namespace A
 			return this.CanStartDying();
 		}
 
-		public bool czx()
-		{
-			return this.CanStartDying();
-		}
-
 		public void Retarget()
 		{
 			this.FindNewTarget();

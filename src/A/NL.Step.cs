@@ -181,7 +181,7 @@ namespace A
 			}
 			BQ direction = (BQ)Warrior.Position - (BQ)attackerPosition;
 			bool sameSpot = direction == BQ.G;
-			ZP ratio = this.Battle.deo(Warrior.Side, this.Warrior.Summoned);
+			ZP ratio = this.Battle.GetCombatEffectiveness(Warrior.Side, this.Warrior.Summoned);
 			damage = damage * this.GetTakeDamageTimeMult(ratio);
 			damage = (ZP)EQ.RoundToInt(damage);
 			damage = EQ.Min(damage, health);
@@ -224,7 +224,7 @@ namespace A
 			{
 				CL data = this.Battle.ItemManager.GetWarriorData(this.Warrior);
 				this.Game.World.DeadWarriorSoulsManager.C(Warrior.Position, data, this);
-				this.God.cwo(kind);
+				this.God.UnregisterOwned(kind);
 			}
 			if (!this.Warrior.Summoned)
 			{

@@ -626,7 +626,7 @@ namespace A
 				this.Home = null;
 				this.ForceAttack = XQ.C(51172) != 0;
 				if (this.m_notifyGodOnHomeLost) {
-					this.God.cwo(this.Warrior.WarriorType);
+					this.God.UnregisterOwned(this.Warrior.WarriorType);
 				}
 				// Waypoint may be null here, for example while resting at home.
 				if (this.Waypoint != null && this.Waypoint.Position.x == building.Position.x) {
@@ -686,7 +686,7 @@ namespace A
 			// The speed multiplier falls as health drops, from best at full health to worst near
 			// zero.
 			ZP attackSpeedMultByHealth = EQ.Lerp(Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthWorst, Global.Consts.Battle.Warriors.Weapons.AttackSpeedMultHealthBest, this.Warrior.HealthNow / this.Warrior.HealthMax);
-			ZP warriorsCountRatio = this.Battle.deo(Warrior.Side, this.Warrior.Summoned);
+			ZP warriorsCountRatio = this.Battle.GetCombatEffectiveness(Warrior.Side, this.Warrior.Summoned);
 			ZP attackSpeedMultByWarriorsCount = EQ.Lerp(Global.Consts.Battle.Warriors.AttackSpeedWorstTimeMult, Global.Consts.Battle.Warriors.AttackSpeedBestTimeMult, warriorsCountRatio);
 			this.AttackSpeedMultEffective = attackSpeedMultByHealth * attackSpeedMultByWarriorsCount * this.AttackSpeedMult;
 			this.m_hitDivisor = this.Battle.ItemManager.GetWarriorAttackCount(this.Warrior.WarriorType, this.m_attackType);
@@ -745,7 +745,7 @@ namespace A
 				return XQ.C(51224) != 0;
 			}
 			ZP health = this.Warrior.HealthNow / this.Warrior.HealthMax;
-			ZP threshold = this.Battle.des(Warrior.Side);
+			ZP threshold = this.Battle.GetSpawnTimerMult(Warrior.Side);
 			return health <= threshold;
 		}
 		
@@ -758,7 +758,7 @@ namespace A
 		{
 			ZP runSpeedMultByHealth = EQ.Lerp(Global.Consts.Battle.Warriors.WoundedRunSpeedSlowest, (ZP)XQ.csv(51228), this.Warrior.HealthNow / this.Warrior.HealthMax);
 			ZP runSpeedAddBySpell = this.SpellsManager.C((ESpell)XQ.C(51232));
-			ZP warriorsCountRatio = this.Battle.deo(Warrior.Side, this.Warrior.Summoned);
+			ZP warriorsCountRatio = this.Battle.GetCombatEffectiveness(Warrior.Side, this.Warrior.Summoned);
 			ZP runSpeedMult = EQ.Lerp(Global.Consts.Battle.Warriors.RunSpeedWorstTimeMult, Global.Consts.Battle.Warriors.RunSpeedBestTimeMult, warriorsCountRatio);
 			ZP runSpeedMultPerLevel = EQ.Pow(Global.Consts.Battle.Warriors.LevelUp.RunSpeedMult, (ZP)(this.Level - XQ.C(51236)));
 			
@@ -790,7 +790,7 @@ namespace A
 			int level = FJ.GetWarriorEffectiveLevel(this.Level);
 			ZP scaleMult = (ZP)XQ.csv(51272);
 			ZP massMult = (ZP)XQ.csv(51276);
-			ZP warriorsCountRatio = this.Battle.deo(Warrior.Side, this.Warrior.Summoned);
+			ZP warriorsCountRatio = this.Battle.GetCombatEffectiveness(Warrior.Side, this.Warrior.Summoned);
 			ZP sizeMultByFactionWarriorsCount = EQ.Lerp(Global.Consts.Battle.Warriors.ScaleWorstTimeMult, Global.Consts.Battle.Warriors.ScaleBestTimeMult, EQ.Pow(warriorsCountRatio, Global.Consts.Battle.Warriors.ScaleLeftPow)) * this.CustomScaleMult;
 			if (this.SpellsManager.C((ESpell)XQ.C(51280)) > (ZP)XQ.C(51284)) {
 				scaleMult = Global.Consts.Battle.Spells.Effect.MightScaleMult;
@@ -1034,7 +1034,7 @@ namespace A
 		protected void ConsumeHitSpell()
 		{
 			if (this.SpellsManager.C((ESpell)XQ.C(51672)) > (ZP)XQ.C(51676)) {
-				this.SpellsManager.cyn((ESpell)XQ.C(51680));
+				this.SpellsManager.EndSpell((ESpell)XQ.C(51680));
 			}
 		}
 
@@ -1246,7 +1246,7 @@ namespace A
 				building.GUI.SlaveInCage.Show();
 				building.GUI.SlaveInCage.Health = this.Warrior.HealthNow / this.Warrior.HealthMax;
 				this.AttackTarget = null;
-				this.God.cwq(building.Model, this.Warrior);
+				this.God.StationWarrior(building.Model, this.Warrior);
 				if ((int)this.Game.SharedState.Side == XQ.C(52012)) {
 					this.Battle.BattleStatistics.S += XQ.C(52016);
 					if (this.Battle.BattleStatistics.S >= XQ.C(52020)) {
@@ -1465,7 +1465,7 @@ namespace A
 		/// </summary>
 		protected ZP GetBaseDamage()
 		{
-			ZP damageFactor = this.Battle.der(Warrior.Side);
+			ZP damageFactor = this.Battle.GetDifficultyForSide(Warrior.Side);
 			ZP damageMin = this.Game.SharedState.ItemManager.GetWarriorDamageMin(this.Warrior.WarriorType);
 			ZP damageMax = this.Game.SharedState.ItemManager.GetWarriorDamageMax(this.Warrior.WarriorType);
 			ZP damage = (damageMin + (damageMax - damageMin) * damageFactor) * this.Warrior.DamageMult;

@@ -197,13 +197,13 @@ namespace A
                                 else
                                 {
                                     // When placement fails, the matching shop item's cost is
-                                    // handed back through cvv.
+                                    // handed back through Change.
                                     EMarketplaceItem marketplaceItemForObjType = Marketplace.C(eLevelObj);
                                     foreach (TJ item in this.battle.GUI.get_C().get_C())
                                     {
                                         if (item.get_C() == marketplaceItemForObjType)
                                         {
-                                            this.battle.GameResourcesCurrent.cvv(item.get_C(), item.get_C());
+                                            this.battle.GameResourcesCurrent.Change(item.get_C(), item.get_C());
                                             break;
                                         }
                                     }

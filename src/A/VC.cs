@@ -253,7 +253,7 @@ namespace A
                     }
                     break;
                 case EEnchantment.Repair:
-                    if (!this.lm.dem((ESide)XQ.C(5212))) {
+                    if (!this.lm.GetSpawnFlag((ESide)XQ.C(5212))) {
                         e = this.FindBuildings((VC.BuildingKind)XQ.C(5216), new List<ELevelObjState>() { (ELevelObjState)XQ.C(5220) }, new VC.BuildingScorer[] { this.ScoreHealthB, this.ScoreKinds }, new ZP[] { ZP.D(XQ.csv(5244)), ZP.D(XQ.csv(5252)) }, ref s);
                     } else {
                         e = this.FindBuildings((VC.BuildingKind)XQ.C(5256), new List<ELevelObjState>() { (ELevelObjState)XQ.C(5260) }, new VC.BuildingScorer[] { this.ScoreHealthB, this.ScoreKinds }, new ZP[] { ZP.D(XQ.csv(5284)), ZP.D(XQ.csv(5292)) }, ref s);

@@ -404,7 +404,7 @@ namespace A
             // helpers build their defaults from it.
             SharedState ss=Game.SharedState;
             if (ss.Texts == null)
-                ss.Texts = Game.dal();
+                ss.Texts = Game.SlowlyBuildAllTexts();
             Texts = ss.Texts;
             // Keys must stay unique and unchanged across versions; a renamed key makes an existing
             // save load the default for that field.

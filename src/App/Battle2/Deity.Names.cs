@@ -43,17 +43,7 @@ namespace App.Battle2
 			this.RegisterOwned(warrior);
 		}
 
-		public void cwm(EWarrior warrior)
-		{
-			this.RegisterOwned(warrior);
-		}
-
 		public void ReleaseWarrior(EWarrior warrior)
-		{
-			this.UnregisterOwned(warrior);
-		}
-
-		public void cwo(EWarrior warrior)
 		{
 			this.UnregisterOwned(warrior);
 		}
@@ -61,11 +51,6 @@ namespace App.Battle2
 		public void D(EWarrior warrior, ESide side)
 		{
 			this.ReleaseUsage(warrior, side);
-		}
-
-		public void cwq(LevelObject levelObj, WarriorView warrior)
-		{
-			this.StationWarrior(levelObj, warrior);
 		}
 
 		public void FreezeWarrior(WarriorView warrior)

@@ -155,9 +155,9 @@ namespace App.Battle2
 			warriorObject.WarriorData.HealthNow = warriorObject.WarriorData.HealthMax;
 			bool inverted = battle_.GetSpawnFlag(side);
 			battle_.God.C(warriorObject.WarriorData.Home, warriorObject.WarriorData, inverted);
-			// Home is read again after God.C. cwm only runs if it is non-null at that point.
+			// Home is read again after God.C. RegisterOwned only runs if it is non-null at that point.
 			if ( warriorObject.WarriorData.Home != null)
-			battle_.God.cwm(warriorObject.WarriorData.Warrior);
+			battle_.God.RegisterOwned(warriorObject.WarriorData.Warrior);
 			ReleaseCounts ( warriorObject ) ;
 		}
 		public bool IsParticleMissing ( )
