@@ -8,7 +8,7 @@ public partial class Achievement
     /// Progress is written only while the achievement belongs to a collection attached for its
     /// own side, outside automatch games.
     /// </summary>
-    protected bool cvk()
+    protected bool CanWriteProgress()
     {
         return AchievementsCollection != null && AchievementsCollection.CurrentSide == Side && !AchievementsCollection.Automatch;
     }

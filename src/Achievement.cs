@@ -238,11 +238,11 @@ public partial class Achievement
     public int Progress
     {
         get { return progress; }
-        // Writes are ignored entirely when cvk() fails, so the value, the flag and the collection
+        // Writes are ignored entirely when CanWriteProgress() fails, so the value, the flag and the collection
         // all stay unchanged.
         set
         {
-            if (!cvk())
+            if (!CanWriteProgress())
             {
                 return;
             }
@@ -351,7 +351,7 @@ public partial class Achievement
 
     /// <summary>
     /// Only the upper bound is enforced. A value of 0 or a negative value is stored as given.
-    /// Example: with target 10, 15 stores 10 and -3 stores -3. This is public and skips the cvk()
+    /// Example: with target 10, 15 stores 10 and -3 stores -3. This is public and skips the CanWriteProgress()
     /// guard, the change flag and the collection notification that the Progress setter applies.
     /// </summary>
     public void SetProgressClamped(int a)

@@ -702,7 +702,7 @@ public partial class EndGame : Stage
 
         // Same login detour as LeaveStage. The remembered button tells OnLoginPanelClosed whether
         // to continue or leave.
-        if (dfk())
+        if (ShouldShowLoginPanel())
         {
             loginPanel.ClickedMissionsPanelButton = clickedButton;
             panelStack.C(loginPanel);
@@ -907,9 +907,9 @@ public partial class EndGame : Stage
         ButtonHit clickedButton = arg.Button;
 
         // loginPanel is built only on Android or iPhone device builds after a particular result
-        // and game type. dfk() must be false whenever it is null, or this line throws
+        // and game type. ShouldShowLoginPanel() must be false whenever it is null, or this line throws
         // NullReferenceException. The stored button lets OnLoginPanelClosed resume the right path.
-        if (dfk())
+        if (ShouldShowLoginPanel())
         {
             loginPanel.ClickedMissionsPanelButton = clickedButton;
             panelStack.C(loginPanel);
@@ -949,7 +949,7 @@ public partial class EndGame : Stage
         string o1 = SharedState.Texts.C(ResourceText.ReadString(270074)).Replace(ResourceText.ReadString(269944), resultPanel.Title);
         string o2 = SharedState.Texts.C(side ? ResourceText.ReadString(270103) : ResourceText.ReadString(270140)).Replace(ResourceText.ReadString(270057), progress.ToString());
 
-        string o3 = MessageBuilder.dax();
+        string o3 = MessageBuilder.GetShareClosingLine();
 
         return string.Concat(o1, ResourceText.ReadString(3239), o2, ResourceText.ReadString(3239), o3);
     }
@@ -1593,7 +1593,7 @@ public partial class EndGame : Stage
         // Shows at most one pending message per frame, and never over an open MessageReward panel.
         if (transition.C() && panelStack.CurrentPanel != SharedPanels.MessageReward && panelStack.CurrentPanel != null && panelStack.CurrentPanel.F.D())
         {
-            PendingMessage message = Game.dao();
+            PendingMessage message = Game.GetPendingMessage();
 
             // A null result means nothing is waiting.
             if (message != null)
@@ -1656,7 +1656,7 @@ public partial class EndGame : Stage
 
             if (SharedState.MapNumber == ConstLookup.C(70358) && campaignPanel.F.D() && (int)SharedState.GameType != ConstLookup.C(70362))
             {
-                if (!SharedPanels.PowerupsPanelForCampaign.cuw())
+                if (!SharedPanels.PowerupsPanelForCampaign.IsTutorialPowerupSelected())
                 {
                     abilityHint.C(HintPosition(campaignPanel, 70366, 70370));
                     abilityHint.C(b);

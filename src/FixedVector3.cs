@@ -91,7 +91,7 @@ public struct FixedVector3
 
     public FixedVector3 G { get { return Normalized; } }
     public Vector3 C() { return (Vector3)this; }
-    public void dfw() { this = Normalized; }
+    public void Normalize() { this = Normalized; }
 
     public static FixedVector3 C(Vector3 v) { return (FixedVector3)v; }
     public static Vector3 D(FixedVector3 v) { return (Vector3)v; }

@@ -109,7 +109,7 @@ public class Game : MonoBehaviour
 	/// The closing line of a shared result (after the result and progress lines). The code holds
 	/// no text for it, so the line stays empty.
 	/// </summary>
-	public static string dax()
+	public static string GetShareClosingLine()
 	{
 		return string.Empty;
 	}
@@ -135,7 +135,7 @@ public class Game : MonoBehaviour
 	}
 
 	/// <summary>The id this device reports to the servers.</summary>
-	public string dak()
+	public string GetUniqueDeviceID()
 	{
 		return Wrappers.GetUniqueDeviceID();
 	}
@@ -175,7 +175,7 @@ public class Game : MonoBehaviour
 		return income;
 	}
 
-	public PendingMessage dao()
+	public PendingMessage GetPendingMessage()
 	{
 		return GetIngameResourcesIncome();
 	}

@@ -2209,8 +2209,8 @@ public class ItemDataManager
 	public FixedPoint GetAttackRange(ELevelObj eLevelObj) { return GetBuildingFiringRange(eLevelObj); }
 	public int C(ELevelObj eLevelObj, int nLevel) { return GetLevelObjFaithOnDestruction(eLevelObj, nLevel).GetUnsafeInt(); }
 	public int D(ELevelObj eLevelObj, int nLevel) { return GetLevelObjChaosFoodOnDestruction(eLevelObj, nLevel).GetUnsafeInt(); }
-	public int cwx(EWarrior eWarrior) { return GetWarriorChaosFoodOnKill(eWarrior).GetUnsafeInt(); }
-	public int cxa(EWarrior eWarrior) { return GetWarriorFaithOnKill(eWarrior).GetUnsafeInt(); }
+	public int GetChaosFoodOnKill(EWarrior eWarrior) { return GetWarriorChaosFoodOnKill(eWarrior).GetUnsafeInt(); }
+	public int GetFaithOnKill(EWarrior eWarrior) { return GetWarriorFaithOnKill(eWarrior).GetUnsafeInt(); }
 	public int D(EWarrior eWarrior, int nLevel) { return GetWarriorOrderFoodOnKill(eWarrior, nLevel).GetUnsafeInt(); }
 	public FixedPoint GetEnchantmentRadius(EEnchantment eEnchantment) { return GetEnchantmentArea(eEnchantment); }
 	public FixedPoint GetEnchantmentValue(EEnchantment eEnchantment, FixedPoint fBaseEffect) { return GetEnchantmentEffect(eEnchantment, fBaseEffect); }

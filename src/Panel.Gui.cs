@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Panel under the names of the other code versions: A.Panel (Position, Effects, DoVisibilityChanged,
-/// ShowDuration …), the BG letters (F, ahj, ahk, ahv, set_G/set_H, cuu …) and PanelBase (F, PanelMode).
+/// ShowDuration …), the BG letters (F, ahj, ahk, ahv, set_G/set_H, UpdatePanelLayout …) and PanelBase (F, PanelMode).
 /// </summary>
 public abstract partial class Panel
 {
@@ -120,12 +120,12 @@ public abstract partial class Panel
 	}
 
 	/// <summary>True once the panel has fully slid in.</summary>
-	protected bool cus()
+	protected bool IsFullyShown()
 	{
 		return m_visibilityPhase.IsAtMax();
 	}
 
-	protected void cuu()
+	protected void UpdatePanelLayout()
 	{
 		UpdatePanel();
 	}

@@ -138,13 +138,13 @@ public class Shop : Panel
 	}
 
 	/// <summary>The shop's own visible position, where a drag or a page shift settles.</summary>
-	public FixedVector2 cva()
+	public FixedVector2 GetHomePanelPos()
 	{
 		return m_homePos;
 	}
 
 	/// <summary>The stat row under the point, or -1.</summary>
-	public int cvb(FixedVector2 point)
+	public int GetStatNumAt(FixedVector2 point)
 	{
 		for (int i = 0; i < m_textStats.Count; ++i)
 		{

@@ -532,7 +532,7 @@ public partial class Tutorial
               this.Highlight.D = ConstLookup.C(46960) != 0;
 
               target = this.World.LevelObjs.C((ELevelObj)ConstLookup.C(46964)).First.Value;
-              this.Battle.CameraSoul.czg(((WorldObject)target).N);
+              this.Battle.CameraSoul.CenterOnPoint(((WorldObject)target).N);
               this.Battle.CameraSoul.F(((WorldObject)target).N, Measure.D(ConstLookup.C(46968)), Measure.D(ConstLookup.csv(46972)));
             }
 
@@ -1074,7 +1074,7 @@ public partial class Tutorial
             unit = this.World.Warriors.C(PanelPosition.D(((WorldObject)this.World.LevelObjs.C((ELevelObj)ConstLookup.C(48088)).First.Value).N), (EWarrior)ConstLookup.C(48092));
             this.FocusPosition = Position3.U(((WorldObject)unit).N, new Position3(Measure.D(ConstLookup.C(48096)), Measure.D(unit.Height, Measure.D(ConstLookup.C(48100))), Measure.D(ConstLookup.C(48104))));
 
-            this.Battle.CameraSoul.czg(this.FocusPosition);
+            this.Battle.CameraSoul.CenterOnPoint(this.FocusPosition);
             this.Battle.Fade.C((ESide)ConstLookup.C(48108), (FadeTransition.FadeDirection)ConstLookup.C(48112), Measure.D(ConstLookup.csv(48116)));
             foreach (LevelObject enemyObj in this.World.LevelObjs.C((ESide)ConstLookup.C(48120)))
             {
@@ -1235,7 +1235,7 @@ public partial class Tutorial
             // component is then replaced by a fixed value.
             this.FocusPosition = Position3.U(this.World.DeadWarriorSoulsManager.C((EWarrior)ConstLookup.C(48520)), Position3.C(Global.Consts.Tutorial.CameraOffset));
             this.FocusPosition = new Position3(this.FocusPosition.x, this.FocusPosition.y, Measure.D(ConstLookup.C(48524)));
-            this.Battle.CameraSoul.czg(this.FocusPosition);
+            this.Battle.CameraSoul.CenterOnPoint(this.FocusPosition);
             this.Battle.Overlay.C((OverlayManager.OverlayKind)ConstLookup.C(48528));
             break;
 

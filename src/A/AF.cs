@@ -67,8 +67,8 @@ namespace A
             this.RectPlayerName = new Rect(num, num2, this.RectPlayerName.width, this.RectPlayerName.height);
         }
 
-        /// <summary>cun() and H() under the names SharedPanels uses.</summary>
-        public bool IsPlayerNameValid() { return cun(); }
+        /// <summary>IsPlayerNameLengthValid() and H() under the names SharedPanels uses.</summary>
+        public bool IsPlayerNameValid() { return IsPlayerNameLengthValid(); }
 
         public void OnGUI() { H(); }
 
@@ -76,7 +76,7 @@ namespace A
         /// Accepts the name only when its length is within the tested bounds. An empty name fails
         /// the first check. A null TempPlayerName would throw.
         /// </summary>
-        public bool cun()
+        public bool IsPlayerNameLengthValid()
         {
             string playerName = base.get_F().TempPlayerName;
             if (XQ.C(12912) > playerName.Length)
@@ -92,7 +92,7 @@ namespace A
         /// </summary>
         private void UpdateConfirmButton()
         {
-            bool flag = this.cun();
+            bool flag = this.IsPlayerNameLengthValid();
             ((TB) this.BtnConfirm.Entity).Texture = !flag ? this.commonElements.m_texBtnEmptyDisabled[XQ.C(12932)] : this.commonElements.m_texBtnEmpty[XQ.C(12928)];
             this.BtnConfirm.Active = flag;
         }

@@ -169,7 +169,7 @@ namespace A
         public void E(CQ point, ZP speed, UnityEngine.Vector2 startTangent, UnityEngine.Vector2 endTangent)
         {
             if (ZP.E(speed, ZP.D(XQ.csv(49712))))
-                czg(point);
+                CenterOnPoint(point);
             else
             {
                 var centerScreen = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(49716)), ZP.D(Stage.ScreenHeight * XQ.csv(49720)));
@@ -189,7 +189,7 @@ namespace A
         public void F(CQ point, ZP speed)
         {
             if (ZP.E(speed, ZP.D(XQ.csv(49728))))
-                czg(point);
+                CenterOnPoint(point);
             else
             {
                 CameraCenterSpeed = speed;
@@ -213,7 +213,7 @@ namespace A
         /// This is the point-based twin of E(L). It is also the per-frame step of
         /// UpdateSplineCenter, so every spline frame snaps to the curve point.
         /// </summary>
-        public void czg(CQ point)
+        public void CenterOnPoint(CQ point)
         {
             var footOffset = E(point);
             BattleCamera.P(footOffset);
@@ -426,7 +426,7 @@ namespace A
             // endpoints.
             point.x = Global.Math.GetSpline(CameraSplineStart.x, ZP.E(CameraSplineStart.x, ZP.D(CameraSplineStartTangent.x)), ZP.E(CameraSplineEnd.x, ZP.D(CameraSplineEndTangent.x)), CameraSplineEnd.x, CameraCenterTransition.C);
             point.y = Global.Math.GetSpline(CameraSplineStart.y, ZP.E(CameraSplineStart.y, ZP.D(CameraSplineStartTangent.y)), ZP.E(CameraSplineEnd.y, ZP.D(CameraSplineEndTangent.y)), CameraSplineEnd.y, CameraCenterTransition.C);
-            czg(point);
+            CenterOnPoint(point);
         }
 
         /// <summary>
@@ -475,7 +475,7 @@ namespace A
             // before normalising. Panning then stays on the ground plane.
             if (!_CameraCentered)
                 cameraPlaneVector.z = ZP.D(XQ.csv(49880));
-            cameraPlaneVector.dfw();
+            cameraPlaneVector.Normalize();
             // The forward direction for the arrow keys is derived from the camera plane vector.
             // Up, down, left and right therefore follow the camera's yaw.
             var rotatedUpArrow = CQ.Cross(cameraPlaneVector, BattleCamera.get_N());
@@ -492,7 +492,7 @@ namespace A
             // vector is not normalised.
             if (ZP.H(movingVector.SqrMagnitude(), ZP.D(XQ.C(49884))))
             {
-                movingVector.dfw();
+                movingVector.Normalize();
                 movingVector = CQ.J(movingVector, ZP.C(movingSpeed, t));
                 BattleCamera.Position = CQ.U(BattleCamera.Position, movingVector);
                 BattleCamera.set_O(CQ.U(BattleCamera.get_O(), movingVector));
@@ -735,7 +735,7 @@ namespace A
         /// <summary>
         /// Reports whether any touch began this frame. Touches in other phases do not count.
         /// </summary>
-        public static bool daa()
+        public static bool AnyTouchBegan()
         {
             UnityEngine.Touch touch;
             UnityEngine.Touch[] touches = UnityEngine.Input.touches;

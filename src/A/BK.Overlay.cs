@@ -49,12 +49,12 @@ namespace A
 		/// the overlay is disabled or hidden. Without a pulse the alpha is the fade alpha times
 		/// AlphaScale.
 		/// </summary>
-		protected void cyf()
+		protected void ApplyAlpha()
 		{
 			ZP alpha = ZP.D(0);
 			if (m_enabled && !m_hidden && m_fadeSource != null)
 			{
-				alpha = m_pulse != null ? cye() : ZP.C(E(), AlphaScale);
+				alpha = m_pulse != null ? GetPulsedAlpha() : ZP.C(E(), AlphaScale);
 			}
 			if (m_backdrop != null)
 			{
@@ -68,7 +68,7 @@ namespace A
 
 		public void Refresh()
 		{
-			cyf();
+			ApplyAlpha();
 		}
 	}
 }

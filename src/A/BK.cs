@@ -300,7 +300,7 @@ namespace A
 			FastTexture texture = (index < XQ.C(44500)) ? null : m_overlayTextures[index];
 			m_overlaySprite.Texture = texture;
 			C();
-			cyf();
+			ApplyAlpha();
 		}
 
 		public void D()
@@ -314,7 +314,7 @@ namespace A
 		/// Final overlay alpha: the fade-based alpha, times a pulse term driven by m_pulse, times
 		/// AlphaScale.
 		/// </summary>
-		protected ZP cye()
+		protected ZP GetPulsedAlpha()
 		{
 			ZP pulse = ZP.F(ZP.D(XQ.C(44508)), EQ.Pow(m_pulse.InvValue, ZP.D(XQ.csv(44512))));
 			ZP alpha = ZP.C(ZP.C(E(), pulse), AlphaScale);

@@ -26,7 +26,7 @@ namespace A
 			HiddenPanelPos = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(44612)), ZP.C(ZP.D(XQ.C(44616)), Stage.FixY));
 			ShowPanelDuration = Global.Consts.Battle.Pause.PanelShowDuration;
 			HidePanelDuration = Global.Consts.Battle.Pause.PanelHideDuration;
-			cuu();
+			UpdatePanelLayout();
 			// Runs last, after the base panel and its mission bars exist.
 			LoadMissionStates();
 		}

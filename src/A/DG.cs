@@ -262,7 +262,7 @@ namespace A
         /// Answers whether the single item checked in the tutorial is currently selected. EG uses
         /// this to unlock the start buttons.
         /// </summary>
-        public bool cuw()
+        public bool IsTutorialPowerupSelected()
         {
             foreach (DK powerup in this.Powerups)
             {

@@ -198,7 +198,7 @@ namespace A
             // During the tutorial the start buttons unlock only while the required powerup is
             // selected.
             if (this.IsTutorialRestricted)
-                this.SetStartButtonsEnabled(this.cuw());
+                this.SetStartButtonsEnabled(this.IsTutorialPowerupSelected());
             else
                 this.SetStartButtonsEnabled(XQ.C(17812) != 0);
             // Button positions are recalculated from the panel position every frame, because the

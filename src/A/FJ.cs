@@ -411,12 +411,12 @@ break;case EWarrior.Paladin:experience=Global.Consts.Battle.Warriors.LevelUpExpe
 break;case EWarrior.Goblin:experience=Global.Consts.Battle.Warriors.LevelUpExperience.Goblin;break;case EWarrior.Mutant:experience=Global.Consts.Battle.Warriors.LevelUpExperience.Mutant;
 break;default:experience=Global.Consts.Battle.Warriors.LevelUpExperience.Default;break;}
 return EQ.E(ZP.D(experience)*EQ.E(Global.Consts.Battle.Warriors.LevelUp.ExperienceMaxMult,ZP.D(level)));}
-public int cwx(EWarrior warrior) {int food;switch(warrior)
+public int GetChaosFoodOnKill(EWarrior warrior) {int food;switch(warrior)
 {case EWarrior.Mercenary:food=Global.Consts.Battle.Warriors.ChaosFoodOnKill.Mercenary;break;case EWarrior.Knight:food=Global.Consts.Battle.Warriors.ChaosFoodOnKill.Knight
 ;break;case EWarrior.Paladin:food=Global.Consts.Battle.Warriors.ChaosFoodOnKill.Paladin;break;default:food=Global.Consts.Battle.Warriors.ChaosFoodOnKill.Default;
 break;}
 return food;}
-public int cxa(EWarrior warrior) {int faith;switch(warrior)
+public int GetFaithOnKill(EWarrior warrior) {int faith;switch(warrior)
 {case EWarrior.Goblin:faith=Global.Consts.Battle.Warriors.FaithOnKill.Goblin;break;case EWarrior.Orc:faith=Global.Consts.Battle.Warriors.FaithOnKill.Orc;
 break;case EWarrior.Mutant:faith=Global.Consts.Battle.Warriors.FaithOnKill.Mutant;break;default:faith=Global.Consts.Battle.Warriors.FaithOnKill.Default
 ;break;}

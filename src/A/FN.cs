@@ -82,7 +82,7 @@ namespace A
 
 		// The names the other versions call the action server by.
 		public bool Playing { get { return receiving; } set { receiving = value; } }
-		public string GetReceivedData() { return dbe(); }
+		public string GetReceivedData() { return TakeReceivedMessages(); }
 		public void SendData( string request ) { C( request ); }
 		public bool IsConnected() { return H(); }
 		public void Poll() { D(); }
@@ -108,7 +108,7 @@ namespace A
 		}
 		
 		/// <summary>
-		/// Only flags the unlock; the "$C" reply is sent later by the waiting loop in dbc.
+		/// Only flags the unlock; the "$C" reply is sent later by the waiting loop in HandleWaitingMessage.
 		/// </summary>
 		public void C()
 		{
@@ -123,7 +123,7 @@ namespace A
 		/// Hands over every queued message at once and empties the queue under the same lock that
 		/// D(string) appends with.
 		/// </summary>
-		public string dbe()
+		public string TakeReceivedMessages()
 		{
 			string result;
 			lock ( this.receivedLock )
@@ -152,11 +152,11 @@ namespace A
 				}
 				this.hasError = true;
 			}
-			// Updated even when nothing was sent, which delays the keep-alive ping in dbd.
+			// Updated even when nothing was sent, which delays the keep-alive ping in ReceiveMessages.
 			this.lastSendTime = DateTime.Now;
 		}
 		
-		protected IEnumerator dbf()
+		protected IEnumerator LogTimeSinceLevelLoad()
 		{
 			while ( true )
 			{
@@ -178,12 +178,12 @@ namespace A
 			{
 				FN.startRequested = false;
 				this.hasError = false;
-				game.SharedState.StartCoroutine( dbj() );
+				game.SharedState.StartCoroutine( Run() );
 			}
 
 			if ( FN.logTimerPending && Global.Consts.DetailedLogs )
 			{
-				game.SharedState.StartCoroutine( dbf() );
+				game.SharedState.StartCoroutine( LogTimeSinceLevelLoad() );
 				FN.logTimerPending = false;
 			}
 		}
@@ -243,7 +243,7 @@ namespace A
 			}
 		}
 		
-		protected TcpClient dbg( string actionServerAddress )
+		protected TcpClient CreateTcpClient( string actionServerAddress )
 		{
 			TcpClient tcpClient = null;
 			try
@@ -263,14 +263,14 @@ namespace A
 		protected void D( ServerCommunication.ServerInfo actionServerInfo )
 		{
 			TcpClient tcpClient = null;
-			tcpClient = this.dbg( actionServerInfo.get_C() );
+			tcpClient = this.CreateTcpClient( actionServerInfo.get_C() );
 			if ( tcpClient != null && tcpClient.Connected )
 			{
 				this.channel = new UN( tcpClient );
 			}
 		}
 		
-		public IEnumerator dbh()
+		public IEnumerator ConnectToActionServer()
 		{
 			ServerCommunication.ServerInfo actionServerInfo = null;
 			while ( actionServerInfo == null )
@@ -356,7 +356,7 @@ namespace A
 			// answers are dropped.
 			do
 			{
-				string answer = this.dbi();
+				string answer = this.Receive();
 				if ( answer.Equals( WQ.C( 7894 ) ) )
 				{
 					FN.connectionState = FN.XM.F;
@@ -425,14 +425,14 @@ namespace A
 			return result;
 		}
 		
-		protected string dbi()
+		protected string Receive()
 		{
 			return C( 1 );
 		}
 		
-		protected IEnumerator dbc()
+		protected IEnumerator HandleWaitingMessage()
 		{
-			string message = this.dbi();
+			string message = this.Receive();
 			if ( message.Equals( WQ.C( 12779 ) ) )
 			{
 				if ( Global.Consts.DetailedLogs )
@@ -466,12 +466,12 @@ namespace A
 			yield return null;
 		}
 		
-		protected IEnumerator dbd()
+		protected IEnumerator ReceiveMessages()
 		{
 			this.receiving = true;
 			while ( this.receiving && ( this.H() || this.I() ) )
 			{
-				string message = this.dbi();
+				string message = this.Receive();
 				// Messages starting with the ping text are not queued.
 				if ( message.Length > 0 && !message.StartsWith( WQ.C( 278013 ) ) )
 				{
@@ -495,14 +495,14 @@ namespace A
 		/// the stage's timed wait), checking the error flag before every step so an error ends the
 		/// run at the next step.
 		/// </summary>
-		protected IEnumerator dbj()
+		protected IEnumerator Run()
 		{
 			this.channel = null;
 			FN.connectionState = FN.XM.D;
 
 			while ( FN.connectionState == FN.XM.D )
 			{
-				IEnumerator connect = this.dbh();
+				IEnumerator connect = this.ConnectToActionServer();
 				do
 				{
 					if ( this.hasError )
@@ -539,7 +539,7 @@ namespace A
 			this.lastPingTime = DateTime.Now;
 			while ( FN.connectionState == FN.XM.F )
 			{
-				IEnumerator waiting = this.dbc();
+				IEnumerator waiting = this.HandleWaitingMessage();
 				do
 				{
 					// If no ping arrives within MaxTimeBetweenPings seconds, the error flag is
@@ -570,7 +570,7 @@ namespace A
 
 			while ( FN.connectionState == FN.XM.G )
 			{
-				IEnumerator receive = this.dbd();
+				IEnumerator receive = this.ReceiveMessages();
 				do
 				{
 					if ( this.hasError )

@@ -21,7 +21,7 @@ namespace A
 		protected List<Mesh> m_meshes = new List<Mesh>();
 		
 		/// <summary>
-		/// Preallocated pool; dah fills it with Quad objects and must run before drawing.
+		/// Preallocated pool; Initialize fills it with Quad objects and must run before drawing.
 		/// </summary>
 		protected Quad[] m_quads = new Quad[30000];
 		
@@ -62,7 +62,7 @@ namespace A
 		{
 		}
 		
-		public void dah()
+		public void Initialize()
 		{
 			m_screenWidth = ZP.D( Stage.ScreenWidth );
 			m_screenHeight = ZP.D( Stage.ScreenHeight );

@@ -40,7 +40,7 @@ namespace A
 		{
 			if (m_SoulMassOverworkHpPerSec == ZP.Zero || force)
 			{
-				m_SlavesSuckingMassSoulMachine = czo() && Game.World.DeadWarriorSoulsManager.TryAssignHome(Model);
+				m_SlavesSuckingMassSoulMachine = IsAbleToResurrect() && Game.World.DeadWarriorSoulsManager.TryAssignHome(Model);
 				m_SoulMassOverworkHpPerSec = ProductionTime();
 				if (GUI != null)
 				{
@@ -50,7 +50,7 @@ namespace A
 							? Global.Consts.UI.ResourceProductionBar.ChaosResurrectColour
 							: Global.Consts.UI.ResourceProductionBar.OrderResurrectColour;
 					}
-					else if (czo())
+					else if (IsAbleToResurrect())
 					{
 						GUI.ProductionBar.Colour = Global.Consts.UI.ResourceProductionBar.DefaultColour;
 					}

@@ -919,7 +919,7 @@ namespace A
 				firstPrisoner.PoisonDamage = ZP.D(XQ.C(50508));
 				if (!firstPrisoner.Summoned)
 				{
-					var droppedGold = EQ.RoundToInt(ZP.C(ZP.D(Battle.ItemManager.cwx(firstPrisoner.Warrior)), FJ.GetWarriorDeathRewardMult(firstPrisoner.Level)));
+					var droppedGold = EQ.RoundToInt(ZP.C(ZP.D(Battle.ItemManager.GetChaosFoodOnKill(firstPrisoner.Warrior)), FJ.GetWarriorDeathRewardMult(firstPrisoner.Level)));
 					if (droppedGold != 0)
 					{
 						Battle.GameResourcesCurrent.Change((EBattleResource) XQ.C(50512), droppedGold);
@@ -1249,7 +1249,7 @@ namespace A
 			}
 		}
 
-		public bool czo()
+		public bool IsAbleToResurrect()
 		{
 			var levelObjType = Model.LevelObjType;
 

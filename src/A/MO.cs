@@ -189,7 +189,7 @@ namespace A
 		}
 
 		/// <summary>A received part's text.</summary>
-		public string ddc(int partNumber)
+		public string GetPartText(int partNumber)
 		{
 			return parts[partNumber];
 		}
@@ -228,7 +228,7 @@ namespace A
 		}
 
 		/// <summary>The parts still to be acknowledged.</summary>
-		public IEnumerable<int> ddb()
+		public IEnumerable<int> GetUnacknowledgedParts()
 		{
 			for (int index = 0; index < count; index++)
 			{
@@ -240,13 +240,13 @@ namespace A
 		}
 
 		/// <summary>The datagram of a message of one part, or of an acknowledgement.</summary>
-		public string ddd()
+		public string GetDatagram()
 		{
 			return type == LO.const_1 ? Join("A", part, G() ? (receiverComplete ? 2 : 1) : 0, null) : GetPartDatagram(0);
 		}
 
 		/// <summary>Notes the time of sending, from which a resend is timed.</summary>
-		public void dda()
+		public void MarkSent()
 		{
 			lastSendTime = DateTime.UtcNow;
 		}

@@ -234,12 +234,12 @@ namespace A
 					this.Battle.GameResourcesCurrent.Change(EBattleResource.OrderFood, EQ.RoundToInt((ZP)this.Battle.ItemManager.D(kind, this.Level) * rewardMult));
 					if (this.Battle.CanOrderUseFaith)
 					{
-						this.Battle.GameResourcesCurrent.Change(EBattleResource.Faith, EQ.RoundToInt((ZP)this.Battle.ItemManager.cxa(kind) * rewardMult));
+						this.Battle.GameResourcesCurrent.Change(EBattleResource.Faith, EQ.RoundToInt((ZP)this.Battle.ItemManager.GetFaithOnKill(kind) * rewardMult));
 					}
 				}
 				else
 				{
-					this.Battle.GameResourcesCurrent.Change(EBattleResource.ChaosFood, EQ.RoundToInt((ZP)this.Battle.ItemManager.cwx(kind) * rewardMult));
+					this.Battle.GameResourcesCurrent.Change(EBattleResource.ChaosFood, EQ.RoundToInt((ZP)this.Battle.ItemManager.GetChaosFoodOnKill(kind) * rewardMult));
 				}
 			}
 			this.Battle.OnWarriorKilled(this.Warrior);

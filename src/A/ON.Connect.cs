@@ -12,7 +12,7 @@ namespace A
 		/// connects over TCP and opens the line reader and writer, then moves on to
 		/// authentication (D). A failed connect sets the error flag, which ends Run.
 		/// </summary>
-		protected IEnumerator dbm()
+		protected IEnumerator ConnectToActionServer()
 		{
 			ServerCommunication.ServerInfo serverInfo = game.MainServerCommunications.GetServerInfo();
 			while(serverInfo == null)

@@ -343,7 +343,7 @@ namespace A
 			// H.
 			while(state == GN.C)
 			{
-				IEnumerator enumerator = dbm();
+				IEnumerator enumerator = ConnectToActionServer();
 				do
 				{
 					if(hasError)

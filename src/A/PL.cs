@@ -137,12 +137,12 @@ public sealed class PL
 		OnCountryResolved(wL);
 	}
 	/// <summary>
-	/// Derives a stable index from one character of game.dak(), so the same value always maps to
+	/// Derives a stable index from one character of game.GetUniqueDeviceID(), so the same value always maps to
 	/// the same fallback entry; a short string takes a fixed default index.
 	/// </summary>
 	private int GetFallbackLocationIndex()
 	{
-		string str = game.dak();
+		string str = game.GetUniqueDeviceID();
 		int result = str.Length > XQ.C(52632) ? str[XQ.C(52636)] % fallbackLocations.Length : XQ.C(52640);
 		return result;
 	}

@@ -103,7 +103,7 @@ namespace A
             string cityName = state.LastKnownDeviceLocationCity;
             // The record values come from the global tracker and the kill values from the player
             // tracker, each looked up by the same country and city.
-            int countryRecord = globalScoreTracker.ddn(countryName);
+            int countryRecord = globalScoreTracker.GetCountryScore(countryName);
             int cityRecord = globalScoreTracker.C(countryName, cityName);
             int countryScore = countryCityScoreTracker.GetCountryScore(countryName);
             int cityScore = countryCityScoreTracker.GetCountryCityScore(countryName, cityName);

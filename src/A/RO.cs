@@ -450,7 +450,7 @@ namespace A
         {
             // Incoming moves are processed before our own are sent; the pending buffer is cleared
             // only after it has been handed to the server.
-            string text = this.game.ActionServer.dbe();
+            string text = this.game.ActionServer.TakeReceivedMessages();
             if (text.Length > 0)
             {
                 this.ReceiveActions(text);

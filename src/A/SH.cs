@@ -111,7 +111,7 @@ namespace A {
         /// <summary>
         /// Clears time, velocity and position together, so no leftover inertia carries over.
         /// </summary>
-        public void cvo() {
+        public void Reset() {
             this.elapsed = XQ.C(25972).D();
             velocity = BQ.zero;
             this.ScrollPos = BQ.zero;

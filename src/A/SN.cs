@@ -59,7 +59,7 @@ namespace A
 
 		public abstract string D(int timeout);
 
-		public string dbq()
+		public string Poll()
 		{
 			return D(0);
 		}
@@ -68,11 +68,11 @@ namespace A
 		/// Yields lines until a poll returns empty, so it never blocks. Iteration stops early when
 		/// a blank line is read.
 		/// </summary>
-		public IEnumerable<string> dbr()
+		public IEnumerable<string> PollAll()
 		{
 			while(true)
 			{
-				string received = dbq();
+				string received = Poll();
 
 				if(received.Length == 0)
 					break;

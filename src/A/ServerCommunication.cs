@@ -339,7 +339,7 @@ namespace A
 		protected WWW CreatePingpongRequest(Dictionary<string, string> values)
 		{
 			string strA = "<REQUEST_SIGNING_SALT>";
-			string text2 = game.dak();
+			string text2 = game.GetUniqueDeviceID();
 			string text = SerializeMessage(values);
 			string md5Sum = Global.Helper.GetMd5Sum(strA + text2 + text);
 			WWWForm wWWForm = new WWWForm();
@@ -631,7 +631,7 @@ namespace A
 		protected WWW CreateClientMessageRequest()
 		{
 			string text = "<REQUEST_SIGNING_SALT>";
-			string text2 = game.dak();
+			string text2 = game.GetUniqueDeviceID();
 			string text3 = PrepareMessagesForSending(game.SharedState.UnsentServerMessagesList.First.Value);
 			string md5Sum = Global.Helper.GetMd5Sum(text + text2 + text3);
 			WWWForm wWWForm = new WWWForm();

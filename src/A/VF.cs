@@ -746,13 +746,13 @@ namespace A
                 {
                     ZP h = ZP.C(ZP.C(this.descriptionText.L(), this.descriptionText.FontScale), this.descriptionText.H);
                     // Panel width = padding + picture + padding + scaled description width +
-                    // padding. The background is resized before cuu() and before anything is
+                    // padding. The background is resized before UpdatePanelLayout() and before anything is
                     // placed relative to it.
                     this.SpritePanelBackground.H = ZP.E(ZP.E(ZP.E(ZP.E(ZP.C(a, ZP.D(XQ.C(15576))), d), a), h), ZP.C(a, ZP.D(XQ.C(15580))));
                     this.SpritePanelBackground.I = ZP.C(ZP.D(XQ.C(15584)), Stage.FixNoStretch);
-                    // cuu() has to run after the background size changes, because the positions
+                    // UpdatePanelLayout() has to run after the background size changes, because the positions
                     // below are read from the background again.
-                    this.cuu();
+                    this.UpdatePanelLayout();
                     c = ZP.D(this.SpritePanelBackground.H, ZP.D(XQ.C(15588)));
                     this.itemPicture.D = BQ.L(this.SpritePanelBackground.D, new BQ(ZP.E(ZP.E(ZP.D(c), ZP.C(a, ZP.D(XQ.C(15592)))), ZP.D(d, ZP.D(XQ.C(15596)))), ZP.C(ZP.D(XQ.C(15600)), Stage.FixNoStretch)));
                     this.descriptionText.I = BQ.L(this.itemPicture.D, new BQ(ZP.E(ZP.D(d, ZP.D(XQ.C(15604))), a), ZP.C(ZP.D(XQ.C(15608)), Stage.FixNoStretch)));
@@ -763,7 +763,7 @@ namespace A
                     ZP h = ZP.C(ZP.C(this.descriptionText.L(), this.descriptionText.FontScale), this.descriptionText.H);
                     this.SpritePanelBackground.H = ZP.E(ZP.E(ZP.E(ZP.E(ZP.C(a, ZP.D(XQ.C(15612))), d), a), h), ZP.C(a, ZP.D(XQ.C(15616))));
                     this.SpritePanelBackground.I = ZP.C(ZP.D(XQ.C(15620)), Stage.FixNoStretch);
-                    this.cuu();
+                    this.UpdatePanelLayout();
                     c = ZP.D(this.SpritePanelBackground.H, ZP.D(XQ.C(15624)));
                     this.itemPicture.D = BQ.L(this.SpritePanelBackground.D, new BQ(ZP.E(ZP.E(ZP.D(c), ZP.C(a, ZP.D(XQ.C(15628)))), ZP.D(d, ZP.D(XQ.C(15632)))), ZP.C(ZP.D(XQ.C(15636)), Stage.FixNoStretch)));
                     this.descriptionText.I = BQ.L(this.itemPicture.D, new BQ(ZP.E(ZP.D(d, ZP.D(XQ.C(15640))), a), ZP.C(ZP.D(XQ.C(15644)), Stage.FixNoStretch)));
@@ -782,7 +782,7 @@ namespace A
                     g = !ZP.H(e, f) ? f : e;
                     this.SpritePanelBackground.H = ZP.E(ZP.E(ZP.E(ZP.E(ZP.C(a, ZP.D(XQ.C(15648))), d), a), g), ZP.C(a, ZP.D(XQ.C(15652))));
                     this.SpritePanelBackground.I = ZP.C(ZP.D(XQ.C(15656)), Stage.FixNoStretch);
-                    this.cuu();
+                    this.UpdatePanelLayout();
                     c = ZP.D(this.SpritePanelBackground.H, ZP.D(XQ.C(15660)));
                     // This layout takes the picture's position from base.F, not from the
                     // background position used by the other two layouts.

@@ -132,7 +132,7 @@ namespace A
                         else if (receivedMessages[a.C].G() && !receivedMessages[a.C].E())
                         {
                             var part = a.D;
-                            receivedMessages[a.C].AddPart(part, a.ddc(part));
+                            receivedMessages[a.C].AddPart(part, a.GetPartText(part));
                         }
                         // The waiter in D is woken only when the next id in order is complete.
                         // Later ids wait in receivedMessages until the gap before them is filled.
@@ -230,7 +230,7 @@ namespace A
                         // else goes out as a single datagram.
                         if (a.G() && a.C == MO.LO.const_0)
                         {
-                            foreach (var partKey in a.ddb())
+                            foreach (var partKey in a.GetUnacknowledgedParts())
                             {
                                 var text = a.D[partKey];
                                 var bytes = Encoding.ASCII.GetBytes(text);
@@ -243,7 +243,7 @@ namespace A
                         }
                         else
                         {
-                            var text = a.ddd();
+                            var text = a.GetDatagram();
                             var bytes = Encoding.ASCII.GetBytes(text);
                             var sent = udpClient.Send(bytes, bytes.Length);
                             if (Global.Consts.DetailedLogs)
@@ -266,7 +266,7 @@ namespace A
                 finally
                 {
                     // Runs whether or not the send succeeded.
-                    a.dda();
+                    a.MarkSent();
                 }
             }
         }

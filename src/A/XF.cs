@@ -211,7 +211,7 @@ namespace A
             // The title follows the current side and map number, so call this after either one
             // changes.
             this.set_F(this.GetPanelTitle());
-            this.MissionBars.cyb();
+            this.MissionBars.ReloadMissions();
         }
 
         public override void C(ZP p_deltaTime)

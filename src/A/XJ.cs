@@ -45,7 +45,7 @@ namespace A
                 texts[i].Depth = depth;
                 bumps[i] = new QM(QM.MAX);
             }
-            cyb();
+            ReloadMissions();
         }
 
         public WJ Spacing
@@ -75,7 +75,7 @@ namespace A
         /// <summary>
         /// Reloads the texts and stars from the current map's missions.
         /// </summary>
-        public void cyb()
+        public void ReloadMissions()
         {
             List<VJ> missions = Missions;
             for (int i = 0; i < stars.Length; i++)

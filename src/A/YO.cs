@@ -93,30 +93,30 @@ namespace A
 		}
 
 		/// <summary>Whether the countries' scores came from the server in this session.</summary>
-		public bool ddj()
+		public bool AreCountriesReady()
 		{
 			return countriesReady;
 		}
 
 		/// <summary>The countries with their scores, highest first.</summary>
-		public List<NameWithScore> ddk()
+		public List<NameWithScore> GetCountriesWithScores()
 		{
 			return m_worldScoringData.GetCountriesWithScores();
 		}
 
 		/// <summary>Whether the country's cities came from the server in this session.</summary>
-		public bool ddl(string country)
+		public bool AreCitiesReady(string country)
 		{
 			return country != null && citiesReady.Contains(country);
 		}
 
 		/// <summary>The country's cities with their scores, highest first.</summary>
-		public List<NameWithScore> ddm(string country)
+		public List<NameWithScore> GetCitiesWithScores(string country)
 		{
 			return m_worldScoringData.GetCitiesWithScores(country);
 		}
 
-		public int ddn(string country)
+		public int GetCountryScore(string country)
 		{
 			return m_worldScoringData.GetCountryScore(country);
 		}

@@ -4,7 +4,7 @@ namespace A
     using UnityEngine;
 
     /// <summary>
-    /// Password dialog. Confirming is only possible while the entered password passes cum. Input is
+    /// Password dialog. Confirming is only possible while the entered password passes IsPasswordLengthValid. Input is
     /// drawn through Unity IMGUI in H, which must be called from OnGUI.
     /// </summary>
     public sealed class ZE : YE
@@ -69,8 +69,8 @@ namespace A
             this.RectPassword = new Rect(num, num2, this.RectPassword.width, this.RectPassword.height);
         }
 
-        /// <summary>cum() and H() under the names SharedPanels uses.</summary>
-        public bool IsPasswordValid() { return cum(); }
+        /// <summary>IsPasswordLengthValid() and H() under the names SharedPanels uses.</summary>
+        public bool IsPasswordValid() { return IsPasswordLengthValid(); }
 
         public void OnGUI() { H(); }
 
@@ -78,7 +78,7 @@ namespace A
         /// Accepts the password only when its length lies within the bounds tested below. An empty
         /// or too-short string returns early. A null PrivatePassword would throw here.
         /// </summary>
-        public bool cum()
+        public bool IsPasswordLengthValid()
         {
             string password = base.get_F().PrivatePassword;
             if (XQ.C(12796) > password.Length)
@@ -94,7 +94,7 @@ namespace A
         /// </summary>
         private void UpdateConfirmButton()
         {
-            bool flag = this.cum();
+            bool flag = this.IsPasswordLengthValid();
             ((TB) this.BtnConfirm.Entity).Texture = !flag ? this.commonElements.m_texBtnEmptyDisabled[XQ.C(12816)] : this.commonElements.m_texBtnEmpty[XQ.C(12812)];
             this.BtnConfirm.Active = flag;
         }

@@ -202,7 +202,7 @@ namespace ChaosCB
 
         public void ResetScroll()
         {
-            m_scroller.cvo();
+            m_scroller.Reset();
         }
         #endregion
     }

@@ -103,7 +103,7 @@ public class StartTests
 		Assert.Equal(50, first.Amount);
 
 		game.OnIngameResourcesIncomeGiven();
-		IngameResourcesIncome second = game.dao();
+		IngameResourcesIncome second = game.GetPendingMessage();
 		Assert.Equal(ECurrency.Gold, second.Currency);
 		Assert.Equal(1000, second.Amount);
 

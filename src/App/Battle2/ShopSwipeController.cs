@@ -169,7 +169,7 @@ namespace App.Battle2 {
             }
             else if (((int)this.state == ConstantTable.C(45352))) {
                 // On release, a stat hit wins over a navigation hit, which wins over a plain tap.
-                int statNum = this.shop.cvb(Point.D(touchPos));
+                int statNum = this.shop.GetStatNumAt(Point.D(touchPos));
                 if (((statNum != ConstantTable.C(45356)) 
                             && this.shop.SelectedItemData.Available)) {
                     this.shop.SelectedStatNum = statNum;
@@ -207,7 +207,7 @@ namespace App.Battle2 {
                     ((PanelBase)this.shop).F = ((PanelBase.PanelMode)(ConstantTable.C(45384)));
                     this.shop.CustomPanelPos = this.shop.VisiblePanelPos;
                 }
-                this.shop.VisiblePanelPos = this.shop.cva();
+                this.shop.VisiblePanelPos = this.shop.GetHomePanelPos();
                 ((PanelBase)this.shop).F.C = LayoutMetrics.MIN;
                 this.state = ((SwipeState)(ConstantTable.C(45388)));
             }
@@ -235,7 +235,7 @@ namespace App.Battle2 {
                 else {
                     ((PanelBase)this.shop).F = ((PanelBase.PanelMode)(ConstantTable.C(45408)));
                     this.shop.CustomPanelPos = ((PanelBase)this.shop).F;
-                    this.shop.VisiblePanelPos = this.shop.cva();
+                    this.shop.VisiblePanelPos = this.shop.GetHomePanelPos();
                     ((PanelBase)this.shop).F.C = LayoutMetrics.MIN;
                     this.state = ((SwipeState)(ConstantTable.C(45412)));
                     this.shop.G = Global.Consts.Campaign.Panel.ShowDurationNormal;

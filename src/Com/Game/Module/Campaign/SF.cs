@@ -98,7 +98,7 @@ namespace Com.Game.Module.Campaign
 			TB tB = BackPic;
 			tB.set_I(ZP.C(tB.get_I(), ZP.D(XQ.csv(14976))));
 			BtnPlayEMPTY = new UB(get_F(), elements.m_texBtnEmptyDisabled[XQ.C(14980)], elements.FontMain);
-			// The play button text depends on cus(), so it is set here and refreshed every frame
+			// The play button text depends on IsFullyShown(), so it is set here and refreshed every frame
 			// in Refresh.
 			BtnPlayEMPTY.Text = GetPlayButtonText(ahj);
 			BtnPlayEMPTY.FontScale = ZP.D(XQ.csv(14984));
@@ -234,9 +234,9 @@ namespace Com.Game.Module.Campaign
 
 		private string GetPlayButtonText(global::Game game)
 		{
-			// Both the text id and the button state come from cus(), so the label always matches
+			// Both the text id and the button state come from IsFullyShown(), so the label always matches
 			// whether play is enabled.
-			string txtID = (!cus()) ? WQ.C(9302) : WQ.C(9295);
+			string txtID = (!IsFullyShown()) ? WQ.C(9302) : WQ.C(9295);
 			return WM.D(WQ.C(9309), game.SharedState.Texts.C(txtID), XQ.C(14764), game.SharedState.Texts.C(WQ.C(9166)));
 		}
 
@@ -366,12 +366,12 @@ namespace Com.Game.Module.Campaign
 
 		private bool IsGlobalBoardReady()
 		{
-			return GlobalScoreTracker.ddj();
+			return GlobalScoreTracker.AreCountriesReady();
 		}
 
 		private bool IsLocalBoardReady()
 		{
-			return GlobalScoreTracker.ddl(selectedReputation);
+			return GlobalScoreTracker.AreCitiesReady(selectedReputation);
 		}
 
 		/// <summary>
@@ -404,7 +404,7 @@ namespace Com.Game.Module.Campaign
 		{
 			// Auto-selects the verified location only once, when nothing is selected and the
 			// global board is ready.
-			if (string.IsNullOrEmpty(selectedReputation) && GlobalScoreTracker.ddj() && verifiedEntry != null)
+			if (string.IsNullOrEmpty(selectedReputation) && GlobalScoreTracker.AreCountriesReady() && verifiedEntry != null)
 			{
 				SelectReputation(verifiedEntry.get_C());
 			}
@@ -444,9 +444,9 @@ namespace Com.Game.Module.Campaign
 			BQ offset = BQ.L(get_F(), new BQ(ZP.D(XQ.C(14928)), vector2));
 			BtnPlay.C(offset);
 			BtnPlay.D();
-			// cus() is read once so the texture, the label and the enabled state stay consistent
+			// IsFullyShown() is read once so the texture, the label and the enabled state stay consistent
 			// within a frame.
-			bool flag = cus();
+			bool flag = IsFullyShown();
 			BtnPlayEMPTY.set_N((!flag) ? Elements.m_texBtnEmptyDisabled[XQ.C(14936)] : Elements.m_texBtnEmpty[XQ.C(14932)]);
 			BtnPlayEMPTY.Text = GetPlayButtonText(ahj);
 			BtnPlay.Active = flag;
@@ -454,7 +454,7 @@ namespace Com.Game.Module.Campaign
 
 		private void UpdateTopBoard(ZP dtTime)
 		{
-			List<AP> topEntries = GlobalScoreTracker.ddk();
+			List<AP> topEntries = GlobalScoreTracker.GetCountriesWithScores();
 			// The top board gets the selected reputation so it can mark that entry; an empty
 			// string means none is marked.
 			BoardTop.D(dtTime, GetTopBoardPosition(), topEntries, selectedReputation);
@@ -463,7 +463,7 @@ namespace Com.Game.Module.Campaign
 
 		private void UpdateBottomBoard(ZP dtTime)
 		{
-			List<AP> bottomEntries = GlobalScoreTracker.ddm(selectedReputation);
+			List<AP> bottomEntries = GlobalScoreTracker.GetCitiesWithScores(selectedReputation);
 			BoardBot.D(dtTime, GetBottomBoardPosition(), bottomEntries);
 			TextAdditionalAndValue.set_D(BQ.K(BoardBot.get_D(), new BQ(ZP.D(XQ.C(14952)), ZP.C(ZP.D(XQ.C(14956)), Stage.FixNoStretch))));
 		}
