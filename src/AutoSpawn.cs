@@ -100,7 +100,7 @@ public class AutoSpawn
             if (spawn) {
                 ESide side = ((entry.Side != default(ESide)) ? entry.Side : FJ.GetWarriorSide(entry.Warrior));
                 ELevelObj strongholdType = (ELevelObj)((int)side != XQ.C(4936) ? XQ.C(4944) : XQ.C(4940));
-                V stronghold = battle.Game.World.LevelObjs.ctk(strongholdType);
+                V stronghold = battle.Game.World.LevelObjs.FirstOfType(strongholdType);
                 // Once the spawning side's stronghold is gone or out of health, the whole tick
                 // ends with return. Later entries are skipped for this tick as well, not just this
                 // one.

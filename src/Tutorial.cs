@@ -398,7 +398,7 @@ public partial class Tutorial
   /// </summary>
   public void SetGodMode(Boolean a)
   {
-    LevelObject b = this.Battle.Game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(46708));
+    LevelObject b = this.Battle.Game.World.LevelObjs.FirstOfType((ELevelObj)ConstLookup.C(46708));
 
     this.Battle.God.D(b, (EWarrior)ConstLookup.C(46712), ConstLookup.C(46716), a);
     this.Battle.God.RegisterOwned((EWarrior)ConstLookup.C(46720));

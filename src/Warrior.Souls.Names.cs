@@ -20,11 +20,6 @@ public sealed partial class Souls
         ForgetSoul(aSoul);
     }
 
-    public bool cst()
-    {
-        return IsHomeReached();
-    }
-
     public void E(FixedPoint aSpeedFactor)
     {
         SetSpeed(aSpeedFactor);

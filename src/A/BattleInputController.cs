@@ -724,7 +724,7 @@ namespace A
 					Achievement achievement3 = battle.Game.SharedState.Achievements.C((EChaosAchievementType)XQ.C(27208));
 					achievement3.Progress = achievement3.Progress + XQ.C(27212);
 				}
-				V levelObj = battle.Game.World.LevelObjs.ctk((ELevelObj)XQ.C(27216));
+				V levelObj = battle.Game.World.LevelObjs.FirstOfType((ELevelObj)XQ.C(27216));
 				if (levelObj != null)
 				{
 					int count = levelObj.Soul.SlavesCage.Warriors.Count + levelObj.Soul.CorpsesCage.Warriors.Count;

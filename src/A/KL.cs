@@ -530,7 +530,7 @@ namespace A
 				case 5:
 					answer = !m_SlavesSuckingMassSoulMachine
 						? Game.SharedState.ItemManager.GetBuildingProductionSpeed(Model.LevelObjType)
-						: E(Model, Game.World.DeadWarriorSoulsManager.csy(Model));
+						: E(Model, Game.World.DeadWarriorSoulsManager.GetWarriorData(Model));
 					break;
 				case 1:
 				case 2:
@@ -765,7 +765,7 @@ namespace A
 					{
 						CorpsesCage.C(prisoner);
 						SlavesCage.Warriors.Remove(prisoner);
-						var home = Battle.Game.World.LevelObjs.ctk((ELevelObj) XQ.C(50416));
+						var home = Battle.Game.World.LevelObjs.FirstOfType((ELevelObj) XQ.C(50416));
 						prisoner.Home = home;
 						break;
 					}

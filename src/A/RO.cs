@@ -149,7 +149,7 @@ namespace A
                     {
                         ESide eside = A.FJ.GetWarriorSide(ewarrior);
                         ELevelObj objType = (eside == ESide.A) ? ELevelObj.PowerUp_A : ELevelObj.PowerUp_B;
-                        V v = this.battle.Game.World.LevelObjs.ctk(objType);
+                        V v = this.battle.Game.World.LevelObjs.FirstOfType(objType);
                         if (v != null)
                         {
                             // Nothing spawns when the side has no power-up object.
@@ -178,7 +178,7 @@ namespace A
                         }
                         else
                         {
-                            levelObj = this.game.World.LevelObjs.ctk(eLevelObj);
+                            levelObj = this.game.World.LevelObjs.FirstOfType(eLevelObj);
                         }
                         if (levelObj != null)
                         {

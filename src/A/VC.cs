@@ -242,7 +242,7 @@ namespace A
             ESide b = FJ.GetEnemySide(this.improvingSide);
             // Flags whether the opposing side has warriors. Most combat enchantments are
             // considered only while that is true.
-            Boolean d = this.lm.Game.World.Warriors.ctm(b);
+            Boolean d = this.lm.Game.World.Warriors.HasUnitOnSide(b);
             List<VC.TC> e = new List<VC.TC>();
 
             switch (a) {

@@ -61,7 +61,7 @@ namespace A
                 XQ.C(5676) :
                 XQ.C(5672));
 
-            this.ln = this.lm.Game.World.LevelObjs.ctk(e);
+            this.ln = this.lm.Game.World.LevelObjs.FirstOfType(e);
         }
 
         protected sealed class WeightedItem

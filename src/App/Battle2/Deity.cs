@@ -327,7 +327,7 @@ namespace App.Battle2
 			// the rotation set above stays.
 			if ((int)levelObj.Side == ConstLookup.C(31008))
 			{
-				facedLevelObj = World.LevelObjs.ctk((ELevelObj)ConstLookup.C(31012));
+				facedLevelObj = World.LevelObjs.FirstOfType((ELevelObj)ConstLookup.C(31012));
 
 				if (facedLevelObj != null)
 				{
@@ -627,7 +627,7 @@ namespace App.Battle2
 		{
 			ESide side = SideHelper.GetWarriorSide(warrior);
 			ELevelObj homeType = (ELevelObj)((int)side != ConstLookup.C(31216) ? ConstLookup.C(31224) : ConstLookup.C(31220));
-			LevelObject home = game.World.LevelObjs.ctk(homeType);
+			LevelObject home = game.World.LevelObjs.FirstOfType(homeType);
 
 			if (home != null && home.IsActive && (int)home.Soul.State == ConstLookup.C(31228))
 			{
@@ -729,7 +729,7 @@ namespace App.Battle2
 
 		protected WarriorView CreateWarriorView(WarriorState state, Position3 position, Position3 target)
 		{
-			WarriorView warrior = World.Warriors.cto(state.Warrior);
+			WarriorView warrior = World.Warriors.Spawn(state.Warrior);
 			warrior.HealthMax = state.HealthMax;
 			warrior.HealthNow = state.HealthNow;
 			warrior.Radius = SideHelper.GetWarriorDefaultRadius(state.Warrior);
@@ -777,7 +777,7 @@ namespace App.Battle2
 
 			ESide side = SideHelper.GetWarriorSide(state.Warrior);
 			ELevelObj homeType = (ELevelObj)((int)side != ConstLookup.C(31316) ? ConstLookup.C(31324) : ConstLookup.C(31320));
-			LevelObject home = game.World.LevelObjs.ctk(homeType);
+			LevelObject home = game.World.LevelObjs.FirstOfType(homeType);
 
 			if (home == null || home.IsDestroyed || (int)home.Soul.State != ConstLookup.C(31328))
 			{
@@ -916,7 +916,7 @@ namespace App.Battle2
 		public WarriorView SpawnWarriorAt(EWarrior warrior, Position3 position)
 		{
 			ESide side = SideHelper.GetWarriorSide(warrior);
-			LevelObject home = (int)side != ConstLookup.C(31416) ? game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(31424)) : game.World.LevelObjs.ctk((ELevelObj)ConstLookup.C(31420));
+			LevelObject home = (int)side != ConstLookup.C(31416) ? game.World.LevelObjs.FirstOfType((ELevelObj)ConstLookup.C(31424)) : game.World.LevelObjs.FirstOfType((ELevelObj)ConstLookup.C(31420));
 			WarriorState state = itemManager.GetWarriorData(warrior, home);
 			Unit target = battle.TargetingManager.C(position, side, null, (state.Home == null ? 1 : 0) == ConstLookup.C(31428));
 			WarriorView view;

@@ -69,11 +69,6 @@ namespace App.Battle2
             return !HasTypedObjects(side);
         }
 
-        public LevelObject ctk(ELevelObj kind)
-        {
-            return FirstOfType(kind);
-        }
-
 
         public LevelObject D(Point refPos, ESide side)
         {

@@ -37,16 +37,6 @@ namespace App.Battle2
 			return this.HasUnitOnSide(side);
 		}
 
-		public bool ctm(ESide side)
-		{
-			return this.HasUnitOnSide(side);
-		}
-
-		public WarriorView cto(EWarrior kind)
-		{
-			return this.Spawn(kind);
-		}
-
 		public void E(WarriorView unit)
 		{
 			this.Despawn(unit);

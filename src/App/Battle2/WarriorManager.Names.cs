@@ -44,11 +44,6 @@ namespace App.Battle2
 			return GetWarriorCount(warrior);
 		}
 
-		public WarriorState csy(LevelObject home)
-		{
-			return GetWarriorData(home);
-		}
-
 
 		public F C(Position3 position, WarriorState data, WarriorSoul parent)
 		{

@@ -114,7 +114,7 @@ namespace App.Battle2
 			// The return right after Remove is what keeps this loop valid. Continuing to iterate
 			// after changing warriors_ would make foreach throw InvalidOperationException.
 			foreach ( F warriorObject  in warriors_  )
-			if ( warriorObject.cst() && warriorObject.WarriorData.Home == home )
+			if ( warriorObject.IsHomeReached() && warriorObject.WarriorData.Home == home )
 			{
 				warriorObject.C();
 				// From here the warrior is held per home and no longer sits in warriors_. It stops
