@@ -20,8 +20,8 @@ public partial class AngelFont
 
         public float C { get { return character.X; } }
         public float D { get { return character.Y; } }
-        public int ccj { get { return character.Width; } }
-        public int cck { get { return character.Height; } }
+        public int Width { get { return character.Width; } }
+        public int Height { get { return character.Height; } }
         public int E { get { return character.XOffset; } }
         public int F { get { return character.YOffset; } }
         public int G { get { return character.XAdvance; } }
@@ -42,7 +42,7 @@ public partial class AngelFont
             return new UO(line);
         }
 
-        public float ccl { get { return line.LineWidth; } }
+        public float LineWidth { get { return line.LineWidth; } }
         public float D { get { return line.LineHeight; } }
     }
 

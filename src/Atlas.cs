@@ -14,16 +14,16 @@ public class Atlas : MonoBehaviour
 	public void C(FastTexture texture, float duration)
 	{
 		this.C();
-		this.bud.C(texture, this.m_bDualTexture, duration);
+		this.m_loadedAtlas.C(texture, this.m_bDualTexture, duration);
 	}
 
 	protected void Map(Texture2D tex, TextAsset Sprite)
 	{
 		// Only assigns when nothing is loaded yet and both assets are set, so a locale without
 		// assets falls through to the default.
-		if (this.bud == null && tex != null && Sprite != null)
+		if (this.m_loadedAtlas == null && tex != null && Sprite != null)
 		{
-			this.bud = new A.AM(tex, Sprite);
+			this.m_loadedAtlas = new A.AM(tex, Sprite);
 		}
 	}
 	
@@ -33,7 +33,7 @@ public class Atlas : MonoBehaviour
 	protected void C()
 	{
 
-		if (this.bud == null)
+		if (this.m_loadedAtlas == null)
 		{
 			EGameLocale currentGameLocale = Global.Helper.GetCurrentGameLocale();
 			switch (currentGameLocale)
@@ -58,9 +58,9 @@ public class Atlas : MonoBehaviour
 				break;
 			}
 			// Other locales, or localized assets that are missing, use the default atlas.
-			if (this.bud == null)
+			if (this.m_loadedAtlas == null)
 			{
-				this.bud = new A.AM(this.m_texAtlas, this.m_texData);
+				this.m_loadedAtlas = new A.AM(this.m_texAtlas, this.m_texData);
 			}
 		}
 	}
@@ -96,5 +96,5 @@ public class Atlas : MonoBehaviour
 
 	public bool m_bDualTexture = false;
 	
-	protected A.AM bud;
+	protected A.AM m_loadedAtlas;
 }

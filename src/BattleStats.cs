@@ -42,7 +42,7 @@ public class BattleStats
 	public int T;
 	public int RB;
 	/// <summary>Damage the player's buildings took.</summary>
-	public Measure aym;
+	public Measure TotalPlayerBuildingDamage;
 
 	public int ReanimatedWarriors;
 	public int BuildingsEnchanted;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Panel under the names of the other code versions: A.Panel (Position, Effects, DoVisibilityChanged,
-/// ShowDuration …), the BG letters (F, ahj, ahk, ahv, set_G/set_H, UpdatePanelLayout …) and PanelBase (F, PanelMode).
+/// ShowDuration …), the BG letters (F, ahj, ahk, m_panelCommonElements, set_G/set_H, UpdatePanelLayout …) and PanelBase (F, PanelMode).
 /// </summary>
 public abstract partial class Panel
 {
@@ -29,11 +29,11 @@ public abstract partial class Panel
 		CustomPos
 	}
 
-	protected CommonElements ahv;
+	protected CommonElements m_panelCommonElements;
 
 	internal CommonElements CommonElements
 	{
-		get { return ahv; }
+		get { return m_panelCommonElements; }
 	}
 
 	/// <summary>Called after Visible changes, under the names the other versions override.</summary>

@@ -47,7 +47,7 @@ public abstract partial class Panel
 		int nDepth)
 	{
 		m_game = stage.Game;
-		ahv = commonElements;
+		m_panelCommonElements = commonElements;
 		
 		// Buttons start inactive; setting Visible switches them on and off with the panel.
 		RelatedButtons = new RelatedButtons( stage.Game.Stylus, stage.Game.SoundPlayer );

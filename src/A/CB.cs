@@ -49,6 +49,6 @@ namespace A
 
         public void Free (M item) { G (item); }
 
-        public void Update () { ctc (); }
+        public void Update () { AllocateMax (); }
     }
 }

@@ -6,7 +6,7 @@ namespace A
     /// <summary>
     /// Generic object pool. The last item returned is the next one handed out, so the free list
     /// works as a stack. createdCount counts only items built on demand in F(), not those from
-    /// ctc().
+    /// AllocateMax().
     /// </summary>
     public abstract class EB<T> where T : class
     {
@@ -65,7 +65,7 @@ namespace A
         /// Fills the pool up to capacity ahead of time. Items added here skip E and D, and the call
         /// does nothing if the pool already holds capacity or more.
         /// </summary>
-        public void ctc ()
+        public void AllocateMax ()
         {
             while (pool.Count < capacity) {
                 this.F (C ());

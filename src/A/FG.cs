@@ -32,7 +32,7 @@ namespace A {
             // built button consistent until the first C(time) call overwrites both.
             privateButtonSprite.Texture = !get_F() ?
                     common.m_texBtnEmpty[XQ.C(18232)] :
-                    ahv.m_texBtnEmptyDisabled[XQ.C(18228)];
+                    m_panelCommonElements.m_texBtnEmptyDisabled[XQ.C(18228)];
             privateButtonSprite.P();
             TB privateSprite = privateButtonSprite;
             privateSprite.set_I(ZP.C(privateSprite.get_I(), ZP.D(XQ.csv(18236))));
@@ -52,7 +52,7 @@ namespace A {
                 .C();
             publicButtonSprite.Texture = !get_F() ?
                     common.m_texBtnEmpty[XQ.C(18252)] :
-                    ahv.m_texBtnEmptyDisabled[XQ.C(18248)];
+                    m_panelCommonElements.m_texBtnEmptyDisabled[XQ.C(18248)];
             publicButtonSprite.P();
             TB publicSprite = publicButtonSprite;
             publicSprite.set_I(ZP.C(publicSprite.get_I(), ZP.D(XQ.csv(18256))));
@@ -70,7 +70,7 @@ namespace A {
                 .C();
             globalButtonSprite.Texture = !get_F() ?
                     common.m_texBtnEmpty[XQ.C(18272)] :
-                    ahv.m_texBtnEmptyDisabled[XQ.C(18268)];
+                    m_panelCommonElements.m_texBtnEmptyDisabled[XQ.C(18268)];
             globalButtonSprite.P();
             TB globalSprite = globalButtonSprite;
             globalSprite.set_I(ZP.C(globalSprite.get_I(), ZP.D(XQ.csv(18276))));
@@ -245,16 +245,16 @@ namespace A {
         /// </summary>
         private void SetStartButtonsEnabled(bool enabled) {
             privateButtonSprite.Texture = !enabled ?
-                    ahv.m_texBtnEmptyDisabled[XQ.C(18136)] :
-                    ahv.m_texBtnEmpty[XQ.C(18132)];
+                    m_panelCommonElements.m_texBtnEmptyDisabled[XQ.C(18136)] :
+                    m_panelCommonElements.m_texBtnEmpty[XQ.C(18132)];
         BtnPrivateStart.Active = enabled;
             publicButtonSprite.Texture = !enabled ?
-                    ahv.m_texBtnEmptyDisabled[XQ.C(18144)] :
-                    ahv.m_texBtnEmpty[XQ.C(18140)];
+                    m_panelCommonElements.m_texBtnEmptyDisabled[XQ.C(18144)] :
+                    m_panelCommonElements.m_texBtnEmpty[XQ.C(18140)];
             BtnPublicStart.Active = enabled;
             globalButtonSprite.Texture = !enabled ?
-                    ahv.m_texBtnEmptyDisabled[XQ.C(18152)] :
-                    ahv.m_texBtnEmpty[XQ.C(18148)];
+                    m_panelCommonElements.m_texBtnEmptyDisabled[XQ.C(18152)] :
+                    m_panelCommonElements.m_texBtnEmpty[XQ.C(18148)];
             BtnGlobalStart.Active = enabled;
         }
         /// <summary>

@@ -26,21 +26,21 @@ namespace A {
             : base(world, parent, depth, position, name)
         {
             // The icon sprite is drawn at the control's own depth.
-            this.aad = world.Sprites.C();
-            this.aad.N = iconTexture;
-            this.aad.P();
-            this.aad.E = depth;
-            this.aae = world.Sprites.C();
-            this.aae.N = overlayTexture;
-            this.aae.P();
+            this.checkBoxSprite = world.Sprites.C();
+            this.checkBoxSprite.N = iconTexture;
+            this.checkBoxSprite.P();
+            this.checkBoxSprite.E = depth;
+            this.checkMarkSprite = world.Sprites.C();
+            this.checkMarkSprite.N = overlayTexture;
+            this.checkMarkSprite.P();
             // The overlay is placed at depth plus a fixed offset, so it stacks in a fixed order
             // against the icon.
-            this.aae.E = depth + XQ.C(13668);
+            this.checkMarkSprite.E = depth + XQ.C(13668);
             // Clicks come from the icon sprite; the handler is hooked up before the button is
             // registered with the host.
-            this.aaf = AE.F(aad);
-            this.aaf.C += new System.EventHandler(this.OnToggleClicked);
-            buttonHost.C(this.aaf);
+            this.toggleButton = AE.F(checkBoxSprite);
+            this.toggleButton.C += new System.EventHandler(this.OnToggleClicked);
+            buttonHost.C(this.toggleButton);
             // Going through the setter also picks the overlay's initial state.
             this.E = paused;
         }
@@ -54,13 +54,13 @@ namespace A {
                 System.Runtime.CompilerServices.MethodImplOptions
                     .Synchronized
             )]
-            add { this.aah += value; }
+            add { this.toggled += value; }
 
             [System.Runtime.CompilerServices.MethodImpl(
                 System.Runtime.CompilerServices.MethodImplOptions
                     .Synchronized
             )]
-            remove { this.aah -= value; }
+            remove { this.toggled -= value; }
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace A {
             get
             {
                 return ZP.D(
-                    !this.aag
+                    !this.isChecked
                         ? XQ.C(13640)
                         : XQ.C(13636)
                 );
@@ -82,15 +82,15 @@ namespace A {
         {
             get
             {
-                return this.aag;
+                return this.isChecked;
             }
 
             // The setter keeps the overlay's C value matched to the flag, so always assign through
             // E rather than the field.
             private set
             {
-                this.aag = value;
-                this.aae.C =
+                this.isChecked = value;
+                this.checkMarkSprite.C =
                     ZP.D(
                         !value
                             ? XQ.C(13648)
@@ -107,18 +107,18 @@ namespace A {
                     ? 1
                     : 0) == XQ.C(13652);
             // Subscribers are told after the flag and overlay have been updated.
-            EM.C(this.aah, this);
+            EM.C(this.toggled, this);
         }
 
         public override void D(BQ offset)
         {
             base.D(offset);
             // The icon is placed at the offset plus the stored position.
-            this.aad.D = BQ.L(offset, this.aaj);
+            this.checkBoxSprite.D = BQ.L(offset, this.rowPosition);
             // The overlay gets an additional fixed shift, scaled by Stage.FixNoStretch.
-            this.aae.D =
+            this.checkMarkSprite.D =
                 BQ.L(
-                    BQ.L(offset, this.aaj),
+                    BQ.L(offset, this.rowPosition),
                     new BQ(
                         ZP.C(
                             ZP.D(XQ.C(13656)),

@@ -225,7 +225,7 @@ namespace A
 					// Measures at size 128, then scales glyph metrics to fill the label's width
 					// and height.
 					VO.UO textSize = font.C(text, 128);
-					float scaleX = width / textSize.ccl;
+					float scaleX = width / textSize.LineWidth;
 					float scaleY = height / textSize.D;
 					float penX = left;
 					float penY = top;
@@ -245,8 +245,8 @@ namespace A
 							float offsetX = glyph.E * scaleX;
 							float offsetY = glyph.F * scaleY;
 							float advance = glyph.G * scaleX;
-							float glyphWidth = glyph.ccj * scaleX;
-							float glyphHeight = glyph.cck * scaleY;
+							float glyphWidth = glyph.Width * scaleX;
+							float glyphHeight = glyph.Height * scaleY;
 							Quad quad = this.NextQuad();
 							// Y is negated because text lays out downward while the quad's local
 							// space is upward.
@@ -264,10 +264,10 @@ namespace A
 							}
 							quad.UMin = ZP.D( glyph.C * texelWidth );
 							quad.VMin = ZP.D( glyph.D * texelHeight );
-							quad.UMax = ZP.D( ( glyph.C + glyph.ccj ) * texelWidth );
+							quad.UMax = ZP.D( ( glyph.C + glyph.Width ) * texelWidth );
 							// Glyph rows run downward in the texture, so VMax lies below VMin by
 							// the glyph height.
-							quad.VMax = ZP.D( ( glyph.D - glyph.cck ) * texelHeight );
+							quad.VMax = ZP.D( ( glyph.D - glyph.Height ) * texelHeight );
 							this.CommitQuad( fontTexture, quad );
 							penX += advance;
 						}

@@ -6,12 +6,12 @@ namespace A
 	/// </summary>
 	public abstract class HF
 	{
-		protected BQ aaj;
+		protected BQ rowPosition;
 		private readonly WB label;
 
 		protected HF(DC world, VO font, int depth, BQ position, string name)
 		{
-			aaj = position;
+			rowPosition = position;
 			label = world.Texts.C();
 			label.Font = font;
 			label.Depth = depth;
@@ -24,7 +24,7 @@ namespace A
 		/// <summary>Puts the name label to the left of the control, which sits at offset plus the row position.</summary>
 		public virtual void D(BQ offset)
 		{
-			BQ controlPos = BQ.L(offset, aaj);
+			BQ controlPos = BQ.L(offset, rowPosition);
 			label.CenterPos = new BQ(controlPos.x - label.Width / 2 - label.Height, controlPos.y);
 		}
 	}

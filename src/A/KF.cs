@@ -46,7 +46,7 @@ namespace A {
         {
             base.D(offset);
             // The label's position must be updated before D redraws it.
-            this.valueLabel.D = BQ.L(offset, this.aaj);
+            this.valueLabel.D = BQ.L(offset, this.rowPosition);
             this.valueLabel.D();
         }
     }

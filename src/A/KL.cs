@@ -376,7 +376,7 @@ namespace A
 			if (Model.Side == Game.SharedState.Side)
 			{
 				II statistics = Battle.BattleStatistics;
-				statistics.aym = ZP.E(statistics.aym, dmg);
+				statistics.TotalPlayerBuildingDamage = ZP.E(statistics.TotalPlayerBuildingDamage, dmg);
 			}
 
 			DamageStrength = ZP.D(XQ.csv(50172));

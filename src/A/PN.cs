@@ -25,7 +25,7 @@ namespace A
 			base.C();
 			// After the base C step, a new receive is started only while the connection is still
 			// in state C.
-			if(byr == QN.C)
+			if(state == QN.C)
 				receiveResult = udpClient.BeginReceive(null, null);
 		}
 

@@ -13,31 +13,31 @@ namespace A
 			F
 		}
 
-		protected int byp;
+		protected int instanceId;
 		/// <summary>
-		/// This counter is shared by all connections. Each instance takes the next value under byq,
+		/// This counter is shared by all connections. Each instance takes the next value under idLock,
 		/// so ids are unique per process.
 		/// </summary>
-		public static int byo = XQ.C(61994);
-		protected QN byr;
-		protected static object byq = new object();
-		protected DateTime bys = DateTime.UtcNow;
+		public static int nextInstanceId = XQ.C(61994);
+		protected QN state;
+		protected static object idLock = new object();
+		protected DateTime createdAtUtc = DateTime.UtcNow;
 
 		public int get_H()
 		{
-			return byp;
+			return instanceId;
 		}
 
 		public QN get_State()
 		{
-			return byr;
+			return state;
 		}
 
 		public SN()
 		{
-			lock(byq)
+			lock(idLock)
 			{
-				byp = byo++;
+				instanceId = nextInstanceId++;
 			}
 
 			if(Global.Consts.DetailedLogs)
@@ -47,7 +47,7 @@ namespace A
 		public float H()
 		{
 			// Seconds since construction, measured in UTC so clock changes do not affect it.
-			float f = (float)(DateTime.UtcNow - bys).TotalSeconds;
+			float f = (float)(DateTime.UtcNow - createdAtUtc).TotalSeconds;
 			return f;
 		}
 

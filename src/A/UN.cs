@@ -32,7 +32,7 @@ namespace A
 			sendLock = new object();
 			receiveLock = new object();
 			readLineHandler = reader.ReadLine;
-			byr = QN.C;
+			state = QN.C;
 		}
 
 		public override string F()
@@ -47,7 +47,7 @@ namespace A
 			try
 			{
 				// Reads and writes happen only in state C; otherwise an empty string comes back.
-				if(byr == QN.C)
+				if(state == QN.C)
 				{
 					// The receive lock keeps callers from starting or ending the same async read
 					// at the same time.
@@ -92,7 +92,7 @@ namespace A
 		{
 			try
 			{
-				if(byr == QN.C)
+				if(state == QN.C)
 				{
 					lock(sendLock)
 						writer.WriteLine(message);
@@ -115,13 +115,13 @@ namespace A
 		{
 			// The check outside the lock avoids waiting for it after a close; the check inside
 			// stops two threads from closing the same connection twice. The lock is the static
-			// byq, so this close is serialized with every connection's id assignment.
-			if(byr == QN.D)
+			// idLock, so this close is serialized with every connection's id assignment.
+			if(state == QN.D)
 				return;
 
-			lock(SN.byq)
+			lock(SN.idLock)
 			{
-				if(byr != QN.D)
+				if(state != QN.D)
 				{
 					if(Global.Consts.DetailedLogs)
 						Global.Log("Closing " + F() + "...");
@@ -153,7 +153,7 @@ namespace A
 						}
 						tcpClient = null;
 					}
-					byr = QN.D;
+					state = QN.D;
 
 					if(Global.Consts.DetailedLogs)
 						Global.Log(F() + " successfully closed!");

@@ -30,7 +30,7 @@ namespace A
             connectionId = a;
             udpClient = b;
             remoteEndPoint = g;
-            byr = (QN)XQ.C(62162);
+            state = (QN)XQ.C(62162);
         }
         public override string F()
         {
@@ -49,9 +49,9 @@ namespace A
                 {
                     E();
                     lastActivityTime = DateTime.UtcNow;
-                    byr = (QN)XQ.C(62034);
+                    state = (QN)XQ.C(62034);
                 }
-                if ((int)byr == XQ.C(62038))
+                if ((int)state == XQ.C(62038))
                 {
                     try
                     {
@@ -63,7 +63,7 @@ namespace A
                         var endPoint = new IPEndPoint(IPAddress.Parse(address), Global.Consts.ActionServer.PortUDP);
                         udpClient = new UdpClient();
                         udpClient.Connect(endPoint);
-                        byr = (QN)XQ.C(62042);
+                        state = (QN)XQ.C(62042);
                     }
                     catch (Exception ex)
                     {
@@ -74,14 +74,14 @@ namespace A
                         udpClient = null;
                     }
                 }
-                if ((int)byr == XQ.C(62046))
+                if ((int)state == XQ.C(62046))
                 {
                     // Too long without activity changes the state once the elapsed seconds exceed
                     // MaxTimeBetweenPings. For example, with a limit of 5, a gap of 5.2 s triggers
                     // it.
                     if ((DateTime.UtcNow - lastActivityTime).TotalSeconds > Global.Consts.ActionServer.MaxTimeBetweenPings)
                     {
-                        byr = (QN)XQ.C(62050);
+                        state = (QN)XQ.C(62050);
                     }
                 }
             }
@@ -216,7 +216,7 @@ namespace A
         {
             // Connection upkeep runs before clientLock is taken here, so C can close, reopen or
             // time out the client first.
-            if ((int)byr != XQ.C(62066))
+            if ((int)state != XQ.C(62066))
             {
                 C();
             }
@@ -224,7 +224,7 @@ namespace A
             {
                 try
                 {
-                    if ((int)byr == XQ.C(62070))
+                    if ((int)state == XQ.C(62070))
                     {
                         // A data message in parts is sent as one datagram per part. Everything
                         // else goes out as a single datagram.
@@ -261,7 +261,7 @@ namespace A
                     }
                     // Any send failure moves the connection to a new state, so the next send or C
                     // call can react to it.
-                    byr = (QN)XQ.C(62138);
+                    state = (QN)XQ.C(62138);
                 }
                 finally
                 {
@@ -312,7 +312,7 @@ namespace A
                         // Cleared even when Close throws, so no closed client is reused.
                         udpClient = null;
                     }
-                    byr = (QN)XQ.C(62146);
+                    state = (QN)XQ.C(62146);
                 }
             }
         }
