@@ -4,19 +4,13 @@ namespace A
 {
     /// <summary>
     /// The older strategist protocol that WC, VC and YC are written for: every think period the
-    /// subclass picks, in C(), the item to buy (lh) and the level object it is bought at (ln). The
+    /// subclass picks, in C(), the item to buy (itemToBuy) and the level object it is bought at (targetLevelObj). The
     /// pick is then bought through the Strategist purchase step (price check, purchase, payment).
     /// </summary>
     public abstract class BD : Strategist
     {
-        protected EMarketplaceItem lh = EMarketplaceItem.Unknown;
-        protected V ln;
-
-        protected Battle lm
-        {
-            get { return m_battle; }
-            set { m_battle = value; }
-        }
+        protected EMarketplaceItem itemToBuy = EMarketplaceItem.Unknown;
+        protected V targetLevelObj;
 
         /// <summary>
         /// a: the battle; b: the opponent's strength; c: the time between two decisions.
@@ -35,7 +29,7 @@ namespace A
         }
 
         /// <summary>
-        /// Sets lh and ln for this decision; ln stays null when nothing is to be bought.
+        /// Sets itemToBuy and targetLevelObj for this decision; targetLevelObj stays null when nothing is to be bought.
         /// </summary>
         protected abstract void C();
 
@@ -48,10 +42,10 @@ namespace A
             C();
             m_allValidStrategicOptions = new List<StrategicOption>();
             FavoriteStrategicOption = null;
-            if (ln != null)
+            if (targetLevelObj != null)
             {
-                StrategicOption option = new StrategicOption(lh, lm.ItemManager.GetItemResourcePrice(lh));
-                option.KeyModel = ln;
+                StrategicOption option = new StrategicOption(itemToBuy, m_battle.ItemManager.GetItemResourcePrice(itemToBuy));
+                option.KeyModel = targetLevelObj;
                 m_allValidStrategicOptions.Add(option);
             }
         }

@@ -8,7 +8,7 @@ namespace A
 	public abstract class KE
 	{
 		protected readonly Game game;
-		protected readonly OL uc;
+		protected readonly OL stylus;
 		protected readonly int depth;
 		private BQ position;
 		private ZP width;
@@ -19,7 +19,7 @@ namespace A
 		protected KE(Game game, BQ position, ZP width, ZP height, int depth)
 		{
 			this.game = game;
-			this.uc = game.Stylus;
+			this.stylus = game.Stylus;
 			this.position = position;
 			this.width = width;
 			this.height = height;
@@ -69,10 +69,10 @@ namespace A
 		/// <summary>Follows the stylus for this frame.</summary>
 		public void D()
 		{
-			bool down = uc.IsDown;
+			bool down = stylus.IsDown;
 			if (down && !wasDown)
 			{
-				touched = Contains(new BQ((ZP)uc.PosX, (ZP)uc.PosY));
+				touched = Contains(new BQ((ZP)stylus.PosX, (ZP)stylus.PosY));
 			}
 			else if (!down && !wasDown)
 			{

@@ -39,7 +39,7 @@ namespace A
         public sealed class TC
         {
             public V C;
-            public ZP kv;
+            public ZP Score;
         }
 
         public VC()
@@ -48,7 +48,7 @@ namespace A
 
         public void D(Battle a, ZP b)
         {
-            this.lm = a;
+            this.m_battle = a;
             this.marketplace = a.GUI.C;
 
             // The decision interval is interpolated from the difficulty-like value b, then scaled
@@ -81,7 +81,7 @@ namespace A
         {
             List<VC.TC> found = new List<VC.TC>();
 
-            JC levelObjs = this.lm.Game.World.LevelObjs;
+            JC levelObjs = this.m_battle.Game.World.LevelObjs;
 
             foreach (V building in levelObjs.C(this.improvingSide)) {
 
@@ -144,7 +144,7 @@ namespace A
                 if (ZP.H(score, ZP.D(XQ.csv(5072)))) {
                     VC.TC candidate = new VC.TC();
                     candidate.C = building;
-                    candidate.kv = score;
+                    candidate.Score = score;
                     found.Add(candidate);
                     total = ZP.E(total, score);
                 }
@@ -242,7 +242,7 @@ namespace A
             ESide b = FJ.GetEnemySide(this.improvingSide);
             // Flags whether the opposing side has warriors. Most combat enchantments are
             // considered only while that is true.
-            Boolean d = this.lm.Game.World.Warriors.HasUnitOnSide(b);
+            Boolean d = this.m_battle.Game.World.Warriors.HasUnitOnSide(b);
             List<VC.TC> e = new List<VC.TC>();
 
             switch (a) {
@@ -253,7 +253,7 @@ namespace A
                     }
                     break;
                 case EEnchantment.Repair:
-                    if (!this.lm.GetSpawnFlag((ESide)XQ.C(5212))) {
+                    if (!this.m_battle.GetSpawnFlag((ESide)XQ.C(5212))) {
                         e = this.FindBuildings((VC.BuildingKind)XQ.C(5216), new List<ELevelObjState>() { (ELevelObjState)XQ.C(5220) }, new VC.BuildingScorer[] { this.ScoreHealthB, this.ScoreKinds }, new ZP[] { ZP.D(XQ.csv(5244)), ZP.D(XQ.csv(5252)) }, ref s);
                     } else {
                         e = this.FindBuildings((VC.BuildingKind)XQ.C(5256), new List<ELevelObjState>() { (ELevelObjState)XQ.C(5260) }, new VC.BuildingScorer[] { this.ScoreHealthB, this.ScoreKinds }, new ZP[] { ZP.D(XQ.csv(5284)), ZP.D(XQ.csv(5292)) }, ref s);
@@ -323,7 +323,7 @@ namespace A
 
                     a.Building = e.C;
 
-                    d = ZP.F(d, e.kv);
+                    d = ZP.F(d, e.Score);
                     if (ZP.E(d, ZP.D(XQ.csv(5588)))) {
                         break;
                     }
@@ -335,8 +335,8 @@ namespace A
 
         protected override void C()
         {
-            this.lh = (EMarketplaceItem)XQ.C(5592);
-            this.ln = null;
+            this.itemToBuy = (EMarketplaceItem)XQ.C(5592);
+            this.targetLevelObj = null;
 
             this.UpdatePriorities();
 
@@ -349,8 +349,8 @@ namespace A
             ZP a = ZP.D(UnityEngine.Random.Range(XQ.csv(5600), this.totalPriority.ToFloat()));
             foreach (VC.EnchantmentStrategy b in this.strategies) {
 
-                this.lh = Marketplace.GetMarketplaceItem(b.Enchantment);
-                this.ln = b.Building;
+                this.itemToBuy = Marketplace.GetMarketplaceItem(b.Enchantment);
+                this.targetLevelObj = b.Building;
                 // Weighted selection across strategies. If the loop never breaks, the last
                 // strategy is the one chosen.
                 a = ZP.F(a, b.Priority);

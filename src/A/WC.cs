@@ -13,7 +13,7 @@ namespace A
 
         public void D(Battle a, ZP b)
         {
-            this.lm = a;
+            this.m_battle = a;
 
             // The interval shrinks as b rises, through the interpolated expression, and then gets
             // a random factor.
@@ -36,9 +36,9 @@ namespace A
             foreach (FD a in this.tactics) {
                 if (a.C()) {
 
-                    a.C(ref this.lh, ref this.ln);
+                    a.C(ref this.itemToBuy, ref this.targetLevelObj);
 
-                    if ((int)this.lh != XQ.C(5640)) {
+                    if ((int)this.itemToBuy != XQ.C(5640)) {
                         break;
                     }
                 }

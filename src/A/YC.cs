@@ -17,7 +17,7 @@ namespace A
 
         public void D(Battle a, ZP b)
         {
-            this.lm = a;
+            this.m_battle = a;
             this.marketplace = a.GUI.C;
 
             ZP c = ZP.C(EQ.Lerp(ZP.D(XQ.csv(5644)), ZP.D(XQ.csv(5648)), b),
@@ -41,18 +41,18 @@ namespace A
 
         protected override void C()
         {
-            // Weighted draw over the items. If the list is empty, lh keeps its previous value.
+            // Weighted draw over the items. If the list is empty, itemToBuy keeps its previous value.
             ZP a = ZP.D(UnityEngine.Random.Range(XQ.csv(5660), this.totalPriority.ToFloat()));
             foreach (YC.WeightedItem b in this.items) {
 
-                this.lh = b.Item;
+                this.itemToBuy = b.Item;
                 a = ZP.F(a, b.Priority);
                 if (ZP.E(a, ZP.D(XQ.csv(5664)))) {
                     break;
                 }
             }
 
-            EWarrior c = Marketplace.GetWarriorType(this.lh);
+            EWarrior c = Marketplace.GetWarriorType(this.itemToBuy);
             ESide d = FJ.GetWarriorSide(c);
 
             // The target is the stronghold chosen from the side of the warrior that the bought
@@ -61,7 +61,7 @@ namespace A
                 XQ.C(5676) :
                 XQ.C(5672));
 
-            this.ln = this.lm.Game.World.LevelObjs.FirstOfType(e);
+            this.targetLevelObj = this.m_battle.Game.World.LevelObjs.FirstOfType(e);
         }
 
         protected sealed class WeightedItem

@@ -17,8 +17,8 @@ namespace ChaosCB
         /// </summary>
         private void D(ZP r, List<AP> list)
         {
-            BQ touchPos = new BQ((ZP)uc.PosX, (ZP)uc.PosY);
-            if (uc.IsDown)
+            BQ touchPos = new BQ((ZP)stylus.PosX, (ZP)stylus.PosY);
+            if (stylus.IsDown)
             {
                 if (!m_pressed)
                 {

@@ -111,7 +111,7 @@ namespace ChaosCB
             }
 
             // Scroller input mode depends on whether the touch is held down.
-            SH.RH scrollMode = (SH.RH)(!uc.IsDown ? XQ.C(13456) : XQ.C(13452));
+            SH.RH scrollMode = (SH.RH)(!stylus.IsDown ? XQ.C(13456) : XQ.C(13452));
             m_scroller.G(r, scrollMode);
         }
 
