@@ -109,7 +109,7 @@ public class AchievementsPanel : BG
                 ND element = new ND();
                 Achievement achievement = groupValues[i];
                 i += XQ.C(14068);
-                element.C(ahj, this, achievement, pos, columnSpan, rowSpan, initialLayerDepth);
+                element.C(m_game, this, achievement, pos, columnSpan, rowSpan, initialLayerDepth);
                 achievementElements_.Add(element);
             }
         }

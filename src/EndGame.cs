@@ -1563,7 +1563,7 @@ public partial class EndGame : Stage
                     // lookup value instead of the eased timer curve, and that value is used on the
                     // frame that ends the phase.
                     float progress = (int)rewardPhase != ConstLookup.C(70334)
-                        ? ConstLookup.csv(70342) - Mathf.Pow(animationTimer.D.ToFloat(), ConstLookup.csv(70346))
+                        ? ConstLookup.csv(70342) - Mathf.Pow(animationTimer.InvValue.ToFloat(), ConstLookup.csv(70346))
                         : ConstLookup.csv(70338);
                     int currentGoldValue = Mathf.RoundToInt(goldRewardTotal * progress);
 

@@ -89,7 +89,6 @@ public struct FixedVector3
     public static readonly KFn K = (v, s) => v / s;
     public static implicit operator FixedVector3(KFn k) { return zero; }
 
-    public FixedVector3 G { get { return Normalized; } }
     public Vector3 C() { return (Vector3)this; }
     public void Normalize() { this = Normalized; }
 

@@ -9,12 +9,6 @@ public static class Loggers
 
     public static readonly ILogger Debug = new DebugLogger();
 
-    /// <summary>The obfuscated name of Null (A.VM takes OM.C where SharedStateManager takes Loggers.Null).</summary>
-    public static ILogger C
-    {
-        get { return Null; }
-    }
-
     private sealed class NullLogger : ILogger
     {
         public void Log(object message) { }

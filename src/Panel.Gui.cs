@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Panel under the names of the other code versions: A.Panel (Position, Effects, DoVisibilityChanged,
-/// ShowDuration …), the BG letters (F, ahj, ahk, m_panelCommonElements, set_G/set_H, UpdatePanelLayout …) and PanelBase (F, PanelMode).
+/// ShowDuration …), the BG letters (F, m_panelCommonElements, set_G/set_H, UpdatePanelLayout …) and PanelBase (F, PanelMode).
 /// </summary>
 public abstract partial class Panel
 {
@@ -61,19 +61,9 @@ public abstract partial class Panel
 		get { return new PanelContext(this); }
 	}
 
-	protected Game ahj
-	{
-		get { return m_game; }
-	}
-
 	protected Game LeaderboardHelper
 	{
 		get { return m_game; }
-	}
-
-	protected LockedEntitiesManager ahk
-	{
-		get { return m_lockedEntitiesManager; }
 	}
 
 	protected LockedEntitiesManager Effects
@@ -271,7 +261,7 @@ public abstract class BG : Panel
 
 	public PanelContext F() { return new PanelContext(this); }
 	public PanelContext get_F() { return new PanelContext(this); }
-	/// <summary>F(dt), run at the end of an update: moves the locked children with their parents (as ahk.D()).</summary>
+	/// <summary>F(dt), run at the end of an update: moves the locked children with their parents (as m_lockedEntitiesManager.D()).</summary>
 	protected void F(FixedPoint deltaTime) { m_lockedEntitiesManager.Update(); }
 	public void set_F(string title) { Title = title; }
 	public void set_F(FixedVector2 centre) { SetCenterPos(centre); }

@@ -92,7 +92,6 @@ public class Phase
     public FixedPoint Type { get { return C; } set { C = value; } }
     public FixedPoint Remaining { get { return InvValue; } }
     public FixedPoint Time { get { return InvValue; } }
-    public FixedPoint D { get { return InvValue; } }
 
     public bool IsFinished() { return IsAtMax(); }
     public void Advance(FixedPoint dt, FixedPoint duration) { Increment(dt, duration); }

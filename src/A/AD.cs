@@ -54,7 +54,7 @@ namespace A
                 JC d = this.battle.Game.World.LevelObjs;
                 foreach (V e in d.C(this.side)) {
 
-                    if ((e.N != default(ELevelObj)) && (e.N != this.excludedBuilding) && e.P && ((int)e.Soul.State == XQ.C(5732)) && ((int)e.Soul.Enchantment == XQ.C(5736)) && (e.Soul.CorpsesCage.Warriors.Count + e.Soul.SlavesCage.Warriors.Count) == 0) {
+                    if ((e.N != default(ELevelObj)) && (e.N != this.excludedBuilding) && e.IsAlive && ((int)e.Soul.State == XQ.C(5732)) && ((int)e.Soul.Enchantment == XQ.C(5736)) && (e.Soul.CorpsesCage.Warriors.Count + e.Soul.SlavesCage.Warriors.Count) == 0) {
 
                         ZP f = ZP.D(XQ.csv(5740));
                         ZP g = ZP.D(e.HealthNow, e.HealthMax);

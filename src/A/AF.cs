@@ -34,7 +34,7 @@ namespace A
             this.RectPlayerName = new Rect(XQ.csv(13000), XQ.csv(13004), fieldWidth.ToFloat(), fieldHeight.ToFloat());
             this.UpdatePlayerNameRect();
             this.playerNameLabel.set_D(BQ.L(base.get_F(), new BQ(ZP.C(ZP.D(fieldWidth), ZP.D(XQ.csv(13008))), ZP.C(ZP.D(XQ.C(13012)), Stage.FixNoStretch))));
-            ahk.C(this.playerNameLabel, this.SpritePanelBackground);
+            m_lockedEntitiesManager.C(this.playerNameLabel, this.SpritePanelBackground);
         }
 
         public Rect RectPlayerName

@@ -125,20 +125,20 @@ namespace A
 
         public void F(DJ a)
         {
-            this.RewardReason = a.C;
+            this.RewardReason = a.Reason;
             this.reward = a.Amount;
             this.Currency = a.Currency;
             // One currency value picks its own icon, and every other value falls back to a single
             // shared icon.
             this.currencySprite.Texture = this.commonElements.m_texCurrency[((int) this.Currency) != XQ.C(13016) ? XQ.C(13024) : XQ.C(13020)];
-            base.set_F(this.texts.C(a.C.ToString()));
+            base.set_F(this.texts.C(a.Reason.ToString()));
             this.rewardLabel.Text = this.texts.C(WQ.C(7996));
             this.rewardLabel.S();
             this.amountText.Text = a.Amount.ToString();
             this.amountText.S();
             // A gift shows the sender text supplied with the reward. A reason outside the three
             // cases keeps the text from the previous call.
-            switch (a.C)
+            switch (a.Reason)
             {
                 case DJ.EReason.Gift:
                     this.reasonText.Text = a.Reference;

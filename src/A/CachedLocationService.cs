@@ -13,7 +13,7 @@ namespace A
 	public sealed class RL {
 		private static readonly ZP timeout = ZP.D(XQ.csv(52840));
 		private static readonly ZP pollInterval = ZP.D(XQ.csv(52844));
-		private static readonly JM log = OM.C;
+		private static readonly JM log = OM.Null;
 		private readonly MonoBehaviour host;
 		private bool isRunning;
 		
@@ -252,7 +252,7 @@ namespace A
 	public abstract class YL {
 		private static readonly ZP timeout = ZP.D(XQ.csv(52880));
 		private static readonly ZP pollInterval = ZP.D(XQ.csv(52884));
-		private static readonly JM log = OM.C;
+		private static readonly JM log = OM.Null;
 		private readonly MonoBehaviour host;
 		private event Action<ZP> started;
 		private event Action<ZP> progress;

@@ -193,10 +193,10 @@ namespace A
 			spriteLabelChoice2.set_D (BQ.L (BtnChoice2.Entity.get_D (), new BQ (ZP.D (XQ.C (11152)), ZP.C (ZP.D (XQ.C (11156)), Stage.FixNoStretch))));
 			spriteLabelChoice2.set_C (ZP.D (XQ.C (11160)));
 			
-			// Each label is paired with its button sprite. ahk.D in C runs after the buttons are
+			// Each label is paired with its button sprite. m_lockedEntitiesManager.D in C runs after the buttons are
 			// moved, so the labels follow them in the same frame.
-			ahk.C (spriteLabelChoice1, spriteBtnChoice1);
-			ahk.C (spriteLabelChoice2, spriteBtnChoice2);
+			m_lockedEntitiesManager.C (spriteLabelChoice1, spriteBtnChoice1);
+			m_lockedEntitiesManager.C (spriteLabelChoice2, spriteBtnChoice2);
 		}
 
 		public ZD BtnChoice1 {
@@ -237,7 +237,7 @@ namespace A
 		{
 			base.C (argTimeDelta);
 			this.UpdateChoiceButtons ();
-			ahk.D ();
+			m_lockedEntitiesManager.D ();
 		}
 	}
 

@@ -291,7 +291,7 @@ namespace A
 			{
 				sprite.J = ZP.D(UnityEngine.Random.Range(XQ.csv(11408), XQ.csv(11412)));
 			}
-			sprite.C = animator.D;
+			sprite.C = animator.InvValue;
 			sprite.G = ZP.E(ZP.D(XQ.C(11416)), animator.C);
 		}
 
@@ -380,7 +380,7 @@ namespace A
 			{
 				// Uses a different easing exponent depending on direction, so gains and losses
 				// count at different rates. At t = 1 the result equals toValue.
-				float t = XQ.csv(11796) - Mathf.Pow(this.animator.D.ToFloat(), (this.toValue <= this.fromValue) ? XQ.csv(11804) : XQ.csv(11800));
+				float t = XQ.csv(11796) - Mathf.Pow(this.animator.InvValue.ToFloat(), (this.toValue <= this.fromValue) ? XQ.csv(11804) : XQ.csv(11800));
 				int result = Mathf.RoundToInt(Mathf.Lerp(this.fromValue, this.toValue, t));
 				return result;
 			}

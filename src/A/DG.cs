@@ -73,10 +73,10 @@ namespace A
             this.uiElements = commonElements;
             // Both button groups get their events from the stage through add_G. Each group must be
             // subscribed once, or it receives stage input twice.
-            this.StartGameplayButtons = new UG(this.ahj.Stylus, this.ahj.SoundPlayer);
+            this.StartGameplayButtons = new UG(this.m_game.Stylus, this.m_game.SoundPlayer);
             this.StartGameplayButtons.add_C(new EventHandler(this.OnButtonGroupEvent));
             stage.add_G(this.StartGameplayButtons.C);
-            this.PowerupButtons = new UG(this.ahj.Stylus, this.ahj.SoundPlayer);
+            this.PowerupButtons = new UG(this.m_game.Stylus, this.m_game.SoundPlayer);
             this.PowerupButtons.add_C(new EventHandler(this.OnButtonGroupEvent));
             stage.add_G(this.PowerupButtons.C);
             this.TexPowerupPics = sharedPanelsElements.m_texPowerupPics;
@@ -132,7 +132,7 @@ namespace A
                 // a huge seconds value into the DK.
                 TimeSpan timeSpan = DateTime.Now - itemWithState.get_E();
                 ZP timePassed = !(timeSpan.TotalSeconds > ZP.MaxValue.ToDouble()) ? ZP.D(timeSpan.TotalSeconds) : ZP.MaxValue;
-                DK dk = new DK(this.ahj, this.uiElements, this, emarketItem, index, state1, primaryValue, state2, secondaryValue, timePassed, position + XQ.C(17748));
+                DK dk = new DK(this.m_game, this.uiElements, this, emarketItem, index, state1, primaryValue, state2, secondaryValue, timePassed, position + XQ.C(17748));
                 this.Powerups.Add(dk);
             }
             // The hidden and visible positions are derived from the screen width, so they must be

@@ -134,7 +134,7 @@ namespace A
             this.bestBonusLabel.set_F(!isOrder ? Global.Consts.UI.FontColour.ChaosMenuInfoTextColour : Global.Consts.UI.FontColour.OrderMenuInfoTextColour);
             ZP labelOffsetY = !isOrder ? ZP.C(ZP.D(XQ.C(18048)), Stage.FixNoStretch) : ZP.C(ZP.D(XQ.C(18044)), Stage.FixNoStretch);
             // Labels are placed relative to the button positions at this moment. C later moves the
-            // buttons but not these labels. Instead, ahk ties each label to its sprite.
+            // buttons but not these labels. Instead, m_lockedEntitiesManager ties each label to its sprite.
             this.normalStartLabel.set_D(BQ.L(this.BtnNormalStart.Entity.get_D(), new BQ(ZP.C(ZP.D(XQ.C(18052)), Stage.FixNoStretch), labelOffsetY)));
             this.betterStartLabel.set_D(BQ.L(this.BtnBetterStart.Entity.get_D(), new BQ(ZP.C(ZP.D(XQ.C(18056)), Stage.FixNoStretch), labelOffsetY)));
             // The currency icon's X offset is the constant minus part of the label's width (get_H
@@ -146,14 +146,14 @@ namespace A
             this.bestCurrencySprite.set_D(BQ.L(this.BtnBestStart.Entity.get_D(), new BQ(ZP.E(ZP.C(ZP.D(XQ.C(18092)), Stage.FixNoStretch), ZP.D(ZP.C(this.bestStartLabel.get_H(), this.bestStartLabel.Scale), ZP.D(XQ.C(18096)))), ZP.C(ZP.D(XQ.C(18100)), Stage.FixNoStretch))));
             this.bestPriceLabel.set_D(BQ.L(this.bestCurrencySprite.get_D(), !isOrder ? new BQ(ZP.C(ZP.D(XQ.C(18112)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(18116)), Stage.FixNoStretch)) : new BQ(ZP.C(ZP.D(XQ.C(18104)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(18108)), Stage.FixNoStretch))));
             // Each label and icon is attached to its button sprite, so it follows that sprite when
-            // ahk.D runs at the end of C.
-            this.ahk.C(normalStartLabel, normalStartSprite);
-            this.ahk.C(betterStartLabel, betterStartSprite);
-            this.ahk.C(betterCurrencySprite, betterStartSprite);
-            this.ahk.C(betterPriceLabel, betterStartSprite);
-            this.ahk.C(bestStartLabel, bestStartSprite);
-            this.ahk.C(bestCurrencySprite, bestStartSprite);
-            this.ahk.C(bestPriceLabel, bestStartSprite);
+            // m_lockedEntitiesManager.D runs at the end of C.
+            this.m_lockedEntitiesManager.C(normalStartLabel, normalStartSprite);
+            this.m_lockedEntitiesManager.C(betterStartLabel, betterStartSprite);
+            this.m_lockedEntitiesManager.C(betterCurrencySprite, betterStartSprite);
+            this.m_lockedEntitiesManager.C(betterPriceLabel, betterStartSprite);
+            this.m_lockedEntitiesManager.C(bestStartLabel, bestStartSprite);
+            this.m_lockedEntitiesManager.C(bestCurrencySprite, bestStartSprite);
+            this.m_lockedEntitiesManager.C(bestPriceLabel, bestStartSprite);
             // The panel-wide call is made after all children exist, so they all pick up the value.
             this.C(ZP.D(XQ.csv(18120)));
         }
@@ -220,7 +220,7 @@ namespace A
             this.BtnBestStart.D();
             // Attached children are updated last, once every button sprite has its final position
             // for this frame.
-            this.ahk.D();
+            this.m_lockedEntitiesManager.D();
         }
     }
 }

@@ -201,11 +201,11 @@ namespace A {
                 .set_D(BQ.L(BtnGlobalStart.Entity.get_D(),
                     new BQ(ZP.C(ZP.D(XQ.C(18376)), Stage.FixX),
                         ZP.C(ZP.D(XQ.C(18380)), Stage.FixY))));
-            // Each label is paired with its button sprite through ahk. The pairs are later
-            // processed by ahk.D() at the end of each C(time) call.
-            ahk.C(privateLabel, privateButtonSprite);
-            ahk.C(publicLabel, publicButtonSprite);
-            ahk.C(globalLabel, globalButtonSprite);
+            // Each label is paired with its button sprite through m_lockedEntitiesManager. The pairs are later
+            // processed by m_lockedEntitiesManager.D() at the end of each C(time) call.
+            m_lockedEntitiesManager.C(privateLabel, privateButtonSprite);
+            m_lockedEntitiesManager.C(publicLabel, publicButtonSprite);
+            m_lockedEntitiesManager.C(globalLabel, globalButtonSprite);
             C(ZP.D(XQ.csv(18384)));
         }
         public ZD BtnPrivateStart {
@@ -265,7 +265,7 @@ namespace A {
             base.C(time);
             if (this
                 .get_F()) {
-                ServerCommunication.ServerInfo serverState = ahj.MainServerCommunications
+                ServerCommunication.ServerInfo serverState = m_game.MainServerCommunications
                     .GetServerInfo();
                 // The enabled flag depends only on whether the server returned a state object. The
                 // contents of that state play no part in it.
@@ -347,7 +347,7 @@ namespace A {
             serverStatusText.set_D(waitTimeText.get_D());
             // This runs the label-to-button pairing registered in the constructor, after all the
             // positions above are final.
-            ahk.D();
+            m_lockedEntitiesManager.D();
         }
     }
 }

@@ -56,7 +56,7 @@ namespace A
                 var triangleIndex = 0;
                 foreach (var projectile in list) {
                     var relative = CQ.Cross (projectile.Balistics.HorizontalVector, CQ.T (projectile.Balistics.Position, origin));
-                    var side = relative.G;
+                    var side = relative.Normalized;
                     // Y and Z are swapped here and for each point below, so the ballistics' axes
                     // line up with the mesh's axes.
                     side = new CQ (side.X, side.Z, side.Y);

@@ -78,7 +78,7 @@ namespace A
         }
         private void AddEntry(CommonElements commonElements, string text, int index, int layerDepth)
         {
-            list_.Add(new NF.ModeEntry(ahj, commonElements, text, index, layerDepth));
+            list_.Add(new NF.ModeEntry(m_game, commonElements, text, index, layerDepth));
         }
         private void SetEntriesX(ZP x)
         {

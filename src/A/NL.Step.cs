@@ -150,7 +150,7 @@ namespace A
 			this.GettingColderPhase.Increment(delay, Global.Consts.Battle.Warriors.DyingDuration);
 			if (this.CanDescendToGrave)
 			{
-				ZP left = this.DyingPhase.D * Global.Consts.Battle.Warriors.DyingDuration;
+				ZP left = this.DyingPhase.InvValue * Global.Consts.Battle.Warriors.DyingDuration;
 				if (left < Global.Consts.Battle.Warriors.DescentToGraveDuration)
 				{
 					CQ position = Warrior.Position;

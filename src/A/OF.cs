@@ -73,7 +73,7 @@ namespace A
             {
                 mapConfig_ = sprite;
                 I button = (I)(object)BtnRight.Entity;
-                button.N(afs[(int)mapConfig_]);
+                button.N(m_texPic[(int)mapConfig_]);
                 string phrase = get_F().Texts.C((int)sprite != XQ.C(14384) ? WQ.C(9166) : WQ.C(9157));
                 button.Text = phrase;
             }

@@ -49,7 +49,7 @@ public sealed class PL
 	}
 	static PL()
 	{
-		log = OM.C;
+		log = OM.Null;
 		WL[] array = new WL[XQ.C(52744)];
 		array[XQ.C(52748)] = WL.C(WQ.C(36837), WQ.C(36848));
 		array[XQ.C(52752)] = WL.C(WQ.C(36859), WQ.C(36874));

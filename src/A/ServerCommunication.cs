@@ -148,7 +148,7 @@ namespace A
 
 		public static readonly string ServerUrl = Global.Consts.MainServerCommunications.ServerUrl;
 
-		private static readonly JM Log = OM.C;
+		private static readonly JM Log = OM.Null;
 
 		protected static Game game;
 

@@ -701,20 +701,20 @@ namespace A
             ZP d = ZP.E(ZP.E(a, b), c);
             this.currencyIcon1.D = BQ.L(this.BtnConfirm1.Entity.D, new BQ(ZP.D(ZP.F(a, d), ZP.D(XQ.C(15480))), ZP.C(ZP.D(XQ.C(15484)), Stage.FixNoStretch)));
             this.price1Text.D = BQ.L(this.BtnConfirm1.Entity.D, new BQ(ZP.D(ZP.F(d, c), ZP.D(XQ.C(15488))), ZP.C(ZP.D(XQ.C(15492)), Stage.FixNoStretch)));
-            base.ahk.C(this.currencyIcon1);
-            base.ahk.C(this.price1Text);
-            base.ahk.C(this.currencyIcon1, this.BtnConfirm1.Entity);
-            base.ahk.C(this.price1Text, this.BtnConfirm1.Entity);
+            base.m_lockedEntitiesManager.C(this.currencyIcon1);
+            base.m_lockedEntitiesManager.C(this.price1Text);
+            base.m_lockedEntitiesManager.C(this.currencyIcon1, this.BtnConfirm1.Entity);
+            base.m_lockedEntitiesManager.C(this.price1Text, this.BtnConfirm1.Entity);
             a = ZP.C(this.currencyIcon2.H, this.currencyIcon2.G);
             b = ZP.C(ZP.D(XQ.C(15496)), Stage.FixNoStretch);
             c = ZP.C(this.price2Text.H, this.price2Text.G);
             d = ZP.E(ZP.E(a, b), c);
-            base.ahk.C(this.currencyIcon2);
-            base.ahk.C(this.price2Text);
+            base.m_lockedEntitiesManager.C(this.currencyIcon2);
+            base.m_lockedEntitiesManager.C(this.price2Text);
             this.currencyIcon2.D = BQ.L(this.BtnConfirm2.Entity.D, new BQ(ZP.D(ZP.F(a, d), ZP.D(XQ.C(15500))), ZP.C(ZP.D(XQ.C(15504)), Stage.FixNoStretch)));
             this.price2Text.D = BQ.L(this.BtnConfirm2.Entity.D, new BQ(ZP.D(ZP.F(d, c), ZP.D(XQ.C(15508))), ZP.C(ZP.D(XQ.C(15512)), Stage.FixNoStretch)));
-            base.ahk.C(this.currencyIcon2, this.BtnConfirm2.Entity);
-            base.ahk.C(this.price2Text, this.BtnConfirm2.Entity);
+            base.m_lockedEntitiesManager.C(this.currencyIcon2, this.BtnConfirm2.Entity);
+            base.m_lockedEntitiesManager.C(this.price2Text, this.BtnConfirm2.Entity);
         }
 
         /// <summary>
@@ -811,9 +811,9 @@ namespace A
             this.confirmCaption1.D = this.purchaseAmount1Label.Position;
             this.purchaseAmount2Label.Position = BQ.L(this.BtnConfirm2.Entity.D, new BQ(ZP.D(XQ.C(15752)), ZP.C(ZP.D(XQ.C(15756)), Stage.FixNoStretch)));
             this.confirmCaption2.D = this.purchaseAmount2Label.Position;
-            // base.ahk.D() runs after every position is set, so the attached icons and prices
+            // base.m_lockedEntitiesManager.D() runs after every position is set, so the attached icons and prices
             // follow the buttons' final positions.
-            base.ahk.D();
+            base.m_lockedEntitiesManager.D();
             this.InGameCurrencyBoxes.F(delta);
         }
 

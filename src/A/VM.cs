@@ -11,7 +11,7 @@ namespace A
     public sealed class VM
     {
         /// <summary>Logger for this class</summary>
-        private static readonly JM Logger = OM.C;
+        private static readonly JM Logger = OM.Null;
 
         /// <summary>The key-value pair dictionary of user prefs</summary>
         protected System.Collections.Generic.Dictionary<string,string> UserPrefs = new System.Collections.Generic.Dictionary<string, string>();

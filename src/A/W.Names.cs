@@ -22,16 +22,6 @@ namespace A
 			get { return IsAlive; }
 		}
 
-		public bool P
-		{
-			get { return IsAlive; }
-		}
-
-		public bool Q
-		{
-			get { return IsDead; }
-		}
-
 		public bool Presentable
 		{
 			get { return IsAlive; }

@@ -60,7 +60,7 @@ namespace A
             // below.
             ESide side = F().Side;
 
-            this.m_buttonGroup = new UG(ahj.Stylus, ahj.SoundPlayer);
+            this.m_buttonGroup = new UG(m_game.Stylus, m_game.SoundPlayer);
             // Every button-group event is routed back into the group itself, see
             // OnButtonGroupEvent.
             m_buttonGroup.add_C(new System.EventHandler(OnButtonGroupEvent));
@@ -207,8 +207,8 @@ namespace A
                  ConnectedToFacebook = (this.ConnectedToFacebook = false);
                  ConnectedToTwitter = (this.ConnectedToTwitter = false);
                  } else {
-                 ConnectedToFacebook = (this.ConnectedToFacebook = ahj.MainServerCommunications.HasPublishPermission());
-                 ConnectedToTwitter = (this.ConnectedToTwitter = ahj.TwitterWrapper.C());
+                 ConnectedToFacebook = (this.ConnectedToFacebook = m_game.MainServerCommunications.HasPublishPermission());
+                 ConnectedToTwitter = (this.ConnectedToTwitter = m_game.TwitterWrapper.C());
 
                  }
                

@@ -36,8 +36,8 @@ namespace A
             this.infoLabel.set_D(BQ.L(SpritePanelBackground.get_D(), new BQ(ZP.D(ZP.F(totalWidth, textWidth), ZP.D(XQ.C(12684))), ZP.C(ZP.D(XQ.C(12688)), Stage.FixY))));
             // Icon and label are attached to the background so they move with it when the panel
             // slides.
-            ahk.C(this.infoLabel, SpritePanelBackground);
-            ahk.C(this.iconSprite, SpritePanelBackground);
+            m_lockedEntitiesManager.C(this.infoLabel, SpritePanelBackground);
+            m_lockedEntitiesManager.C(this.iconSprite, SpritePanelBackground);
             // The dialog starts at its hidden position, and the base update runs once so children
             // are placed before the first frame is drawn.
             this.HiddenPanelPos = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(12692)), ZP.C(ZP.D(XQ.C(12696)), Stage.FixY));

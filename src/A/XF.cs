@@ -10,12 +10,6 @@ namespace A
     public abstract class XF : BG
     {
         protected readonly FastTexture[] m_texPic;
-
-        /// <summary>m_texPic under its letter (A/OF.cs picks the map picture from it).</summary>
-        protected FastTexture[] afs
-        {
-            get { return m_texPic; }
-        }
         private readonly FastTexture[] m_texButton;
         private readonly VO FontMain;
 
@@ -34,7 +28,7 @@ namespace A
 
             // A virtual call made from the base constructor. Overrides run before the subclass
             // constructor body, so they must not use the subclass's own fields.
-            this.MissionBars = CreateMissionBars(ahj, p_texPics, p_commonElements.FontSmall, p_enumComparison, p_depth + 10);
+            this.MissionBars = CreateMissionBars(m_game, p_texPics, p_commonElements.FontSmall, p_enumComparison, p_depth + 10);
 
             this.HiddenPanelPos = new BQ(ZP.D(Stage.ScreenWidth * 1.5f), ZP.C(ZP.D(0), Stage.FixY));
         }

@@ -46,7 +46,7 @@ namespace A
             // sprite, so it follows the button.
             this.TextConfirm.set_D(BQ.L(this.BtnConfirm.Entity.get_D(), new BQ(ZP.C(ZP.D(XQ.C(12768)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(12772)), Stage.FixNoStretch))));
             this.TextConfirm.set_C(ZP.D(XQ.C(12776)));
-            ahk.C(this.TextConfirm, this.confirmSprite);
+            m_lockedEntitiesManager.C(this.TextConfirm, this.confirmSprite);
         }
 
         public WB TextConfirm
@@ -103,7 +103,7 @@ namespace A
             base.C(a);
             this.UpdateLayout();
             // Runs after the layout so attached children are moved from the final positions.
-            ahk.D();
+            m_lockedEntitiesManager.D();
         }
     }
 }

@@ -68,8 +68,8 @@ namespace A
             this.RelatedButtons.C(this.m_btnGetButton);
             this.m_uniqueOffer = new QM();
             // Subscribed for the life of the store object, and never removed in this class.
-            ahj.InAppPurchases.add_G(new System.EventHandler(this.OnPurchaseSucceeded));
-            ahj.InAppPurchases.add_H(new System.EventHandler(this.OnPurchaseFailed));
+            m_game.InAppPurchases.add_G(new System.EventHandler(this.OnPurchaseSucceeded));
+            m_game.InAppPurchases.add_H(new System.EventHandler(this.OnPurchaseFailed));
             // Hidden off the left edge, so this panel slides in from the left, unlike the other
             // two.
             this.HiddenPanelPos = new BQ(ZP.C(ZP.D(-650), Stage.FixX), ZP.C(ZP.D(0), Stage.FixY));
@@ -119,10 +119,10 @@ namespace A
             }
             // OfferBought is raised before the store request even starts. So listeners hear it on
             // button press, not when the purchase completes.
-            if (!NO.C(ahj))
+            if (!NO.C(m_game))
             {
                 EM.C(OfferBought, this);
-                ahj.InAppPurchases.G(p_coinsAmmount, p_coins);
+                m_game.InAppPurchases.G(p_coinsAmmount, p_coins);
             }
         }
 

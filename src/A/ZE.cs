@@ -36,7 +36,7 @@ namespace A
             // screen coordinates, unlike the sprites attached to the panel.
             this.UpdatePasswordRect();
             this.passwordLabel.set_D(BQ.L(base.get_F(), new BQ(ZP.C(ZP.D(fieldWidth), ZP.D(XQ.csv(12888))), ZP.C(ZP.D(XQ.C(12892)), Stage.FixNoStretch))));
-            ahk.C(passwordLabel, SpritePanelBackground);
+            m_lockedEntitiesManager.C(passwordLabel, SpritePanelBackground);
         }
 
         public Rect RectPassword

@@ -74,9 +74,9 @@ namespace ChaosCB
 
             // Diamond and count follow the confirm button; the icon follows the background so it
             // keeps a fixed offset.
-            ahk.C(m_sprDiamond, BtnConfirm.Entity);
-            ahk.C(m_txtNumOfDiamonds, BtnConfirm.Entity);
-            ahk.C(m_sprPowerup, SpritePanelBackground); // Linked to the background (so we can set an offset)
+            m_lockedEntitiesManager.C(m_sprDiamond, BtnConfirm.Entity);
+            m_lockedEntitiesManager.C(m_txtNumOfDiamonds, BtnConfirm.Entity);
+            m_lockedEntitiesManager.C(m_sprPowerup, SpritePanelBackground); // Linked to the background (so we can set an offset)
 
             HiddenPanelPos = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(13408)), ZP.C(ZP.D(XQ.C(13412)), Stage.FixY));
         }
@@ -98,12 +98,12 @@ namespace ChaosCB
 
             // Links are removed before repositioning and restored afterwards so the new offsets
             // are measured from the button rather than moved by it.
-            ahk.C(m_sprDiamond);
-            ahk.C(m_txtNumOfDiamonds);
+            m_lockedEntitiesManager.C(m_sprDiamond);
+            m_lockedEntitiesManager.C(m_txtNumOfDiamonds);
             m_sprDiamond.set_D(BQ.L(BtnConfirm.Entity.get_D(), new BQ(ZP.D(ZP.F(diamondWidth, totalWidth), ZP.D(XQ.C(13184))), ZP.C(ZP.D(XQ.C(13188)), Stage.FixNoStretch))));
             m_txtNumOfDiamonds.set_D(BQ.L(BtnConfirm.Entity.get_D(), new BQ(ZP.D(ZP.F(totalWidth, textWidth), ZP.D(XQ.C(13192))), ZP.C(ZP.D(XQ.C(13196)), Stage.FixNoStretch))));
-            ahk.C(m_sprDiamond, BtnConfirm.Entity);
-            ahk.C(m_txtNumOfDiamonds, BtnConfirm.Entity);
+            m_lockedEntitiesManager.C(m_sprDiamond, BtnConfirm.Entity);
+            m_lockedEntitiesManager.C(m_txtNumOfDiamonds, BtnConfirm.Entity);
         }
 
         /// <summary>

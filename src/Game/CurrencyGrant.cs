@@ -17,6 +17,5 @@ namespace GameData
 		public string Reference;
 
 		// The obfuscated copy (A.DJ) names the reason C.
-		public CurrencyGrant.EReason C { get { return Reason; } }
 	}
 }

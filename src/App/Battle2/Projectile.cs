@@ -37,7 +37,7 @@ namespace App.Battle2 {
             // The launch point is offset from the shooter along a value derived from the
             // shooter-to-target direction, scaled by Radius and TowerFireRadiusMult. A third part
             // comes from Height and TowerFireHeightMult.
-            launchPos = FixedVector.U(launchPos, FixedVector.U(FixedVector.J(FixedVector.J(direction.G, shooter.Radius), Global.Consts.Battle.Physics.TowerFireRadiusMult), new FixedVector(FixedNumber.D(ConstantTable.C(45196)), FixedNumber.D(ConstantTable.C(45200)), FixedNumber.C(shooter.Height, Global.Consts.Battle.Physics.TowerFireHeightMult))));
+            launchPos = FixedVector.U(launchPos, FixedVector.U(FixedVector.J(FixedVector.J(direction.Normalized, shooter.Radius), Global.Consts.Battle.Physics.TowerFireRadiusMult), new FixedVector(FixedNumber.D(ConstantTable.C(45196)), FixedNumber.D(ConstantTable.C(45200)), FixedNumber.C(shooter.Height, Global.Consts.Battle.Physics.TowerFireHeightMult))));
             this.Balistics = new ProjectileFlight(launchPos, targetPos, speed);
         }
         

@@ -52,7 +52,7 @@ namespace App.Battle2 {
         /// </summary>
         protected void ApplyImpact(LevelObject building, Projectile projectile) {
             building.Soul.D(projectile.Balistics.LaunchPos, projectile.ImpactDamage);
-            if (building.Soul.Model.Q) {
+            if (building.Soul.Model.IsDead) {
                 this.battle.BattleStatistics.RB += ConstantTable.C(45264);
                 if (((int)building.N == ConstantTable.C(45268))) {
                     Achievement achievement = this.battle.Game.SharedState.Achievements.C((EOrderAchievementType)ConstantTable.C(45272));
@@ -104,7 +104,7 @@ namespace App.Battle2 {
             FixedNumber total = FixedNumber.D(ConstantTable.csv(45292));
             FixedNumber distance = Global.Consts.Battle.LevelObjs.Weapons.CannonBallSplashDamageDistance;
             foreach (WarriorView warrior in this.battle.Game.World.Warriors.C(side)) {
-                if (warrior.P && warrior != excluded) {
+                if (warrior.IsAlive && warrior != excluded) {
                     FixedNumber reach = FixedNumber.E(distance, warrior.Radius);
                     if (FixedNumber.G(FixedVector.T(((WorldObject)warrior).N, center).SqrMagnitude(), FixedNumber.C(reach, reach))) {
                         warrior.Soul.D(center, damage);

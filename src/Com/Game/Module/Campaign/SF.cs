@@ -42,7 +42,7 @@ namespace Com.Game.Module.Campaign
 
 		private readonly YO GlobalScoreTracker;
 
-		private static readonly JM Logger = OM.C;
+		private static readonly JM Logger = OM.Null;
 
 		private bool scoresChanged;
 
@@ -100,7 +100,7 @@ namespace Com.Game.Module.Campaign
 			BtnPlayEMPTY = new UB(get_F(), elements.m_texBtnEmptyDisabled[XQ.C(14980)], elements.FontMain);
 			// The play button text depends on IsFullyShown(), so it is set here and refreshed every frame
 			// in Refresh.
-			BtnPlayEMPTY.Text = GetPlayButtonText(ahj);
+			BtnPlayEMPTY.Text = GetPlayButtonText(m_game);
 			BtnPlayEMPTY.FontScale = ZP.D(XQ.csv(14984));
 			BtnPlayEMPTY.set_E(layer + XQ.C(14988));
 			BtnPlayEMPTY.set_F(GetTitleColour());
@@ -163,11 +163,11 @@ namespace Com.Game.Module.Campaign
 			TextInvalid = AddLabel(elements, WQ.C(10079));
 			AddValue(elements, XQ.C(15064));
 			TextAndValueHolder.SharedE = layer + XQ.C(15068);
-			BoardTop = new EF(ahj, elements, GetTopBoardPosition(), ZP.C(ZP.D(XQ.C(15072)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(15076)), Stage.FixNoStretch), layer + XQ.C(15080), ZP.C(ZP.D(XQ.C(15084)), Stage.FixNoStretch), ZP.D(XQ.C(15088)), ZP.D(XQ.C(15092)), XQ.C(15096) != 0);
+			BoardTop = new EF(m_game, elements, GetTopBoardPosition(), ZP.C(ZP.D(XQ.C(15072)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(15076)), Stage.FixNoStretch), layer + XQ.C(15080), ZP.C(ZP.D(XQ.C(15084)), Stage.FixNoStretch), ZP.D(XQ.C(15088)), ZP.D(XQ.C(15092)), XQ.C(15096) != 0);
 			// Only the top board reports selections; picking an entry there reloads the bottom
 			// board for that reputation.
 			BoardTop.add_D(OnReputationSelected);
-			BoardBot = new EF(ahj, elements, GetBottomBoardPosition(), ZP.C(ZP.D(XQ.C(15100)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(15104)), Stage.FixNoStretch), layer + XQ.C(15108), ZP.C(ZP.D(XQ.C(15112)), Stage.FixNoStretch), ZP.D(XQ.C(15116)), ZP.D(XQ.C(15120)), XQ.C(15124) != 0);
+			BoardBot = new EF(m_game, elements, GetBottomBoardPosition(), ZP.C(ZP.D(XQ.C(15100)), Stage.FixNoStretch), ZP.C(ZP.D(XQ.C(15104)), Stage.FixNoStretch), layer + XQ.C(15108), ZP.C(ZP.D(XQ.C(15112)), Stage.FixNoStretch), ZP.D(XQ.C(15116)), ZP.D(XQ.C(15120)), XQ.C(15124) != 0);
 			HiddenPanelPos = new BQ(ZP.D(Stage.ScreenWidth * XQ.csv(15128)), ZP.C(ZP.D(XQ.C(15132)), Stage.FixY));
 			VisiblePanelPos = new BQ(ZP.D(Stage.ScreenWidth / XQ.C(15136)), ZP.C(ZP.D(XQ.C(15140)), Stage.FixY));
 			BtnPlay = AE.C(BtnPlayEMPTY);
@@ -176,7 +176,7 @@ namespace Com.Game.Module.Campaign
 			base.BtnClose.ClickSound = buttonSound;
 			BtnPlay.ClickSound = buttonSound;
 			SoundButtonClicked = buttonSound;
-			PL dR = ahj.DeviceLocationRefresher;
+			PL dR = m_game.DeviceLocationRefresher;
 			dR.add_C(OnLocationReset);
 			dR.add_D(OnLocationPending);
 			dR.add_E(OnVerificationPending);
@@ -185,7 +185,7 @@ namespace Com.Game.Module.Campaign
 			// handler, and are told apart by their signatures.
 			dR.add_C(OnLocationVerified);
 			dR.add_C(OnLocationFailed);
-			GlobalScoreTracker = ahj.GlobalScoreTracker;
+			GlobalScoreTracker = m_game.GlobalScoreTracker;
 			GlobalScoreTracker.add_C(new System.EventHandler(OnScoresChanged));
 			GlobalScoreTracker.add_C(new System.EventHandler<ZO>(OnScoreEntryUpdated));
 			// An empty selection means nothing is chosen yet; SelectVerifiedLocation fills it once
@@ -275,7 +275,7 @@ namespace Com.Game.Module.Campaign
 
 		private void OnReputationSelected(string reputation)
 		{
-			ahj.SoundPlayer.PlayOneShot(SoundButtonClicked);
+			m_game.SoundPlayer.PlayOneShot(SoundButtonClicked);
 			SelectReputation(reputation);
 		}
 
@@ -340,7 +340,7 @@ namespace Com.Game.Module.Campaign
 			showFailureDialog = (int)source == XQ.C(14788);
 			JM anyAuthLog = Logger;
 			anyAuthLog.D(WQ.C(9493) + source + WQ.C(9612) + title + WQ.C(7159));
-			ahj.DeviceLocationRefresher.C(Global.Consts.Multiplayer.GlobalGame.DelayBeforeLocationRefreshRetry);
+			m_game.DeviceLocationRefresher.C(Global.Consts.Multiplayer.GlobalGame.DelayBeforeLocationRefreshRetry);
 		}
 
 		private void ShowCountdownMessage(string textID, ZP timeToWait)
@@ -448,7 +448,7 @@ namespace Com.Game.Module.Campaign
 			// within a frame.
 			bool flag = IsFullyShown();
 			BtnPlayEMPTY.set_N((!flag) ? Elements.m_texBtnEmptyDisabled[XQ.C(14936)] : Elements.m_texBtnEmpty[XQ.C(14932)]);
-			BtnPlayEMPTY.Text = GetPlayButtonText(ahj);
+			BtnPlayEMPTY.Text = GetPlayButtonText(m_game);
 			BtnPlay.Active = flag;
 		}
 
