@@ -80,7 +80,6 @@ public class CountText
         m_zoomPhase.Value = Phase.MIN;
     }
 
-
     public void Enable()
     {
         m_bEnabled = true;

@@ -81,7 +81,6 @@ public struct FixedPoint
 
     #region Obfuscated members (ZP, Measure, FixedNumber)
 
-
     public static FixedPoint D(int value) { return value; }
     public static FixedPoint D(float value) { return value; }
     public static FixedPoint D(double value) { return (FixedPoint)value; }

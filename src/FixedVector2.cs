@@ -19,7 +19,6 @@ public struct FixedVector2
         this.y = y;
     }
 
-
     #region Conversions
 
     public static explicit operator FixedVector2(Vector2 v) { return new FixedVector2(v.x, v.y); }

@@ -9,7 +9,6 @@ public static partial class MathFixed
 {
     public static FixedPoint Pi { get { return PI; } }
 
-
     public static int ToInt(FixedPoint nNumber) { return RoundToInt(nNumber); }
     public static int Floor(FixedPoint nNumber) { return FloorToInt(nNumber); }
     public static FixedPoint Smooth(FixedPoint nFrom, FixedPoint nTo, FixedPoint nValue) { return InverseLerp(nFrom, nTo, nValue); }

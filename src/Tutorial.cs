@@ -1801,7 +1801,6 @@ public partial class Tutorial
 
   public void UpdateTutorial(Measure a) { Tick(a); }
 
-
   public ChoiceDialog get_C() { return this.ChoiceDialog; }
 
   /// <summary>

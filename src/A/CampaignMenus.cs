@@ -552,7 +552,6 @@ namespace A
 			varTempSprite.set_I (ZP.C (varTempSprite.get_I (), ZP.D (XQ.csv (11348))));
 		}
 
-
 		public void Update (ZP argTimeDelta, BQ argPosition, ZP argLargestButtonHeight)
 		{
 			// The phase advances over totalAnimationTime. The shine value below maps it onto a

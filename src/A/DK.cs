@@ -126,7 +126,6 @@ namespace A
 			E();
 		}
 
-
 		public int PowerupNum
 		{
 			get

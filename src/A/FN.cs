@@ -71,10 +71,6 @@ namespace A
 			return FN.startRequested;
 		}
 
-
-		
-
-		
 		public static bool F()
 		{
 			return FN.connectionState == XM.F;

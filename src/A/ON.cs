@@ -81,11 +81,6 @@ namespace A
 			this.side = side;
 		}
 
-
-
-
-
-
 		/// <summary>
 		/// Sending with no writer still resets lastSendTime, which delays the keep-alive pong in
 		/// Communicate.

@@ -21,8 +21,6 @@ namespace A
 			this.market = market;
 		}
 
-
-
 		public void I()
 		{
 			foreach (V levelObj in battle.Game.World.LevelObjs.All)

@@ -56,7 +56,5 @@ public static class RLetters
 
 	public static FixedPoint M(this A.R text) { return text.GetMaxScaledWidth(); }
 
-
-
 	public static void set_J(this A.R text, FixedPoint rotation) { text.SetDepth(rotation); }
 }

@@ -344,9 +344,6 @@ namespace A
 			this.buttons.Active = a;
 		}
 
-
-
-
 		public void set_E(bool a)
 		{
 			this.shown = a;

@@ -44,7 +44,6 @@ namespace A
 
 		protected ZP initialDelay;
 
-
 		public ZP InitialDelay
 		{
 			get

@@ -286,7 +286,6 @@ namespace A
         /// <summary>RefreshConnectionState under the names BattleGUI (UpdateConnectionButtons) and EndGame (G) use.</summary>
         public void UpdateConnectionButtons() { RefreshConnectionState(); }
 
-
         /// <summary>Starts the close timer: the panel closes itself LoginPanelCloseTime later (after a login).</summary>
         public void CloseAfterDelay() { this.m_close = true; }
 

@@ -90,7 +90,6 @@ namespace App.Battle2
 
         public StatEntry GetStat(EStatType type) { return this.FindEntry(type); }
 
-
         public GJ Upgrades
         {
             get

@@ -69,7 +69,6 @@ namespace App.Battle2
             return !HasTypedObjects(side);
         }
 
-
         public LevelObject D(Point refPos, ESide side)
         {
             return FindNearestOnSide(refPos, side);

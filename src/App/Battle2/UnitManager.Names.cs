@@ -42,7 +42,6 @@ namespace App.Battle2
 			this.Despawn(unit);
 		}
 
-
 		public WarriorView C(PanelPosition position, ESide side)
 		{
 			return this.FindNearest(position, side);

@@ -44,7 +44,6 @@ namespace App.Battle2
 			return GetWarriorCount(warrior);
 		}
 
-
 		public F C(Position3 position, WarriorState data, WarriorSoul parent)
 		{
 			return Spawn(position, data, parent);

@@ -17,7 +17,6 @@ namespace App.Battle2
             get { return this.Warriors; }
         }
 
-
         public void C(WarriorState warrior)
         {
             this.Add(warrior);
