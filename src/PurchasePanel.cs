@@ -182,8 +182,8 @@ public partial class PurchasePanel : BG {
       }
     } else {
       for (int j = 0; j < Global.Consts.Campaign.PurchasePanel.DiamondOptions.Length; j++) {
-        string text2 = Global.Consts.Campaign.PurchasePanel.DiamondTexts[j];
-        buyVariants[j].C(shopCurrencyType, j, text2, string.Empty, false);
+        string diamondText = Global.Consts.Campaign.PurchasePanel.DiamondTexts[j];
+        buyVariants[j].C(shopCurrencyType, j, diamondText, string.Empty, false);
       }
     }
     if(limitedByTimeSpecialOffer) {

@@ -55,16 +55,16 @@ namespace A
         /// </summary>
         private void UpdatePlayerNameRect()
         {
-            float num;
-            float num2;
+            float rectX;
+            float rectY;
             BQ panelPosition = base.get_F();
-            ZP zpCmg = panelPosition.x;
+            ZP centerX = panelPosition.x;
             Rect rectPlayerName = this.RectPlayerName;
-            ZP left = ZP.E(ZP.F(zpCmg, ZP.D(rectPlayerName.width * XQ.csv(12896))), ZP.C(this.playerNameLabel.get_H(), ZP.D(XQ.csv(12900))));
-            num = left.ToFloat();
+            ZP left = ZP.E(ZP.F(centerX, ZP.D(rectPlayerName.width * XQ.csv(12896))), ZP.C(this.playerNameLabel.get_H(), ZP.D(XQ.csv(12900))));
+            rectX = left.ToFloat();
             ZP top = ZP.F(ZP.F(base.get_F().CenterY, ZP.D(this.RectPlayerName.height * XQ.csv(12904))), ZP.C(ZP.D(XQ.C(12908)), Stage.FixNoStretch));
-            num2 = top.ToFloat();
-            this.RectPlayerName = new Rect(num, num2, this.RectPlayerName.width, this.RectPlayerName.height);
+            rectY = top.ToFloat();
+            this.RectPlayerName = new Rect(rectX, rectY, this.RectPlayerName.width, this.RectPlayerName.height);
         }
 
         /// <summary>IsPlayerNameLengthValid() and H() under the names SharedPanels uses.</summary>

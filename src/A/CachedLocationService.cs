@@ -394,15 +394,15 @@ namespace A
 		/// before use, and the result is in the units of earthRadius.
 		/// </summary>
 		public static ZP E(ZL from, ZL to) {
-			ZP zP = ZP.C(EQ.Deg2Rad, from.C);
-			ZP zP2 = ZP.C(EQ.Deg2Rad, to.C);
-			ZP zP3 = ZP.C(EQ.Deg2Rad, from.D);
-			ZP zP4 = ZP.C(EQ.Deg2Rad, to.D);
-			ZP zP5 = ZP.F(zP4, zP3);
-			ZP zP6 = ZP.F(zP2, zP);
-			ZP zP7 = ZP.E(ZP.C(EQ.Sin(ZP.D(zP6, ZP.D(XQ.C(52888)))), EQ.Sin(ZP.D(zP6, ZP.D(XQ.C(52892))))), ZP.C(ZP.C(ZP.C(EQ.Cos(zP), EQ.Cos(zP2)), EQ.Sin(ZP.D(zP5, ZP.D(XQ.C(52896))))), EQ.Sin(ZP.D(zP5, ZP.D(XQ.C(52900))))));
-			ZP zP8 = ZP.C(ZP.D(XQ.C(52904)), EQ.Atan2(EQ.Sqrt(zP7), EQ.Sqrt(ZP.F(ZP.D(XQ.C(52908)), zP7))));
-			ZP distance = ZP.C(earthRadius, zP8);
+			ZP fromLat = ZP.C(EQ.Deg2Rad, from.C);
+			ZP toLat = ZP.C(EQ.Deg2Rad, to.C);
+			ZP fromLon = ZP.C(EQ.Deg2Rad, from.D);
+			ZP toLon = ZP.C(EQ.Deg2Rad, to.D);
+			ZP deltaLon = ZP.F(toLon, fromLon);
+			ZP deltaLat = ZP.F(toLat, fromLat);
+			ZP haversine = ZP.E(ZP.C(EQ.Sin(ZP.D(deltaLat, ZP.D(XQ.C(52888)))), EQ.Sin(ZP.D(deltaLat, ZP.D(XQ.C(52892))))), ZP.C(ZP.C(ZP.C(EQ.Cos(fromLat), EQ.Cos(toLat)), EQ.Sin(ZP.D(deltaLon, ZP.D(XQ.C(52896))))), EQ.Sin(ZP.D(deltaLon, ZP.D(XQ.C(52900))))));
+			ZP centralAngle = ZP.C(ZP.D(XQ.C(52904)), EQ.Atan2(EQ.Sqrt(haversine), EQ.Sqrt(ZP.F(ZP.D(XQ.C(52908)), haversine))));
+			ZP distance = ZP.C(earthRadius, centralAngle);
 			return distance;
 		}
 

@@ -98,9 +98,9 @@ namespace A
 
 		protected ZP IncreaseThenDecrease(ZP value)
 		{
-			ZP zp = EQ.Lerp(Global.Consts.UI.Helper.Scale.LinearMin, Global.Consts.UI.Helper.Scale.LinearMax, value);
-			ZP zp2 = ZP.C(EQ.Sin(ZP.C(ZP.C(value, value), EQ.PI)), Global.Consts.UI.Helper.Scale.SinMult);
-			return ZP.E(zp, zp2);
+			ZP linear = EQ.Lerp(Global.Consts.UI.Helper.Scale.LinearMin, Global.Consts.UI.Helper.Scale.LinearMax, value);
+			ZP wave = ZP.C(EQ.Sin(ZP.C(ZP.C(value, value), EQ.PI)), Global.Consts.UI.Helper.Scale.SinMult);
+			return ZP.E(linear, wave);
 		}
 
 		protected ZP IncreaseThenInvoke(ZP value)

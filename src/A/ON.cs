@@ -338,7 +338,7 @@ namespace A
 			// H.
 			while(state == GN.C)
 			{
-				IEnumerator enumerator = ConnectToActionServer();
+				IEnumerator connect = ConnectToActionServer();
 				do
 				{
 					if(hasError)
@@ -347,15 +347,15 @@ namespace A
 						canStart = XQ.C(72670) != 0;
 						yield break;
 					}
-					yield return enumerator.Current;
-				} while(enumerator.MoveNext());
+					yield return connect.Current;
+				} while(connect.MoveNext());
 			}
 
 			// tcpClient is used with no null check from here on, so this phase assumes the earlier
 			// phase set it.
 			while(state == GN.D)
 			{
-				IEnumerator enumerator2 = Authenticate();
+				IEnumerator authenticate = Authenticate();
 				do
 				{
 					if(hasError)
@@ -368,13 +368,13 @@ namespace A
 						yield break;
 					}
 					yield return null;
-				} while(enumerator2.MoveNext());
+				} while(authenticate.MoveNext());
 			}
 
 			lastPingTime = DateTime.Now;
 			while(state == GN.E)
 			{
-				IEnumerator enumerator3 = WaitForPong();
+				IEnumerator waitForPong = WaitForPong();
 				do
 				{
 					float num = (float)(DateTime.Now - lastPingTime).TotalSeconds;
@@ -394,12 +394,12 @@ namespace A
 						yield break;
 					}
 					yield return null;
-				} while(enumerator3.MoveNext());
+				} while(waitForPong.MoveNext());
 			}
 
 			while(state == GN.F)
 			{
-				IEnumerator enumerator4 = Communicate();
+				IEnumerator communicate = Communicate();
 				do
 				{
 					if(hasError)
@@ -412,7 +412,7 @@ namespace A
 						yield break;
 					}
 					yield return null;
-				} while(enumerator4.MoveNext());
+				} while(communicate.MoveNext());
 			}
 
 			// The finally block makes sure state and canStart are reset even if closing the stream

@@ -339,12 +339,12 @@ namespace A
 		protected WWW CreatePingpongRequest(Dictionary<string, string> values)
 		{
 			string strA = "<REQUEST_SIGNING_SALT>";
-			string text2 = game.GetUniqueDeviceID();
+			string playerId = game.GetUniqueDeviceID();
 			string text = SerializeMessage(values);
-			string md5Sum = Global.Helper.GetMd5Sum(strA + text2 + text);
+			string md5Sum = Global.Helper.GetMd5Sum(strA + playerId + text);
 			WWWForm wWWForm = new WWWForm();
 			wWWForm.AddField("message", text);
-			wWWForm.AddField("player_id", text2);
+			wWWForm.AddField("player_id", playerId);
 			wWWForm.AddField("check_md5", md5Sum);
 			Hashtable headers = wWWForm.headers;
 			string tenukiCookie = game.SharedState.TenukiCookie;
@@ -377,10 +377,10 @@ namespace A
 			string[] array = Regex.Split(text, "\r\n");
 			foreach (string input in array)
 			{
-				string[] array2 = Regex.Split(input, ":");
-				if (array2.Length == XQ.C(62198))
+				string[] keyAndValue = Regex.Split(input, ":");
+				if (keyAndValue.Length == XQ.C(62198))
 				{
-					response.Values.Add(array2[XQ.C(62202)], array2[XQ.C(62206)]);
+					response.Values.Add(keyAndValue[XQ.C(62202)], keyAndValue[XQ.C(62206)]);
 				}
 			}
 			if (response.Values.Count == 0)
@@ -610,10 +610,9 @@ namespace A
 				Global.Consts.MainServerCommunications.MessagesSeparator
 			}, (StringSplitOptions)XQ.C(62278));
 			string text = string.Empty;
-			string[] array2 = array;
-			foreach (string text2 in array2)
+			foreach (string message in array)
 			{
-				Dictionary<string, string> dictionary = ParseMessage(text2);
+				Dictionary<string, string> dictionary = ParseMessage(message);
 				dictionary["_Sent"] = ToRelativeTime(dictionary["_Sent"]);
 				if (dictionary.ContainsKey("_Received"))
 				{
@@ -631,12 +630,12 @@ namespace A
 		protected WWW CreateClientMessageRequest()
 		{
 			string text = "<REQUEST_SIGNING_SALT>";
-			string text2 = game.GetUniqueDeviceID();
-			string text3 = PrepareMessagesForSending(game.SharedState.UnsentServerMessagesList.First.Value);
-			string md5Sum = Global.Helper.GetMd5Sum(text + text2 + text3);
+			string playerId = game.GetUniqueDeviceID();
+			string preparedMessages = PrepareMessagesForSending(game.SharedState.UnsentServerMessagesList.First.Value);
+			string md5Sum = Global.Helper.GetMd5Sum(text + playerId + preparedMessages);
 			WWWForm wWWForm = new WWWForm();
-			wWWForm.AddField("message", text3);
-			wWWForm.AddField("player_id", text2);
+			wWWForm.AddField("message", preparedMessages);
+			wWWForm.AddField("player_id", playerId);
 			wWWForm.AddField("check_md5", md5Sum);
 			Hashtable headers = wWWForm.headers;
 			string tenukiCookie = game.SharedState.TenukiCookie;
@@ -687,11 +686,11 @@ namespace A
 			}, (StringSplitOptions)XQ.C(62306));
 			foreach (string text in array)
 			{
-				string[] array2 = text.Split(new string[]
+				string[] keyAndValue = text.Split(new string[]
 				{
 					Global.Consts.MainServerCommunications.MessageValueSeparator
 				}, (StringSplitOptions)XQ.C(62322));
-				dictionary.Add(array2[XQ.C(62326)], array2[XQ.C(62330)]);
+				dictionary.Add(keyAndValue[XQ.C(62326)], keyAndValue[XQ.C(62330)]);
 			}
 			return dictionary;
 		}
@@ -970,8 +969,8 @@ namespace A
 			{
 				string value = unsentServerMessagesList.First.Value;
 				Dictionary<string, string> dictionary = ParseMessage(value);
-				int num2 = int.Parse(dictionary["D"]);
-				if (num2 <= game.SharedState.ServerReceivedMessagesCount)
+				int messageId = int.Parse(dictionary["D"]);
+				if (messageId <= game.SharedState.ServerReceivedMessagesCount)
 				{
 					unsentServerMessagesList.RemoveFirst();
 					num += value.Length + Global.Consts.MainServerCommunications.MessagesSeparator.Length;
@@ -1012,39 +1011,38 @@ namespace A
 				return XQ.C(62414) != 0;
 			}
 			string[] array = Regex.Split(text, "\r\n");
-			string[] array2 = array;
-			foreach (string input in array2)
+			foreach (string input in array)
 			{
-				string[] array3 = Regex.Split(input, ":");
+				string[] fields = Regex.Split(input, ":");
 				if (Platform.IsUnityAndroid)
 				{
-					if (string.Equals(array3[XQ.C(62422)], "LastUpdateVersionAndroid"))
+					if (string.Equals(fields[XQ.C(62422)], "LastUpdateVersionAndroid"))
 					{
-						lastUpdateVersion = array3[XQ.C(62426)];
+						lastUpdateVersion = fields[XQ.C(62426)];
 					}
-					if (string.Equals(array3[XQ.C(62430)], "LastVersionAndroid"))
+					if (string.Equals(fields[XQ.C(62430)], "LastVersionAndroid"))
 					{
-						lastVersion = array3[XQ.C(62434)];
+						lastVersion = fields[XQ.C(62434)];
 					}
 				}
 				else if (Platform.IsUnityIPhone)
 				{
-					if (string.Equals(array3[XQ.C(62438)], "LastUpdateVersionIphone"))
+					if (string.Equals(fields[XQ.C(62438)], "LastUpdateVersionIphone"))
 					{
-						lastUpdateVersion = array3[XQ.C(62442)];
+						lastUpdateVersion = fields[XQ.C(62442)];
 					}
-					if (string.Equals(array3[XQ.C(62446)], "LastVersionIphone"))
+					if (string.Equals(fields[XQ.C(62446)], "LastVersionIphone"))
 					{
-						lastVersion = array3[XQ.C(62450)];
+						lastVersion = fields[XQ.C(62450)];
 					}
 				}
-				if (string.Equals(array3[XQ.C(62454)], "LastDownloadUrl"))
+				if (string.Equals(fields[XQ.C(62454)], "LastDownloadUrl"))
 				{
-					downloadUrl = array3[XQ.C(62458)];
+					downloadUrl = fields[XQ.C(62458)];
 				}
-				if (string.Equals(array3[XQ.C(62462)], "ExtraMessagesID"))
+				if (string.Equals(fields[XQ.C(62462)], "ExtraMessagesID"))
 				{
-					int num = int.Parse(array3[XQ.C(62466)]);
+					int num = int.Parse(fields[XQ.C(62466)]);
 					if (num > extraMessagesId)
 					{
 						if (extraMessageValue > XQ.C(62470))
@@ -1059,32 +1057,32 @@ namespace A
 						extraMessagesId = num;
 					}
 				}
-				if (string.Equals(array3[XQ.C(62482)], "ExtraMessageChecksum"))
+				if (string.Equals(fields[XQ.C(62482)], "ExtraMessageChecksum"))
 				{
-					string text2 = array3[XQ.C(62486)];
+					string sharedStateData = fields[XQ.C(62486)];
 					string checksumError;
-					if (text2.Length > XQ.C(62490) && !Global.Helper.FailedChecksumCheck(text2, out checksumError))
+					if (sharedStateData.Length > XQ.C(62490) && !Global.Helper.FailedChecksumCheck(sharedStateData, out checksumError))
 					{
-						game.SharedStateManager.LoadSharedStateFromServer(text2);
+						game.SharedStateManager.LoadSharedStateFromServer(sharedStateData);
 						Wrappers.QB(game.SharedState.Texts.C("SaveGameServerCodeAvailable"));
 						int wins = game.SharedState.WonChaosMaps + game.SharedState.WonOrderMaps;
 						Wrappers.TB(wins);
 					}
 				}
-				if (string.Equals(array3[XQ.C(62494)], "OpenGraphDelivery"))
+				if (string.Equals(fields[XQ.C(62494)], "OpenGraphDelivery"))
 				{
-					openGraphDeliveryTime = DateTime.ParseExact(string.Join(":", array3, XQ.C(62498), array3.Length - XQ.C(62498)), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture).ToBinary();
+					openGraphDeliveryTime = DateTime.ParseExact(string.Join(":", fields, XQ.C(62498), fields.Length - XQ.C(62498)), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture).ToBinary();
 				}
-				if (string.Equals(array3[XQ.C(62502)], "ExtraRewardPlayer") && !extraRewardTime.Equals(string.Join(":", array3, XQ.C(62506), array3.Length - XQ.C(62506))))
+				if (string.Equals(fields[XQ.C(62502)], "ExtraRewardPlayer") && !extraRewardTime.Equals(string.Join(":", fields, XQ.C(62506), fields.Length - XQ.C(62506))))
 				{
-					extraRewardTime = string.Join(":", array3, XQ.C(62510), array3.Length - XQ.C(62510));
+					extraRewardTime = string.Join(":", fields, XQ.C(62510), fields.Length - XQ.C(62510));
 					extraRewardPending = (XQ.C(62514) != 0);
 				}
-				if (string.Equals(array3[XQ.C(62518)], "ServerMessageReceived"))
+				if (string.Equals(fields[XQ.C(62518)], "ServerMessageReceived"))
 				{
 					try
 					{
-						game.SharedState.ServerReceivedMessagesCount = int.Parse(array3[XQ.C(62522)]);
+						game.SharedState.ServerReceivedMessagesCount = int.Parse(fields[XQ.C(62522)]);
 						game.SharedState.NextSendMessageID = Math.Max(game.SharedState.NextSendMessageID, game.SharedState.ServerReceivedMessagesCount + XQ.C(62526));
 					}
 					catch (Exception)
@@ -1092,9 +1090,9 @@ namespace A
 					}
 					RemoveAcknowledgedMessages();
 				}
-				if (string.Equals(array3[XQ.C(62530)], "YourPlayerID"))
+				if (string.Equals(fields[XQ.C(62530)], "YourPlayerID"))
 				{
-					game.SharedState.PlayerID = array3[XQ.C(62534)];
+					game.SharedState.PlayerID = fields[XQ.C(62534)];
 				}
 			}
 			try

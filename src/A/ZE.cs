@@ -57,16 +57,16 @@ namespace A
         /// </summary>
         private void UpdatePasswordRect()
         {
-            float num;
-            float num2;
+            float rectX;
+            float rectY;
             BQ panelPosition = base.get_F();
-            ZP zpCmg = panelPosition.x;
+            ZP centerX = panelPosition.x;
             Rect rectPassword = this.RectPassword;
-            ZP left = ZP.E(ZP.F(zpCmg, ZP.D(rectPassword.width * XQ.csv(12780))), ZP.C(this.passwordLabel.get_H(), ZP.D(XQ.csv(12784))));
-            num = left.ToFloat();
+            ZP left = ZP.E(ZP.F(centerX, ZP.D(rectPassword.width * XQ.csv(12780))), ZP.C(this.passwordLabel.get_H(), ZP.D(XQ.csv(12784))));
+            rectX = left.ToFloat();
             ZP top = ZP.F(ZP.F(base.get_F().CenterY, ZP.D(this.RectPassword.height * XQ.csv(12788))), ZP.C(ZP.D(XQ.C(12792)), Stage.FixNoStretch));
-            num2 = top.ToFloat();
-            this.RectPassword = new Rect(num, num2, this.RectPassword.width, this.RectPassword.height);
+            rectY = top.ToFloat();
+            this.RectPassword = new Rect(rectX, rectY, this.RectPassword.width, this.RectPassword.height);
         }
 
         /// <summary>IsPasswordLengthValid() and H() under the names SharedPanels uses.</summary>
