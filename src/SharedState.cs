@@ -145,7 +145,7 @@ public class SharedState : MonoBehaviour
 	public A.ZL LastKnownDeviceCoordinates
 	{
 		get { return new A.ZL(LastKnownDeviceLocationLatitude, LastKnownDeviceLocationLongitude); }
-		set { LastKnownDeviceLocationLatitude = value.C; LastKnownDeviceLocationLongitude = value.D; }
+		set { LastKnownDeviceLocationLatitude = value.Latitude; LastKnownDeviceLocationLongitude = value.Longitude; }
 	}
 
 	// The score caches of the current side.

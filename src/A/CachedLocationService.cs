@@ -154,8 +154,8 @@ namespace A
 			// A fixed decimal separator keeps the URL independent of the device culture.
 			NumberFormatInfo format = new NumberFormatInfo();
 			format.NumberDecimalSeparator = WQ.C(37648);
-			string longitude = coordinates.D.ToDouble().ToString(format);
-			string latitude = coordinates.C.ToDouble().ToString(format);
+			string longitude = coordinates.Longitude.ToDouble().ToString(format);
+			string latitude = coordinates.Latitude.ToDouble().ToString(format);
 			return string.Format(WQ.C(37651), latitude, longitude, WQ.C(37851), WQ.C(37872));
 		}
 
@@ -374,12 +374,12 @@ namespace A
 		private static readonly ZP earthRadius = ZP.D(XQ.C(52912));
 		private readonly ZP latitude;
 		private readonly ZP longitude;
-		public ZP C {
+		public ZP Latitude {
 			get {
 				return this.latitude;
 			}
 		}
-		public ZP D {
+		public ZP Longitude {
 			get {
 				return this.longitude;
 			}
@@ -394,10 +394,10 @@ namespace A
 		/// before use, and the result is in the units of earthRadius.
 		/// </summary>
 		public static ZP E(ZL from, ZL to) {
-			ZP fromLat = ZP.C(EQ.Deg2Rad, from.C);
-			ZP toLat = ZP.C(EQ.Deg2Rad, to.C);
-			ZP fromLon = ZP.C(EQ.Deg2Rad, from.D);
-			ZP toLon = ZP.C(EQ.Deg2Rad, to.D);
+			ZP fromLat = ZP.C(EQ.Deg2Rad, from.Latitude);
+			ZP toLat = ZP.C(EQ.Deg2Rad, to.Latitude);
+			ZP fromLon = ZP.C(EQ.Deg2Rad, from.Longitude);
+			ZP toLon = ZP.C(EQ.Deg2Rad, to.Longitude);
 			ZP deltaLon = ZP.F(toLon, fromLon);
 			ZP deltaLat = ZP.F(toLat, fromLat);
 			ZP haversine = ZP.E(ZP.C(EQ.Sin(ZP.D(deltaLat, ZP.D(XQ.C(52888)))), EQ.Sin(ZP.D(deltaLat, ZP.D(XQ.C(52892))))), ZP.C(ZP.C(ZP.C(EQ.Cos(fromLat), EQ.Cos(toLat)), EQ.Sin(ZP.D(deltaLon, ZP.D(XQ.C(52896))))), EQ.Sin(ZP.D(deltaLon, ZP.D(XQ.C(52900))))));
