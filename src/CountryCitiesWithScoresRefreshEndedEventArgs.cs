@@ -14,9 +14,4 @@ public class CountryCitiesWithScoresRefreshEndedEventArgs : EventArgs {
      public string Country {
           get { return m_strCountry; }
      }
-
-     /// <summary>The obfuscated name of Country (A.ZO).</summary>
-     public string get_C() {
-          return m_strCountry;
-     }
 }

@@ -32,6 +32,4 @@ public class PlayersScoreTracker : ScoreTracker {
      public int GetCountryCityScore(string strCountry, string strCity) {
           return m_worldScoringData.GetCityScore(strCountry, strCity);
      }
-
-     // The obfuscated names of the three members above (A.DP).
 }

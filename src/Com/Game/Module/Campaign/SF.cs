@@ -251,7 +251,7 @@ namespace Com.Game.Module.Campaign
 		{
 			// Only updates for the verified entry matter; others are ignored, and nothing is
 			// flagged before verification.
-			if (verifiedEntry != null && args.get_C() == verifiedEntry.get_C())
+			if (verifiedEntry != null && args.Country == verifiedEntry.get_C())
 			{
 				entryUpdated = XQ.C(14772) != 0;
 			}
