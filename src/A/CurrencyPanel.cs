@@ -224,14 +224,14 @@ namespace A
 		protected void Pseudo_UpdateMonoStuffWhenToggledVisible()
 		{
 			bool flag = (int)this.game.SharedState.Side == XQ.C(11360);
-			ZP zp = ZP.C(ZP.D((flag || !this.powerActive) ? XQ.C(11368) : XQ.C(11364)), Stage.FixNoStretch);
-			this.spriteGoldPlus.D = BQ.L(this.SpriteGoldBar.D, new BQ(ZP.C(ZP.D(XQ.C(11372)), Stage.FixX), zp));
+			ZP offsetY = ZP.C(ZP.D((flag || !this.powerActive) ? XQ.C(11368) : XQ.C(11364)), Stage.FixNoStretch);
+			this.spriteGoldPlus.D = BQ.L(this.SpriteGoldBar.D, new BQ(ZP.C(ZP.D(XQ.C(11372)), Stage.FixX), offsetY));
 			this.BtnGoldPlus.C(this.spriteGoldPlus.D);
 			this.BtnGoldPlus.D();
 			// The click area is centred on the bar and sized from it, so it can be larger than the
 			// small plus sprite.
 			this.BtnGoldPlus.Entity.ScreenArea = new LB(this.SpriteGoldBar.D, ZP.C(this.SpriteGoldBar.H, Global.Consts.Campaign.CurrencyBox.SensitivityAreaWidthMult), ZP.C(this.SpriteGoldBar.I, Global.Consts.Campaign.CurrencyBox.SensitivityAreaHeightMult));
-			this.spriteDiamondPlus.D = BQ.L(this.SpriteDiamondBar.D, new BQ(ZP.C(ZP.D(XQ.C(11376)), Stage.FixX), zp));
+			this.spriteDiamondPlus.D = BQ.L(this.SpriteDiamondBar.D, new BQ(ZP.C(ZP.D(XQ.C(11376)), Stage.FixX), offsetY));
 			this.BtnDiamondPlus.C(this.spriteDiamondPlus.D);
 			this.BtnDiamondPlus.D();
 			this.BtnDiamondPlus.Entity.ScreenArea = new LB(this.SpriteDiamondBar.D, ZP.C(this.SpriteDiamondBar.H, Global.Consts.Campaign.CurrencyBox.SensitivityAreaWidthMult), ZP.C(this.SpriteDiamondBar.I, Global.Consts.Campaign.CurrencyBox.SensitivityAreaHeightMult));

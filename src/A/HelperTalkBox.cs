@@ -82,9 +82,9 @@ namespace A
 			ZP value = this.animator.C;
 			if (ZP.H(value, ZP.D(XQ.csv(11912))))
 			{
-				ZP zp = this.IncreaseThenInvoke(value);
-				this.SpriteBackground.C = zp;
-				this.Message.K(zp);
+				ZP scale = this.IncreaseThenInvoke(value);
+				this.SpriteBackground.C = scale;
+				this.Message.K(scale);
 				ZP value2 = ZP.C(this.IncreaseThenDecrease(value), Global.Consts.UI.Helper.Scale.BoxFinal);
 				this.SpriteBackground.G = value2;
 				this.Message.H = value2;
@@ -105,8 +105,8 @@ namespace A
 
 		protected ZP IncreaseThenInvoke(ZP value)
 		{
-			ZP zp = EQ.Lerp(Global.Consts.UI.Helper.Alpha.LinearMin, Global.Consts.UI.Helper.Alpha.LinearMax, value);
-			return ZP.C(zp, zp);
+			ZP alpha = EQ.Lerp(Global.Consts.UI.Helper.Alpha.LinearMin, Global.Consts.UI.Helper.Alpha.LinearMax, value);
+			return ZP.C(alpha, alpha);
 		}
 
 		/// <summary>

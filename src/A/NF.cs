@@ -152,8 +152,8 @@ namespace A
             ZP top = ZP.E(infoTextPos.y, ZP.C(ZP.D(XQ.C(14188)), Stage.FixNoStretch));
             for (int i = XQ.C(14192); i < list_.Count; i += XQ.C(14196))
             {
-                BQ bq = new BQ(get_F().CenterX, ZP.E(top, ZP.C(ZP.D(i), rowGap)));
-                list_[i].Update(bq);
+                BQ rowPosition = new BQ(get_F().CenterX, ZP.E(top, ZP.C(ZP.D(i), rowGap)));
+                list_[i].Update(rowPosition);
             }
         }
 

@@ -187,10 +187,10 @@ public sealed class PL
 	private bool HasMovedFromCachedCoordinates(ZL received)
 	{
 		ZL lastKnownDeviceCoordinates = sharedState.LastKnownDeviceCoordinates;
-		ZP zP = ZL.E(lastKnownDeviceCoordinates, received);
-		bool result = ZP.H(zP, ZP.D(XQ.C(52676)));
+		ZP distance = ZL.E(lastKnownDeviceCoordinates, received);
+		bool result = ZP.H(distance, ZP.D(XQ.C(52676)));
 		log.C(WQ.C(36578) + lastKnownDeviceCoordinates + WQ.C(36633) + received);
-		log.C(WQ.C(36648) + zP + WQ.C(36715) + result);
+		log.C(WQ.C(36648) + distance + WQ.C(36715) + result);
 		return result;
 	}
 	private void OnLocationError(TL reason, string message)
