@@ -619,7 +619,7 @@ namespace Alexandria.game.addin {
             // Remove. Continuing would invalidate the enumerator, so at most one unit can reach
             // max rank per call.
             foreach (GarrisonUnit unit in this.m_Garrison.Items) {
-                unit.Experience = unit.Experience + FixedMath.ToInt(dt0);
+                unit.Experience = unit.Experience + FixedMath.RoundToInt(dt0);
                 // Leftover experience carries into the next rank instead of being lost.
                 if (unit.Experience > unit.ExperienceNeeded) {
                     unit.Experience = unit.Experience - unit.ExperienceNeeded;
