@@ -180,7 +180,7 @@ namespace A
 
 				// The mode string depends on side; the same string goes in the Data line so the
 				// two agree.
-				string ss = side != ESide.Neutral ? "noSpawn" : "normal";
+				string ss = side == ESide.Neutral ? "noSpawn" : "normal";
 				C(ss);
 
 				string items = game.SharedState.ItemManager.GetDataString();
