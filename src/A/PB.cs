@@ -148,12 +148,6 @@ namespace A
 			return WorldToScreen(worldPoint);
 		}
 
-		/// <summary>The view's size, its look-at distance, as the flying labels scale by it.</summary>
-		public ZP Size
-		{
-			get { return LookAtDistance; }
-		}
-
 		/// <summary>Distance from the camera to its look-at point.</summary>
 		public ZP LookAtDistance
 		{

@@ -61,11 +61,11 @@ namespace Assets.Scripts.BattleHUD
 		{
 			Free();
 
-			// The active camera size is read once per frame and shared by all labels.
-			Fixed reference = battle.Game.World.ActiveCamera.Size;
+			// The camera's overlay alpha is read once per frame and shared by all labels.
+			Fixed alphaMult = battle.Game.World.ActiveCamera.GUIAlphaMult;
 			foreach( FlyingResourcesText text in texts_ )
 			{
-				text.Update( deltaTime, reference );
+				text.Update( deltaTime, alphaMult );
 			}
 		}
 	}

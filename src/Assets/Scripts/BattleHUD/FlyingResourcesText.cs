@@ -196,7 +196,7 @@ namespace Assets.Scripts.BattleHUD
 			}
 		}
 
-		public void Update( Fixed deltaTime, Fixed referenceSize )
+		public void Update( Fixed deltaTime, Fixed alphaMult )
 		{
 			// A finished label returns here, so it is queued in updates_ only once.
 			if( state_.IsFinished() )
@@ -209,11 +209,11 @@ namespace Assets.Scripts.BattleHUD
 			Fixed fade = Fixed.LessThan( state_.Time, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage )
 				? Fixed.Divide( state_.Time, Global.Consts.UI.FlyingResourcesText.FadeOutPercentage )
 				: Fixed.From( ConstantPool.Float( 1076 ) );
-			// Alpha is scaled by the camera size passed in, so it varies with zoom.
-			Fixed alpha = Fixed.Multiply( fade, referenceSize );
+			// Alpha is scaled by the camera's overlay alpha, so labels fade out in the map view.
+			Fixed alpha = Fixed.Multiply( fade, alphaMult );
 
 			Fixed scale = Fixed.From( ConstantPool.Float( 1080 ) );
-			if( Fixed.Greater( state_.Value, Global.Consts.UI.FlyingResourcesText.ScaleBouncePercentage ) )
+			if( Fixed.LessThan( state_.Value, Global.Consts.UI.FlyingResourcesText.ScaleBouncePercentage ) )
 			{
 				var b = new Interpolator( Fixed.Divide( state_.Value, Global.Consts.UI.FlyingResourcesText.ScaleBouncePercentage ) );
 				Fixed phase = Fixed.Multiply( Fixed.Multiply( Fixed.Add( Fixed.From( ConstantPool.Int( 1084 ) ), Fixed.Multiply( b.Time, b.Time ) ), MathUtil.Pi ), Fixed.From( ConstantPool.Float( 1088 ) ) );
