@@ -24,6 +24,8 @@ namespace A
         {
             this.texts = a.Game.SharedState.Texts;
             this.commonElements = b;
+            this.textMargin = Global.Consts.UI.GUIPanels.RewardTextMargin.FixX();
+            this.screenMargin = Global.Consts.UI.GUIPanels.RewardScreenMargin.FixX();
             DC world = a.Game.World;
             FastTexture tgreat = this.commonElements.m_texBtnGreat;
             // Array of button textures. Only the slot set below is filled, so other slots stay
