@@ -209,7 +209,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// Sends only achievements whose D is set, unless force is true. A side that is neither
+		/// Sends only achievements whose WasChanged is set, unless force is true. A side that is neither
 		/// Order nor Chaos sends nothing. A repeated GameCenterID within one side throws.
 		/// </summary>
 		public void C( ESide side , bool force )
