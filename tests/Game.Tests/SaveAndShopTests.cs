@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 /// <summary>What the save keeps of the shop, the shop's price texts and the data of new warriors.</summary>
@@ -17,13 +15,8 @@ public class SaveAndShopTests
 
 	private static Game StartedGame()
 	{
-		Player.Options options = new Player.Options();
-		options.Frames = 2;
-		options.Script = "";
-		options.FirstScene = "OSLogos";
-		options.PrefsPath = Path.GetTempFileName();
-		Player.Run(options, new StringWriter());
-		return GameObject.Find(Scenes.GameObjectName).GetComponent<Game>();
+		StartTests.Run(2, "", "OSLogos");
+		return StartTests.TheGame();
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>The start through the Player: the Game component, its stages, scene loads and input.</summary>
 public class StartTests
 {
-	private static string[] Run(int frames, string script, string firstScene)
+	internal static string[] Run(int frames, string script, string firstScene)
 	{
 		StringWriter output = new StringWriter();
 		Player.Options options = new Player.Options();
@@ -19,7 +19,7 @@ public class StartTests
 		return output.ToString().Split('\n').Select(line => line.Trim()).Where(line => line.StartsWith("stage: ")).ToArray();
 	}
 
-	private static Game TheGame()
+	internal static Game TheGame()
 	{
 		return GameObject.Find(Scenes.GameObjectName).GetComponent<Game>();
 	}
